@@ -1,0 +1,21 @@
+using System.Collections.Generic;
+using Assets.Scripts.extension.sprite.roleDisplay;
+public class ShowGirl:RoleDisplay
+{
+    
+    protected List<string> _oldResourceNames;
+    public ShowGirl():base()
+    {
+        _oldResourceNames=new List<string>();
+    }
+    
+    protected override void InitMovieGroup()
+    {
+        base.InitMovieGroup();
+        // This display changes outfits, so each part group unloads its old resources when the
+        // figure is rebuilt.
+        _outfit.DestroyOldResourcesOnChange=true;
+        _addon.DestroyOldResourcesOnChange=true;
+        _weapon.DestroyOldResourcesOnChange=true;
+    }
+}
