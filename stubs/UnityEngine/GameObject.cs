@@ -1,0 +1,210 @@
+// Stand-in for the Unity engine (UnityEngine): GameObject (components, activation, Find, placeholders for missing prefabs).
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public sealed class GameObject : Object
+    {
+        internal readonly List<Component> _components = new List<Component>();
+        internal bool _activeSelf = true;
+        internal bool _isAsset;
+        Transform _transform;
+        public int layer;
+        public string tag = "Untagged";
+        public bool isPlaceholder;
+
+        public GameObject() : this("New Game Object") { }
+        public GameObject(string name) : this(name, true) { }
+        public GameObject(string name, params Type[] components) : this(name, true)
+        {
+            foreach (Type t in components) AddComponent(t);
+        }
+        internal GameObject(string name, bool addToScene)
+        {
+            this.name = name;
+            _transform = new Transform();
+            Attach(_transform);
+            if (addToScene) EngineLoop.AddRoot(this);
+        }
+        internal static GameObject Placeholder(string name)
+        {
+            GameObject go = new GameObject(name, false);
+            go._isAsset = true;
+            go.isPlaceholder = true;
+            return go;
+        }
+
+        public Transform transform { get { return _transform; } }
+        public GameObject gameObject { get { return this; } }
+        public bool activeSelf { get { return _activeSelf; } }
+        public bool activeInHierarchy
+        {
+            get
+            {
+                if (_destroyed || _isAsset) return false;
+                for (Transform t = _transform; t != null; t = t._parent)
+                    if (!t.gameObject._activeSelf || t.gameObject._isAsset) return false;
+                return true;
+            }
+        }
+        public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
+
+        public void SetActive(bool value)
+        {
+            if (_destroyed || value == _activeSelf) return;
+            bool was = activeInHierarchy;
+            _activeSelf = value;
+            bool now = activeInHierarchy;
+            if (!was && now) Activated();
+            else if (was && !now) Deactivated();
+        }
+
+        internal void Activated()
+        {
+            foreach (Component c in _components.ToArray()) c.OnActivated();
+            foreach (Transform t in _transform._children.ToArray())
+                if (t.gameObject._activeSelf) t.gameObject.Activated();
+        }
+        internal void Deactivated()
+        {
+            foreach (Component c in _components.ToArray()) c.OnDeactivated();
+            foreach (Transform t in _transform._children.ToArray())
+                if (t.gameObject._activeSelf) t.gameObject.Deactivated();
+        }
+
+        internal void Attach(Component c)
+        {
+            c._gameObject = this;
+            _components.Add(c);
+        }
+
+        public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
+        public Component AddComponent(Type type)
+        {
+            Component c = (Component)Activator.CreateInstance(type, true);
+            Attach(c);
+            if (activeInHierarchy) c.OnActivated();
+            return c;
+        }
+
+        public Component GetComponent(Type type)
+        {
+            foreach (Component c in _components)
+                if (!c._destroyed && type.IsInstanceOfType(c)) return c;
+            if (isPlaceholder && !_destroyed && !type.IsAbstract && !type.IsInterface && typeof(Component).IsAssignableFrom(type))
+                return AddComponent(type);
+            return null;
+        }
+        public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
+        public Component GetComponent(string type)
+        {
+            foreach (Component c in _components)
+                if (!c._destroyed && c.GetType().Name == type) return c;
+            return null;
+        }
+        public T[] GetComponents<T>()
+        {
+            List<T> res = new List<T>();
+            foreach (Component c in _components) if (!c._destroyed && c is T) res.Add((T)(object)c);
+            return res.ToArray();
+        }
+        public Component[] GetComponents(Type type)
+        {
+            List<Component> res = new List<Component>();
+            foreach (Component c in _components) if (!c._destroyed && type.IsInstanceOfType(c)) res.Add(c);
+            return res.ToArray();
+        }
+        public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
+        public T GetComponentInChildren<T>(bool includeInactive)
+        {
+            T[] all = GetComponentsInChildren<T>(includeInactive);
+            return all.Length > 0 ? all[0] : default(T);
+        }
+        public Component GetComponentInChildren(Type type)
+        {
+            List<Component> res = new List<Component>();
+            Collect(this, type, false, res);
+            return res.Count > 0 ? res[0] : null;
+        }
+        public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
+        public T[] GetComponentsInChildren<T>(bool includeInactive)
+        {
+            List<Component> res = new List<Component>();
+            Collect(this, typeof(T), includeInactive, res);
+            T[] arr = new T[res.Count];
+            for (int i = 0; i < arr.Length; i++) arr[i] = (T)(object)res[i];
+            return arr;
+        }
+        static void Collect(GameObject go, Type type, bool includeInactive, List<Component> res)
+        {
+            if (go._destroyed || (!includeInactive && !go.activeInHierarchy)) return;
+            foreach (Component c in go._components) if (!c._destroyed && type.IsInstanceOfType(c)) res.Add(c);
+            foreach (Transform t in go._transform._children) Collect(t.gameObject, type, includeInactive, res);
+        }
+
+        public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
+        public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
+        public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
+        public void SendMessage(string methodName, object value, SendMessageOptions options)
+        {
+            bool received = false;
+            foreach (Component c in _components.ToArray())
+            {
+                MonoBehaviour mb = c as MonoBehaviour;
+                if (mb != null && !mb._destroyed && Messages.Send(mb, methodName, value)) received = true;
+            }
+            if (!received && options == SendMessageOptions.RequireReceiver)
+                Debug.LogError("SendMessage " + methodName + " has no receiver!");
+        }
+
+        public Renderer renderer { get { return GetComponent<Renderer>(); } }
+        public Camera camera { get { return GetComponent<Camera>(); } }
+        public Collider collider { get { return GetComponent<Collider>(); } }
+        public Collider2D collider2D { get { return GetComponent<Collider2D>(); } }
+        public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
+        public Light light { get { return GetComponent<Light>(); } }
+
+        public static GameObject Find(string name)
+        {
+            if (name == null) return null;
+            if (name.IndexOf('/') >= 0)
+            {
+                string path = name.TrimStart('/');
+                int i = path.IndexOf('/');
+                string first = i < 0 ? path : path.Substring(0, i);
+                foreach (GameObject root in EngineLoop.Roots())
+                {
+                    if (root.name != first || !root.activeInHierarchy) continue;
+                    if (i < 0) return root;
+                    Transform t = root.transform.Find(path.Substring(i + 1));
+                    if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
+                }
+                return null;
+            }
+            foreach (GameObject go in EngineLoop.AllObjects(true))
+                if (go.name == name) return go;
+            return null;
+        }
+        public static GameObject FindGameObjectWithTag(string tag)
+        {
+            foreach (GameObject go in EngineLoop.AllObjects(true))
+                if (go.tag == tag) return go;
+            return null;
+        }
+        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
+
+        internal override void DestroyNow()
+        {
+            if (_destroyed) return;
+            bool wasActive = activeInHierarchy;
+            foreach (Transform t in _transform._children.ToArray()) t.gameObject.DestroyNow();
+            foreach (Component c in _components.ToArray())
+                if (!(c is Transform)) c.DestroyComponent(wasActive);
+            if (_transform._parent != null) _transform._parent._children.Remove(_transform);
+            else EngineLoop.RemoveRoot(this);
+            _transform._destroyed = true;
+            _destroyed = true;
+        }
+    }
+}
