@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using RalriBex.ArmorGirl.Protocol;
 using UnityEngine;
-using Const = ModuleConst;
 
 /// <summary>
 /// Window with two tabs, daily quests and achievements. SetChannel must be called before Start,

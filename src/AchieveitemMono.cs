@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using RalriBex.ArmorGirl.Protocol;
 using UnityEngine;
-using Const = ModuleConst;
 
 /// <summary>
 /// One achievement row. The public fields must be set right after AddComponent, before Start runs

@@ -65,7 +65,7 @@ public abstract class BaseModule
         }
     }
 
-    public void StartPreLoad(string[] _preLoadNames)
+    public void StartPreLoad(params string[] _preLoadNames)
     {
         this.preLoadNames = _preLoadNames;
 

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using Action = System.Action;
 
 /// <summary>
 /// Result screen after a weapon, outfit or add-on rank breakthrough, or when new gear is obtained.

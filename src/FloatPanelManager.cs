@@ -40,7 +40,7 @@ public class FloatPanelManager : MonoBehaviour
 	public void Show(int errorID,string[] other=null)
 	{
 		string result=string.Empty;
-		ErrorcodeData data=obbelix.fileDataManager.GetSystemData((int)GameSys.errorcode,errorID) as ErrorcodeData;
+		ErrorcodeData data=ioo.fileDataManager.GetSystemData((int)GameSys.errorcode,errorID) as ErrorcodeData;
 		if(data!=null)
 		{
 			result=data.content;
@@ -75,7 +75,7 @@ public class FloatPanelManager : MonoBehaviour
 		if(_contentList.Count>0)
 		{
 			SoundManager.PlaySound(4126);
-			obbelix.panelManager.CreatePanel("FloatPanel", LayerType.LAYER_UI, CreatComplete);
+			ioo.panelManager.CreatePanel("FloatPanel", LayerType.LAYER_UI, CreatComplete);
 		}
 		else
 			_isRuning=false;

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Action = System.Action;
 
 /// <summary>
 /// Marker drawn on the ground under a character, backed by one effect that follows the character's

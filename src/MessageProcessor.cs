@@ -394,7 +394,7 @@ public class MessageProcessor : BaseDataProcessor
             if (!string.IsNullOrEmpty(responseData.ClientVersion) && Util.Int(SDKMono.localClientVersion.Replace(".", string.Empty)) < Util.Int(responseData.ClientVersion.Replace(".", string.Empty)))
             {
                 // The YES-only alert offers the game update through its confirm callback.
-                Alert.Show(60005, Alert.YES, ok: SDKMono.ConfirmUpdateGame);
+                Alert.Show(60005, Alert.YES, onSubmitCallBack: SDKMono.ConfirmUpdateGame);
                 return;
             }
             // The resource version is compared as a long, with no dot stripping. A newer server
@@ -402,7 +402,7 @@ public class MessageProcessor : BaseDataProcessor
             if (!string.IsNullOrEmpty(responseData.SourceVersion) && SDKMono.localSourceVersion < Util.Long(responseData.SourceVersion))
             {
                 // The YES-only alert offers the resource update through its confirm callback.
-                Alert.Show(60006, Alert.YES, ok: SDKMono.ConfirmUpdateResources);
+                Alert.Show(60006, Alert.YES, onSubmitCallBack: SDKMono.ConfirmUpdateResources);
                 return;
             }
             if (responseData.friendInfo != null)

@@ -47,11 +47,11 @@ public class PanelManager : MonoBehaviour
 	UIPanel effectLayer;
 	GameObject rootLayer;
 	/// <summary>
-	/// Falls back to obbelix.guiCamera lazily, since it may not be set when this component starts.
+	/// Falls back to ioo.guiCamera lazily, since it may not be set when this component starts.
 	/// </summary>
 	Transform Parent { get {
 		if (parent == null) {
-			parent=obbelix.guiCamera;
+			parent=ioo.guiCamera;
 		}
 		return parent;
 	}}
@@ -60,7 +60,7 @@ public class PanelManager : MonoBehaviour
 	{
 		if(ViewConst.dic.ContainsKey("prefab_"+name))
 		{
-			return obbelix.resourceManager.GetResource<GameObject>(name);
+			return ioo.resourceManager.GetResource<GameObject>(name);
 		}
 		
 		return null;
@@ -128,12 +128,12 @@ public class PanelManager : MonoBehaviour
 	{
 		// Refuses a second panel whose name is already a direct child of the root parent, or one
 		// whose prefab is not loaded; returns null in both cases.
-		if(null!=Parent.FindChild(name)||!obbelix.resourceManager.IsResDicContainsKey(name,true))
+		if(null!=Parent.FindChild(name)||!ioo.resourceManager.IsResDicContainsKey(name,true))
 		{
 			Debug.Log(" prename is nulll........");
 			return null;
 		}
-		GameObject _panelPrefab=Instantiate(obbelix.resourceManager.GetResource<GameObject>(name)) as GameObject;
+		GameObject _panelPrefab=Instantiate(ioo.resourceManager.GetResource<GameObject>(name)) as GameObject;
 		// Renamed so the duplicate check above can find it by prefab name.
 		_panelPrefab.name=name;
 		GameTools.LanguageUILabel(_panelPrefab);

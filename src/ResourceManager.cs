@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using Action = System.Action;
 
 /// <summary>
 /// Caches loaded assets in resDic keyed by ResData.key; GameObject entries carry a "_gameObject"

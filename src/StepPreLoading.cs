@@ -42,7 +42,7 @@ public class StepPreLoading:BaseMono
 			count ++;
 			if(count > 10 && loadNames.Count > 0){
 				count = 0;
-				loadProNum = obbelix.resourceManager.GetLoadProgress(loadNames);
+				loadProNum = ioo.resourceManager.GetLoadProgress(loadNames);
 				if(targetType == TargetType.battle)
 				{
 					// During battle loading, progress goes out through the channel instead of the
@@ -76,7 +76,7 @@ public class StepPreLoading:BaseMono
 				// Battle and hall close the loading view here after 1 s; the other targets close
 				// it in TurnOtherNext once the main module reports it has opened.
 				_channel.PostCommand ("enterSceneReady");
-				obbelix.BattleFrameManage ();
+				ioo.BattleFrameManage ();
 				Invoke ("CloseLoading",1f);
 				break;
 		case TargetType.hall:
@@ -181,7 +181,7 @@ public class StepPreLoading:BaseMono
 		// A second request while loading is ignored, not queued.
 		if (isNowLoading) return null;
 		
-		obbelix.HallFrameManage();
+		ioo.HallFrameManage();
 		isNowLoading=true;
 		if(values != null)
 		{
@@ -194,41 +194,41 @@ public class StepPreLoading:BaseMono
 
 		NGUITools.SetActive(activeManager,true);//显示加载view
 		// Clears the resource cache before building the new load list.
-		obbelix.resourceManager.ClearResDic();
+		ioo.resourceManager.ClearResDic();
 		List<ResData> ResList=new List<ResData>();
 
-		ResList.Add(obbelix.resourceManager.InitResData(GameState.Geti18nName("commonAtlas"),ResType.share,true));
-		ResList.AddRange(obbelix.resourceManager.GetRelyList("ViewMain"));
-		ResList.AddRange(obbelix.resourceManager.GetRelyList("MainBgLight"));
-		ResList.AddRange(obbelix.resourceManager.GetRelyList("FirstChargeReward"));
-        ResList.AddRange(obbelix.resourceManager.GetRelyList("goodsItem"));
+		ResList.Add(ioo.resourceManager.InitResData(GameState.Geti18nName("commonAtlas"),ResType.share,true));
+		ResList.AddRange(ioo.resourceManager.GetRelyList("ViewMain"));
+		ResList.AddRange(ioo.resourceManager.GetRelyList("MainBgLight"));
+		ResList.AddRange(ioo.resourceManager.GetRelyList("FirstChargeReward"));
+        ResList.AddRange(ioo.resourceManager.GetRelyList("goodsItem"));
         switch(targetType){
 		case TargetType.hall:
-            ResList.AddRange(obbelix.resourceManager.GetRelyList("MainMenuLeft"));
-			ResList.AddRange(obbelix.resourceManager.GetRelyList("FirstChargeReward"));
-            ResList.AddRange(obbelix.resourceManager.GetRelyList("goodsItem"));
+            ResList.AddRange(ioo.resourceManager.GetRelyList("MainMenuLeft"));
+			ResList.AddRange(ioo.resourceManager.GetRelyList("FirstChargeReward"));
+            ResList.AddRange(ioo.resourceManager.GetRelyList("goodsItem"));
             break;
 		case TargetType.equipSetting:
-            ResList.AddRange(obbelix.resourceManager.GetRelyList("UIEquipSetting"));
-            ResList.AddRange(obbelix.resourceManager.GetRelyList("AGIconItem"));
-            ResList.AddRange(obbelix.resourceManager.GetRelyList("EquipListItem"));
+            ResList.AddRange(ioo.resourceManager.GetRelyList("UIEquipSetting"));
+            ResList.AddRange(ioo.resourceManager.GetRelyList("AGIconItem"));
+            ResList.AddRange(ioo.resourceManager.GetRelyList("EquipListItem"));
                 break;
 		case TargetType.dev:
-			ResList.AddRange(obbelix.resourceManager.GetRelyList("dev"));
-			ResList.AddRange(obbelix.resourceManager.GetRelyList("BreakThough"));
-			ResList.AddRange(obbelix.resourceManager.GetRelyList("TempDev"));
+			ResList.AddRange(ioo.resourceManager.GetRelyList("dev"));
+			ResList.AddRange(ioo.resourceManager.GetRelyList("BreakThough"));
+			ResList.AddRange(ioo.resourceManager.GetRelyList("TempDev"));
             break;
         case TargetType.strike:
-			ResList.AddRange(obbelix.resourceManager.GetRelyList("ChapterInfo"));
-			ResList.AddRange(obbelix.resourceManager.GetRelyList("StrikeLevelSelected_Test"));
-			ResList.AddRange(obbelix.resourceManager.GetRelyList("BriefReport"));
-			ResList.AddRange(obbelix.resourceManager.GetRelyList("AwardBox"));
-			ResList.AddRange(obbelix.resourceManager.GetRelyList("BoxItem"));
-			ResList.AddRange(obbelix.resourceManager.GetRelyList("UILevelItem_0"));
-			ResList.AddRange(obbelix.resourceManager.GetRelyList("UILevelItem_1"));
-			ResList.AddRange(obbelix.resourceManager.GetRelyList("UILevelItem1"));
-			ResList.AddRange(obbelix.resourceManager.GetRelyList("carrowmv_end"));
-			ResList.AddRange(obbelix.resourceManager.GetRelyList("RewardItem"));
+			ResList.AddRange(ioo.resourceManager.GetRelyList("ChapterInfo"));
+			ResList.AddRange(ioo.resourceManager.GetRelyList("StrikeLevelSelected_Test"));
+			ResList.AddRange(ioo.resourceManager.GetRelyList("BriefReport"));
+			ResList.AddRange(ioo.resourceManager.GetRelyList("AwardBox"));
+			ResList.AddRange(ioo.resourceManager.GetRelyList("BoxItem"));
+			ResList.AddRange(ioo.resourceManager.GetRelyList("UILevelItem_0"));
+			ResList.AddRange(ioo.resourceManager.GetRelyList("UILevelItem_1"));
+			ResList.AddRange(ioo.resourceManager.GetRelyList("UILevelItem1"));
+			ResList.AddRange(ioo.resourceManager.GetRelyList("carrowmv_end"));
+			ResList.AddRange(ioo.resourceManager.GetRelyList("RewardItem"));
             break;
 		}
 		
@@ -242,10 +242,10 @@ public class StepPreLoading:BaseMono
 			}
 		}
 		StartLoading ();
-		obbelix.resourceManager.StartLoadMore(ResList,null,LoadingEnd);
+		ioo.resourceManager.StartLoadMore(ResList,null,LoadingEnd);
 
 		//启动聊天连接
-		obbelix.httpManager.OpenChatConnect ();
+		ioo.httpManager.OpenChatConnect ();
 		return null;
 	}
 
@@ -256,20 +256,20 @@ public class StepPreLoading:BaseMono
 		isNowLoading=true;
 		targetType=TargetType.battle;
 
-		obbelix.resourceManager.ClearResDic ();
+		ioo.resourceManager.ClearResDic ();
 
 		List<ResData> ResList=new List<ResData>();
 
-		ResList.Add(obbelix.resourceManager.InitResData(GameState.Geti18nName("battleAtlas"),ResType.share,true));
-		ResList.Add(obbelix.resourceManager.InitResData("battleTexture",ResType.share,true));
-		ResList.AddRange(obbelix.resourceManager.GetRelyList("AddonsBar"));
-		ResList.AddRange(obbelix.resourceManager.GetRelyList("BattleUI"));
-		ResList.AddRange(obbelix.resourceManager.GetRelyList("BuffBar"));
-		ResList.AddRange(obbelix.resourceManager.GetRelyList("BulletTime"));
-		ResList.AddRange(obbelix.resourceManager.GetRelyList("GunPower"));
-		ResList.AddRange(obbelix.resourceManager.GetRelyList("MonsterHPBar"));
-		ResList.AddRange(obbelix.resourceManager.GetRelyList("OverHeat"));
-		ResList.AddRange (obbelix.resourceManager.GetRelyList ("TextRoller"));
+		ResList.Add(ioo.resourceManager.InitResData(GameState.Geti18nName("battleAtlas"),ResType.share,true));
+		ResList.Add(ioo.resourceManager.InitResData("battleTexture",ResType.share,true));
+		ResList.AddRange(ioo.resourceManager.GetRelyList("AddonsBar"));
+		ResList.AddRange(ioo.resourceManager.GetRelyList("BattleUI"));
+		ResList.AddRange(ioo.resourceManager.GetRelyList("BuffBar"));
+		ResList.AddRange(ioo.resourceManager.GetRelyList("BulletTime"));
+		ResList.AddRange(ioo.resourceManager.GetRelyList("GunPower"));
+		ResList.AddRange(ioo.resourceManager.GetRelyList("MonsterHPBar"));
+		ResList.AddRange(ioo.resourceManager.GetRelyList("OverHeat"));
+		ResList.AddRange (ioo.resourceManager.GetRelyList ("TextRoller"));
 
 		loadNames.Clear ();
 		foreach(ResData data in ResList){
@@ -287,7 +287,7 @@ public class StepPreLoading:BaseMono
 			}
 		}
 		StartLoading ();
-		obbelix.resourceManager.StartLoadMore(ResList,null,LoadingEnd);
+		ioo.resourceManager.StartLoadMore(ResList,null,LoadingEnd);
 
 		return null;
 	}

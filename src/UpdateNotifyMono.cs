@@ -14,7 +14,7 @@ public class UpdateNotifyMono : BaseMono {
   private UITexture bg_1;
   private Action onFirstClose; 
 
-  public void Init(CommandChannel _channel, Action _onFirstClose) {
+  public void Init(CommandChannel _channel, Action _onFirstClose = null) {
     SetChannel(_channel);
     onFirstClose = _onFirstClose;
   }

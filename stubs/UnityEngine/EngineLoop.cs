@@ -21,8 +21,7 @@ namespace UnityEngine
         public static void Tick(float seconds)
         {
             Time.Advance(seconds);
-            foreach (MonoBehaviour mb in _behaviours.ToArray())
-                if (mb._live && !mb._destroyed && !mb._started) { mb._started = true; Messages.Call(mb, "Start"); }
+            StartPending();
             foreach (MonoBehaviour mb in _behaviours.ToArray())
                 if (mb._live && !mb._destroyed && mb._started) Messages.Call(mb, "Update");
             foreach (InvokeEntry e in _invokes.ToArray())
@@ -34,8 +33,11 @@ namespace UnityEngine
             }
             foreach (Coroutine co in _coroutines.ToArray())
                 if (!co._done && !(co._wait is WaitForEndOfFrame) && Ready(co)) Step(co);
+            // Behaviours added during this frame start before its LateUpdate and end of frame, as in Unity.
+            StartPending();
             foreach (MonoBehaviour mb in _behaviours.ToArray())
                 if (mb._live && !mb._destroyed && mb._started) Messages.Call(mb, "LateUpdate");
+            StartPending();
             foreach (Coroutine co in _coroutines.ToArray())
                 if (!co._done && co._wait is WaitForEndOfFrame) Step(co);
             while (_pendingDestroy.Count > 0)
@@ -45,6 +47,12 @@ namespace UnityEngine
                 foreach (Object o in list) if (!o._destroyed) o.DestroyNow();
             }
             _behaviours.RemoveAll(mb => mb._destroyed);
+        }
+
+        static void StartPending()
+        {
+            foreach (MonoBehaviour mb in _behaviours.ToArray())
+                if (mb._live && !mb._destroyed && !mb._started) { mb._started = true; Messages.Call(mb, "Start"); }
         }
 
         public static void Run(float seconds)

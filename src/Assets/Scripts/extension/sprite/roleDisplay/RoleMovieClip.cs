@@ -3,6 +3,7 @@ namespace Assets.Scripts.extension.sprite.roleDisplay
 	using UnityEngine;
 	using Spine;
 	using mj.native;
+	using Action = System.Action;
 
 	/// <summary>
 	/// One Spine part of a group. It owns its animation controller and the root bone used for

@@ -1,0 +1,121 @@
+using System;
+using System.IO;
+using System.Text;
+using System.Threading;
+using UnityEngine;
+
+/// <summary>
+/// The start: does Unity's part (data path, start scene objects, the game's start component,
+/// the frame loop) and reads typed lines from standard input as a player's hands and eyes.
+/// </summary>
+static class Program
+{
+	const string Usage = "commands: tap PATH | press PATH | release PATH | type PATH TEXT | wait SECONDS | screen | quit";
+
+	static void Main()
+	{
+		string src = Path.Combine(FindRoot(), "src");
+		Application.streamingAssetsPath = Path.Combine(src, "StreamingAssets");
+		Application.dataPath = src;
+		BuildScene();
+		new GameObject("GameManager").AddComponent<GameManager>();
+
+		string line;
+		while ((line = Console.ReadLine()) != null)
+		{
+			line = line.Trim();
+			if (line.Length == 0 || line.StartsWith("#")) continue;
+			if (line == "quit") return;
+			try { Run(line); }
+			catch (Exception e) { Console.WriteLine("error: " + e.GetType().Name + ": " + e.Message.Replace("\n", " ")); }
+		}
+		while (true)
+		{
+			EngineLoop.Tick(EngineLoop.FrameTime);
+			Thread.Sleep((int)(EngineLoop.FrameTime * 1000));
+		}
+	}
+
+	// The repo root: the first folder up from the program or the current directory that holds src/StreamingAssets.
+	static string FindRoot()
+	{
+		foreach (string start in new string[] { AppContext.BaseDirectory, Directory.GetCurrentDirectory() })
+			for (DirectoryInfo d = new DirectoryInfo(start); d != null; d = d.Parent)
+				if (Directory.Exists(Path.Combine(d.FullName, "src", "StreamingAssets"))) return d.FullName;
+		return Directory.GetCurrentDirectory();
+	}
+
+	static void BuildScene()
+	{
+		GameObject root = new GameObject("UI Root");
+		GameObject camera = Child(root, "Camera");
+		camera.layer = 5;
+		camera.AddComponent<Camera>();
+		camera.AddComponent<UICamera>();
+		foreach (string layer in new string[] { "uiLayer", "alertLayer", "messageLayer", "effectLayer" })
+			Child(camera, layer).AddComponent<UIPanel>();
+		Child(Child(camera, "bgLayer"), "bg").SetActive(false);
+		Child(Child(root, "BgLayer"), "Camera").AddComponent<Camera>();
+	}
+
+	static GameObject Child(GameObject parent, string name)
+	{
+		GameObject go = new GameObject(name);
+		go.transform.SetParent(parent.transform, false);
+		return go;
+	}
+
+	static void Run(string line)
+	{
+		int space = line.IndexOf(' ');
+		string command = space < 0 ? line : line.Substring(0, space);
+		string arg = space < 0 ? "" : line.Substring(space + 1).Trim();
+		if (command == "screen" && arg.Length == 0)
+		{
+			GameObject root = GameObject.Find("UI Root");
+			if (root != null) Print(root.transform, "UI Root");
+		}
+		else if (command == "wait" && arg.Length > 0) EngineLoop.Run(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture));
+		else if (command == "tap" || command == "press" || command == "release")
+		{
+			GameObject go = Target(arg);
+			if (go == null) return;
+			if (command == "tap") { UICamera.Click(go); EngineLoop.Tick(EngineLoop.FrameTime); }
+			else UICamera.Press(go, command == "press");
+		}
+		else if (command == "type" && arg.Length > 0)
+		{
+			// The path may hold spaces: the longest leading part that names an object is the path, the rest the text.
+			for (int i = arg.Length; i > 0; i = arg.LastIndexOf(' ', i - 1))
+			{
+				GameObject go = GameObject.Find(arg.Substring(0, i));
+				if (go == null) continue;
+				go.GetComponent<UIInput>().value = i < arg.Length ? arg.Substring(i + 1) : "";
+				return;
+			}
+			Console.WriteLine("no object " + arg);
+		}
+		else Console.WriteLine(Usage);
+	}
+
+	static GameObject Target(string path)
+	{
+		GameObject go = GameObject.Find(path);
+		if (go == null) Console.WriteLine("no object " + path);
+		return go;
+	}
+
+	static void Print(Transform t, string path)
+	{
+		if (!t.gameObject.activeSelf) return;
+		StringBuilder sb = new StringBuilder(path);
+		UILabel label = t.GetComponent<UILabel>();
+		if (label != null && !string.IsNullOrEmpty(label.text)) sb.Append(" \"").Append(label.text.Replace("\n", "\\n")).Append('"');
+		UISprite sprite = t.GetComponent<UISprite>();
+		if (sprite != null && !string.IsNullOrEmpty(sprite.spriteName)) sb.Append(" [sprite:").Append(sprite.spriteName).Append(']');
+		UITexture texture = t.GetComponent<UITexture>();
+		if (texture != null && texture.mainTexture != null && !string.IsNullOrEmpty(texture.mainTexture.name)) sb.Append(" [texture:").Append(texture.mainTexture.name).Append(']');
+		Console.WriteLine(sb.ToString());
+		for (int i = 0; i < t.childCount; i++) Print(t.GetChild(i), path + "/" + t.GetChild(i).name);
+	}
+}

@@ -1,0 +1,180 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using RalriBex.ArmorGirl.Protocol;
+
+/// <summary>
+/// The start component: creates the channel and the managers, fills ioo, registers the business
+/// objects, the modules and the commands that the game posts, loads the config data and opens the
+/// login screen.
+/// </summary>
+public class GameManager : MonoBehaviour
+{
+    public CommandChannel channel;
+
+    private Dictionary<string, BaseBusinessObject> _businessObjects = new Dictionary<string, BaseBusinessObject>();
+    private Dictionary<ModuleConst, BaseModule> _modules = new Dictionary<ModuleConst, BaseModule>();
+    private GameObject _preload;
+
+    void Awake()
+    {
+        channel = new CommandChannel();
+        ioo.gameManager = this;
+        ioo.guiCamera = GameObject.Find("UI Root/Camera").transform;
+        RegBusinessObjects();
+        channel.RegCommand("getBusiness", GetBusiness);
+        channel.RegCommand("moduleAdd", ModuleAdd);
+        channel.RegCommand("moduleRemove", ModuleRemove);
+        channel.RegCommand("getSystemData", GetSystemData);
+        channel.RegCommand("getSystemDataList", GetSystemData);
+        channel.RegCommand("setUITexture", SetUITexture);
+        channel.RegCommand("getOrLoadResource", GetOrLoadResource);
+        channel.RegCommand("GetButtonIsOpen", GetButtonIsOpen);
+
+        ioo.resourceManager = gameObject.AddComponent<ResourceManager>();
+        ioo.panelManager = gameObject.AddComponent<PanelManager>();
+        ioo.panelManager.Init(channel);
+        ioo.fileDataManager = new FileDataManager();
+        Dictionary<string, Action<ResponseDataPack>> processers = new Dictionary<string, Action<ResponseDataPack>>();
+        new MessageProcessor(channel, processers);
+        ioo.httpManager = gameObject.AddComponent<HttpManager>();
+        ioo.httpManager.Init(channel, processers);
+        channel.Net = ioo.httpManager;
+    }
+
+    void Start()
+    {
+        // Shown while the config data loads; the login module removes it once its view is built.
+        _preload = new GameObject("Preload");
+        _preload.transform.parent = GameObject.Find("UI Root/Camera/uiLayer").transform;
+        ioo.resourceManager.Load2_Res(LoadDataComplete);
+    }
+
+    private void LoadDataComplete()
+    {
+        DataList dataList = ScriptableObject.CreateInstance<DataList>();
+        JsonUtility.FromJsonOverwrite(ioo.resourceManager.GetResource<TextAsset>(GameState.Geti18nName("excelData")).text, dataList);
+        ioo.fileDataManager.Init(dataList);
+
+        new AnimationLoading(channel);
+        channel.PostCommand("moduleAdd", ModuleConst.MODULE_LOGIN);
+    }
+
+    public void RemovePreload()
+    {
+        if (_preload)
+        {
+            Destroy(_preload);
+        }
+    }
+
+    private void RegBusinessObjects()
+    {
+        _businessObjects["user"] = new GameUserBusinessObject(channel);
+        _businessObjects["item"] = new ItemBusinessObject(channel);
+        _businessObjects["girl"] = new GirlBusinessObject(channel);
+        _businessObjects["viewItem"] = new ViewItemBusinessObject(channel);
+        _businessObjects["sceneDrop"] = new SceneDropBusinessObject(channel);
+        _businessObjects["countList"] = new CountListBusinessObject(channel);
+        _businessObjects["task"] = new TaskBusinessObject(channel);
+        _businessObjects["employ"] = new EmployBusinessObject(channel);
+        _businessObjects["scene"] = new SceneBusinessObject(channel);
+        _businessObjects["activity"] = new ActivityBusinessObject(channel);
+        _businessObjects["supporter"] = new SupporterBusinessObject(channel);
+        _businessObjects["achievement"] = new AchievementBusinessObject(channel);
+        _businessObjects["coreAddition"] = new CoreAdditionBusinessObject(channel);
+        _businessObjects["union"] = new UnionBusinessObject(channel);
+        _businessObjects["mail"] = new MailBusinessObject(channel);
+        _businessObjects["roleInfo"] = new RoleInfoBusinessObject(channel);
+        _businessObjects["friend"] = new FriendBusinessObject(channel);
+        _businessObjects["chapter"] = new ChapterBusinessObject(channel);
+    }
+
+    private object GetBusiness(object[] values)
+    {
+        BaseBusinessObject businessObject;
+        _businessObjects.TryGetValue((string)values[0], out businessObject);
+        return businessObject;
+    }
+
+    private BaseModule CreateModule(ModuleConst moduleConst)
+    {
+        switch (moduleConst)
+        {
+            case ModuleConst.MODULE_LOGIN: return new LoginModule(channel);
+        }
+        Debug.LogWarning("No module for " + moduleConst);
+        return null;
+    }
+
+    private object ModuleAdd(object[] values)
+    {
+        ModuleConst moduleConst = (ModuleConst)(int)values[0];
+        if (!_modules.ContainsKey(moduleConst))
+        {
+            BaseModule module = CreateModule(moduleConst);
+            if (module != null)
+            {
+                _modules[moduleConst] = module;
+            }
+        }
+        return null;
+    }
+
+    private object ModuleRemove(object[] values)
+    {
+        ModuleConst moduleConst = (ModuleConst)(int)values[0];
+        BaseModule module;
+        if (_modules.TryGetValue(moduleConst, out module))
+        {
+            _modules.Remove(moduleConst);
+            module.OnModuleDestroy();
+        }
+        return null;
+    }
+
+    // "getSystemData" takes a table number and an id; "getSystemDataList" only the table number.
+    private object GetSystemData(object[] values)
+    {
+        return ioo.fileDataManager.GetSystemData(Convert.ToInt32(values[0]), values.Length > 1 ? Convert.ToInt32(values[1]) : -1);
+    }
+
+    private object SetUITexture(object[] values)
+    {
+        UITexture texture = (UITexture)values[0];
+        string name = (string)values[1];
+        ioo.resourceManager.StartLoadOne(ioo.resourceManager.InitResData(name, ResType.png), key =>
+        {
+            if (texture)
+            {
+                texture.mainTexture = ioo.resourceManager.GetResource<Texture2D>(name);
+            }
+        });
+        return null;
+    }
+
+    private object GetOrLoadResource(object[] values)
+    {
+        return ioo.resourceManager.GetResource(Convert.ToString(values[0]), Convert.ToInt32(values[1]));
+    }
+
+    // A button is open once the main task has passed the task whose row names it; with no main
+    // task left, every button is open.
+    private object GetButtonIsOpen(object[] values)
+    {
+        int buttonId = Convert.ToInt32(values[0]);
+        ProtoUserTask mainTask = ((TaskBusinessObject)_businessObjects["task"]).GetMainTask();
+        if (mainTask == null)
+        {
+            return true;
+        }
+        foreach (TaskData data in ((Dictionary<int, TaskData>)ioo.fileDataManager.GetSystemData(71)).Values)
+        {
+            if (data.open == buttonId)
+            {
+                return mainTask.taskID > data.id;
+            }
+        }
+        return true;
+    }
+}

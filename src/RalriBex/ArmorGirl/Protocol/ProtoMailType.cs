@@ -1,0 +1,13 @@
+using ProtoBuf;
+
+namespace RalriBex.ArmorGirl.Protocol
+{
+	/// <summary>
+	/// Kind of a mail.
+	/// The client names no value; the server's numbers pass through unchanged.
+	/// </summary>
+	[ProtoContract()]
+	public enum ProtoMailType
+	{
+	}
+}

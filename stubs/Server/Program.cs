@@ -1,0 +1,148 @@
+// The stand-in for the game's server: `GameServer <state.json> [port]` serves the server list and
+// the game's requests on http://127.0.0.1:<port>/ and relays chat on port + 1. It keeps no rules of
+// the game: every reply is made of the state file's fields (see state.json), encoded by schema.json.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Text;
+using System.Text.Json.Nodes;
+
+namespace GameServer
+{
+	/// <summary>
+	/// The HTTP side: GET /serverlist... answers the server list as JSON, POST answers a protobuf
+	/// RequestDataPack with a ResponseDataPack made from the state file.
+	/// </summary>
+	static class Program
+	{
+		static JsonObject _state;
+		static ProtoSchema _schema;
+		static int _port;
+
+		static int Main(string[] args)
+		{
+			if (args.Length < 1)
+			{
+				Console.Error.WriteLine("usage: GameServer <state.json> [port]");
+				return 2;
+			}
+			_state = JsonNode.Parse(File.ReadAllText(args[0])).AsObject();
+			_port = args.Length > 1 ? int.Parse(args[1]) : 8080;
+			_schema = ProtoSchema.Load(Path.Combine(AppContext.BaseDirectory, "schema.json"));
+
+			// Encodes every reply once, so a field that the schema lacks stops the start, not a request.
+			List<string> ops = new List<string> { "login", "query_info" };
+			if (_state["replies"] != null)
+			{
+				foreach (KeyValuePair<string, JsonNode> reply in _state["replies"].AsObject())
+					ops.Add(reply.Key);
+			}
+			foreach (string op in ops)
+			{
+				try
+				{
+					Reply(op);
+				}
+				catch (Exception e) when (e is InvalidDataException || e is FormatException || e is InvalidOperationException)
+				{
+					Console.Error.WriteLine(args[0] + ", reply to " + op + ": " + e.Message);
+					return 1;
+				}
+			}
+
+			new ChatRelay(_schema, _port + 1).Start();
+			HttpListener listener = new HttpListener();
+			listener.Prefixes.Add("http://127.0.0.1:" + _port + "/");
+			listener.Start();
+			Console.WriteLine("game server on http://127.0.0.1:" + _port + "/, chat on 127.0.0.1:" + (_port + 1));
+			while (true)
+			{
+				HttpListenerContext context = listener.GetContext();
+				try
+				{
+					Answer(context);
+				}
+				catch (Exception e)
+				{
+					Console.WriteLine("error: " + e.Message);
+					context.Response.StatusCode = 500;
+				}
+				context.Response.Close();
+			}
+		}
+
+		static void Answer(HttpListenerContext context)
+		{
+			string path = context.Request.RawUrl;
+			byte[] body;
+			if (context.Request.HttpMethod == "GET" && path.StartsWith("/serverlist"))
+			{
+				Console.WriteLine("GET " + path);
+				body = Encoding.UTF8.GetBytes(ServerList().ToJsonString());
+				context.Response.ContentType = "application/json";
+			}
+			else if (context.Request.HttpMethod == "POST")
+			{
+				MemoryStream request = new MemoryStream();
+				context.Request.InputStream.CopyTo(request);
+				JsonObject pack = _schema.Decode("RequestDataPack", request.ToArray());
+				string op = (string)pack["op"] ?? "";
+				string session = (string)pack["sessionId"] ?? "";
+				Console.WriteLine("POST op=" + op + " session=" + session);
+				body = Reply(op);
+				context.Response.ContentType = "application/octet-stream";
+			}
+			else
+			{
+				Console.WriteLine(context.Request.HttpMethod + " " + path + " (not served)");
+				context.Response.StatusCode = 404;
+				return;
+			}
+			context.Response.ContentLength64 = body.Length;
+			context.Response.OutputStream.Write(body, 0, body.Length);
+		}
+
+		/// <summary>
+		/// One entry, the state's "server" object with this machine's game URL and chat address.
+		/// </summary>
+		static JsonObject ServerList()
+		{
+			JsonObject server = _state["server"].DeepClone().AsObject();
+			server["URL"] = "http://127.0.0.1:" + _port + "/";
+			server["ChatHost"] = "127.0.0.1";
+			server["ChatPort"] = _port + 1;
+			return new JsonObject { ["Data"] = new JsonArray(server) };
+		}
+
+		/// <summary>
+		/// op and ret = 0, then the state's "common" fields, for "login" its "session" and the
+		/// stamp, for "query_info" its "player", and last its "replies" entry named by the op.
+		/// </summary>
+		static byte[] Reply(string op)
+		{
+			JsonObject reply = new JsonObject { ["op"] = op, ["ret"] = 0 };
+			Merge(reply, _state["common"]);
+			if (op == "login")
+			{
+				Merge(reply, _state["session"]);
+				reply["stamp"] = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+			}
+			else if (op == "query_info")
+			{
+				Merge(reply, _state["player"]);
+			}
+			if (_state["replies"] != null)
+				Merge(reply, _state["replies"][op]);
+			return _schema.Encode("ResponseDataPack", reply);
+		}
+
+		static void Merge(JsonObject reply, JsonNode part)
+		{
+			if (part == null)
+				return;
+			foreach (KeyValuePair<string, JsonNode> field in part.AsObject())
+				reply[field.Key] = field.Value == null ? null : field.Value.DeepClone();
+		}
+	}
+}
