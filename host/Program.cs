@@ -50,6 +50,7 @@ static class Program
 		GameObject root = new GameObject("UI Root");
 		GameObject camera = Child(root, "Camera");
 		camera.layer = 5;
+		camera.tag = "MainCamera";
 		camera.AddComponent<Camera>();
 		camera.AddComponent<UICamera>();
 		foreach (string layer in new string[] { "uiLayer", "alertLayer", "messageLayer", "effectLayer" })

@@ -40,6 +40,7 @@ public class GameManager : MonoBehaviour
         ioo.httpManager = gameObject.AddComponent<HttpManager>();
         ioo.httpManager.Init(channel, processers);
         channel.Net = ioo.httpManager;
+        SoundManager.Init(channel);
     }
 
     void Start()

@@ -118,7 +118,7 @@ namespace UnityEngine
             if (co._owner._destroyed || !co._owner.gameObject.activeInHierarchy) { Finish(co); return false; }
             object w = co._wait;
             if (w is WaitForSeconds) return Time.frameCount > co._waitFrame && Time._time >= co._waitUntil - 1e-5;
-            if (w is WWW) return ((WWW)w).isDone;
+            if (w is WWW) { ((WWW)w).WaitDone(); return ((WWW)w).isDone; }
             if (w is Coroutine) return ((Coroutine)w)._done;
             return Time.frameCount > co._waitFrame;
         }

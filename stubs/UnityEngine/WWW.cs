@@ -14,13 +14,14 @@ namespace UnityEngine
         byte[] _bytes = new byte[0];
         string _error;
         AssetBundle _bundle;
+        Task _task;
 
         public WWW(string url) : this(url, null) { }
         public WWW(string url, byte[] postData)
         {
             _url = url;
             if (url.StartsWith("http://", StringComparison.OrdinalIgnoreCase) || url.StartsWith("https://", StringComparison.OrdinalIgnoreCase))
-                Task.Run(() => Fetch(postData));
+                _task = Task.Run(() => Fetch(postData));
             else
             {
                 string path = url.StartsWith("file://", StringComparison.OrdinalIgnoreCase) ? FilePath(url) : url;
@@ -55,6 +56,9 @@ namespace UnityEngine
             catch (Exception e) { _error = e.GetBaseException().Message; }
             _done = true;
         }
+
+        // The frame loop waits here for the reply, so a request takes one frame of game time.
+        internal void WaitDone() { if (_task != null) _task.Wait(TimeSpan.FromSeconds(30)); }
 
         public string url { get { return _url; } }
         public bool isDone { get { return _done; } }
