@@ -8,17 +8,13 @@ using UnityEngine;
 /// The start: does Unity's part (data path, start scene objects, the game's start component,
 /// the frame loop) and reads typed lines from standard input as a player's hands and eyes.
 /// </summary>
-static class Program
+public static class Program
 {
 	const string Usage = "commands: tap PATH | press PATH | release PATH | type PATH TEXT | wait SECONDS | screen | quit";
 
 	static void Main()
 	{
-		string src = Path.Combine(FindRoot(), "src");
-		Application.streamingAssetsPath = Path.Combine(src, "StreamingAssets");
-		Application.dataPath = src;
-		BuildScene();
-		new GameObject("GameManager").AddComponent<GameManager>();
+		StartGame();
 
 		string line;
 		while ((line = Console.ReadLine()) != null)
@@ -34,6 +30,16 @@ static class Program
 			EngineLoop.Tick(EngineLoop.FrameTime);
 			Thread.Sleep((int)(EngineLoop.FrameTime * 1000));
 		}
+	}
+
+	// Unity's part of the start: the data path, the start scene's objects and the game's start component.
+	public static void StartGame()
+	{
+		string src = Path.Combine(FindRoot(), "src");
+		Application.streamingAssetsPath = Path.Combine(src, "StreamingAssets");
+		Application.dataPath = src;
+		BuildScene();
+		new GameObject("GameManager").AddComponent<GameManager>();
 	}
 
 	// The repo root: the first folder up from the program or the current directory that holds src/StreamingAssets.
@@ -110,13 +116,19 @@ static class Program
 	{
 		if (!t.gameObject.activeSelf) return;
 		StringBuilder sb = new StringBuilder(path);
-		UILabel label = t.GetComponent<UILabel>();
+		// GetComponents, not GetComponent: on a placeholder GetComponent would add the component.
+		UILabel label = One(t.GetComponents<UILabel>());
 		if (label != null && !string.IsNullOrEmpty(label.text)) sb.Append(" \"").Append(label.text.Replace("\n", "\\n")).Append('"');
-		UISprite sprite = t.GetComponent<UISprite>();
+		UISprite sprite = One(t.GetComponents<UISprite>());
 		if (sprite != null && !string.IsNullOrEmpty(sprite.spriteName)) sb.Append(" [sprite:").Append(sprite.spriteName).Append(']');
-		UITexture texture = t.GetComponent<UITexture>();
+		UITexture texture = One(t.GetComponents<UITexture>());
 		if (texture != null && texture.mainTexture != null && !string.IsNullOrEmpty(texture.mainTexture.name)) sb.Append(" [texture:").Append(texture.mainTexture.name).Append(']');
 		Console.WriteLine(sb.ToString());
 		for (int i = 0; i < t.childCount; i++) Print(t.GetChild(i), path + "/" + t.GetChild(i).name);
+	}
+
+	static T One<T>(T[] components) where T : Component
+	{
+		return components.Length > 0 ? components[0] : null;
 	}
 }

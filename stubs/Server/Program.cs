@@ -14,13 +14,13 @@ namespace GameServer
 	/// The HTTP side: GET /serverlist... answers the server list as JSON, POST answers a protobuf
 	/// RequestDataPack with a ResponseDataPack made from the state file.
 	/// </summary>
-	static class Program
+	public static class Program
 	{
 		static JsonObject _state;
 		static ProtoSchema _schema;
 		static int _port;
 
-		static int Main(string[] args)
+		public static int Main(string[] args)
 		{
 			if (args.Length < 1)
 			{

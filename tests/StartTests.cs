@@ -1,0 +1,20 @@
+using UnityEngine;
+using Xunit;
+
+// The engine stand-in is one global scene, so the tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public class StartTests
+{
+    [Fact]
+    public void TheStartOpensTheLoginScreen()
+    {
+        EngineLoop.Reset();
+        Program.StartGame();
+        EngineLoop.Run(5);
+        Assert.NotNull(GameObject.Find("UI Root/Camera/uiLayer/Startview/Startview_btn"));
+        Assert.NotNull(GameObject.Find("UI Root/Camera/uiLayer/Startview/serverPanel"));
+        Assert.Equal("v" + SDKMono.localClientVersion, GameObject.Find("UI Root/Camera/uiLayer/Startview/AnchorBottomDown/lbl_version").GetComponent<UILabel>().text);
+        Assert.Null(GameObject.Find("UI Root/Camera/uiLayer/Preload"));
+    }
+}
