@@ -6,6 +6,8 @@ using System;
 [Serializable]
 public class EquipadvanceData
 {
+	public const int FILENAME = 19;
+
 	public int id;
 	public int advanceLimit;
 	public int needStrengthen;

@@ -103,6 +103,9 @@ public class GameManager : MonoBehaviour
         switch (moduleConst)
         {
             case ModuleConst.MODULE_LOGIN: return new LoginModule(channel);
+            case ModuleConst.MODULE_MAIN: return new MainModule(channel);
+            case ModuleConst.MODULE_HOME: return new HomeModule(channel);
+            case ModuleConst.MODULE_ROOT_BG: return new BackgroundModule(channel);
         }
         Debug.LogWarning("No module for " + moduleConst);
         return null;

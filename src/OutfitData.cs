@@ -6,6 +6,8 @@ using System;
 [Serializable]
 public class OutfitData
 {
+	public const int FILENAME = 47;
+
 	public int id;
 	public int groupID;
 	public int whetherOpen;

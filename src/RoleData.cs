@@ -6,6 +6,8 @@ using System;
 [Serializable]
 public class RoleData
 {
+	public const int FILENAME = 58;
+
 	public int id;
 	public string resourceID;
 	public string prefabName;

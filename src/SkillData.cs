@@ -6,6 +6,8 @@ using System;
 [Serializable]
 public class SkillData
 {
+	public const int FILENAME = 64;
+
 	public int id;
 	public string roleName;
 	public string actionRole;

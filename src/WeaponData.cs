@@ -6,6 +6,8 @@ using System;
 [Serializable]
 public class WeaponData
 {
+	public const int FILENAME = 74;
+
 	public int id;
 	public int modelID;
 	public int whetherOpen;
