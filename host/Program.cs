@@ -43,7 +43,7 @@ public static class Program
 	}
 
 	// The repo root: the first folder up from the program or the current directory that holds src/StreamingAssets.
-	static string FindRoot()
+	public static string FindRoot()
 	{
 		foreach (string start in new string[] { AppContext.BaseDirectory, Directory.GetCurrentDirectory() })
 			for (DirectoryInfo d = new DirectoryInfo(start); d != null; d = d.Parent)
