@@ -1,0 +1,68 @@
+using System;
+using System.IO;
+using System.Net.Http;
+using System.Threading;
+using UnityEngine;
+
+/// <summary>
+/// Plays the game as the host does: the host's start, taps through UICamera, frames of game time,
+/// against the server stand-in started once in this process.
+/// </summary>
+static class Play
+{
+    public const string StartButton = "UI Root/Camera/uiLayer/Startview/Startview_btn";
+    const string ServerList = "http://127.0.0.1:18280/serverlist";
+    static bool _serverStarted;
+
+    public static void Start()
+    {
+        if (!_serverStarted)
+        {
+            string state = Path.Combine(Program.FindRoot(), "stubs", "Server", "state.json");
+            new Thread(() => GameServer.Program.Main(new string[] { state, "18280" })) { IsBackground = true }.Start();
+            WaitForServer();
+            _serverStarted = true;
+        }
+        SDKMono.serverRspURL = ServerList;
+        EngineLoop.Reset();
+        Program.StartGame();
+        EngineLoop.Run(2);
+    }
+
+    public static void LogIn()
+    {
+        Start();
+        Tap(StartButton);
+        EngineLoop.Run(3);
+    }
+
+    public static void Tap(string path)
+    {
+        UICamera.Click(GameObject.Find(path));
+        EngineLoop.Tick(EngineLoop.FrameTime);
+    }
+
+    public static string Label(string path)
+    {
+        return GameObject.Find(path).GetComponent<UILabel>().text;
+    }
+
+    static void WaitForServer()
+    {
+        using (HttpClient client = new HttpClient())
+        {
+            for (int i = 0; i < 100; i++)
+            {
+                try
+                {
+                    client.GetStringAsync(ServerList).Wait();
+                    return;
+                }
+                catch (AggregateException)
+                {
+                    Thread.Sleep(100);
+                }
+            }
+        }
+    }
+}
