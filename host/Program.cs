@@ -92,13 +92,18 @@ public static class Program
 		}
 		else if (command == "type" && arg.Length > 0)
 		{
-			// The path may hold spaces: the longest leading part that names an object is the path, the rest the text.
-			for (int i = arg.Length; i > 0; i = arg.LastIndexOf(' ', i - 1))
+			// The path may hold spaces: the shortest leading part that names an object is the path, the rest
+			// the text (a longer part would name a child that a placeholder makes when asked for).
+			for (int i = arg.IndexOf(' '); ; i = arg.IndexOf(' ', i + 1))
 			{
+				if (i < 0) i = arg.Length;
 				GameObject go = GameObject.Find(arg.Substring(0, i));
-				if (go == null) continue;
-				go.GetComponent<UIInput>().value = i < arg.Length ? arg.Substring(i + 1) : "";
-				return;
+				if (go != null)
+				{
+					go.GetComponent<UIInput>().value = i < arg.Length ? arg.Substring(i + 1) : "";
+					return;
+				}
+				if (i == arg.Length) break;
 			}
 			Console.WriteLine("no object " + arg);
 		}

@@ -2,6 +2,7 @@ public class Action_skill : ActionRole
 {
     
 	protected UnityEngine.Vector3 hy;
+	protected Spine.Bone hw{get{return movePosBone;}set{movePosBone=value;}}
 
 	protected int _attackCounter;
 

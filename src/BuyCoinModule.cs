@@ -89,6 +89,6 @@ public class BuyCoinModule : BaseModule
         channel.Net.HTTP_BUY_COIN();
         // The module destroys its own view right after sending the request, without waiting for
         // the response.
-        this.Destroy();
+        channel.PostCommand("moduleRemove", ModuleConst.MODULE_BUY_COIN);
     }
 }

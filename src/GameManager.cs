@@ -15,6 +15,8 @@ public class GameManager : MonoBehaviour
     private Dictionary<string, BaseBusinessObject> _businessObjects = new Dictionary<string, BaseBusinessObject>();
     private Dictionary<ModuleConst, BaseModule> _modules = new Dictionary<ModuleConst, BaseModule>();
     private GameObject _preload;
+    private int _tipItemID;
+    private bool _tipIsSkill;
 
     void Awake()
     {
@@ -30,6 +32,11 @@ public class GameManager : MonoBehaviour
         channel.RegCommand("setUITexture", SetUITexture);
         channel.RegCommand("getOrLoadResource", GetOrLoadResource);
         channel.RegCommand("GetButtonIsOpen", GetButtonIsOpen);
+        channel.RegCommand("ShowItemTip", ShowItemTip);
+        channel.RegCommand("GetTipItemID", GetTipItemID);
+        channel.RegCommand("GetTipIsSkill", GetTipIsSkill);
+        channel.RegCommand("GetItemInfo", GetItemInfo);
+        ItemViewer.SetChannel(channel);
 
         ioo.resourceManager = gameObject.AddComponent<ResourceManager>();
         ioo.panelManager = gameObject.AddComponent<PanelManager>();
@@ -41,6 +48,7 @@ public class GameManager : MonoBehaviour
         ioo.httpManager.Init(channel, processers);
         channel.Net = ioo.httpManager;
         SoundManager.Init(channel);
+        gameObject.AddComponent<FloatPanelManager>();
     }
 
     void Start()
@@ -103,9 +111,30 @@ public class GameManager : MonoBehaviour
         switch (moduleConst)
         {
             case ModuleConst.MODULE_LOGIN: return new LoginModule(channel);
+            case ModuleConst.MODULE_CHAT: return new ChatModule(channel);
+            case ModuleConst.MODULE_FRIENDCONFIRM: return new FriendConfirmModule(channel);
             case ModuleConst.MODULE_MAIN: return new MainModule(channel);
             case ModuleConst.MODULE_HOME: return new HomeModule(channel);
+            case ModuleConst.MODULE_MAIL: return new MailModule(channel);
+            case ModuleConst.MODULE_RECHARGE: return new RechargeModule(channel);
+            case ModuleConst.MODULE_SHOP: return new ShopModule(channel);
+            case ModuleConst.MODULE_TIMESHOP: return new TimeShopModule(channel);
             case ModuleConst.MODULE_ROOT_BG: return new BackgroundModule(channel);
+            case ModuleConst.MODULE_ITEMTIP: return new ItemTipModule(channel);
+            case ModuleConst.MODULE_SET_NICKNAME: return new SetNickNameModule(channel);
+            case ModuleConst.MODULE_USERINFO: return new UserInfoModule(channel);
+            case ModuleConst.MODULE_SIGNIN: return new SignInModule(channel);
+            case ModuleConst.MODULE_ENERGY: return new EnergyModule(channel);
+            case ModuleConst.MODULE_BUY_COIN: return new BuyCoinModule(channel);
+            case ModuleConst.MODULE_EQUIP_INFO: return new EquipInfoModule(channel);
+            case ModuleConst.MODULE_DEVELOP: return new DevelopModule(channel);
+            case ModuleConst.MODULE_SLOT: return new SlotModule(channel);
+            case ModuleConst.MODULE_EQUIPMAP: return new EquipMapModule(channel);
+            case ModuleConst.MODULE_BAG: return new BagModule(channel);
+            case ModuleConst.MODULE_WAREHOUSE: return new WareHouseModule(channel);
+            case ModuleConst.MODULE_FORTUNE: return new FortuneModel(channel);
+            case ModuleConst.MODULE_RANK: return new RankModule(channel);
+            case ModuleConst.MODULE_ACHIEVE: return new AchieveModule(channel);
         }
         Debug.LogWarning("No module for " + moduleConst);
         return null;
@@ -180,5 +209,36 @@ public class GameManager : MonoBehaviour
             }
         }
         return true;
+    }
+
+    // The tip module reads the id and the skill flag back through "GetTipItemID" and
+    // "GetTipIsSkill" once its view is built.
+    private object ShowItemTip(object[] values)
+    {
+        _tipItemID = Convert.ToInt32(values[0]);
+        _tipIsSkill = (bool)values[1];
+        channel.PostCommand("moduleAdd", ModuleConst.MODULE_ITEMTIP);
+        return null;
+    }
+
+    private object GetTipItemID(object[] values)
+    {
+        return _tipItemID;
+    }
+
+    private object GetTipIsSkill(object[] values)
+    {
+        return _tipIsSkill;
+    }
+
+    // Null for an id that has no row, so the tips remove themselves instead of showing nothing.
+    private object GetItemInfo(object[] values)
+    {
+        int itemID = Convert.ToInt32(values[0]);
+        if (ioo.fileDataManager.GetSystemData(Util.GetExcelType(itemID), itemID) == null)
+        {
+            return null;
+        }
+        return ItemInfo.GetItemInfo(channel, itemID);
     }
 }

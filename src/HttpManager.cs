@@ -117,6 +117,14 @@ public class HttpManager : MonoBehaviour
         SendNetMsg(data);
     }
 
+    public void HTTP_DO_DEVELOP(int deveID)
+    {
+        RequestDataPack data = new RequestDataPack();
+        data.op = "do_develop";
+        data.deveID = deveID;
+        SendNetMsg(data);
+    }
+
     public void HTTP_GET_TASKAWARD(int taskID)
     {
         RequestDataPack data = new RequestDataPack();
@@ -259,6 +267,14 @@ public class HttpManager : MonoBehaviour
     {
         RequestDataPack data = new RequestDataPack();
         data.op = "refresh_s_exchange";
+        SendNetMsg(data);
+    }
+
+    public void HTTP_S_EQUIP_EXCHANGE(int itemID)
+    {
+        RequestDataPack data = new RequestDataPack();
+        data.op = "s_equip_exchange";
+        data.itemID = itemID;
         SendNetMsg(data);
     }
 

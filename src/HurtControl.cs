@@ -559,7 +559,7 @@ public class HurtControl {
 				}
 				
 				// The number shown is the amount before tobeGetHurt listeners changed it.
-				HitNumber.ShowNum(showNum, _isCritical, roleProxy.combatant.GetCenterPosition(), 5000, _channel);
+				HitNumber.ShowNum(showNum, _isCritical, roleProxy.combatant.GetCenterPosition(), 5000, _channel,0);
 
 				if (_bulletInfo != null && _bulletInfo.WeaponInfo != null) {
 					if (_attacker != null && !_attacker.roleProxy.isDead) {

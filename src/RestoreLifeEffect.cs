@@ -21,7 +21,7 @@ public class RestoreLifeEffect : GameEffect
 		_v += _target.combatant.combatantProperty.TotalMHP * _ratio;
 		// Life is set with a negative value to heal. For example, a value of 50 plus 10% of a 1000
 		// MHP gives 150, passed as -150. The (int) cast truncates.
-		_target.hurtControl.SetLifeValue((int)-_v);
+		_target.hurtControl.SetLifeValue((int)-_v,null);
 		return this;
 	}
 }

@@ -363,7 +363,7 @@ public class RoleAttackProperty
 			this.propertys = new Dictionary<object, PropertyValue>();
 		}
 
-        public void AddProperty(object type, float defaultValue, float minValue, float maxValue, float minRatio = 0f, float maxRatio = 3.40282347E+38f)
+        public void AddProperty(object type, float defaultValue, float minValue, float maxValue = 3.40282347E+38f, float minRatio = 0f, float maxRatio = 3.40282347E+38f)
         {
             PropertyValue propertyValue = new PropertyValue(defaultValue, minValue, maxValue, minRatio, maxRatio);
             propertyValue.key = type;

@@ -541,14 +541,14 @@ public class RoleProxy  {
         {
             GameObject gameObject = combatant.GetDisplay();
             PassiveEventSkill _passiveSkill = gameObject.AddComponent<PassiveEventSkill>();
-            _passiveSkill.Init(this, new SkillInfo(skillData));
+            _passiveSkill.Init(this, new SkillInfo(skillData,-1));
         }
         else
         {
             Skill skill = Skill.GetSkillIndependent(channel, skillData);
             _skills.Add(skillID, skill);
 
-            skill.Init(this, new SkillInfo(skillData));
+            skill.Init(this, new SkillInfo(skillData,-1));
         }        
     }
 
@@ -996,7 +996,7 @@ public class RoleProxy  {
         isDead = false;
 
         int hpRecover = Mathf.RoundToInt(combatant.combatantProperty.TotalMHP * lifeRatio) + 1;
-        hurtControl.SetLifeValue(-hpRecover);
+        hurtControl.SetLifeValue(-hpRecover,null);
 
         if (active)
             doAction("start");

@@ -316,7 +316,7 @@ public class ShopMono : BaseMono {
             {
                 GameObject go = AddChild(gameObject, "BreakThough");
                 BreakThoughMono mono = go.AddComponent<BreakThoughMono>();
-                mono.InitView(channel, int.Parse(itemsitem[0]), int.Parse(itemsitem[1]), isNew, rankLevel);
+                mono.InitView(channel, int.Parse(itemsitem[0]), int.Parse(itemsitem[1]), isNew, rankLevel, null);
             }
             else//如果是强化石的话。直接提示已经购买成功了
             {

@@ -175,7 +175,7 @@ public class Skill:MonoBehaviour
 
 			//****InvincibleEffect(UnHitableEffect)
 			GameEffect invincibleEffect = new InvincibleEffect(_roleProxy, _roleProxy, noHitEffectId, 10);
-			buff.Init(100000001, _channel, noHitEffectId, invincibleEffect, _roleProxy, _roleProxy, noHitTime, 0, 0);
+			buff.Init(100000001, _channel, noHitEffectId, invincibleEffect, _roleProxy, _roleProxy, noHitTime, 0, 0,1,null);
 		}
 		
 		// Super-armour follows the same rule: only the span end minus start is used as the buff
@@ -187,7 +187,7 @@ public class Skill:MonoBehaviour
 			string endureEffectId = "skillNdure_" + skillInfo.skillID;
 			//****EndureEffect
 			GameEffect endureEffect = new EndureEffect(_roleProxy, _roleProxy, endureEffectId);
-			buff.Init(100000002, _channel, endureEffectId, endureEffect, _roleProxy, _roleProxy, hardBodyTime, 0, 0);
+			buff.Init(100000002, _channel, endureEffectId, endureEffect, _roleProxy, _roleProxy, hardBodyTime, 0, 0,1,null);
 		}
 		
 		RunScript();

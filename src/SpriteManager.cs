@@ -909,7 +909,7 @@ public class SpriteManager : MonoBehaviour
 
         var suid = "invisibale_swapPlayer";
         var gameEffect = new InvincibleEffect(_activeCombant.roleProxy, _activeCombant.roleProxy, suid, 0.7f);
-        effSwapPlayer.Init(100000100, _channel, suid, gameEffect, _activeCombant.roleProxy, _activeCombant.roleProxy, 3, 0, 0, 1);
+        effSwapPlayer.Init(100000100, _channel, suid, gameEffect, _activeCombant.roleProxy, _activeCombant.roleProxy, 3, 0, 0, 1,null);
 
         _channel.Notify("eventSwapPalyer");
     }

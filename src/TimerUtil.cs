@@ -28,10 +28,12 @@ public class TimerUtil : MonoBehaviour
 
     /// <summary>
     /// Calls callback every rate seconds until duration seconds have passed (for ever with the
-    /// default) or it is stopped.
+    /// default) or it is stopped. It replaces an interval that already calls callback, so a
+    /// callback can set its own next rate.
     /// </summary>
     public static TimerUtil SetInterval(FuncT callback, float rate, float duration = float.PositiveInfinity, string name = null)
     {
+        StopInterval(callback);
         return Create(callback, rate, duration, true, name);
     }
 

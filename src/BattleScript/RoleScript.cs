@@ -24,7 +24,7 @@ namespace BattleScript
             _role.roleEventManager.AddListener(RoleEventHandler);
         }
 
-        void RoleEventHandler(RoleEvent e)
+        void RoleEventHandler(Role.RoleEvent e)
         {
             // Each event name decides which payload goes to the handler: actionEvent passes the
             // string, most others the int, hurtEnemy the int plus the object data, and every other

@@ -93,8 +93,50 @@ namespace UnityEngine
             foreach (Component c in _components)
                 if (!c._destroyed && type.IsInstanceOfType(c)) return c;
             if (isPlaceholder && !_destroyed && !type.IsAbstract && !type.IsInterface && typeof(Component).IsAssignableFrom(type))
-                return AddComponent(type);
+            {
+                // The component the unwritten prefab has: its public object fields are set, as the
+                // prefab would set them, to the prefab's children of the same names.
+                // A child made for a field that Awake then points elsewhere is taken away again.
+                Component c = (Component)Activator.CreateInstance(type, true);
+                Attach(c);
+                List<System.Reflection.FieldInfo> wired = new List<System.Reflection.FieldInfo>();
+                List<GameObject> made = new List<GameObject>();
+                foreach (System.Reflection.FieldInfo f in type.GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance))
+                {
+                    if (f.DeclaringType.Assembly == typeof(GameObject).Assembly || f.FieldType == type || f.GetValue(c) != null || SetsItself(f)) continue;
+                    if (f.FieldType != typeof(GameObject) && (!typeof(Component).IsAssignableFrom(f.FieldType) || f.FieldType.IsAbstract)) continue;
+                    bool had = transform.FindOwnChild(f.Name);
+                    GameObject child = transform.Find(f.Name).gameObject;
+                    f.SetValue(c, f.FieldType == typeof(GameObject) ? (object)child : child.GetComponent(f.FieldType));
+                    if (!had) { wired.Add(f); made.Add(child); }
+                }
+                if (activeInHierarchy) c.OnActivated();
+                for (int i = 0; i < wired.Count; i++)
+                {
+                    object v = wired[i].GetValue(c);
+                    GameObject now = v is Component ? ((Component)v).gameObject : v as GameObject;
+                    if (now != made[i]) { made[i].transform.parent = null; Object.Destroy(made[i]); }
+                }
+                return c;
+            }
             return null;
+        }
+        // A field that its own class assigns is not one that the prefab sets: true when some method of
+        // the declaring class (or of a class nested in it, as lambdas are) stores into the field.
+        static bool SetsItself(System.Reflection.FieldInfo field)
+        {
+            List<Type> types = new List<Type> { field.DeclaringType };
+            types.AddRange(field.DeclaringType.GetNestedTypes(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic));
+            foreach (Type t in types)
+                foreach (System.Reflection.MethodBase m in t.GetMethods(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.DeclaredOnly))
+                {
+                    System.Reflection.MethodBody body = m.GetMethodBody();
+                    byte[] il = body == null ? null : body.GetILAsByteArray();
+                    if (il == null) continue;
+                    for (int i = 0; i + 4 < il.Length; i++)
+                        if (il[i] == 0x7D && BitConverter.ToInt32(il, i + 1) == field.MetadataToken) return true;
+                }
+            return false;
         }
         public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
         public Component GetComponent(string type)

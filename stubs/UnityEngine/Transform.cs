@@ -40,7 +40,13 @@ namespace UnityEngine
         public Transform root { get { Transform t = this; while (t._parent != null) t = t._parent; return t; } }
 
         public int childCount { get { return _children.Count; } }
-        public Transform GetChild(int index) { return _children[index]; }
+        public Transform GetChild(int index)
+        {
+            // A placeholder has the children asked for: by index, the missing ones up to it are
+            // made, named by their index.
+            while (index >= _children.Count && gameObject.isPlaceholder) AddPlaceholderChild(_children.Count.ToString());
+            return _children[index];
+        }
         public IEnumerator GetEnumerator() { return _children.ToArray().GetEnumerator(); }
         public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t._parent) if (t == p) return true; return false; }
 
@@ -51,21 +57,25 @@ namespace UnityEngine
             {
                 Transform next = null;
                 foreach (Transform c in cur._children) if (c.gameObject.name == seg) { next = c; break; }
-                if (next == null && cur.gameObject.isPlaceholder)
-                {
-                    GameObject go = new GameObject(seg, false);
-                    go.isPlaceholder = true;
-                    next = go.transform;
-                    next._parent = cur;
-                    cur._children.Add(next);
-                    if (go.activeInHierarchy) go.Activated();
-                }
+                if (next == null && cur.gameObject.isPlaceholder) next = cur.AddPlaceholderChild(seg);
                 if (next == null) return null;
                 cur = next;
             }
             return cur;
         }
         public Transform FindChild(string name) { return Find(name); }
+        internal bool FindOwnChild(string name) { foreach (Transform c in _children) if (c.gameObject.name == name) return true; return false; }
+
+        Transform AddPlaceholderChild(string name)
+        {
+            GameObject go = new GameObject(name, false);
+            go.isPlaceholder = true;
+            Transform t = go.transform;
+            t._parent = this;
+            _children.Add(t);
+            if (go.activeInHierarchy) go.Activated();
+            return t;
+        }
 
         public Vector3 localPosition { get { return _localPosition; } set { _localPosition = value; } }
         public Quaternion localRotation { get { return _localRotation; } set { _localRotation = value; } }

@@ -146,7 +146,7 @@ namespace Assets.gameSystem.bullet
                 if (!bulletInfo.isShootEffectGroup)
                 {
                     id = bulletInfo.shootEffectId;
-                    effManager.CreateEff(id, bulletPos, shootEffectMove, effectScale, bulletInfo.Combatant, 3f, deathRemove: true, slowEnabled: slowEnabled);
+                    effManager.CreateEff(id, bulletPos, shootEffectMove, effectScale, bulletInfo.Combatant, 3f, slowEnabled: slowEnabled);
                 }
                 else
                 {
@@ -154,7 +154,7 @@ namespace Assets.gameSystem.bullet
                     {
                         // Throws FormatException if a group entry is not an integer.
                         id = System.Convert.ToInt32(effectIdStr);
-                        effManager.CreateEff(id, bulletPos, shootEffectMove, effectScale, bulletInfo.Combatant, 3f, deathRemove: true, slowEnabled: slowEnabled);
+                        effManager.CreateEff(id, bulletPos, shootEffectMove, effectScale, bulletInfo.Combatant, 3f, slowEnabled: slowEnabled);
                     }
                 }
                 // Cleared so that clones made below for cluster shots do not spawn the muzzle

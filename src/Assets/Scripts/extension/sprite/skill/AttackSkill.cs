@@ -28,7 +28,7 @@ namespace Assets.Scripts.extension.sprite.skill {
                 _roleProxy.roleEventManager.AddListener(SkillEndHandler);
             }
         }
-        private void SkillEndHandler(Role.RoleEvent e) {
+        private void SkillEndHandler(global::Role.RoleEvent e) {
             _roleProxy.roleEventManager.RemoveListener(SkillEndHandler);
            
             // The flag is reset so Update does not start the action again after the skill ends.

@@ -121,7 +121,7 @@ namespace Assets.Scripts.extension.sprite.skill
             role.setDir(dirX);
         }
 
-        private void SupportEventHandler(Role.RoleEvent e)
+        private void SupportEventHandler(global::Role.RoleEvent e)
         {
             if (e.Name == "endAction" || (e.Name == "addonEvent" && e.String == "endAction"))
             {
@@ -138,7 +138,7 @@ namespace Assets.Scripts.extension.sprite.skill
             {
                 // Kill and hurt events are re-sent as coming from the caster so the caster's
                 // listeners credit them.
-                Role.RoleEvent killEnemy = new Role.RoleEvent(e.Name, _roleProxy, e.ObjectData);
+                global::Role.RoleEvent killEnemy = new global::Role.RoleEvent(e.Name, _roleProxy, e.ObjectData);
                 killEnemy.Int = e.Int;
                 killEnemy.Float = e.Float;
                 killEnemy.String = e.String;

@@ -1,0 +1,38 @@
+using UnityEngine;
+
+/// <summary>
+/// The friend tab: the friend panel (UIFriend) with the friends and the requests of the friend
+/// business object.
+/// </summary>
+public class FriendModule : BaseModule
+{
+    private UIFriend _uiFriend;
+
+    public FriendModule(CommandChannel c) : base(c)
+    {
+        StartPreLoad(new string[] { "FriendPanel", "FriendItem", "ShowFriendView" });
+    }
+
+    public override void Init()
+    {
+        AddChild("FriendPanel", ViewLoadComplete, LayerType.LAYER_UI);
+    }
+
+    private void ViewLoadComplete(GameObject obj)
+    {
+        _uiFriend = obj.GetComponent<UIFriend>();
+        _uiFriend.friendBusinessObject = channel.PostCommand("getBusiness", "friend") as FriendBusinessObject;
+        _uiFriend.gameUserBusinessObject = channel.PostCommand("getBusiness", "user") as GameUserBusinessObject;
+        _uiFriend.channel = channel;
+        _uiFriend.InitView();
+    }
+
+    public override void Destroy()
+    {
+        if (_uiFriend != null)
+        {
+            NGUITools.Destroy(_uiFriend.gameObject);
+            _uiFriend = null;
+        }
+    }
+}

@@ -1,0 +1,77 @@
+using System.Collections.Generic;
+using RalriBex.ArmorGirl.Protocol;
+using UnityEngine;
+
+/// <summary>
+/// The time-limited store panel: one cell per offer of the server's list, with the item, its
+/// price and how many of the offer's limit (Limitedstores table) remain. It redraws on the
+/// buy_limitedstores reply.
+/// </summary>
+public class TimeShopMono : BaseMono
+{
+    private CommandChannel channel;
+    private ActivityBusinessObject activityBusiness;
+    private GameObject btn_close;
+    private GameObject grid;
+
+    void Start()
+    {
+        activityBusiness = channel.PostCommand("getBusiness", "activity") as ActivityBusinessObject;
+        channel.AddDataListener("buy_limitedstores", RefreshShop);
+
+        btn_close = GetChild(self, "btn_close");
+        grid = GetChild(self, "Grid");
+        UIEventListener.Get(btn_close).onClick = OnClose;
+
+        ShowShopList();
+    }
+
+    void ShowShopList()
+    {
+        List<Transform> old = grid.GetComponent<UIGrid>().GetChildList();
+        for (int i = 0; i < old.Count; i++)
+        {
+            NGUITools.Destroy(old[i].gameObject);
+        }
+        if (activityBusiness.LimitedStoresItems == null)
+        {
+            return;
+        }
+        for (int i = 0; i < activityBusiness.LimitedStoresItems.Count; i++)
+        {
+            ProtoLimitedStoresItem data = activityBusiness.LimitedStoresItems[i];
+            GameObject cell = AddChild(grid, "goodsItem");
+            cell.name = "item" + data.Id;
+            ShowGoodsItem(channel, cell, data.ItemId, data.Count);
+            GetChildComponent<UILabel>(cell, "lbl_name").text = ItemInfo.GetItemInfo(channel, data.ItemId).Name;
+            GetChildComponent<UILabel>(cell, "lbl_itemprice").text = data.Price.ToString();
+            // The offer's row gives its purchase limit, e.g. "3/5" when 3 of 5 remain.
+            LimitedstoresData row = channel.PostCommand("getSystemData", 33, data.Id) as LimitedstoresData;
+            GetChildComponent<UILabel>(cell, "lbl_remain").text = data.NumberRemaining + "/" + (row != null ? row.buyTimes : 0);
+            NGUITools.SetActive(GetChild(cell, "spr_soldout"), data.IsSlotOut);
+        }
+        grid.GetComponent<UIGrid>().Reposition();
+    }
+
+    object RefreshShop(object[] objs)
+    {
+        ShowShopList();
+        return null;
+    }
+
+    public void SetChannel(CommandChannel _channel)
+    {
+        channel = _channel;
+    }
+
+    void OnClose(GameObject btn)
+    {
+        SoundManager.PlaySound(4115);
+        channel.PostCommand("moduleRemove", ModuleConst.MODULE_TIMESHOP);
+    }
+
+    void OnDestroy()
+    {
+        channel.RemoveDataListener("buy_limitedstores", RefreshShop);
+    }
+}

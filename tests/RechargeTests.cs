@@ -1,0 +1,24 @@
+using UnityEngine;
+using Xunit;
+
+public class RechargeTests
+{
+    [Fact]
+    public void APurchaseTheBillingStandInRefusesGrantsNothing()
+    {
+        Play.LogIn();
+        Play.Tap("UI Root/Camera/uiLayer/MainMenuLeft/uigrid/btnRecharge");
+        EngineLoop.Run(1);
+        Play.Tap("UI Root/Camera/uiLayer/FirstChargeReward/mask");
+        EngineLoop.Run(1);
+        const string Item = "UI Root/Camera/uiLayer/ViewRecharge/GridList/RechargeItem";
+        Assert.Equal("60 Diamonds", Play.Label(Item + "/ItemNameTxt"));
+        Assert.Equal("$0.99", Play.Label(Item + "/ItemPriceTxt"));
+
+        Play.Tap(Item);
+        EngineLoop.Run(1);
+        Assert.Equal("300", Play.Label("UI Root/Camera/uiLayer/ViewMain/labDiamond"));
+        Assert.Equal("VIP0", Play.Label("UI Root/Camera/uiLayer/ViewRecharge/VIPLabel"));
+        Assert.Null(GameObject.Find("UI Root/Camera/alertLayer/Alert"));
+    }
+}
