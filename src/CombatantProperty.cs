@@ -540,7 +540,7 @@ public class CombatantProperty
         //!!!---pro from outfit---!!!
         for (int i = 0; i < _combatantInfo.OutfitCount(); i++)
         {
-            LocalOutfitEquipment outfit = _combatantInfo.GetOutfitInfo(i);
+            OtakuOutfitInfo outfit = _combatantInfo.GetOutfitInfo(i);
             _outfitData = outfit.localFileData;
             AddBasicPropertyValue("hp", "__outfitPro" + i, _outfitData.hp);
             AddBasicPropertyValue("defence", "__outfitPro" + i, _outfitData.defence);
@@ -550,7 +550,7 @@ public class CombatantProperty
         //!!!---pro from addons---!!!
         for (int i = 0; i < _combatantInfo.AddonsCount(); i++)
         {
-            LocalAddonsEquipment addons = _combatantInfo.GetAddonsInfo(i);
+            OtakuAddonsInfo addons = _combatantInfo.GetAddonsInfo(i);
             _addonsData = addons.localFileData;
             AddBasicPropertyValue("hp", "__addonsPro" + i, _addonsData.hp);
             ChangeProperty(_addonsData.specialType, "__addonsPro" + i, _addonsData.specialValue);
@@ -560,7 +560,7 @@ public class CombatantProperty
         {
             for (int i = 0; i < _combatantInfo.WeaponCount(); i++)
             {
-                LocalWeaponEquipment weapon = _combatantInfo.GetWeaponInfo(i);
+                OtakuWeaponInfo weapon = _combatantInfo.GetWeaponInfo(i);
                 _weaponData = weapon.localFileData;
                 AddBasicPropertyValue("attack", "__weaponPro" + i, _weaponData.attack);
                 ChangeProperty(_weaponData.specialType, "__weaponPro" + i, _weaponData.specialValue);

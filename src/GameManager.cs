@@ -113,6 +113,8 @@ public class GameManager : MonoBehaviour
             case ModuleConst.MODULE_LOGIN: return new LoginModule(channel);
             case ModuleConst.MODULE_CHAT: return new ChatModule(channel);
             case ModuleConst.MODULE_FRIENDCONFIRM: return new FriendConfirmModule(channel);
+            case ModuleConst.MODULE_FRIEND: return new FriendModule(channel);
+            case ModuleConst.MODULE_UNION: return new UnionModule(channel);
             case ModuleConst.MODULE_MAIN: return new MainModule(channel);
             case ModuleConst.MODULE_HOME: return new HomeModule(channel);
             case ModuleConst.MODULE_MAIL: return new MailModule(channel);

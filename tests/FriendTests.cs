@@ -6,7 +6,7 @@ public class FriendTests
 {
     const string Friend = "UI Root/Camera/uiLayer/FriendPanel";
 
-    [Fact(Skip = "FriendModule is not in the build until ShowFriendViewMono compiles (battle classes)")]
+    [Fact]
     public void TheFriendTabListsTheFriendsAndOpensAFriendsRoom()
     {
         Play.LogIn();

@@ -6,7 +6,7 @@ public class UnionTests
     const string UnionButton = "UI Root/Camera/uiLayer/MainMenuLeft/uigrid/btn_union";
     const string Union = "UI Root/Camera/uiLayer/UnionMainPanel";
 
-    [Fact(Skip = "UnionMainMono is not in the build until ShowFriendViewMono compiles (battle classes)")]
+    [Fact]
     public void TheUnionShowsItsNameNoticeAndMembersAndADonationChangesIt()
     {
         Play.LogIn();

@@ -187,5 +187,6 @@ namespace UnityEngine
     {
         public string currentState;
         public void Play(string stateName) { currentState = stateName; }
+        public void Update(float deltaTime) { }
     }
 }

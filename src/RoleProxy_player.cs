@@ -1,0 +1,74 @@
+using UnityEngine;
+
+/// <summary>
+/// A girl the player fights with: besides the base controllers she has the player's moves, her
+/// guns (one per weapon, added by Combatant through SetGun), her add-on, the player skill timers
+/// that drive the skill buttons, the boost gauge and a green ground sign.
+/// </summary>
+public class RoleProxy_player : RoleProxy
+{
+	public RoleProxy_player(Combatant combatant) : base(combatant)
+	{
+	}
+
+	public override void Init()
+	{
+		base.Init();
+
+		roleActionInfo = combatant.info.roleActionInfo;
+		addonsActionInfo = new AddonsActionInfo(combatant.info);
+
+		moveControl = new MoveControl(this);
+		gunControl = new GunControl(this);
+		addonControl = new AddonControl(this);
+		skillTimeManager = new SkillTimeManager_player(channel, combatant);
+		boostManager = new BoostManager();
+
+		// Preloaded combatants get no ground sign, as for enemies.
+		if (combatant.IsPreload)
+			return;
+
+		signSprite = new GroundedSprite(channel);
+	}
+
+	/// <summary>
+	/// Adds the gun of a weapon; the first one added is the gun in use.
+	/// </summary>
+	public void SetGun(WeaponData weaponData)
+	{
+		gunControl.AddGun(weaponData);
+	}
+
+	public override void actionStart(string action = null)
+	{
+		if (signSprite != null)
+			signSprite.Init(combatant.GetDisplay(), GroundedSprite.GREEN, 1f);
+		base.actionStart(action);
+	}
+
+	/// <summary>
+	/// Guns cool down and the boost gauge drains or refills every frame, except while the whole
+	/// scene is frozen.
+	/// </summary>
+	public override void Update(float deltaTime)
+	{
+		base.Update(deltaTime);
+		if (RunTimeState.isFreezeAll || combatant == null)
+			return;
+		if (gunControl != null)
+			gunControl.Update(deltaTime);
+		if (boostManager != null)
+			boostManager.Update(deltaTime);
+	}
+
+	public override void Destroy()
+	{
+		if (gunControl != null)
+			gunControl.Destroy();
+		gunControl = null;
+		if (boostManager != null)
+			boostManager.Destroy();
+		boostManager = null;
+		base.Destroy();
+	}
+}
