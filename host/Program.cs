@@ -63,6 +63,9 @@ public static class Program
 			Child(camera, layer).AddComponent<UIPanel>();
 		Child(Child(camera, "bgLayer"), "bg").SetActive(false);
 		Child(Child(root, "BgLayer"), "Camera").AddComponent<Camera>();
+		GameObject live2D = Child(root, "Live2DCamera");
+		live2D.tag = "Live2DCamera";
+		live2D.AddComponent<Camera>().depth = 3.5f;
 	}
 
 	static GameObject Child(GameObject parent, string name)

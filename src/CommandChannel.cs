@@ -19,6 +19,17 @@ public class CommandChannel
         _commands[name] = handler;
     }
 
+    /// <summary>
+    /// Registers every command of the group, each as RegCommand would.
+    /// </summary>
+    public void RegCommandGroup(BattleFieldCommandGroup group)
+    {
+        foreach (KeyValuePair<string, CommandHandler> command in group.Commands)
+        {
+            RegCommand(command.Key, command.Value);
+        }
+    }
+
     public object PostCommand(string name, params object[] values)
     {
         CommandHandler handler;

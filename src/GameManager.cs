@@ -17,6 +17,7 @@ public class GameManager : MonoBehaviour
     private GameObject _preload;
     private int _tipItemID;
     private bool _tipIsSkill;
+    private ShowGirlManager _showGirlManager;
 
     void Awake()
     {
@@ -36,6 +37,17 @@ public class GameManager : MonoBehaviour
         channel.RegCommand("GetTipItemID", GetTipItemID);
         channel.RegCommand("GetTipIsSkill", GetTipIsSkill);
         channel.RegCommand("GetItemInfo", GetItemInfo);
+        channel.RegCommand("GetBossInfo", GetBossInfo);
+        // The hall's Live2D girl and the show girls; their commands are registered here.
+        _showGirlManager = new ShowGirlManager(channel);
+        channel.RegCommand("createLive2D", CreateLive2D);
+        channel.RegCommand("removeAllLive2D", RemoveAllLive2D);
+        channel.RegCommand("addLive2d", AddLive2D);
+        channel.RegCommand("ChangeSuitOnLive2D", ChangeSuitOnLive2D);
+        channel.RegCommand("moveLive2D", MoveLive2D);
+        channel.RegCommand("setLive2DExpression", SetLive2DExpression);
+        channel.RegCommand("setLive2DRandomIdle", SetLive2DRandomIdle);
+        channel.RegCommand(CommandName.SetShowGirlAction, SetShowGirlAction);
         ItemViewer.SetChannel(channel);
 
         ioo.resourceManager = gameObject.AddComponent<ResourceManager>();
@@ -117,6 +129,7 @@ public class GameManager : MonoBehaviour
             case ModuleConst.MODULE_UNION: return new UnionModule(channel);
             case ModuleConst.MODULE_MAIN: return new MainModule(channel);
             case ModuleConst.MODULE_HOME: return new HomeModule(channel);
+            case ModuleConst.MODULE_STRIKE: return new StrikeModule(channel);
             case ModuleConst.MODULE_MAIL: return new MailModule(channel);
             case ModuleConst.MODULE_RECHARGE: return new RechargeModule(channel);
             case ModuleConst.MODULE_SHOP: return new ShopModule(channel);
@@ -242,5 +255,99 @@ public class GameManager : MonoBehaviour
             return null;
         }
         return ItemInfo.GetItemInfo(channel, itemID);
+    }
+
+    // The emergency stage for the hall: the first timed stage (sceneType 2) that the player's gold
+    // stars unlock, once the boss time (user.bossSceneTime, Unix seconds) has passed; else null.
+    private object GetBossInfo(object[] values)
+    {
+        ProtoGameUser user = ((GameUserBusinessObject)_businessObjects["user"]).gameUserProto;
+        if (user.bossSceneTime > GameState.GetNowUnixTime())
+        {
+            return null;
+        }
+        foreach (SceneData data in ((Dictionary<int, SceneData>)ioo.fileDataManager.GetSystemData(61)).Values)
+        {
+            if (data.sceneType == 2 && data.venus <= user.goldStarNum)
+            {
+                SceneVO vo = new SceneVO();
+                vo.sceneData = data;
+                vo.userScene = ((SceneBusinessObject)_businessObjects["scene"]).GetSceneById(data.id);
+                return vo;
+            }
+        }
+        return null;
+    }
+
+    // Forwards the mouse to the Live2D models each frame.
+    void Update()
+    {
+        _showGirlManager.Update();
+    }
+
+    // "createLive2D" takes the id, x, y and, for a girl, the Live2D suit of her clothes (missing or
+    // null: the base model).
+    private object CreateLive2D(object[] values)
+    {
+        _showGirlManager.CreateLive2D(Convert.ToInt32(values[0]), Live2DSuit(values, 3), Convert.ToSingle(values[1]), Convert.ToSingle(values[2]), 0);
+        return null;
+    }
+
+    private static int Live2DSuit(object[] values, int index)
+    {
+        int suit;
+        return values.Length > index && int.TryParse(values[index] as string, out suit) ? suit : -1;
+    }
+
+    private object RemoveAllLive2D(object[] values)
+    {
+        _showGirlManager.RemoveAllLive2D();
+        return null;
+    }
+
+    // The home girl: the first girl on duty in her clothes, else the default model, as the shop,
+    // the girls screen and the union place her.
+    private object AddLive2D(object[] values)
+    {
+        GirlBusinessObject girls = (GirlBusinessObject)_businessObjects["girl"];
+        foreach (KeyValuePair<int, ProtoDutyStatus> pair in girls.girlsDutyStatue)
+        {
+            if (pair.Value == ProtoDutyStatus.OnDuty)
+            {
+                return channel.PostCommand("createLive2D", pair.Key, 1, 0.11f, girls.GetCurrentClothById(pair.Key));
+            }
+        }
+        return channel.PostCommand("createLive2D", -1, 1, 0.11f);
+    }
+
+    private object ChangeSuitOnLive2D(object[] values)
+    {
+        _showGirlManager.ChangeSuitOnLive2D(Convert.ToInt32(values[0]), Live2DSuit(values, 1));
+        return null;
+    }
+
+    private object MoveLive2D(object[] values)
+    {
+        _showGirlManager.MoveLive2D(Convert.ToInt32(values[0]), values.Length > 1 ? Convert.ToInt32(values[1]) : 1);
+        return null;
+    }
+
+    private object SetLive2DExpression(object[] values)
+    {
+        _showGirlManager.SetLive2DExpression(Convert.ToInt32(values[0]), (string)values[1]);
+        return null;
+    }
+
+    private object SetLive2DRandomIdle(object[] values)
+    {
+        _showGirlManager.SetLive2DRandomIdle(Convert.ToInt32(values[0]), (bool)values[1]);
+        return null;
+    }
+
+    // Without an action name the show girl goes back to her hall action.
+    private object SetShowGirlAction(object[] values)
+    {
+        _showGirlManager.SetShowGirlAction(Convert.ToInt32(values[0]), values.Length > 1 ? (string)values[1] : CombatantInfo.HALL);
+        return null;
     }
 }

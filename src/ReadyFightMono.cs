@@ -65,7 +65,7 @@ public class ReadyFightMono : BaseMono
 
     private GameObject showSupportItem;
 
-    private GameObject Sprite_Support_bg, Texture_supportHead;
+    private GameObject Sprite_Support_bg; UITexture Texture_supportHead;
     private UILabel lbl_supportName, lbl_supportNum, lbl_supportTip;
     private GameObject Texture_skill1, Texture_skill2;
     private UIScrollView ScrollView;

@@ -25,4 +25,14 @@ public class UIRewardItem : BaseMono
         _labName.text = item.Name;
         _labCount.text = "x" + item.Count;
     }
+
+    /// <summary>
+    /// Shows a chapter chest's reward: its item with the reward's count.
+    /// </summary>
+    public void UpdateInfo(AwardInfo award)
+    {
+        ItemInfo item = ItemInfo.GetItemInfo(ItemViewer.Channel, award.itemID);
+        item.Count = award.count;
+        UpdateInfo(item);
+    }
 }

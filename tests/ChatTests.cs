@@ -11,12 +11,19 @@ public class ChatTests
     {
         Play.LogIn();
         Play.Tap("UI Root/Camera/uiLayer/MainMenuLeft/btn_chat");
-        EngineLoop.Run(1);
+        // The chat connects in real time (the panel reconnects when the player's union changed), and
+        // the game joins the room once the connect callback has run: give both a second or more.
+        for (int i = 0; i < 200 && (i < 20 || !NetClient.instance.IsConnect()); i++)
+        {
+            Thread.Sleep(50);
+            EngineLoop.Tick(EngineLoop.FrameTime);
+        }
 
         // An empty message is refused before it is sent: no cooldown starts.
         Play.Tap(Chat + "/btn_send");
         EngineLoop.Run(1);
-        Assert.Equal("Type a message first.", Play.Label("UI Root/Camera/alertLayer/Alert/lab_text"));
+        Transform alerts = GameObject.Find("UI Root/Camera/alertLayer").transform;
+        Assert.Equal("Type a message first.", alerts.GetChild(alerts.childCount - 1).Find("lab_text").GetComponent<UILabel>().text);
         Assert.Equal("Send", Play.Label(Chat + "/lbl_sendBtn"));
 
         GameObject.Find(Chat + "/lbl_inputInfo").GetComponent<UIInput>().value = "Hello world";
@@ -24,7 +31,7 @@ public class ChatTests
         Assert.Equal("Send(10)", Play.Label(Chat + "/lbl_sendBtn"));
         // The relay answers in real time: every joined game, this one included, gets the message.
         Transform table = GameObject.Find(Chat + "/ChatTable").transform;
-        for (int i = 0; i < 100 && table.childCount == 0; i++)
+        for (int i = 0; i < 200 && table.childCount == 0; i++)
         {
             Thread.Sleep(50);
             EngineLoop.Tick(EngineLoop.FrameTime);

@@ -24,6 +24,11 @@ static class Play
             _serverStarted = true;
         }
         SDKMono.serverRspURL = ServerList;
+        // A new start has no chat connection: close the one the last game left open.
+        if (NetClient.instance.worldList != null)
+        {
+            NetClient.instance.CloseClient();
+        }
         EngineLoop.Reset();
         Program.StartGame();
         EngineLoop.Run(2);

@@ -161,6 +161,10 @@ namespace UnityEngine
         public T GetComponentInChildren<T>(bool includeInactive)
         {
             T[] all = GetComponentsInChildren<T>(includeInactive);
+            if (all.Length == 0 && isPlaceholder && typeof(T).Assembly != typeof(GameObject).Assembly)
+                // The game's own script that the unwritten prefab has on one of its children: the
+                // placeholder carries it itself.
+                return GetComponent<T>();
             return all.Length > 0 ? all[0] : default(T);
         }
         public Component GetComponentInChildren(Type type)
