@@ -439,6 +439,7 @@ public class HurtControl {
 		_weakRatio = _dodgeRatio + _attackPro.WeakAttackRatio;
 		_criticalRatio = _weakRatio+ _attackPro.CriticalRatio;		
 
+		isDodge = false;
 		if (_roll <= _dodgeRatio) {
 			isDodge = true;
 		} else if (_roll <= _weakRatio) {
@@ -459,7 +460,6 @@ public class HurtControl {
 			_attackRatio = 1;
 			_harmRatio = 1;
 		}
-		isDodge = false;
 	}
 
 	/// <summary>
