@@ -1,26 +1,7 @@
 /// <summary>
-/// The hit-rush boost: a skill whose effect is its skill row's script and action (as Skill.Cast plays
-/// them), cast only when the role's boost gauge allows (BoostManager.EnabledToStart). The boost
-/// runs from the cast until the skill stops casting.
+/// The hit-rush boost: cast and stopped as the smart boost is (its skill row's script and action,
+/// gated by the role's boost gauge).
 /// </summary>
-public class Boost3_HitRush : Skill
+public class Boost3_HitRush : Boost2_Smart
 {
-	public override void Cast(RoleProxy roleproxy, SkillInfo skillInfo)
-	{
-		if (roleproxy.boostManager == null || !roleproxy.boostManager.EnabledToStart)
-		{
-			_initSuccess = false;
-			return;
-		}
-		_initSuccess = true;
-		base.Cast(roleproxy, skillInfo);
-		_roleProxy.boostManager.StartBoost();
-	}
-
-	public override void StopCasting()
-	{
-		base.StopCasting();
-		if (_roleProxy != null && _roleProxy.boostManager != null)
-			_roleProxy.boostManager.StopBoost(true);
-	}
 }

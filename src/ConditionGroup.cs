@@ -68,7 +68,7 @@ public class ConditionGroup
 		float elapsed = Time.time - _startTime;
 		for (int i = 0; i < _timeOperators.Count; i++)
 		{
-			if (!Compare(elapsed, _timeOperators[i], _timeValues[i]))
+			if (!NumberCondition.CompareNumber(elapsed, _timeOperators[i], _timeValues[i]))
 				return false;
 		}
 		for (int i = 0; i < _conditions.Count; i++)
@@ -77,26 +77,6 @@ public class ConditionGroup
 				return false;
 		}
 		return true;
-	}
-
-	protected bool Compare(float num1, string operatorType, float num2)
-	{
-		switch (operatorType)
-		{
-		case ">":
-			return num1 > num2;
-		case ">=":
-			return num1 >= num2;
-		case "<":
-			return num1 < num2;
-		case "<=":
-			return num1 <= num2;
-		case "=":
-		case "==":
-			return num1 == num2;
-		default:
-			return false;
-		}
 	}
 
 	public void Destroy()

@@ -86,7 +86,7 @@ public class NumberCondition
 		}
 	}
 	
-	private bool CompareNumber(float num1, string operatorType, float num2)
+	public static bool CompareNumber(float num1, string operatorType, float num2)
 	{
 		switch(operatorType)
 		{
