@@ -22,3 +22,22 @@ public class RechargeTests
         Assert.Null(GameObject.Find("UI Root/Camera/alertLayer/Alert"));
     }
 }
+
+public class VipPageTests
+{
+    [Fact]
+    public void ThePrivilegePageShowsTheNextLevelAndWhatItStillCosts()
+    {
+        Play.LogIn();
+        Play.Tap("UI Root/Camera/uiLayer/MainMenuLeft/uigrid/btnRecharge");
+        EngineLoop.Run(1);
+        Play.Tap("UI Root/Camera/uiLayer/FirstChargeReward/mask");
+        EngineLoop.Run(1);
+        Play.Tap("UI Root/Camera/uiLayer/ViewRecharge/BtnCheckRight");
+        EngineLoop.Run(1);
+        const string Page = "UI Root/Camera/uiLayer/ViewSpecialRight/";
+        Assert.Equal("VIP0", Play.Label(Page + "VIPLabel"));
+        Assert.Equal("VIP1", Play.Label(Page + "TxtNextVIP"));
+        Assert.Equal("再充值[95ffa1]100[-]", Play.Label(Page + "DiamondTxt"));
+    }
+}

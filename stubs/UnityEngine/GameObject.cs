@@ -103,7 +103,9 @@ namespace UnityEngine
                 List<GameObject> made = new List<GameObject>();
                 foreach (System.Reflection.FieldInfo f in type.GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance))
                 {
-                    if (f.DeclaringType.Assembly == typeof(GameObject).Assembly || f.FieldType == type || f.GetValue(c) != null || SetsItself(f)) continue;
+                    if (f.DeclaringType.Assembly == typeof(GameObject).Assembly || f.FieldType == type || SetsItself(f)) continue;
+                    if (FillList(f, c)) continue;
+                    if (f.GetValue(c) != null) continue;
                     if (f.FieldType != typeof(GameObject) && (!typeof(Component).IsAssignableFrom(f.FieldType) || f.FieldType.IsAbstract)) continue;
                     bool had = transform.FindOwnChild(f.Name);
                     GameObject child = transform.Find(f.Name).gameObject;
@@ -120,6 +122,56 @@ namespace UnityEngine
                 return c;
             }
             return null;
+        }
+        // A list or array of objects that the prefab fills (left empty, or sized with no items, by the
+        // class): its count is art, so the placeholder gives it ListSlots children of a child of the
+        // field's name ("Rewards/0".."Rewards/3"); four is the most slots the game's code names.
+        const int ListSlots = 4;
+        bool FillList(System.Reflection.FieldInfo f, Component c)
+        {
+            Type item = f.FieldType.IsArray ? f.FieldType.GetElementType()
+                : f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>) ? f.FieldType.GetGenericArguments()[0] : null;
+            if (item == null) return false;
+            if (item != typeof(GameObject) && (!typeof(Component).IsAssignableFrom(item) || item.IsAbstract)) return true;
+            System.Collections.IList list = (System.Collections.IList)f.GetValue(c);
+            if (list == null) { list = f.FieldType.IsArray ? (System.Collections.IList)Array.CreateInstance(item, ListSlots) : (System.Collections.IList)Activator.CreateInstance(f.FieldType); f.SetValue(c, list); }
+            if (!f.FieldType.IsArray && (list.Count > 0 || AddsItself(f))) return true;
+            Transform holder = transform.Find(f.Name);
+            int count = f.FieldType.IsArray ? list.Count : ListSlots;
+            for (int i = 0; i < count; i++)
+            {
+                if (f.FieldType.IsArray && list[i] != null) continue;
+                GameObject child = holder.GetChild(i).gameObject;
+                object v = item == typeof(GameObject) ? (object)child : child.GetComponent(item);
+                if (f.FieldType.IsArray) list[i] = v; else list.Add(v);
+            }
+            return true;
+        }
+        // A list that its own class adds to (an Add call right after the field is loaded) is one that
+        // the prefab leaves empty.
+        static bool AddsItself(System.Reflection.FieldInfo field)
+        {
+            foreach (System.Reflection.MethodInfo m in field.DeclaringType.GetMethods(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.DeclaredOnly))
+            {
+                System.Reflection.MethodBody body = m.GetMethodBody();
+                byte[] il = body == null ? null : body.GetILAsByteArray();
+                if (il == null) continue;
+                for (int i = 0; i + 4 < il.Length; i++)
+                {
+                    if (il[i] != 0x7B || BitConverter.ToInt32(il, i + 1) != field.MetadataToken) continue;
+                    for (int j = i + 5; j + 4 < il.Length && j < i + 30; j++)
+                    {
+                        if (il[j] != 0x6F) continue;
+                        try
+                        {
+                            System.Reflection.MethodBase called = m.Module.ResolveMethod(BitConverter.ToInt32(il, j + 1), field.DeclaringType.GetGenericArguments(), null);
+                            if (called.Name == "Add" && called.DeclaringType == field.FieldType) return true;
+                        }
+                        catch (ArgumentException) { }
+                    }
+                }
+            }
+            return false;
         }
         // A field that its own class assigns is not one that the prefab sets: true when some method of
         // the declaring class (or of a class nested in it, as lambdas are) stores into the field.
