@@ -11,7 +11,8 @@ using UnityEngine;
 static class Play
 {
     public const string StartButton = "UI Root/Camera/uiLayer/Startview/Startview_btn";
-    const string ServerList = "http://127.0.0.1:18280/serverlist";
+    static readonly string Port = Environment.GetEnvironmentVariable("TEST_SERVER_PORT") ?? "18280";
+    static readonly string ServerList = "http://127.0.0.1:" + Port + "/serverlist";
     static bool _serverStarted;
 
     public static void Start()
@@ -19,7 +20,7 @@ static class Play
         if (!_serverStarted)
         {
             string state = Path.Combine(Program.FindRoot(), "stubs", "Server", "state.json");
-            new Thread(() => GameServer.Program.Main(new string[] { state, "18280" })) { IsBackground = true }.Start();
+            new Thread(() => GameServer.Program.Main(new string[] { state, Port })) { IsBackground = true }.Start();
             WaitForServer();
             _serverStarted = true;
         }
