@@ -125,14 +125,19 @@ public class ActionControl
 			Debug.LogWarning("ActionControl: no action " + actionInfo.actionType);
 			return null;
 		}
+		// The role's listeners hear the old action end (END_ACTION) and the new one start.
 		if (action != null)
+		{
+			roleProxy.roleEventManager.RemoveActionEvent();
 			action.End();
+		}
 		action = next;
 		actionName = actionInfo.actionName;
 		action.actionType = actionInfo.actionType;
 		action.Init(this);
 		action.tweenTime = tweenTime;
 		action.Start(actionInfo);
+		roleProxy.roleEventManager.AddActionEvent(action);
 		return action;
 	}
 

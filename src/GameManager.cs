@@ -18,6 +18,7 @@ public class GameManager : MonoBehaviour
     private int _tipItemID;
     private bool _tipIsSkill;
     private ShowGirlManager _showGirlManager;
+    private SpriteManager _balancedBattle;
 
     void Awake()
     {
@@ -38,6 +39,20 @@ public class GameManager : MonoBehaviour
         channel.RegCommand("GetTipIsSkill", GetTipIsSkill);
         channel.RegCommand("GetItemInfo", GetItemInfo);
         channel.RegCommand("GetBossInfo", GetBossInfo);
+        // The end of a battle: the result, death and revive, pause, giving up.
+        channel.RegCommand("ShowResult", ShowResult);
+        channel.RegCommand("onPlayerDead", OnPlayerDead);
+        channel.RegCommand("playerRevive", PlayerRevive);
+        channel.RegCommand("FailedImmediately", FailedImmediately);
+        channel.RegCommand("showPause", ShowPause);
+        channel.RegCommand("pauseGame", PauseGame);
+        channel.RegCommand("resumeGame", ResumeGame);
+        channel.RegCommand("getStageType", GetStageType);
+        channel.RegCommand("enterScene", EnterScene);
+        channel.RegCommand("destroyAllResources", DestroyAllResources);
+        PrefabInstancePool prefabPool = new PrefabInstancePool();
+        channel.RegCommand("getPrefabInstanceFormPool", prefabPool.GetInstance);
+        channel.RegCommand("RetrievePrefabInstance", prefabPool.RetrieveInstance);
         // The hall's Live2D girl and the show girls; their commands are registered here.
         _showGirlManager = new ShowGirlManager(channel);
         channel.RegCommand("createLive2D", CreateLive2D);
@@ -48,6 +63,9 @@ public class GameManager : MonoBehaviour
         channel.RegCommand("setLive2DExpression", SetLive2DExpression);
         channel.RegCommand("setLive2DRandomIdle", SetLive2DRandomIdle);
         channel.RegCommand(CommandName.SetShowGirlAction, SetShowGirlAction);
+        channel.RegCommand(BattleFieldCommandConst.CREATE_SPRITE_TO_SHOW_GIRL_SCENE, CreateShowGirl);
+        channel.RegCommand(BattleFieldCommandConst.DESTROY_SHOW_GIRL_SCENE, DestroyShowGirls);
+        channel.RegCommand("createModelToChange", CreateModelToChange);
         ItemViewer.SetChannel(channel);
 
         ioo.resourceManager = gameObject.AddComponent<ResourceManager>();
@@ -109,6 +127,7 @@ public class GameManager : MonoBehaviour
         _businessObjects["roleInfo"] = new RoleInfoBusinessObject(channel);
         _businessObjects["friend"] = new FriendBusinessObject(channel);
         _businessObjects["chapter"] = new ChapterBusinessObject(channel);
+        _businessObjects["battleField"] = new BattleFieldBusinessObject(channel);
     }
 
     private object GetBusiness(object[] values)
@@ -128,8 +147,13 @@ public class GameManager : MonoBehaviour
             case ModuleConst.MODULE_FRIEND: return new FriendModule(channel);
             case ModuleConst.MODULE_UNION: return new UnionModule(channel);
             case ModuleConst.MODULE_MAIN: return new MainModule(channel);
+            case ModuleConst.MODULE_MAINGIRLS: return new MainGirlsModule(channel);
+            case ModuleConst.MODULE_SUPPORT_GIRLS: return new SupportGirlsModule(channel);
+            case ModuleConst.MODULE_ROOM: return new RoomModule(channel);
             case ModuleConst.MODULE_HOME: return new HomeModule(channel);
             case ModuleConst.MODULE_STRIKE: return new StrikeModule(channel);
+            case ModuleConst.MODULE_READY_FIGHT: return new ReadyFightMoudle(channel);
+            case ModuleConst.MODULE_CONTROLLERANIMATION: return new ControllerLoading(channel);
             case ModuleConst.MODULE_MAIL: return new MailModule(channel);
             case ModuleConst.MODULE_RECHARGE: return new RechargeModule(channel);
             case ModuleConst.MODULE_SHOP: return new ShopModule(channel);
@@ -142,6 +166,8 @@ public class GameManager : MonoBehaviour
             case ModuleConst.MODULE_ENERGY: return new EnergyModule(channel);
             case ModuleConst.MODULE_BUY_COIN: return new BuyCoinModule(channel);
             case ModuleConst.MODULE_EQUIP_INFO: return new EquipInfoModule(channel);
+            case ModuleConst.MODULE_EQUIP_SETTING: return new EquipSettingModule(channel);
+            case ModuleConst.MODULE_GIRL_LEVELUP: return new GirlLevelUpModule(channel);
             case ModuleConst.MODULE_DEVELOP: return new DevelopModule(channel);
             case ModuleConst.MODULE_SLOT: return new SlotModule(channel);
             case ModuleConst.MODULE_EQUIPMAP: return new EquipMapModule(channel);
@@ -150,6 +176,9 @@ public class GameManager : MonoBehaviour
             case ModuleConst.MODULE_FORTUNE: return new FortuneModel(channel);
             case ModuleConst.MODULE_RANK: return new RankModule(channel);
             case ModuleConst.MODULE_ACHIEVE: return new AchieveModule(channel);
+            case ModuleConst.MODULE_FIGHT_RESULT: return new FightResultModule(channel);
+            case ModuleConst.MODULE_REVIVE: return new ReviveModule(channel);
+            case ModuleConst.MODULE_PAUSE: return new PauseModule(channel);
         }
         Debug.LogWarning("No module for " + moduleConst);
         return null;
@@ -279,6 +308,20 @@ public class GameManager : MonoBehaviour
         return null;
     }
 
+    // The battle of the stage in sceneDrop: BattleField loads it and runs it.
+    private object EnterScene(object[] values)
+    {
+        new GameObject("BattleField").AddComponent<BattleField>().Enter(channel);
+        return null;
+    }
+
+    // Before the battle: the hall's loaded resources are let go.
+    private object DestroyAllResources(object[] values)
+    {
+        ioo.resourceManager.ClearResDic();
+        return null;
+    }
+
     // Forwards the mouse to the Live2D models each frame.
     void Update()
     {
@@ -348,6 +391,136 @@ public class GameManager : MonoBehaviour
     private object SetShowGirlAction(object[] values)
     {
         _showGirlManager.SetShowGirlAction(Convert.ToInt32(values[0]), values.Length > 1 ? (string)values[1] : CombatantInfo.HALL);
+        return null;
+    }
+
+    // The show girl of the equip setting, ready fight and friend screens: values[0] is her
+    // VSpriteInfo; answers her id, which the later model changes and actions name.
+    private object CreateShowGirl(object[] values)
+    {
+        return _showGirlManager.CreateShowGirl((VSpriteInfo)values[0]).Info.id;
+    }
+
+    private object DestroyShowGirls(object[] values)
+    {
+        _showGirlManager.DestroyShowGirls();
+        return null;
+    }
+
+    // values: the show girl's id, the OtakuOutfitType of the part (LEG, WEAPON or CANON), the item
+    // id, and optionally the girl's id. An item without a row (0: the slot is empty) changes
+    // nothing, as creating the show girl skips it.
+    private object CreateModelToChange(object[] values)
+    {
+        int combatantId = Convert.ToInt32(values[0]);
+        int type = Convert.ToInt32(values[1]);
+        int itemId = Convert.ToInt32(values[2]);
+        if (_showGirlManager.GetShowGirlById(combatantId) == null || ioo.fileDataManager.GetSystemData(Util.GetExcelType(itemId), itemId) == null)
+        {
+            return null;
+        }
+        if (type == OtakuOutfitType.LEG)
+        {
+            _showGirlManager.ChangeOutfitById(combatantId, itemId);
+        }
+        else if (type == OtakuOutfitType.WEAPON)
+        {
+            _showGirlManager.ChangeWeaponById(combatantId, itemId);
+        }
+        else if (type == OtakuOutfitType.CANON)
+        {
+            _showGirlManager.ChangeAddonsById(combatantId, itemId);
+        }
+        return null;
+    }
+
+    // The battle's unit manager, or null when no battle is on.
+    private SpriteManager BattleSprites()
+    {
+        UnityEngine.Object[] found = FindObjectsOfType(typeof(SpriteManager));
+        return found.Length > 0 ? (SpriteManager)found[0] : null;
+    }
+
+    // The battle is decided (a lost mission at once, a won one when the win pose ends): what the
+    // battle counted goes to the server once, whose "battle_balance" reply opens the result.
+    private object ShowResult(object[] values)
+    {
+        SpriteManager sprites = BattleSprites();
+        if (sprites == null || sprites == _balancedBattle)
+        {
+            return null;
+        }
+        _balancedBattle = sprites;
+        SceneDropBusinessObject sceneDrop = (SceneDropBusinessObject)_businessObjects["sceneDrop"];
+        Assets.Scripts.extension.sprite.statistics.Statistics statistics = sprites.Statistics;
+        ioo.httpManager.HTTP_BATTLE_BALANCE(sceneDrop.currentLevelID, Mathf.RoundToInt(statistics.FightTime), statistics.MaxCombo, statistics.BeDamage, sceneDrop.WaveNum);
+        return null;
+    }
+
+    // The girl under control has died (Action_dead): a living girl of the team takes over, else
+    // the revive dialog opens.
+    private object OnPlayerDead(object[] values)
+    {
+        SpriteManager sprites = BattleSprites();
+        if (sprites != null && !sprites.SwapOwnPlayer())
+        {
+            channel.PostCommand("moduleAdd", ModuleConst.MODULE_REVIVE);
+        }
+        return null;
+    }
+
+    // The server took the revive: the dead girl shows again and stands up with full life.
+    private object PlayerRevive(object[] values)
+    {
+        SpriteManager sprites = BattleSprites();
+        if (sprites != null && sprites.ActiveCombant != null)
+        {
+            sprites.ActiveCombant.roleProxy.visible = true;
+            sprites.ActiveCombant.roleProxy.Revive();
+        }
+        return null;
+    }
+
+    // Giving up (the revive dialog's cancel, the pause screen's quit) loses the battle.
+    private object FailedImmediately(object[] values)
+    {
+        SpriteManager sprites = BattleSprites();
+        if (sprites != null)
+        {
+            sprites.GetComponent<scene.sceneMissions.SceneMission>().GameFailed();
+        }
+        return null;
+    }
+
+    private object ShowPause(object[] values)
+    {
+        channel.PostCommand("moduleAdd", ModuleConst.MODULE_PAUSE);
+        return null;
+    }
+
+    private object PauseGame(object[] values)
+    {
+        SpriteManager sprites = BattleSprites();
+        if (sprites != null)
+        {
+            sprites.IsPaused = true;
+        }
+        return null;
+    }
+
+    // Outside a battle the game is in the hall; the battle answers "battle" while it runs.
+    private object GetStageType(object[] values)
+    {
+        return "hall";
+    }
+
+    private object ResumeGame(object[] values)
+    {
+        SpriteManager sprites = BattleSprites();
+        if (sprites != null)
+        {
+            sprites.IsPaused = false;
+        }
         return null;
     }
 }

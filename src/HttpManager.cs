@@ -184,6 +184,22 @@ public class HttpManager : MonoBehaviour
         SendNetMsg(data);
     }
 
+    /// <summary>
+    /// The end of a battle, won or lost, with what the battle counted; the reply ("battle_balance")
+    /// brings the drops and opens the result screen.
+    /// </summary>
+    public void HTTP_BATTLE_BALANCE(int sceneID, int fightTime, int comboCount, int bedamage, int wave)
+    {
+        RequestDataPack data = new RequestDataPack();
+        data.op = "battle_balance";
+        data.sceneID = sceneID;
+        data.fightTime = fightTime;
+        data.comboCount = comboCount;
+        data.bedamage = bedamage;
+        data.wave = wave;
+        SendNetMsg(data);
+    }
+
     public void HTTP_GET_MAIL_AWARD(string mailID)
     {
         RequestDataPack data = new RequestDataPack();

@@ -39,11 +39,21 @@ public class RoleProxy_player : RoleProxy
 		gunControl.AddGun(weaponData);
 	}
 
+	/// <summary>
+	/// With no action named she comes in with her start action, which gives her control when it
+	/// ends (Action_start); a named action gives control at once, as for enemies.
+	/// </summary>
 	public override void actionStart(string action = null)
 	{
 		if (signSprite != null)
 			signSprite.Init(combatant.GetDisplay(), GroundedSprite.GREEN, 1f);
-		base.actionStart(action);
+		if (action == null)
+		{
+			doAction("start");
+			return;
+		}
+		doAction(action);
+		roleInfo.inControl = true;
 	}
 
 	/// <summary>

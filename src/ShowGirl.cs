@@ -15,7 +15,7 @@ public class ShowGirl:RoleDisplay
         // This display changes outfits, so each part group unloads its old resources when the
         // figure is rebuilt.
         _outfit.DestroyOldResourcesOnChange=true;
-        _addon.DestroyOldResourcesOnChange=true;
-        _weapon.DestroyOldResourcesOnChange=true;
+        if(_addon!=null)_addon.DestroyOldResourcesOnChange=true;
+        if(_weapon!=null)_weapon.DestroyOldResourcesOnChange=true;
     }
 }

@@ -1,3 +1,4 @@
+using System.Threading;
 using RalriBex.ArmorGirl.Protocol;
 using UnityEngine;
 using Xunit;
@@ -10,11 +11,20 @@ public class EquipEnhanceTests
     public void EnhanceRaisesTheLevelShownAndAtTheTopLevelAlertsWithoutSending()
     {
         Play.LogIn();
-        // What the equip setting screen's enhance button does (EquipSettingModule.EquipConsolidate).
-        ItemBusinessObject items = (ItemBusinessObject)ioo.gameManager.channel.PostCommand("getBusiness", "item");
-        items.equipmentId = 10000001;
-        items.isShowEquipInfo = false;
-        ioo.gameManager.channel.PostCommand("moduleAdd", ModuleConst.MODULE_EQUIP_INFO);
+        // From the equip setting's empty second weapon slot: the second row listed (the rows share
+        // one name, so it is clicked by index) is the worn rifle, and the property panel's enhance
+        // button opens its enhance screen.
+        const string Setting = "UI Root/Camera/uiLayer/UIEquipSetting/";
+        // The tab frame ignores a tab tap within 400 ms (wall clock) of the last test's.
+        Thread.Sleep(450);
+        Play.Tap("UI Root/Camera/uiLayer/ViewMain/btn_armgrils");
+        EngineLoop.Run(1);
+        Play.Tap("UI Root/Camera/uiLayer/MainGirls/btn_ToEquipSetting");
+        EngineLoop.Run(2);
+        Play.Tap(Setting + "mainTypeTableList/1");
+        EngineLoop.Run(2);
+        UICamera.Click(GameObject.Find(Setting + "agEquipListScrollView/EquipItemListGrid").transform.GetChild(1).gameObject);
+        Play.Tap(Setting + "equipProperty/btnConsolidate");
         EngineLoop.Run(1);
         Assert.Equal("29/2", Play.Label(View + "equipInfo/lbl_enhanceLevel"));
         Assert.Equal("400", Play.Label(View + "lbl_new1"));

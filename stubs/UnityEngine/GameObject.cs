@@ -92,7 +92,8 @@ namespace UnityEngine
         {
             foreach (Component c in _components)
                 if (!c._destroyed && type.IsInstanceOfType(c)) return c;
-            if (isPlaceholder && !_destroyed && !type.IsAbstract && !type.IsInterface && typeof(Component).IsAssignableFrom(type))
+            // Not an event listener: NGUI code adds that itself (UIEventListener.Get), no prefab has one.
+            if (isPlaceholder && !_destroyed && !type.IsAbstract && !type.IsInterface && typeof(Component).IsAssignableFrom(type) && type != typeof(global::UIEventListener))
             {
                 // The component the unwritten prefab has: its public object fields are set, as the
                 // prefab would set them, to the prefab's children of the same names.
@@ -159,6 +160,17 @@ namespace UnityEngine
                 for (int i = 0; i + 4 < il.Length; i++)
                 {
                     if (il[i] != 0x7B || BitConverter.ToInt32(il, i + 1) != field.MetadataToken) continue;
+                    // field[index] (a short index load, then get_Item) reads an element: what an Add
+                    // after it adds to is another list.
+                    int k = i + 5 + (il[i + 5] == 0x11 || il[i + 5] == 0x0E || il[i + 5] == 0x1F ? 2 : 1);
+                    if (k + 4 < il.Length && il[k] == 0x6F)
+                    {
+                        try
+                        {
+                            if (m.Module.ResolveMethod(BitConverter.ToInt32(il, k + 1), field.DeclaringType.GetGenericArguments(), null).Name == "get_Item") continue;
+                        }
+                        catch (ArgumentException) { }
+                    }
                     for (int j = i + 5; j + 4 < il.Length && j < i + 30; j++)
                     {
                         if (il[j] != 0x6F) continue;
@@ -195,6 +207,11 @@ namespace UnityEngine
         {
             foreach (Component c in _components)
                 if (!c._destroyed && c.GetType().Name == type) return c;
+            // A placeholder answers the name as it answers the type (GetComponent<T>).
+            if (isPlaceholder && !_destroyed)
+                foreach (System.Reflection.Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+                    foreach (Type t in a.GetTypes())
+                        if (t.Name == type && typeof(Component).IsAssignableFrom(t)) return GetComponent(t);
             return null;
         }
         public T[] GetComponents<T>()

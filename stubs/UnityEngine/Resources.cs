@@ -50,6 +50,8 @@ namespace UnityEngine
         internal static Object AssetFromBytes(string name, byte[] bytes)
         {
             if (bytes != null && bytes.Length > 0 && Array.IndexOf(bytes, (byte)0) < 0) return new TextAsset(name, bytes);
+            // A missing texture bundle ("<name>_png") is a blank texture.
+            if (name.EndsWith("_png")) { Texture2D blank = new Texture2D(64, 64); blank.name = name; return blank; }
             return GameObject.Placeholder(name);
         }
 

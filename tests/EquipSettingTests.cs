@@ -1,0 +1,39 @@
+using System.Threading;
+using RalriBex.ArmorGirl.Protocol;
+using UnityEngine;
+using Xunit;
+
+public class EquipSettingTests
+{
+    const string View = "UI Root/Camera/uiLayer/UIEquipSetting/";
+
+    [Fact]
+    public void AWeaponPutInTheSecondSlotShowsThereAndRaisesTheAttack()
+    {
+        Play.LogIn();
+        // The tab frame ignores a tab tap within 400 ms (wall clock) of the last test's.
+        Thread.Sleep(450);
+        Play.Tap("UI Root/Camera/uiLayer/ViewMain/btn_armgrils");
+        EngineLoop.Run(1);
+        Play.Tap("UI Root/Camera/uiLayer/MainGirls/btn_ToEquipSetting");
+        EngineLoop.Run(3);
+        Assert.True(string.IsNullOrEmpty(Play.Label(View + "mainEquipType/tableItem/1/l_NameLabel")));
+        Assert.Equal("510", Play.Label(View + "mainPlayerInfo/userAttackLabel"));
+        string defence = Play.Label(View + "mainPlayerInfo/userDefanseLabel");
+        string hp = Play.Label(View + "mainPlayerInfo/userLifeLabel");
+
+        // The empty second weapon slot lists the weapons, the 4-star plasma cannon (attack 200) first.
+        Play.Tap(View + "mainTypeTableList/1");
+        EngineLoop.Run(2);
+        Play.Tap(View + "agEquipListScrollView/EquipItemListGrid/EquipListItem/btn_EnterEquip");
+        EngineLoop.Run(3);
+        GameUserBusinessObject user = (GameUserBusinessObject)ioo.gameManager.channel.PostCommand("getBusiness", "user");
+        Assert.Equal("set_equipmentstatues", user.cacheRequestData.op);
+        Assert.Equal(ProtoGirlEquipPosition.Weapon2, user.cacheRequestData.equipPosition);
+        Assert.Equal("Plasma Cannon", Play.Label(View + "mainEquipType/tableItem/1/l_NameLabel"));
+        Assert.Equal("200", Play.Label(View + "mainEquipType/tableItem/1/l_AttackLabel"));
+        Assert.Equal("710", Play.Label(View + "mainPlayerInfo/userAttackLabel"));
+        Assert.Equal(defence, Play.Label(View + "mainPlayerInfo/userDefanseLabel"));
+        Assert.Equal(hp, Play.Label(View + "mainPlayerInfo/userLifeLabel"));
+    }
+}

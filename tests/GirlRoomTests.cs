@@ -1,0 +1,66 @@
+using UnityEngine;
+using Xunit;
+
+public class GirlRoomTests
+{
+    const string Girls = "UI Root/Camera/uiLayer/MainGirls/";
+    const string Room = "UI Root/Camera/uiLayer/RoomView/";
+    const string Duty = "UI Root/Camera/uiLayer/UIDuty/";
+
+    // From the hall to the first girl's room, then her first duty: the room closes and the rooms
+    // screen shows her duty running.
+    static void PutTheFirstGirlOnDuty()
+    {
+        Play.LogIn();
+        Play.Tap("UI Root/Camera/uiLayer/ViewMain/btn_armgrils");
+        EngineLoop.Run(2);
+        Play.Tap(Girls + "EnterRoomButtons/0");
+        EngineLoop.Run(2);
+        Play.Tap(Room + "DutyBtn");
+        EngineLoop.Run(1);
+        Play.Tap(Duty + "DutyButtons/0");
+        EngineLoop.Run(3);
+    }
+
+    [Fact]
+    public void TheGirlsRoomOffersHerDutiesAndADutyRunsOnTheRoomsScreen()
+    {
+        Play.LogIn();
+        Play.Tap("UI Root/Camera/uiLayer/ViewMain/btn_armgrils");
+        EngineLoop.Run(2);
+        Assert.Null(GameObject.Find(Girls + "dutyings/0"));
+        Play.Tap(Girls + "EnterRoomButtons/0");
+        EngineLoop.Run(2);
+        Assert.Equal("Nio", Play.Label(Room + "GirlName"));
+        Assert.Equal("20/100", Play.Label(Room + "LikeProgressBar/TxtProgress"));
+
+        Play.Tap(Room + "DutyBtn");
+        EngineLoop.Run(1);
+        Assert.Equal("bg_AG01_p15m", GameObject.Find(Duty + "DutyIcons/0").GetComponent<UISprite>().spriteName);
+        Assert.Equal("+5", Play.Label(Duty + "GoodFeelingTexts/0"));
+        Assert.Equal("+9000", Play.Label(Duty + "CoinTexts/3"));
+
+        // The set_girl_on_duty reply puts her on a 900 s duty; the room closes to the rooms screen.
+        Play.Tap(Duty + "DutyButtons/0");
+        EngineLoop.Run(3);
+        Assert.Null(GameObject.Find(Room));
+        Assert.Null(GameObject.Find(Duty));
+        Assert.StartsWith("00:14:5", Play.Label(Girls + "dutyings/0/Time"));
+        Assert.NotNull(GameObject.Find("UI Root/Camera/uiLayer/ViewMain"));
+    }
+
+    [Fact]
+    public void ASpeedUpDearerThanTheCrystalsIsRefusedAndSendsNothing()
+    {
+        PutTheFirstGirlOnDuty();
+        // Her room is on duty, so it opens the speed-up dialog; tier 4 costs 500 of 300 crystal.
+        Play.Tap(Girls + "EnterRoomButtons/0");
+        EngineLoop.Run(1);
+        Play.Tap(Girls + "FastDuty/btn_fast4");
+        EngineLoop.Run(1);
+        Assert.Equal("Not enough diamonds.", Play.Label("UI Root/Camera/alertLayer/Alert/lab_text"));
+        Assert.NotNull(GameObject.Find(Girls + "FastDuty"));
+        Assert.NotNull(GameObject.Find(Girls + "dutyings/0"));
+        Assert.Null(GameObject.Find(Girls + "CompleteFlags/0"));
+    }
+}

@@ -1,0 +1,59 @@
+using UnityEngine;
+using Xunit;
+
+public class ReadyFightTests
+{
+    const string UI = "UI Root/Camera/uiLayer/";
+    const string Brief = UI + "BriefReport/";
+    const string Ready = UI + "readyPanel/";
+
+    // Stage 101 of chapter 1, the first marker on the map.
+    static void OpenBriefingOfFirstStage()
+    {
+        Play.LogIn();
+        Play.Tap(UI + "ViewMain/btn_strike");
+        EngineLoop.Run(2);
+        UICamera.Click(GameObject.Find(UI + "StrikeLevelSelected_Test/moveBgContainer").transform.GetChild(0).Find("headerIcon").gameObject);
+        EngineLoop.Run(1);
+    }
+
+    [Fact]
+    public void AStageLeadsThroughTheBriefingAndTheReadyScreenToTheBattleStart()
+    {
+        OpenBriefingOfFirstStage();
+        Assert.Equal("Abandoned Road", Play.Label(Brief + "TxtMission"));
+        Assert.Equal("难度:1", Play.Label(Brief + "LevelLabels/0"));
+        Assert.Equal("难度:5", Play.Label(Brief + "LevelLabels/2"));
+        Assert.Equal("6", Play.Label(Brief + "PowerTxts/0"));
+
+        Play.Tap(Brief + "BtnLevels/0");
+        EngineLoop.Run(2);
+        Assert.Equal("Nio", Play.Label(Ready + "lbl_grilName"));
+        Assert.Equal("Alice", Play.Label(Ready + "lbl_friendName"));
+
+        // The replies of set_girlstatues, set_employfriend and start_battle each raise their notify.
+        int answered = 0;
+        CommandChannel channel = ioo.gameManager.channel;
+        CommandChannel.CommandHandler count = values => { answered++; return null; };
+        channel.AddDataListener("setGirlNotify", count);
+        channel.AddDataListener("setEmployNotify", count);
+        channel.AddDataListener("startBattleNotify", count);
+        Play.Tap(Ready + "btn_goAttack");
+        EngineLoop.Run(2);
+        Assert.Equal(3, answered);
+        // One second after start_battle the ready screen and the hall's bar are gone for the battle.
+        Assert.Null(GameObject.Find(UI + "readyPanel"));
+        Assert.Null(GameObject.Find(UI + "ViewMain"));
+    }
+
+    [Fact]
+    public void ADifficultyCostingMoreEnergyThanThePlayerHasOpensTheEnergyScreen()
+    {
+        OpenBriefingOfFirstStage();
+        // The third difficulty costs 80; the player has 60.
+        Play.Tap(Brief + "BtnLevels/2");
+        EngineLoop.Run(1);
+        Assert.NotNull(GameObject.Find(UI + "BuyEnergy"));
+        Assert.Null(GameObject.Find(UI + "readyPanel"));
+    }
+}
