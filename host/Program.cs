@@ -84,6 +84,12 @@ public static class Program
 		{
 			GameObject root = GameObject.Find("UI Root");
 			if (root != null) Print(root.transform, "UI Root");
+			// Screens that are UI roots of their own, as the battle HUD: the other roots that hold widgets.
+			foreach (UnityEngine.Object o in UnityEngine.Object.FindObjectsOfType(typeof(Transform)))
+			{
+				Transform t = (Transform)o;
+				if (t.parent == null && t.gameObject != root && t.gameObject.activeInHierarchy && t.GetComponentsInChildren<UIWidget>().Length > 0) Print(t, t.name);
+			}
 		}
 		else if (command == "wait" && arg.Length > 0) EngineLoop.Run(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture));
 		else if (command == "tap" || command == "press" || command == "release")

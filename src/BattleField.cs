@@ -104,14 +104,28 @@ public class BattleField : MonoBehaviour
         cameraObject.transform.parent = transform;
         Camera camera = cameraObject.AddComponent<Camera>();
         camera.orthographic = true;
+        // A view 640 pixels high at the scene data's 100 pixels a unit.
         camera.orthographicSize = 3.2f;
         _gameCamera = cameraObject.AddComponent<GameCamera>();
 
+        HitNumber.Init(_channel);
         _channel.PostCommand(BattleUICommandConst.INIT_UI);
         _spriteManager.InitBattle();
         _ready = true;
         _channel.Notify("reversePlay");
         return null;
+    }
+
+    /// <summary>
+    /// However the battle goes (left for the hall, or the scene cleared), its HUD goes with it,
+    /// so the next battle builds its own.
+    /// </summary>
+    void OnDestroy()
+    {
+        if (_channel != null)
+        {
+            _channel.PostCommand(BattleUICommandConst.DESTROY_UI);
+        }
     }
 
     void Update()
@@ -217,16 +231,21 @@ public class BattleField : MonoBehaviour
     }
 
     /// <summary>
-    /// values: the unit's id, its boss flag and the unit. A dead monster counts for the waves and
-    /// the mission; its body stays until it has faded.
+    /// values: the unit's id, its boss flag and the unit. A dead monster leaves the live units
+    /// (its body goes on as a corpse until it has faded) and counts once for the waves and the
+    /// mission.
     /// </summary>
     private object OnUnitDead(object[] values)
     {
+        int id = Convert.ToInt32(values[0]);
         Combatant unit = values[2] as Combatant;
-        if (unit.info.camp != 0 && _spriteManager.enemyManager != null)
+        if (unit.info.camp == 0 || !(_spriteManager.MonsterHash.ContainsKey(id) || _spriteManager.OtherCombatantHash.ContainsKey(id)))
         {
-            _spriteManager.enemyManager.EnemyDead(unit.info);
+            return null;
         }
+        _spriteManager.RemoveCombatantFromHashById(id);
+        _spriteManager.AddCorpse(unit);
+        _spriteManager.enemyManager.EnemyDead(unit.info);
         return null;
     }
 

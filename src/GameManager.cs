@@ -48,6 +48,9 @@ public class GameManager : MonoBehaviour
         channel.RegCommand("pauseGame", PauseGame);
         channel.RegCommand("resumeGame", ResumeGame);
         channel.RegCommand("getStageType", GetStageType);
+        channel.RegCommand("exitSceneWin", ExitScene);
+        channel.RegCommand("exitSceneFail", ExitScene);
+        channel.RegCommand("openGuide", OpenGuide);
         channel.RegCommand("enterScene", EnterScene);
         channel.RegCommand("destroyAllResources", DestroyAllResources);
         PrefabInstancePool prefabPool = new PrefabInstancePool();
@@ -434,11 +437,11 @@ public class GameManager : MonoBehaviour
         return null;
     }
 
-    // The battle's unit manager, or null when no battle is on.
+    // The unit manager of the battle that "enterScene" made, or null when no battle is on.
     private SpriteManager BattleSprites()
     {
-        UnityEngine.Object[] found = FindObjectsOfType(typeof(SpriteManager));
-        return found.Length > 0 ? (SpriteManager)found[0] : null;
+        GameObject field = GameObject.Find("BattleField");
+        return field != null ? field.GetComponent<SpriteManager>() : null;
     }
 
     // The battle is decided (a lost mission at once, a won one when the win pose ends): what the
@@ -505,6 +508,30 @@ public class GameManager : MonoBehaviour
         {
             sprites.IsPaused = true;
         }
+        return null;
+    }
+
+    // The result screen closes, won or lost: the battle's HUD, units and field go and the game is
+    // in the hall again; the loading screen then brings the stage map ("turnto_hall_notify").
+    private object ExitScene(object[] values)
+    {
+        SpriteManager sprites = BattleSprites();
+        if (sprites == null)
+        {
+            return null;
+        }
+        channel.PostCommand(BattleUICommandConst.DESTROY_UI);
+        sprites.DestroyHash();
+        // At once: the field's units are gone, so nothing of it may step again this frame.
+        DestroyImmediate(sprites.gameObject);
+        channel.RegCommand("getStageType", GetStageType);
+        return null;
+    }
+
+    // The guide step that a story dialogue ends on (ChatMono), by its Guide row.
+    private object OpenGuide(object[] values)
+    {
+        new GuideModule(channel, (GuideData)ioo.fileDataManager.GetSystemData(25, Convert.ToInt32(values[0])));
         return null;
     }
 

@@ -58,9 +58,16 @@ public class Gun
 		PlayWeaponAnimation(false);
 	}
 
+	/// <summary>
+	/// The shot: the weapon animation plays and the bullet leaves from the weapon's fire bones
+	/// (firePot, in the bone syntax OtakuWeapon.Fire takes).
+	/// </summary>
 	public void ShootFire()
 	{
 		PlayWeaponAnimation(false);
+		RoleProxy role = gunControl.roleProxy;
+		if (role != null && role.combatant != null && !string.IsNullOrEmpty(weaponData.firePot))
+			role.combatant.AddBullet(weaponData.firePot);
 	}
 
 	/// <summary>

@@ -77,4 +77,46 @@ public class BattleRulesTests
         Assert.Equal(new List<object> { 1f, "girl" }, calls);
         Assert.False(func.running);
     }
+
+    [Fact]
+    public void ABulletHitIsCriticalAtACriticalRateOf100AndMissesAtADodgeRateOf100()
+    {
+        Combatant drone = BattleTests.EnterFirstStage();
+        Combatant girl = BattleTests.Field.ActiveCombant;
+        HurtControl hurt = drone.roleProxy.hurtControl;
+        OtakuWeaponInfo rifle = girl.info.GetWeaponInfo(0);
+        int harm = hurt.GetHarm(rifle.localFileData.damageType, rifle.Power, girl.combatantProperty, drone.combatantProperty);
+        // The rifle's bullet as the girl fires it; it is still at her side, far from the drone.
+        Assets.gameSystem.bullet.ReuseBulletFactory factory = Assets.gameSystem.bullet.ReuseBulletFactory.GetReuseBulletFactory(ioo.gameManager.channel);
+        Assets.gameSystem.bullet.BaseBullet bullet = factory.FireOnBone(rifle.bulletID, girl.useOutfit.FindBone("fire_1"), girl.roleProxy, null, rifle);
+        BulletBehaviour hit = bullet.GetComponent<BulletBehaviour>();
+
+        // One roll of 1..100 against dodge 0, weak 0, critical 100: always critical, harm * (1 + harmCritical).
+        girl.combatantProperty.AddBasicPropertyValue("critical", "test", 100);
+        int life = hurt.life;
+        hurt.Hurt(hit, 1);
+        Assert.Equal(life - Mathf.RoundToInt((1 + girl.combatantProperty.HarmCritical) * harm), hurt.life);
+
+        // Dodge 100 comes first in the roll: the bullet does nothing.
+        drone.combatantProperty.AddBasicPropertyValue("ratioDodge", "test", 100);
+        life = hurt.life;
+        hurt.Hurt(hit, 1);
+        Assert.Equal(life, hurt.life);
+    }
+
+    [Fact]
+    public void AnEnemyWalksUpToItsAttackBandAndThenAttacks()
+    {
+        // The drone's AI row has one skill, cast from at most 3 away in x; it starts 5 away.
+        Combatant drone = BattleTests.EnterFirstStage();
+        RoleProxy girl = BattleTests.Field.ActiveCombant.roleProxy;
+        RoleProxy ai = drone.roleProxy;
+        float start = Time.time;
+        while (ai.actionControl.actionName != "move" && Time.time - start < 6) EngineLoop.Tick(EngineLoop.FrameTime);
+        Assert.Equal("move", ai.actionControl.actionName);
+        Assert.True(Mathf.Abs(ai.px - girl.px) > 3);
+        while (ai.actionControl.action.actionType != "skill" && Time.time - start < 12) EngineLoop.Tick(EngineLoop.FrameTime);
+        Assert.Equal("skill", ai.actionControl.action.actionType);
+        Assert.True(Mathf.Abs(ai.px - girl.px) <= 3);
+    }
 }

@@ -3,30 +3,67 @@ using Xunit;
 
 public class BattleTests
 {
-    static void L(string s) { System.IO.File.AppendAllText("/tmp/hb/log.txt", s + "\n"); }
+    const string UI = "UI Root/Camera/uiLayer/";
+    const string Hud = "BattleUI(Clone)/Camera/";
+    const string Fire = Hud + "AnchorBottomRight/Weapons/MainWeapon";
+
+    /// <summary>The battle's units.</summary>
+    internal static SpriteManager Field
+    {
+        get { return GameObject.Find("BattleField").GetComponent<SpriteManager>(); }
+    }
+
+    /// <summary>Game time until the first monster of the field has the wanted id, at most 15 s.</summary>
+    static Combatant WaitForMonster(int id)
+    {
+        for (int i = 0; i < 150; i++)
+        {
+            if (GameObject.Find("BattleField") != null && Field.MonsterHash != null)
+                foreach (Combatant m in Field.MonsterHash.Values)
+                    if (m.info.id == id) return m;
+            EngineLoop.Run(0.1f);
+        }
+        return null;
+    }
+
+    /// <summary>
+    /// The first stage of chapter 1, easy (scene 10101: two waves of one drone), started from the
+    /// ready screen; returns the drone of the first wave once it is on the field.
+    /// </summary>
+    internal static Combatant EnterFirstStage()
+    {
+        Play.LogIn();
+        Play.Tap(UI + "ViewMain/btn_strike");
+        EngineLoop.Run(2);
+        UICamera.Click(GameObject.Find(UI + "StrikeLevelSelected_Test/moveBgContainer").transform.GetChild(0).Find("headerIcon").gameObject);
+        EngineLoop.Run(1);
+        Play.Tap(UI + "BriefReport/BtnLevels/0");
+        EngineLoop.Run(2);
+        Play.Tap(UI + "readyPanel/btn_goAttack");
+        return WaitForMonster(20000);
+    }
+
     [Fact]
     public void FiringKillsTheFirstWaveAndTheSecondComes()
     {
-        System.IO.File.WriteAllText("/tmp/hb/log.txt", "");
-        Debug.onError = s => L(s);
-        Play.LogIn();
-        CommandChannel channel = ioo.gameManager.channel;
-        ((SceneDropBusinessObject)channel.PostCommand("getBusiness", "sceneDrop")).currentLevelID = 10101;
-        channel.PostCommand("moduleAdd", ModuleConst.MODULE_CONTROLLERANIMATION);
+        Combatant first = EnterFirstStage();
+        Assert.NotNull(first);
+        Combatant girl = Field.ActiveCombant;
+        Assert.Equal("[ffffff]1800[-]/1800", Play.Label(Hud + "AnchorTopLeft/Girl1/CharHPBar1/RedBar/TxtHP"));
+        Assert.Equal("WAVE 1/2", Play.Label(Hud + "AnchorTop/WaveBar/waveText"));
+
+        // The rifle's bullet: (attack - defence) * power, as HurtControl reckons it.
+        int life = first.roleProxy.hurtControl.life;
+        int harm = first.roleProxy.hurtControl.GetHarm(girl.info.GetWeaponInfo(0).localFileData.damageType, girl.info.GetWeaponInfo(0).Power, girl.combatantProperty, first.combatantProperty);
+        UICamera.Press(GameObject.Find(Fire), true);
+        while (first.roleProxy.hurtControl.life == life && Time.time < 60) EngineLoop.Tick(EngineLoop.FrameTime);
+        Assert.Equal(life - harm, first.roleProxy.hurtControl.life);
+
+        Combatant second = WaitForMonster(20001);
+        Assert.True(first.roleProxy.isDead);
+        Assert.NotNull(second);
+        UICamera.Press(GameObject.Find(Fire), false);
         EngineLoop.Run(1);
-        channel.PostCommand("destroyAllResources");
-        channel.PostCommand("moduleRemove", ModuleConst.MODULE_MAIN);
-        try { channel.PostCommand("enterScene"); } catch (System.Exception e) { L("THROW " + e); throw; }
-        for (int i = 0; i < 10; i++)
-        {
-            EngineLoop.Run(1);
-            SpriteManager sm = GameObject.Find("BattleField").GetComponent<SpriteManager>();
-            Combatant g = sm.ActiveCombant;
-            GameObject bc = GameObject.Find("BattleField/BulletContainer"); L("bullets=" + (bc == null ? -1 : bc.transform.childCount) + " inputShoot=" + (g == null ? false : g.roleProxy.roleInfo.isInputShoot));
-            L("t=" + Time.time + " girl=" + (g == null ? "null" : g.roleProxy.hurtControl.life + " x=" + g.GetPosition() + " act=" + g.roleProxy.actionControl.actionName + " ctl=" + g.roleProxy.roleInfo.inControl) + " monsters=" + sm.MonsterHash.Count + " running=" + GameObject.Find("BattleField").GetComponent<scene.sceneMissions.SceneMission>().IsRunning);
-            foreach (Combatant m in sm.MonsterHash.Values) L("  m " + m.info.id + " hp=" + m.roleProxy.hurtControl.life + " x=" + m.GetPosition());
-            if (i == 3) { GameObject b = GameObject.Find("MainWeapon"); L("press " + b); UICamera.Press(b, true); EngineLoop.Tick(0.05f); L("after press act=" + g.roleProxy.actionControl.actionName + " inCtl=" + g.roleProxy.isInControl + " paused=" + sm.IsPaused + " freeze=" + RunTimeState.isFreezeAll); }
-        }
-        Assert.NotNull(GameObject.Find("BattleField"));
+        Assert.Equal("WAVE 2/2", Play.Label(Hud + "AnchorTop/WaveBar/waveText"));
     }
 }

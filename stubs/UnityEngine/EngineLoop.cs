@@ -22,6 +22,7 @@ namespace UnityEngine
         {
             Time.Advance(seconds);
             StartPending();
+            TriggerStep.Run();
             foreach (MonoBehaviour mb in _behaviours.ToArray())
                 if (mb._live && !mb._destroyed && mb._started) Messages.Call(mb, "Update");
             foreach (InvokeEntry e in _invokes.ToArray())
@@ -66,6 +67,7 @@ namespace UnityEngine
             foreach (GameObject go in _roots.ToArray()) go.DestroyNow();
             _roots.Clear(); _behaviours.Clear(); _coroutines.Clear(); _invokes.Clear(); _pendingDestroy.Clear();
             Time.Reset();
+            TriggerStep.Reset();
             PlayerPrefs.DeleteAll();
             Application.lastOpenedURL = null;
             Resources.ClearCache();

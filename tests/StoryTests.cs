@@ -1,0 +1,54 @@
+using System.Threading;
+using RalriBex.ArmorGirl.Protocol;
+using UnityEngine;
+using Xunit;
+
+public class StoryTests
+{
+    const string UI = "UI Root/Camera/uiLayer/";
+    const string Chat = "UI Root/Camera/messageLayer/ChatPanel/";
+    const string Guide = "UI Root/Camera/alertLayer/UIGuide/";
+
+    // The main task (2) ends on the first stage: its story plays as the battle starts; won, the
+    // home screen plays its end, takes the award and accepts the next task (3) with its story and
+    // its guide step.
+    [Fact]
+    public void TheStagesStoryPlaysAtTheBattleStartAndTheWonTaskIsRewardedAndTheNextAccepted()
+    {
+        FightResultTests.EnterFirstStage();
+        Assert.NotNull(GameObject.Find(Chat + "chatBig"));
+        Assert.Equal("Commander", Play.Label(Chat + "lbl_name"));
+        Assert.Equal("Drones hold the road out of the city. Nobody gets through until they are gone.", Play.Label(Chat + "lbl_dialogue"));
+        Play.Tap(Chat + "btn_skip");
+        Assert.Null(GameObject.Find(Chat + "chatBig"));
+
+        UICamera.Press(GameObject.Find("MainWeapon"), true);
+        Assert.True(FightResultTests.RunUntil(() => GameObject.Find(UI + "fightWinPanel") != null, 60));
+        EngineLoop.Run(8);
+        Play.Tap(UI + "fightWinPanel/mask");
+        EngineLoop.Run(3);
+
+        // MainModule takes a tab tap only 400 ms (wall clock) after the last.
+        Thread.Sleep(450);
+        Play.Tap(UI + "ViewMain/btn_main");
+        EngineLoop.Run(2);
+        Assert.NotNull(GameObject.Find(Chat + "chatBig"));
+        Assert.Equal("The road is open again. Good work out there.", Play.Label(Chat + "lbl_dialogue"));
+        Play.Tap(Chat + "btn_skip");
+        EngineLoop.Run(1);
+        // The award (500 coins), then the next task's story.
+        Assert.Equal("12500", Play.Label(UI + "ViewMain/labCoin"));
+        Assert.Equal("Next, the old factory. Something is still running in there.", Play.Label(Chat + "lbl_dialogue"));
+        Play.Tap(Chat + "btn_skip");
+        EngineLoop.Run(1);
+        ProtoUserTask task = ioo.GetBusiness<TaskBusinessObject>("task").GetMainTask();
+        Assert.Equal(3, task.taskID);
+        Assert.Equal(ProtoTaskStatus.Received, task.status);
+
+        // The accepted task's guide step points at its target; its tap ends the step.
+        Assert.Equal("The old factory waits on the stage map.", Play.Label(Guide + "labChatMessage"));
+        Play.Tap(Guide + "touchTargetUI");
+        EngineLoop.Run(1);
+        Assert.Null(GameObject.Find(Guide.TrimEnd('/')));
+    }
+}
