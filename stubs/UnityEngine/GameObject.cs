@@ -247,6 +247,8 @@ namespace UnityEngine
         {
             List<Component> res = new List<Component>();
             Collect(this, typeof(T), includeInactive, res);
+            // An unwritten Spine prefab carries its skeleton for whoever looks for it.
+            if (res.Count == 0 && isPlaceholder && typeof(Spine.Unity.SkeletonRenderer).IsAssignableFrom(typeof(T))) res.Add(GetComponent(typeof(T)));
             T[] arr = new T[res.Count];
             for (int i = 0; i < arr.Length; i++) arr[i] = (T)(object)res[i];
             return arr;
