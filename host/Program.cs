@@ -39,7 +39,47 @@ public static class Program
 		Application.streamingAssetsPath = Path.Combine(src, "StreamingAssets");
 		Application.dataPath = src;
 		BuildScene();
+		GameObject.placeholderLoaded -= LayOut;
+		GameObject.placeholderLoaded += LayOut;
 		new GameObject("GameManager").AddComponent<GameManager>();
+	}
+
+	// Where the battle HUD's widgets that BattleUIManager finds by bare name sit in the BattleUI
+	// prefab, which has no art here: its placeholder gets them.
+	static readonly string[] BattleUILayout =
+	{
+		"Camera/AnchorTopLeft/Girl1",
+		"Camera/AnchorTopLeft/Girl2",
+		"Camera/AnchorTopLeft/PAD",
+		"Camera/AnchorTopRight/PADpause",
+		"Camera/AnchorTopRight/CombooUnit",
+		"Camera/AnchorTopRight/CombooTens",
+		"Camera/AnchorTop/WaveBar/waveText",
+		"Camera/AnchorTop/TimeCountBar/countdownText",
+		"Camera/AnchorTop/Scoreband/scorenumber",
+		"Camera/AnchorTop/BossHPBar",
+		"Camera/AnchorTop/TextRollerInBattle/Grid/0",
+		"Camera/AnchorTop/TextRollerInBattle/Grid/1",
+		"Camera/AnchorTop/TextRollerInBattle/Grid/2",
+		"Camera/AnchorTop/tcount_60",
+		"Camera/AnchorTop/tcount_30",
+		"Camera/AnchorTop/tcount_10",
+		"Camera/AnchorCenter",
+		"Camera/AnchorBottom",
+		"Camera/AnchorBottomLeft/JoystickBg/MoveJoystick",
+		"Camera/AnchorBottomRight/Weapons/MainWeapon",
+		"Camera/AnchorBottomRight/Weapons/SubWeapon",
+		"Camera/AnchorBottomRight/Skill",
+		"Camera/AnchorBottomRight/Skill2",
+		"Camera/AnchorBottomRight/Employ",
+		"Camera/AnchorBottomRight/EmployCountTimer",
+		"Camera/AnchorBottomRight/Support",
+	};
+
+	static void LayOut(GameObject prefab)
+	{
+		if (prefab.name != "BattleUI") return;
+		foreach (string path in BattleUILayout) prefab.transform.Find(path);
 	}
 
 	// The repo root: the first folder up from the program or the current directory that holds src/StreamingAssets.

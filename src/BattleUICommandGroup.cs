@@ -76,51 +76,9 @@ public class BattleUICommandGroup
     /// </summary>
     private object InitUI(object[] values)
     {
-        if (!BattleUIManager.Exist)
-        {
-            GameObject prefab = ioo.resourceManager.GetResource<GameObject>("BattleUI");
-            for (int i = 0; i < Layout.Length; i++)
-            {
-                prefab.transform.Find(Layout[i]);
-            }
-        }
         _uiManager.Reset();
         return null;
     }
-
-    /// <summary>
-    /// Where the widgets that BattleUIManager finds by name sit in the BattleUI prefab. Find on
-    /// the prefab leaves a prefab that has them as it is; a prefab without its art gets them.
-    /// </summary>
-    private static readonly string[] Layout =
-    {
-        "Camera/AnchorTopLeft/Girl1",
-        "Camera/AnchorTopLeft/Girl2",
-        "Camera/AnchorTopLeft/PAD",
-        "Camera/AnchorTopRight/PADpause",
-        "Camera/AnchorTopRight/CombooUnit",
-        "Camera/AnchorTopRight/CombooTens",
-        "Camera/AnchorTop/WaveBar/waveText",
-        "Camera/AnchorTop/TimeCountBar/countdownText",
-        "Camera/AnchorTop/Scoreband/scorenumber",
-        "Camera/AnchorTop/BossHPBar",
-        "Camera/AnchorTop/TextRollerInBattle/Grid/0",
-        "Camera/AnchorTop/TextRollerInBattle/Grid/1",
-        "Camera/AnchorTop/TextRollerInBattle/Grid/2",
-        "Camera/AnchorTop/tcount_60",
-        "Camera/AnchorTop/tcount_30",
-        "Camera/AnchorTop/tcount_10",
-        "Camera/AnchorCenter",
-        "Camera/AnchorBottom",
-        "Camera/AnchorBottomLeft/JoystickBg/MoveJoystick",
-        "Camera/AnchorBottomRight/Weapons/MainWeapon",
-        "Camera/AnchorBottomRight/Weapons/SubWeapon",
-        "Camera/AnchorBottomRight/Skill",
-        "Camera/AnchorBottomRight/Skill2",
-        "Camera/AnchorBottomRight/Employ",
-        "Camera/AnchorBottomRight/EmployCountTimer",
-        "Camera/AnchorBottomRight/Support",
-    };
 
     private object ShowUI(object[] values)
     {

@@ -27,11 +27,15 @@ namespace UnityEngine
             Attach(_transform);
             if (addToScene) EngineLoop.AddRoot(this);
         }
+        // Told of each placeholder prefab as it loads: the host gives one the children that code finds
+        // by bare name (GameObject.Find), as a start scene's objects.
+        public static event Action<GameObject> placeholderLoaded;
         internal static GameObject Placeholder(string name)
         {
             GameObject go = new GameObject(name, false);
             go._isAsset = true;
             go.isPlaceholder = true;
+            if (placeholderLoaded != null) placeholderLoaded(go);
             return go;
         }
 
