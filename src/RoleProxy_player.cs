@@ -23,6 +23,9 @@ public class RoleProxy_player : RoleProxy
 		addonControl = new AddonControl(this);
 		skillTimeManager = new SkillTimeManager_player(channel, combatant);
 		boostManager = new BoostManager();
+		// The girl's recovery from hits is her outfit's, as a monster's is its row's.
+		hitRecoverManager = new HitRecoverManager();
+		hitRecoverManager.Init(combatant.info.GetOutfitInfo(0).HitRecoverData);
 
 		// Preloaded combatants get no ground sign, as for enemies.
 		if (combatant.IsPreload)

@@ -57,7 +57,8 @@ public class BattleTests
         int harm = first.roleProxy.hurtControl.GetHarm(girl.info.GetWeaponInfo(0).localFileData.damageType, girl.info.GetWeaponInfo(0).Power, girl.combatantProperty, first.combatantProperty);
         UICamera.Press(GameObject.Find(Fire), true);
         while (first.roleProxy.hurtControl.life == life && Time.time < 60) EngineLoop.Tick(EngineLoop.FrameTime);
-        Assert.Equal(life - harm, first.roleProxy.hurtControl.life);
+        // Every unit has a base critical rate of 5: the hit is that harm or its critical.
+        Assert.Contains(life - first.roleProxy.hurtControl.life, new[] { harm, Mathf.RoundToInt((1 + girl.combatantProperty.HarmCritical) * harm) });
 
         Combatant second = WaitForMonster(20001);
         Assert.True(first.roleProxy.isDead);

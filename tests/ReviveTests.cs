@@ -12,10 +12,9 @@ public class ReviveTests
 {
     const string UI = "UI Root/Camera/uiLayer/";
     const string Revive = UI + "revivePanel/";
-    // Not yet: the drone's attack never reaches the girl, so she can't fall.
-    const string CannotFallYet = "The drone's bullet comes on its attack animation's Spine event (\"fire\"), which the placeholder skeleton never raises.";
 
-    // The girl is left to the drones (no fire) until she falls and the revive dialog opens.
+    // The girl is left to the drone (no fire): its script's two blows of 1000 fell her, and the
+    // revive dialog opens.
     static void FallInTheFirstStage()
     {
         FightResultTests.StartFirstStage();
@@ -25,7 +24,7 @@ public class ReviveTests
 
     // VIP 0 has no free revive: the dialog offers the paid one, which the 300 diamonds pay; the
     // server's reply stands the girl up again with full life and the battle goes on.
-    [Fact(Skip = CannotFallYet)]
+    [Fact]
     public void AFallenGirlIsOfferedARevivePaidWithDiamonds()
     {
         Play.LogIn();
@@ -41,7 +40,7 @@ public class ReviveTests
 
     // A player with 30 diamonds (the shared one with fewer, on a server stand-in of her own): the
     // paid revive is refused with the alert and the dialog stays; giving up shows the fail screen.
-    [Fact(Skip = CannotFallYet)]
+    [Fact]
     public void WithTooFewDiamondsTheReviveIsRefusedAndGivingUpShowsTheFailScreen()
     {
         int port = int.Parse(Environment.GetEnvironmentVariable("TEST_SERVER_PORT") ?? "18280") + 10;
