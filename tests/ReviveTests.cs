@@ -13,8 +13,8 @@ public class ReviveTests
     const string UI = "UI Root/Camera/uiLayer/";
     const string Revive = UI + "revivePanel/";
 
-    // The girl is left to the drone (no fire): its script's two blows of 1000 fell her, and the
-    // revive dialog opens.
+    // The girl is left to the drone (no fire): each of its shots (its skill's script) takes 300
+    // until she falls, and the revive dialog opens.
     static void FallInTheFirstStage()
     {
         FightResultTests.StartFirstStage();
@@ -32,7 +32,8 @@ public class ReviveTests
         Assert.Null(GameObject.Find(Revive + "lbl_free"));
         Assert.NotNull(GameObject.Find(Revive + "cost"));
         Play.Tap(Revive + "btn_ok");
-        EngineLoop.Run(1);
+        // The reply comes a frame later; the drone, still at her side, shoots again within its 2 s cooldown.
+        EngineLoop.Run(0.3f);
         Assert.Null(GameObject.Find(UI + "revivePanel"));
         Assert.Equal("[ffffff]1800[-]/1800", Play.Label("BattleUI(Clone)/Camera/AnchorTopLeft/Girl1/CharHPBar1/RedBar/TxtHP"));
         Assert.NotNull(GameObject.Find("BattleField/girl 1"));
