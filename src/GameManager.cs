@@ -155,6 +155,7 @@ public class GameManager : MonoBehaviour
             case ModuleConst.MODULE_ROOM: return new RoomModule(channel);
             case ModuleConst.MODULE_HOME: return new HomeModule(channel);
             case ModuleConst.MODULE_STRIKE: return new StrikeModule(channel);
+            case ModuleConst.MODULE_ACTIVITY: return new ActivityModule(channel);
             case ModuleConst.MODULE_READY_FIGHT: return new ReadyFightMoudle(channel);
             case ModuleConst.MODULE_CONTROLLERANIMATION: return new ControllerLoading(channel);
             case ModuleConst.MODULE_MAIL: return new MailModule(channel);

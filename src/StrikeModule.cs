@@ -57,6 +57,7 @@ public class StrikeModule : BaseModule
         // is set first.
         _uiChapterInfo.onOpenActivity = OpenActivity;
         _uiChapterInfo.SetChannel(channel);
+        _uiChapterInfo.ShowActivityBtn(true);
         InitData();
         // The furthest chapter is shown first.
         ShowChapter(_chapterList.Count - 1);

@@ -3,7 +3,6 @@ using Xunit;
 
 public class BattleTests
 {
-    const string UI = "UI Root/Camera/uiLayer/";
     const string Hud = "BattleUI(Clone)/Camera/";
     const string Fire = Hud + "AnchorBottomRight/Weapons/MainWeapon";
 
@@ -32,14 +31,7 @@ public class BattleTests
     /// </summary>
     internal static Combatant EnterFirstStage()
     {
-        Play.LogIn();
-        Play.Tap(UI + "ViewMain/btn_strike");
-        EngineLoop.Run(2);
-        UICamera.Click(GameObject.Find(UI + "StrikeLevelSelected_Test/moveBgContainer").transform.GetChild(0).Find("headerIcon").gameObject);
-        EngineLoop.Run(1);
-        Play.Tap(UI + "BriefReport/BtnLevels/0");
-        EngineLoop.Run(2);
-        Play.Tap(UI + "readyPanel/btn_goAttack");
+        FightResultTests.EnterFirstStage();
         return WaitForMonster(20000);
     }
 
