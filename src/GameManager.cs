@@ -504,15 +504,25 @@ public class GameManager : MonoBehaviour
 
     private object PauseGame(object[] values)
     {
+        return SetBattlePaused(true);
+    }
+
+    private object ResumeGame(object[] values)
+    {
+        return SetBattlePaused(false);
+    }
+
+    private object SetBattlePaused(bool paused)
+    {
         SpriteManager sprites = BattleSprites();
         if (sprites != null)
         {
-            sprites.IsPaused = true;
+            sprites.IsPaused = paused;
         }
         return null;
     }
 
-    // The result screen closes, won or lost: the battle's HUD, units and field go and the game is
+    // The result screen closes, won or lost: the battle's units, field and HUD go and the game is
     // in the hall again; the loading screen then brings the stage map ("turnto_hall_notify").
     private object ExitScene(object[] values)
     {
@@ -521,9 +531,9 @@ public class GameManager : MonoBehaviour
         {
             return null;
         }
-        channel.PostCommand(BattleUICommandConst.DESTROY_UI);
         sprites.DestroyHash();
-        // At once: the field's units are gone, so nothing of it may step again this frame.
+        // At once: the field's units are gone, so nothing of it may step again this frame; its
+        // OnDestroy takes the HUD away.
         DestroyImmediate(sprites.gameObject);
         channel.RegCommand("getStageType", GetStageType);
         return null;
@@ -540,15 +550,5 @@ public class GameManager : MonoBehaviour
     private object GetStageType(object[] values)
     {
         return "hall";
-    }
-
-    private object ResumeGame(object[] values)
-    {
-        SpriteManager sprites = BattleSprites();
-        if (sprites != null)
-        {
-            sprites.IsPaused = false;
-        }
-        return null;
     }
 }
