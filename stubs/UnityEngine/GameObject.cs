@@ -156,34 +156,21 @@ namespace UnityEngine
         // the prefab leaves empty.
         static bool AddsItself(System.Reflection.FieldInfo field)
         {
-            foreach (System.Reflection.MethodInfo m in field.DeclaringType.GetMethods(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.DeclaredOnly))
+            foreach (KeyValuePair<System.Reflection.MethodBase, byte[]> body in Bodies(field.DeclaringType))
             {
-                System.Reflection.MethodBody body = m.GetMethodBody();
-                byte[] il = body == null ? null : body.GetILAsByteArray();
-                if (il == null) continue;
+                byte[] il = body.Value;
                 for (int i = 0; i + 4 < il.Length; i++)
                 {
                     if (il[i] != 0x7B || BitConverter.ToInt32(il, i + 1) != field.MetadataToken) continue;
                     // field[index] (a short index load, then get_Item) reads an element: what an Add
                     // after it adds to is another list.
                     int k = i + 5 + (il[i + 5] == 0x11 || il[i + 5] == 0x0E || il[i + 5] == 0x1F ? 2 : 1);
-                    if (k + 4 < il.Length && il[k] == 0x6F)
-                    {
-                        try
-                        {
-                            if (m.Module.ResolveMethod(BitConverter.ToInt32(il, k + 1), field.DeclaringType.GetGenericArguments(), null).Name == "get_Item") continue;
-                        }
-                        catch (ArgumentException) { }
-                    }
+                    System.Reflection.MethodBase read = Called(body.Key, il, k);
+                    if (read != null && read.Name == "get_Item") continue;
                     for (int j = i + 5; j + 4 < il.Length && j < i + 30; j++)
                     {
-                        if (il[j] != 0x6F) continue;
-                        try
-                        {
-                            System.Reflection.MethodBase called = m.Module.ResolveMethod(BitConverter.ToInt32(il, j + 1), field.DeclaringType.GetGenericArguments(), null);
-                            if (called.Name == "Add" && called.DeclaringType == field.FieldType) return true;
-                        }
-                        catch (ArgumentException) { }
+                        System.Reflection.MethodBase called = Called(body.Key, il, j);
+                        if (called != null && called.Name == "Add" && called.DeclaringType == field.FieldType) return true;
                     }
                 }
             }
@@ -196,15 +183,27 @@ namespace UnityEngine
             List<Type> types = new List<Type> { field.DeclaringType };
             types.AddRange(field.DeclaringType.GetNestedTypes(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic));
             foreach (Type t in types)
-                foreach (System.Reflection.MethodBase m in t.GetMethods(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.DeclaredOnly))
-                {
-                    System.Reflection.MethodBody body = m.GetMethodBody();
-                    byte[] il = body == null ? null : body.GetILAsByteArray();
-                    if (il == null) continue;
-                    for (int i = 0; i + 4 < il.Length; i++)
-                        if (il[i] == 0x7D && BitConverter.ToInt32(il, i + 1) == field.MetadataToken) return true;
-                }
+                foreach (KeyValuePair<System.Reflection.MethodBase, byte[]> body in Bodies(t))
+                    for (int i = 0; i + 4 < body.Value.Length; i++)
+                        if (body.Value[i] == 0x7D && BitConverter.ToInt32(body.Value, i + 1) == field.MetadataToken) return true;
             return false;
+        }
+        // The IL of each method that the type itself declares.
+        static IEnumerable<KeyValuePair<System.Reflection.MethodBase, byte[]>> Bodies(Type type)
+        {
+            foreach (System.Reflection.MethodBase m in type.GetMethods(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.DeclaredOnly))
+            {
+                System.Reflection.MethodBody body = m.GetMethodBody();
+                byte[] il = body == null ? null : body.GetILAsByteArray();
+                if (il != null) yield return new KeyValuePair<System.Reflection.MethodBase, byte[]>(m, il);
+            }
+        }
+        // The method that a callvirt at that offset calls, or null when none is there.
+        static System.Reflection.MethodBase Called(System.Reflection.MethodBase m, byte[] il, int at)
+        {
+            if (at + 4 >= il.Length || il[at] != 0x6F) return null;
+            try { return m.Module.ResolveMethod(BitConverter.ToInt32(il, at + 1), m.DeclaringType.GetGenericArguments(), null); }
+            catch (ArgumentException) { return null; }
         }
         public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
         public Component GetComponent(string type)
