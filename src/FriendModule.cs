@@ -15,6 +15,9 @@ public class FriendModule : BaseModule
 
     public override void Init()
     {
+        // Like the other tabs, it clears the last tab's Live2D models and sets its background.
+        channel.PostCommand("removeAllLive2D");
+        channel.Notify("backGroundChanger", "bg_main");
         AddChild("FriendPanel", ViewLoadComplete, LayerType.LAYER_UI);
     }
 

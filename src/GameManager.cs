@@ -30,7 +30,7 @@ public class GameManager : MonoBehaviour
         channel.RegCommand("moduleAdd", ModuleAdd);
         channel.RegCommand("moduleRemove", ModuleRemove);
         channel.RegCommand("getSystemData", GetSystemData);
-        channel.RegCommand("getSystemDataList", GetSystemData);
+        channel.RegCommand("getSystemDataList", GetSystemDataList);
         channel.RegCommand("setUITexture", SetUITexture);
         channel.RegCommand("getOrLoadResource", GetOrLoadResource);
         channel.RegCommand("GetButtonIsOpen", GetButtonIsOpen);
@@ -214,10 +214,16 @@ public class GameManager : MonoBehaviour
         return null;
     }
 
-    // "getSystemData" takes a table number and an id; "getSystemDataList" only the table number.
+    // "getSystemData" takes a table number and an id; "getSystemDataList" answers the whole table
+    // whatever follows the table number (the friend view passes a trailing 0).
     private object GetSystemData(object[] values)
     {
         return ioo.fileDataManager.GetSystemData(Convert.ToInt32(values[0]), values.Length > 1 ? Convert.ToInt32(values[1]) : -1);
+    }
+
+    private object GetSystemDataList(object[] values)
+    {
+        return ioo.fileDataManager.GetSystemData(Convert.ToInt32(values[0]));
     }
 
     private object SetUITexture(object[] values)

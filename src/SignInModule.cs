@@ -73,6 +73,7 @@ public class SignInModule : BaseModule
     public override void Destroy()
     {
         channel.RemoveDataListener("countlist_notify", OnCountChange);
+        channel.Notify("closeModule");
         if (_uiSignIn != null)
         {
             Object.DestroyObject(_uiSignIn.gameObject);

@@ -41,6 +41,7 @@ public class UserInfoModule : BaseModule
 
     public override void Destroy()
     {
+        channel.Notify("closeModule");
         if (_uiUserInfo != null)
         {
             Object.DestroyObject(_uiUserInfo.gameObject);
