@@ -4,7 +4,8 @@ using UnityEngine;
 /// <summary>
 /// The daily quest score bar (Daypros) of the achievements window: the score that today's quests
 /// have earned, against the highest reward threshold of table 50 (each reward id is its score).
-/// Redrawn on "refresh_questbar". SetChannel must run before Start.
+/// Each row is a score box (box<id>) at its positionX; a box whose score is reached and not yet
+/// received sends get_questreward. Redrawn on "refresh_questbar". SetChannel must run before Start.
 /// </summary>
 public class DayquestMono : BaseMono {
 	private CommandChannel channel;
@@ -21,6 +22,13 @@ public class DayquestMono : BaseMono {
 
 		pro_dayquest = GetComponent<UIProgressBar>();
 		lbl_score = GetSelfChildComponent<UILabel>("lbl_score");
+		foreach (QuestrewardData item in _qrDatas.Values) {
+			GameObject box = GetSelfChild("box" + item.id);
+			box.transform.localPosition = new Vector3(item.positionX, box.transform.localPosition.y, 0f);
+			box.GetComponent<UISprite>().spriteName = item.icon;
+			GetUIData(box).data = item.id;
+			UIEventListener.Get(box).onClick = OnClickBox;
+		}
 
 		// The window posts its first "refresh_questbar" before this Start runs, so the bar draws
 		// itself once here.
@@ -37,10 +45,19 @@ public class DayquestMono : BaseMono {
 			if (item.id > maxScore) {
 				maxScore = item.id;
 			}
+			NGUITools.SetActive(GetChild(GetSelfChild("box" + item.id), "spr_got"), _achievement.rrList.Contains(item.id));
 		}
 		lbl_score.text = _achievement.qScore + "/" + maxScore;
 		pro_dayquest.value = maxScore > 0 ? Mathf.Min(1f, (float)_achievement.qScore / maxScore) : 0f;
 		return null;
+	}
+
+	private void OnClickBox(GameObject box) {
+		int score = (int)GetUIData(box).data;
+		if (_achievement.qScore >= score && !_achievement.rrList.Contains(score)) {
+			SoundManager.PlaySound(4132);
+			channel.Net.HTTP_GET_QUESTREWARD(score);
+		}
 	}
 
 	public void SetChannel(CommandChannel _channel) {

@@ -3,13 +3,15 @@ using RalriBex.ArmorGirl.Protocol;
 
 /// <summary>
 /// The friend-confirm module: MODULETYPE says which player it shows, the searched player
-/// (FriendInfo) or the player who assisted in the last battle.
+/// (FriendInfo) or the player who assisted in the last battle; its ok button asks that player to be
+/// a friend (add_newfriend).
 /// </summary>
 public class FriendConfirmModule : BaseModule
 {
     public static ShowFriendConfirmModuleType MODULETYPE;
 
     private GameObject _panel;
+    private ProtoUserFriend _player;
 
     public FriendConfirmModule(CommandChannel c) : base(c)
     {
@@ -24,19 +26,26 @@ public class FriendConfirmModule : BaseModule
     private void ViewLoadComplete(GameObject obj)
     {
         _panel = obj;
-        ProtoUserFriend player;
         if (MODULETYPE == ShowFriendConfirmModuleType.SEARCHFRIEND)
         {
-            player = FriendInfo.RRIENDINFO;
+            _player = FriendInfo.RRIENDINFO;
         }
         else
         {
             EmployBusinessObject employBusiness = channel.PostCommand("getBusiness", "employ") as EmployBusinessObject;
-            player = employBusiness.GetEmployById(employBusiness.currentEmployID);
+            _player = employBusiness.GetEmployById(employBusiness.currentEmployID);
         }
-        _panel.transform.Find("lbl_name").GetComponent<UILabel>().text = player.nickName;
-        _panel.transform.Find("lbl_rank").GetComponent<UILabel>().text = "Rank." + player.level;
+        _panel.transform.Find("lbl_name").GetComponent<UILabel>().text = _player.nickName;
+        _panel.transform.Find("lbl_rank").GetComponent<UILabel>().text = "Rank." + _player.level;
         UIEventListener.Get(_panel.transform.Find("btn_close").gameObject).onClick = OnClickClose;
+        UIEventListener.Get(_panel.transform.Find("btn_ok").gameObject).onClick = OnClickAdd;
+    }
+
+    private void OnClickAdd(GameObject btn)
+    {
+        SoundManager.PlaySound(4132);
+        channel.Net.HTTP_ADD_NEWFRIEND(_player.friendID);
+        channel.PostCommand("moduleRemove", ModuleConst.MODULE_FRIENDCONFIRM);
     }
 
     private void OnClickClose(GameObject btn)

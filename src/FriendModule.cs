@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// The friend tab: the friend panel (UIFriend) with the friends and the requests of the friend
-/// business object.
+/// business object, redrawn when a reply changes the friends (friendsNotify).
 /// </summary>
 public class FriendModule : BaseModule
 {
@@ -28,10 +28,18 @@ public class FriendModule : BaseModule
         _uiFriend.gameUserBusinessObject = channel.PostCommand("getBusiness", "user") as GameUserBusinessObject;
         _uiFriend.channel = channel;
         _uiFriend.InitView();
+        channel.AddDataListener("friendsNotify", OnFriendsChange);
+    }
+
+    private object OnFriendsChange(object[] values)
+    {
+        _uiFriend.RefreshList();
+        return null;
     }
 
     public override void Destroy()
     {
+        channel.RemoveDataListener("friendsNotify", OnFriendsChange);
         if (_uiFriend != null)
         {
             NGUITools.Destroy(_uiFriend.gameObject);

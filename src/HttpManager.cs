@@ -263,11 +263,35 @@ public class HttpManager : MonoBehaviour
         SendNetMsg(data);
     }
 
+    public void HTTP_ADD_NEWFRIEND(int friendID)
+    {
+        RequestDataPack data = new RequestDataPack();
+        data.op = "add_newfriend";
+        data.friendID = friendID;
+        SendNetMsg(data);
+    }
+
+    public void HTTP_APPLY_NEWFRIEND(int friendID)
+    {
+        RequestDataPack data = new RequestDataPack();
+        data.op = "apply_newfriend";
+        data.friendID = friendID;
+        SendNetMsg(data);
+    }
+
     public void HTTP_GET_ACHIEVEMENTAWARD(int typeID)
     {
         RequestDataPack data = new RequestDataPack();
         data.op = "get_achievementaward";
         data.typeID = typeID;
+        SendNetMsg(data);
+    }
+
+    public void HTTP_GET_QUESTREWARD(int questScore)
+    {
+        RequestDataPack data = new RequestDataPack();
+        data.op = "get_questreward";
+        data.questScore = questScore;
         SendNetMsg(data);
     }
 
@@ -519,6 +543,14 @@ public class HttpManager : MonoBehaviour
         SendNetMsg(data);
     }
 
+    public void HTTP_BUY_LIMITEDSTORES(int itemID)
+    {
+        RequestDataPack data = new RequestDataPack();
+        data.op = "buy_limitedstores";
+        data.itemID = itemID;
+        SendNetMsg(data);
+    }
+
     public void HTTP_USEBOX(int itemID, int count)
     {
         RequestDataPack data = new RequestDataPack();
@@ -547,6 +579,14 @@ public class HttpManager : MonoBehaviour
     {
         RequestDataPack data = new RequestDataPack();
         data.op = "get_integralstores";
+        SendNetMsg(data);
+    }
+
+    public void HTTP_BUY_INTEGRALSTORES(int itemID)
+    {
+        RequestDataPack data = new RequestDataPack();
+        data.op = "buy_integralstores";
+        data.itemID = itemID;
         SendNetMsg(data);
     }
 

@@ -4,8 +4,9 @@ using UnityEngine;
 
 /// <summary>
 /// The time-limited store panel: one cell per offer of the server's list, with the item, its
-/// price and how many of the offer's limit (Limitedstores table) remain. It redraws on the
-/// buy_limitedstores reply.
+/// price and how many of the offer's limit (Limitedstores table) remain. A tap on a cell that is
+/// not sold out buys it from the open store (TimeShopEnter: 1 limited, 2 integral); the panel
+/// redraws on the reply's buy_limitedstores.
 /// </summary>
 public class TimeShopMono : BaseMono
 {
@@ -49,8 +50,29 @@ public class TimeShopMono : BaseMono
             LimitedstoresData row = channel.PostCommand("getSystemData", 33, data.Id) as LimitedstoresData;
             GetChildComponent<UILabel>(cell, "lbl_remain").text = data.NumberRemaining + "/" + (row != null ? row.buyTimes : 0);
             NGUITools.SetActive(GetChild(cell, "spr_soldout"), data.IsSlotOut);
+            GetUIData(cell).data = data;
+            UIEventListener.Get(cell).onClick = OnBuy;
         }
         grid.GetComponent<UIGrid>().Reposition();
+    }
+
+    void OnBuy(GameObject cell)
+    {
+        ProtoLimitedStoresItem data = (ProtoLimitedStoresItem)GetUIData(cell).data;
+        if (data.IsSlotOut)
+        {
+            return;
+        }
+        SoundManager.PlaySound(4132);
+        GameUserBusinessObject user = channel.PostCommand("getBusiness", "user") as GameUserBusinessObject;
+        if (user.TimeShopEnter == 2)
+        {
+            channel.Net.HTTP_BUY_INTEGRALSTORES(data.Id);
+        }
+        else
+        {
+            channel.Net.HTTP_BUY_LIMITEDSTORES(data.Id);
+        }
     }
 
     object RefreshShop(object[] objs)

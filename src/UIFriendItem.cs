@@ -4,8 +4,9 @@ using RalriBex.ArmorGirl.Protocol;
 
 /// <summary>
 /// One row of the friend lists (FriendItem): the player's head, name and rank. panelType 0 is a
-/// friend, whose room (ShowFriendView) the row opens; 1 a request waiting for an answer; 2 a friend
-/// offered for battle, whose id the row passes to notifySelectBattleFriend.
+/// friend, whose room (ShowFriendView) the row opens; 1 a request waiting for an answer, which the
+/// row accepts (apply_newfriend); 2 a friend offered for battle, whose id the row passes to
+/// notifySelectBattleFriend.
 /// </summary>
 public class UIFriendItem : BaseMono
 {
@@ -43,6 +44,10 @@ public class UIFriendItem : BaseMono
                 friendPanel = friendPanel.parent;
             }
             mono.SetChannel(channel, friendPanel.gameObject);
+        }
+        else if (panelType == 1)
+        {
+            channel.Net.HTTP_APPLY_NEWFRIEND(protoUserFriend.friendID);
         }
         else if (panelType == 2)
         {

@@ -1,3 +1,4 @@
+using RalriBex.ArmorGirl.Protocol;
 using UnityEngine;
 using Xunit;
 
@@ -28,4 +29,28 @@ public class AchieveTests
         }
         Assert.Equal("10/10", rows.GetChild(0).Find("lbl_ratelab").GetComponent<UILabel>().text);
     }
+
+    [Fact]
+    public void AScoreBoxIsClaimedOnlyOnceItsScoreIsReached()
+    {
+        Play.LogIn();
+        Play.Tap("UI Root/Camera/uiLayer/MainMenuLeft/uigrid/awardBtn");
+        EngineLoop.Run(1);
+        GameUserBusinessObject user = (GameUserBusinessObject)ioo.gameManager.channel.PostCommand("getBusiness", "user");
+        string bar = Panel + "/dayrequest/Daypros/";
+        Play.Tap(bar + "box50");
+        Assert.Equal("get_user_achievements", user.cacheRequestData.op);
+        // The day's quests reach 60 points: the 50 box can be claimed, the 100 box not yet.
+        AchievementBusinessObject achievement = (AchievementBusinessObject)ioo.gameManager.channel.PostCommand("getBusiness", "achievement");
+        achievement.RefreshQuestsObject(new ProtoUserQuests { Scores = 60 });
+        Play.Tap(bar + "box100");
+        Assert.Equal("get_user_achievements", user.cacheRequestData.op);
+        Play.Tap(bar + "box50");
+        EngineLoop.Run(1);
+        Assert.Equal("get_questreward", user.cacheRequestData.op);
+        Assert.Equal(50, user.cacheRequestData.questScore);
+        Assert.NotNull(GameObject.Find(bar + "box50/spr_got"));
+        Assert.Null(GameObject.Find(bar + "box100/spr_got"));
+    }
 }
+

@@ -17,6 +17,9 @@ public class HomeGirlTests
         Play.Tap(Main + "btnUserInfo");
         EngineLoop.Run(1);
         Assert.Null(GameObject.Find(Live2D + "broadcaster(Clone)"));
+        Play.Tap("UI Root/Camera/uiLayer/UserInfo/btnClose");
+        EngineLoop.Run(1);
+        Assert.NotNull(GameObject.Find(Live2D + "broadcaster(Clone)"));
 
         // The frame ignores tab taps closer than 400 ms of wall-clock time.
         Thread.Sleep(450);

@@ -17,4 +17,25 @@ public class TimeShopTests
         Assert.Equal("0/2", Play.Label(Grid + "/item2/lbl_remain"));
         Assert.NotNull(GameObject.Find(Grid + "/item2/spr_soldout"));
     }
+
+    [Fact]
+    public void ACellBuysFromTheOpenStoreAndASoldOutCellDoesNot()
+    {
+        Play.LogIn();
+        Play.Tap("UI Root/Camera/uiLayer/MainMenuLeft/btn_timeShop");
+        EngineLoop.Run(1);
+        GameUserBusinessObject user = (GameUserBusinessObject)ioo.gameManager.channel.PostCommand("getBusiness", "user");
+        Play.Tap(Grid + "/item2");
+        EngineLoop.Run(1);
+        Assert.Equal("get_limitedstores", user.cacheRequestData.op);
+        Play.Tap(Grid + "/item1");
+        EngineLoop.Run(1);
+        Assert.Equal("buy_limitedstores", user.cacheRequestData.op);
+        Assert.Equal(1, user.cacheRequestData.itemID);
+        Assert.Equal("2/5", Play.Label(Grid + "/item1/lbl_remain"));
+        // Entered from the event's score shop, the same cell buys from the integral store.
+        user.TimeShopEnter = 2;
+        Play.Tap(Grid + "/item1");
+        Assert.Equal("buy_integralstores", user.cacheRequestData.op);
+    }
 }
