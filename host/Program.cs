@@ -10,7 +10,7 @@ using UnityEngine;
 /// </summary>
 public static class Program
 {
-	const string Usage = "commands: tap PATH | press PATH | release PATH | type PATH TEXT | wait SECONDS | screen | quit";
+	const string Usage = "commands: tap PATH | press PATH | release PATH | drag PATH TARGETPATH | type PATH TEXT | wait SECONDS | screen | quit";
 
 	static void Main()
 	{
@@ -41,6 +41,8 @@ public static class Program
 		BuildScene();
 		GameObject.placeholderLoaded -= LayOut;
 		GameObject.placeholderLoaded += LayOut;
+		GameObject.placeholderLoaded -= LayOutRoom;
+		GameObject.placeholderLoaded += LayOutRoom;
 		new GameObject("GameManager").AddComponent<GameManager>();
 	}
 
@@ -80,6 +82,18 @@ public static class Program
 	{
 		if (prefab.name != "BattleUI") return;
 		foreach (string path in BattleUILayout) prefab.transform.Find(path);
+	}
+
+	// What the room's prefabs hold: a present's icon follows the drag (NGUI's UIDragObject), and the
+	// girl, where a present is let go, stands above the present list.
+	static void LayOutRoom(GameObject prefab)
+	{
+		if (prefab.name == "GiftItem")
+		{
+			Transform icon = prefab.transform.Find("GiftSprite");
+			icon.gameObject.AddComponent<UIDragObject>().target = icon;
+		}
+		else if (prefab.name == "RoomView") prefab.transform.Find("GirlArea").localPosition = new Vector3(0f, 300f, 0f);
 	}
 
 	// The repo root: the first folder up from the program or the current directory that holds src/StreamingAssets.
@@ -139,6 +153,7 @@ public static class Program
 			if (command == "tap") { UICamera.Click(go); EngineLoop.Tick(EngineLoop.FrameTime); }
 			else UICamera.Press(go, command == "press");
 		}
+		else if (command == "drag" && arg.Length > 0) Drag(arg);
 		else if (command == "type" && arg.Length > 0)
 		{
 			// The path may hold spaces: the shortest leading part that names an object is the path, the rest
@@ -157,6 +172,28 @@ public static class Program
 			Console.WriteLine("no object " + arg);
 		}
 		else Console.WriteLine(Usage);
+	}
+
+	// drag PATH TARGETPATH: the target path starts at the first space after which the line goes on
+	// with the name of a scene root (paths may hold spaces).
+	static void Drag(string arg)
+	{
+		for (int i = arg.IndexOf(' '); i >= 0; i = arg.IndexOf(' ', i + 1))
+		{
+			string rest = arg.Substring(i + 1);
+			foreach (UnityEngine.Object o in UnityEngine.Object.FindObjectsOfType(typeof(Transform)))
+			{
+				Transform t = (Transform)o;
+				if (t.parent != null || (rest != t.name && !rest.StartsWith(t.name + "/"))) continue;
+				GameObject go = Target(arg.Substring(0, i));
+				GameObject target = Target(rest);
+				if (go == null || target == null) return;
+				UICamera.Drag(go, target);
+				EngineLoop.Tick(EngineLoop.FrameTime);
+				return;
+			}
+		}
+		Console.WriteLine(Usage);
 	}
 
 	static GameObject Target(string path)

@@ -39,6 +39,21 @@ public class UICamera : MonoBehaviour
 		Notify(go, "OnClick", null);
 	}
 
+	// A finger that presses go, carries it onto target and lets go there, as NGUI tells it: go gets
+	// OnPress, OnDragStart, OnDrag (by the way from go to target), OnDragEnd and the release; target
+	// gets OnDrop.
+	public static void Drag(GameObject go, GameObject target)
+	{
+		if (go == null || target == null) return;
+		Press(go, true);
+		Notify(go, "OnDragStart", null);
+		Vector3 way = target.transform.position - go.transform.position;
+		Notify(go, "OnDrag", new Vector2(way.x, way.y));
+		Notify(go, "OnDragEnd", null);
+		Press(go, false);
+		Notify(target, "OnDrop", go);
+	}
+
 	public static bool IsPressed(GameObject go)
 	{
 		return go != null && mPressed.Contains(go);
@@ -160,6 +175,12 @@ public class UIInput : MonoBehaviour
 public class UIDragObject : MonoBehaviour
 {
 	public Transform target;
+
+	// Moves the target with the touch (screen and world units are one here).
+	void OnDrag(Vector2 delta)
+	{
+		if (target != null) target.position += new Vector3(delta.x, delta.y, 0f);
+	}
 }
 
 public class UIDragScrollView : MonoBehaviour
