@@ -363,6 +363,15 @@ public class HttpManager : MonoBehaviour
         SendNetMsg(data);
     }
 
+    public void HTTP_USE_GIRL_PRESENT(int girlID, int itemID)
+    {
+        RequestDataPack data = new RequestDataPack();
+        data.op = "use_girl_present";
+        data.girlID = girlID;
+        data.itemID = itemID;
+        SendNetMsg(data);
+    }
+
     public void HTTP_BUY_TRAINCARD()
     {
         RequestDataPack data = new RequestDataPack();

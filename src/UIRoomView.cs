@@ -6,8 +6,9 @@ using RalriBex.ArmorGirl.Protocol;
 /// <summary>
 /// View of a girl's room (RoomView): her name and affection, and the buttons to the duty picker,
 /// the closet (ClosetPanel with her ClothItems), the affection panel (LikeAbilityPanel) and back
-/// to the rooms. The girl is the one of the selected room (index 0 = girl 1). RoomModule hands it
-/// the business objects, the tables and the duty and award callbacks.
+/// to the rooms, and her presents: one dragged onto her is given. The girl is the one of the selected
+/// room (index 0 = girl 1). RoomModule hands it the business objects, the tables and the duty and
+/// award callbacks.
 /// </summary>
 public class UIRoomView : BaseMono
 {
@@ -17,6 +18,8 @@ public class UIRoomView : BaseMono
     public GameObject LikeAbilityBtn;
     public UILabel GirlName;
     public UIRoomProgressBar LikeProgressBar;
+    public GameObject GiftGrid;
+    public BoxCollider GirlArea;
 
     public CommandChannel channel;
     public GirlBusinessObject girlBusinessObject;
@@ -34,6 +37,10 @@ public class UIRoomView : BaseMono
 
     private int _girlID;
     private ClosetMono _closet;
+    private GameObject _heart;
+
+    // Presents are the items of type 6: the bag leaves them out of its list, the room offers them.
+    const int PRESENT = 6;
 
     void Start()
     {
@@ -41,15 +48,8 @@ public class UIRoomView : BaseMono
         ProtoUserGirl girl = girlBusinessObject.GetGirlById(_girlID);
 
         GirlName.text = roleDatas[_girlID].name;
-        // Affection rows are keyed level + (girl - 1) * 100, as in the affection panel.
-        LikeabilityData likeabilityData = likeabilityDatas[girl.favorLevel + (_girlID - 1) * 100];
-        RoomProgressBarInfo info = new RoomProgressBarInfo();
-        info.iconName = likeabilityData.iconID;
-        info.levelTxt = likeabilityData.name;
-        info.totalValue = likeabilityData.needexp;
-        info.currentValue = girl.favorExperience;
-        LikeProgressBar.roomProgressBarInfo = info;
-        LikeProgressBar.Init();
+        ShowLike();
+        CreateGiftItems();
 
         // As the duty picker puts her back: the third girl's model is drawn smaller.
         channel.PostCommand("createLive2D", _girlID, 0.05, _girlID == 3 ? 0.08f : 0.11f, girlBusinessObject.GetCurrentClothById(_girlID));
@@ -62,11 +62,87 @@ public class UIRoomView : BaseMono
 
         channel.AddDataListener("create_cloth_items", CreateClothItems);
         channel.AddDataListener("close_closet", CloseCloset);
+        channel.AddDataListener("usePresentNotify", UsePresentNotify);
 
         UIEventListener.Get(RoomBackBtn).onClick = OnClickRoomBackBtn;
         UIEventListener.Get(DutyBtn).onClick = OnClickDutyBtn;
         UIEventListener.Get(ClosetBtn).onClick = OnClickClosetBtn;
         UIEventListener.Get(LikeAbilityBtn).onClick = OnClickLikeAbilityBtn;
+    }
+
+    void ShowLike()
+    {
+        ProtoUserGirl girl = girlBusinessObject.GetGirlById(_girlID);
+        // Affection rows are keyed level + (girl - 1) * 100, as in the affection panel.
+        LikeabilityData likeabilityData = likeabilityDatas[girl.favorLevel + (_girlID - 1) * 100];
+        RoomProgressBarInfo info = new RoomProgressBarInfo();
+        info.iconName = likeabilityData.iconID;
+        info.levelTxt = likeabilityData.name;
+        info.totalValue = likeabilityData.needexp;
+        info.currentValue = girl.favorExperience;
+        LikeProgressBar.roomProgressBarInfo = info;
+        LikeProgressBar.Init();
+    }
+
+    /// <summary>
+    /// One GiftItem per present that the player has at least one of, in the item table's order.
+    /// </summary>
+    void CreateGiftItems()
+    {
+        while (GiftGrid.transform.childCount > 0)
+        {
+            NGUITools.Destroy(GiftGrid.transform.GetChild(0));
+        }
+        foreach (ItemData itemData in itemDatas.Values)
+        {
+            ProtoUserItem userItem = itemBusinessObject.GetItemByID(itemData.id);
+            if (itemData.type != PRESENT || userItem == null || userItem.stackNum <= 0)
+            {
+                continue;
+            }
+            // No row of the item, role or likeability tables names the presents a girl likes, so
+            // isLike stays false.
+            GiftItemInfo info = new GiftItemInfo();
+            info.itemInfo = ItemInfo.GetItemInfo(channel, itemData.id);
+            info.itemCount = userItem.stackNum;
+            UIGiftItem giftItem = AddChild(GiftGrid, "GiftItem").GetComponent<UIGiftItem>();
+            giftItem.giftItemInfo = info;
+            giftItem.itemDragEndFun = OnGiftDragEnd;
+            giftItem.Init();
+        }
+        GiftGrid.GetComponent<UIGrid>().Reposition();
+    }
+
+    /// <summary>
+    /// A present let go over the girl is given to her; either way it goes back into the list.
+    /// </summary>
+    void OnGiftDragEnd(GiftItemInfo info, Vector3 pos)
+    {
+        Bounds girlBounds = GirlArea.bounds;
+        pos.z = girlBounds.center.z;
+        CreateGiftItems();
+        if (girlBounds.Contains(pos))
+        {
+            channel.Net.HTTP_USE_GIRL_PRESENT(_girlID, info.itemInfo.ID);
+        }
+    }
+
+    /// <summary>
+    /// The use_girl_present reply is in: her affection and the presents' counts as it says, and the
+    /// hearts over her.
+    /// </summary>
+    object UsePresentNotify(object[] values)
+    {
+        ShowLike();
+        CreateGiftItems();
+        if (_heart == null)
+        {
+            _heart = AddChild(GirlArea.gameObject, "HONGXIN");
+        }
+        // The effect plays each time it is shown.
+        NGUITools.SetActive(_heart, false);
+        NGUITools.SetActive(_heart, true);
+        return null;
     }
 
     /// <summary>
@@ -140,5 +216,6 @@ public class UIRoomView : BaseMono
     {
         channel.RemoveDataListener("create_cloth_items", CreateClothItems);
         channel.RemoveDataListener("close_closet", CloseCloset);
+        channel.RemoveDataListener("usePresentNotify", UsePresentNotify);
     }
 }

@@ -50,6 +50,32 @@ public class GirlRoomTests
     }
 
     [Fact]
+    public void APresentDraggedOntoTheGirlIsGivenAndTheReplySetsHerAffectionAndItsCount()
+    {
+        Play.LogIn();
+        Play.Tap("UI Root/Camera/uiLayer/ViewMain/btn_armgrils");
+        EngineLoop.Run(2);
+        Play.Tap(Girls + "EnterRoomButtons/0");
+        EngineLoop.Run(2);
+        // state.json's bag: 3 roses, 5 chocolate boxes and no music box, which is not offered.
+        Transform gifts = GameObject.Find(Room + "GiftGrid").transform;
+        Assert.Equal(2, gifts.childCount);
+        Assert.Equal("Rose Bouquet", gifts.GetChild(0).Find("ItemName").GetComponent<UILabel>().text);
+        Assert.Equal("X3", gifts.GetChild(0).Find("ItemCount").GetComponent<UILabel>().text);
+        Assert.Equal("X5", gifts.GetChild(1).Find("ItemCount").GetComponent<UILabel>().text);
+
+        // Let go beside her, the roses go back unsent; onto her, the use_girl_present reply gives
+        // her 50 affection and leaves 2 roses.
+        UICamera.Drag(GameObject.Find(Room + "GiftGrid/GiftItem/GiftSprite"), GameObject.Find(Room + "DutyBtn"));
+        EngineLoop.Run(1);
+        Assert.Equal("20/100", Play.Label(Room + "LikeProgressBar/TxtProgress"));
+        UICamera.Drag(GameObject.Find(Room + "GiftGrid/GiftItem/GiftSprite"), GameObject.Find(Room + "GirlArea"));
+        EngineLoop.Run(1);
+        Assert.Equal("50/100", Play.Label(Room + "LikeProgressBar/TxtProgress"));
+        Assert.Equal("X2", Play.Label(Room + "GiftGrid/GiftItem/ItemCount"));
+    }
+
+    [Fact]
     public void ASpeedUpDearerThanTheCrystalsIsRefusedAndSendsNothing()
     {
         PutTheFirstGirlOnDuty();
