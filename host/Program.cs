@@ -76,10 +76,48 @@ public static class Program
 		"Camera/AnchorBottomRight/Support",
 	};
 
+	// The pause panel: its goal labels sit each in a row of its own, which PauseMono hides for a goal
+	// the stage lacks.
+	static readonly string[] PauseLayout =
+	{
+		"btn_quite", "btn_goon", "btn_opchange1", "btn_opchange2", "btn_opchange3", "BtnLabel",
+		"BtnSelect", "BtnSelect2", "BtnSelect3", "btn_shakeclick",
+		"task_1/lbl_task_1", "task_2/lbl_task_2", "task_3/lbl_task_3", "task_4/lbl_task_4",
+	};
+
+	// The story panel: the big dialogue (its mask steps it, its skip ends it) and the small one, both
+	// hidden until a story shows one.
+	static readonly string[] ChatLayout =
+	{
+		"chatBig/bg", "chatBig/mask", "chatBig/btn_skip", "chatBig/lbl_name", "chatBig/lbl_dialogue",
+		"chatBig/ch1image", "chatBig/ch2image", "chatBig/ch3image", "chatBig/ch4image",
+		"chatBig/ch1face", "chatBig/ch2face", "chatBig/ch3face", "chatBig/ch4face",
+		"chatSmall/smallchatmask", "chatSmall/img_head", "chatSmall/lbl_name2", "chatSmall/lbl_dialogue2",
+	};
+
 	static void LayOut(GameObject prefab)
 	{
+		// The union donation panel: one tier under donategrid for each pair of Sysconf rows 40.. (two).
+		if (prefab.name == "UnionDonatePanel") { prefab.transform.Find("donategrid/0"); prefab.transform.Find("donategrid/1"); }
+		else if (prefab.name == "pausePanel") LayOutWhole(prefab, PauseLayout);
+		else if (prefab.name == "ChatPanel")
+		{
+			LayOutWhole(prefab, ChatLayout);
+			prefab.transform.Find("chatBig").gameObject.SetActive(false);
+			prefab.transform.Find("chatSmall").gameObject.SetActive(false);
+		}
 		if (prefab.name != "BattleUI") return;
 		foreach (string path in BattleUILayout) prefab.transform.Find(path);
+		// The text roller's lines carry their typewriters, which TextRoller restarts for each line.
+		for (int i = 0; i < 3; i++) prefab.transform.Find("Camera/AnchorTop/TextRollerInBattle/Grid/" + i).gameObject.AddComponent<TypewriterEffect>();
+	}
+
+	// A prefab whose every child the host gives: it makes no more (BaseMono.GetChild then finds the
+	// nested ones deeper down); its children stay placeholders.
+	static void LayOutWhole(GameObject prefab, string[] layout)
+	{
+		foreach (string path in layout) prefab.transform.Find(path);
+		prefab.isPlaceholder = false;
 	}
 
 	// The repo root: the first folder up from the program or the current directory that holds src/StreamingAssets.
@@ -146,7 +184,7 @@ public static class Program
 			for (int i = arg.IndexOf(' '); ; i = arg.IndexOf(' ', i + 1))
 			{
 				if (i < 0) i = arg.Length;
-				GameObject go = GameObject.Find(arg.Substring(0, i));
+				GameObject go = Walk(arg.Substring(0, i));
 				if (go != null)
 				{
 					go.GetComponent<UIInput>().value = i < arg.Length ? arg.Substring(i + 1) : "";
@@ -161,9 +199,48 @@ public static class Program
 
 	static GameObject Target(string path)
 	{
-		GameObject go = GameObject.Find(path);
+		GameObject go = Walk(path);
 		if (go == null) Console.WriteLine("no object " + path);
 		return go;
+	}
+
+	// The active object at that path, or null. Each step is a name, or name[i] for the i-th (from 0)
+	// of the active siblings of that name, as `screen` shows them. Only objects that are there: a
+	// wrong path under a placeholder names nothing (GameObject.Find would make the child).
+	static GameObject Walk(string path)
+	{
+		Transform cur = null;
+		foreach (string step in path.TrimStart('/').Split('/'))
+		{
+			string name = step;
+			int index = 0, b = step.LastIndexOf('[');
+			if (b > 0 && step.EndsWith("]") && int.TryParse(step.Substring(b + 1, step.Length - b - 2), out index)) name = step.Substring(0, b);
+			Transform next = null;
+			foreach (Transform c in Children(cur))
+				if (c.gameObject.activeSelf && c.name == name && index-- == 0) { next = c; break; }
+			if (next == null) return null;
+			cur = next;
+		}
+		return cur.gameObject.activeInHierarchy ? cur.gameObject : null;
+	}
+
+	// The children of t; of null, the scene's roots.
+	static System.Collections.IEnumerable Children(Transform t)
+	{
+		if (t != null) return t;
+		System.Collections.Generic.List<Transform> roots = new System.Collections.Generic.List<Transform>();
+		foreach (UnityEngine.Object o in UnityEngine.Object.FindObjectsOfType(typeof(Transform)))
+			if (((Transform)o).parent == null) roots.Add((Transform)o);
+		return roots;
+	}
+
+	// A child's step in a path: its name, and [i] where active siblings share the name.
+	static string Step(Transform parent, Transform child)
+	{
+		int index = 0, count = 0;
+		foreach (Transform c in parent)
+			if (c.gameObject.activeSelf && c.name == child.name) { if (c == child) index = count; count++; }
+		return count > 1 ? child.name + "[" + index + "]" : child.name;
 	}
 
 	static void Print(Transform t, string path)
@@ -178,7 +255,7 @@ public static class Program
 		UITexture texture = One(t.GetComponents<UITexture>());
 		if (texture != null && texture.mainTexture != null && !string.IsNullOrEmpty(texture.mainTexture.name)) sb.Append(" [texture:").Append(texture.mainTexture.name).Append(']');
 		Console.WriteLine(sb.ToString());
-		for (int i = 0; i < t.childCount; i++) Print(t.GetChild(i), path + "/" + t.GetChild(i).name);
+		for (int i = 0; i < t.childCount; i++) Print(t.GetChild(i), path + "/" + Step(t, t.GetChild(i)));
 	}
 
 	static T One<T>(T[] components) where T : Component

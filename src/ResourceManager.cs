@@ -748,9 +748,7 @@ public class ResourceManager : MonoBehaviour {
 
         string path = GetBundle.GetFilePath(data.path);
 
-        byte[] bytes = System.IO.File.ReadAllBytes(path);
-
-        AssetBundle ab = AssetBundle.CreateFromMemoryImmediate(bytes);
+        AssetBundle ab = new WWW("file://" + path).assetBundle;
 
 		if (GameState.showLoadLog) 
 		{

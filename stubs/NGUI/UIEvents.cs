@@ -24,9 +24,16 @@ public class UICamera : MonoBehaviour
 		currentTouch = prev;
 	}
 
+	// NGUI's raycast passes over an object whose collider is disabled: a touch on it reaches nothing.
+	static bool Untouchable(GameObject go)
+	{
+		foreach (Collider c in go.GetComponents<Collider>()) if (!c.enabled) return true;
+		return false;
+	}
+
 	public static void Press(GameObject go, bool pressed)
 	{
-		if (go == null) return;
+		if (go == null || (pressed && Untouchable(go))) return;
 		if (pressed) { if (!mPressed.Contains(go)) mPressed.Add(go); }
 		else mPressed.Remove(go);
 		Notify(go, "OnPress", pressed);
@@ -34,6 +41,7 @@ public class UICamera : MonoBehaviour
 
 	public static void Click(GameObject go)
 	{
+		if (go == null || Untouchable(go)) return;
 		Press(go, true);
 		Press(go, false);
 		Notify(go, "OnClick", null);

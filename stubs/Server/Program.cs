@@ -89,7 +89,7 @@ namespace GameServer
 				JsonObject pack = _schema.Decode("RequestDataPack", request.ToArray());
 				string op = (string)pack["op"] ?? "";
 				string session = (string)pack["sessionId"] ?? "";
-				Console.WriteLine("POST op=" + op + " session=" + session);
+				Console.WriteLine("POST " + path + " op=" + op + " session=" + session);
 				body = Reply(op);
 				context.Response.ContentType = "application/octet-stream";
 			}
@@ -104,15 +104,19 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// One entry, the state's "server" object with this machine's game URL and chat address.
+		/// The state's "server" object, or each of its "server" list, with this machine's chat address
+		/// and a game URL that names the server's Id (/s<Id>/), so the log shows which one is played.
 		/// </summary>
 		static JsonObject ServerList()
 		{
-			JsonObject server = _state["server"].DeepClone().AsObject();
-			server["URL"] = "http://127.0.0.1:" + _port + "/";
-			server["ChatHost"] = "127.0.0.1";
-			server["ChatPort"] = _port + 1;
-			return new JsonObject { ["Data"] = new JsonArray(server) };
+			JsonArray servers = _state["server"] is JsonArray list ? list.DeepClone().AsArray() : new JsonArray(_state["server"].DeepClone());
+			foreach (JsonNode server in servers)
+			{
+				server["URL"] = "http://127.0.0.1:" + _port + "/s" + server["Id"] + "/";
+				server["ChatHost"] = "127.0.0.1";
+				server["ChatPort"] = _port + 1;
+			}
+			return new JsonObject { ["Data"] = servers };
 		}
 
 		/// <summary>

@@ -96,8 +96,9 @@ namespace UnityEngine
         {
             foreach (Component c in _components)
                 if (!c._destroyed && type.IsInstanceOfType(c)) return c;
-            // Not an event listener: NGUI code adds that itself (UIEventListener.Get), no prefab has one.
-            if (isPlaceholder && !_destroyed && !type.IsAbstract && !type.IsInterface && typeof(Component).IsAssignableFrom(type) && type != typeof(global::UIEventListener))
+            // Not an event listener or a typewriter: NGUI code adds those itself (UIEventListener.Get,
+            // AddComponent<TypewriterEffect> when GetComponent finds none, hooking its end there).
+            if (isPlaceholder && !_destroyed && !type.IsAbstract && !type.IsInterface && typeof(Component).IsAssignableFrom(type) && type != typeof(global::UIEventListener) && type != typeof(global::TypewriterEffect))
             {
                 // The component the unwritten prefab has: its public object fields are set, as the
                 // prefab would set them, to the prefab's children of the same names.
