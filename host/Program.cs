@@ -180,7 +180,7 @@ public static class Program
 		else if (command == "type" && arg.Length > 0)
 		{
 			// The path may hold spaces: the shortest leading part that names an object is the path, the rest
-			// the text (a longer part would name a child that a placeholder makes when asked for).
+			// the text.
 			for (int i = arg.IndexOf(' '); ; i = arg.IndexOf(' ', i + 1))
 			{
 				if (i < 0) i = arg.Length;
@@ -209,6 +209,8 @@ public static class Program
 	// wrong path under a placeholder names nothing (GameObject.Find would make the child).
 	static GameObject Walk(string path)
 	{
+		// A bare name: the first active object of that name anywhere (GameObject.Find makes none).
+		if (path.IndexOf('/') < 0) return GameObject.Find(path);
 		Transform cur = null;
 		foreach (string step in path.TrimStart('/').Split('/'))
 		{

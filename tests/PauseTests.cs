@@ -17,12 +17,10 @@ public class PauseTests
         EngineLoop.Run(1);
     }
 
-    // The pause panel's button. The panel's stand-in holds its goal labels directly, so PauseMono,
-    // hiding the rows of the goals a stage lacks (the labels' parents), hides the panel itself:
-    // the button is found under the hidden panel.
+    // The pause panel's button: shown, though PauseMono hides the rows of the goals a stage lacks.
     static GameObject PauseButton(string name)
     {
-        return GameObject.Find("UI Root/Camera/uiLayer").transform.Find("pausePanel/" + name).gameObject;
+        return GameObject.Find(UI + "pausePanel/" + name);
     }
 
     [Fact]

@@ -17,9 +17,12 @@ public class StoryTests
     {
         FightResultTests.EnterFirstStage();
         Assert.NotNull(GameObject.Find(Chat + "chatBig"));
-        Assert.Equal("Commander", Play.Label(Chat + "lbl_name"));
-        Assert.Equal("Drones hold the road out of the city. Nobody gets through until they are gone.", Play.Label(Chat + "lbl_dialogue"));
-        Play.Tap(Chat + "btn_skip");
+        Assert.Equal("Commander", Play.Label(Chat + "chatBig/lbl_name"));
+        Assert.Equal("Drones hold the road out of the city. Nobody gets through until they are gone.", Play.Label(Chat + "chatBig/lbl_dialogue"));
+        // A tap on the mask steps to the next line once the line is typed; after the last it ends.
+        Play.Tap(Chat + "chatBig/mask");
+        Assert.Equal("Then I clear the road. Stay behind me.", Play.Label(Chat + "chatBig/lbl_dialogue"));
+        Play.Tap(Chat + "chatBig/mask");
         Assert.Null(GameObject.Find(Chat + "chatBig"));
 
         UICamera.Press(GameObject.Find("MainWeapon"), true);
@@ -33,13 +36,13 @@ public class StoryTests
         Play.Tap(UI + "ViewMain/btn_main");
         EngineLoop.Run(2);
         Assert.NotNull(GameObject.Find(Chat + "chatBig"));
-        Assert.Equal("The road is open again. Good work out there.", Play.Label(Chat + "lbl_dialogue"));
-        Play.Tap(Chat + "btn_skip");
+        Assert.Equal("The road is open again. Good work out there.", Play.Label(Chat + "chatBig/lbl_dialogue"));
+        Play.Tap(Chat + "chatBig/btn_skip");
         EngineLoop.Run(1);
         // The award (500 coins), then the next task's story.
         Assert.Equal("12500", Play.Label(UI + "ViewMain/labCoin"));
-        Assert.Equal("Next, the old factory. Something is still running in there.", Play.Label(Chat + "lbl_dialogue"));
-        Play.Tap(Chat + "btn_skip");
+        Assert.Equal("Next, the old factory. Something is still running in there.", Play.Label(Chat + "chatBig/lbl_dialogue"));
+        Play.Tap(Chat + "chatBig/btn_skip");
         EngineLoop.Run(1);
         ProtoUserTask task = ioo.GetBusiness<TaskBusinessObject>("task").GetMainTask();
         Assert.Equal(3, task.taskID);

@@ -30,12 +30,11 @@ public class UnionTests
         }
         Assert.Equal("1200/3000", Play.Label(Union + "/lbl_unionexp"));
 
-        // The donation tiers are children of the donate panel's prefab, which is not here: the
-        // request a tier sends goes through the game's channel.
         Play.Tap(Union + "/btn_donateorallow");
         EngineLoop.Run(1);
         Assert.Equal("1/1", Play.Label(Union + "/UnionDonatePanel/lbl_doantechange"));
-        channel.Net.HTTP_DONATE(1);
+        Assert.Equal("1000", Play.Label(Union + "/UnionDonatePanel/donategrid/0/lbl_paydonum"));
+        Play.Tap(Union + "/UnionDonatePanel/donategrid/0");
         EngineLoop.Run(1);
         Assert.Equal("1210/3000", Play.Label(Union + "/lbl_unionexp"));
         Assert.Equal("50", Play.Label(Union + "/lbl_todayblisk"));
