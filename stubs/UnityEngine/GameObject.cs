@@ -96,7 +96,7 @@ namespace UnityEngine
         {
             foreach (Component c in _components)
                 if (!c._destroyed && type.IsInstanceOfType(c)) return c;
-            // Not an event listener or a typewriter: NGUI code adds those itself (UIEventListener.Get,
+            // Not an event listener or a typewriter: the code adds those itself (UIEventListener.Get,
             // AddComponent<TypewriterEffect> when GetComponent finds none, hooking its end there).
             if (isPlaceholder && !_destroyed && !type.IsAbstract && !type.IsInterface && typeof(Component).IsAssignableFrom(type) && type != typeof(global::UIEventListener) && type != typeof(global::TypewriterEffect))
             {
