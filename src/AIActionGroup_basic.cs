@@ -46,7 +46,9 @@ public class AIActionGroup_basic : AIActionGroup {
 	public override void Start(){
 		DoAction();
 		
-		base.Start();
+		// Not in control (hit) at the start queues nothing: Update then runs the group with no
+		// action, as it does after End.
+		if(actionGroup.Count>0) base.Start();
 	}
 	//战术行为
 	private void DoAction(){

@@ -391,10 +391,10 @@ public class GameManager : MonoBehaviour
         return null;
     }
 
-    // Without an action name the show girl goes back to her hall action.
+    // Without an action name the show girl goes back to idle, as RoleDisplay does after a change.
     private object SetShowGirlAction(object[] values)
     {
-        _showGirlManager.SetShowGirlAction(Convert.ToInt32(values[0]), values.Length > 1 ? (string)values[1] : CombatantInfo.HALL);
+        _showGirlManager.SetShowGirlAction(Convert.ToInt32(values[0]), values.Length > 1 ? (string)values[1] : "idle");
         return null;
     }
 
