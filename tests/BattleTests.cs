@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -38,6 +39,9 @@ public class BattleTests
     [Fact]
     public void FiringKillsTheFirstWaveAndTheSecondComes()
     {
+        // The drone is under fire when its AI starts, without an index fault of its action list.
+        List<string> errors = new List<string>();
+        Debug.onError += errors.Add;
         Combatant first = EnterFirstStage();
         Assert.NotNull(first);
         Combatant girl = Field.ActiveCombant;
@@ -58,5 +62,7 @@ public class BattleTests
         UICamera.Press(GameObject.Find(Fire), false);
         EngineLoop.Run(1);
         Assert.Equal("WAVE 2/2", Play.Label(Hud + "AnchorTop/WaveBar/waveText"));
+        Debug.onError -= errors.Add;
+        Assert.DoesNotContain(errors, e => e.StartsWith("数组越界"));
     }
 }

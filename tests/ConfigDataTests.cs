@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -12,5 +13,52 @@ public class ConfigDataTests
         ErrorcodeData row = ioo.gameManager.channel.PostCommand("getSystemData", (int)GameSys.errorcode, 10005) as ErrorcodeData;
         Assert.NotNull(row);
         Assert.Same(row, FileDataManagerLagacy.GetInstance().GetSystemData(20, 10005));
+    }
+
+    static T Row<T>(int table, int id) where T : class
+    {
+        return ioo.gameManager.channel.PostCommand("getSystemData", table, id) as T;
+    }
+
+    static Dictionary<int, T> Table<T>(int table)
+    {
+        return (Dictionary<int, T>)ioo.gameManager.channel.PostCommand("getSystemDataList", table);
+    }
+
+    /// <summary>
+    /// What a player's state reaches: the login and the union from level 11 up, the buy dialogs
+    /// after the last buy a VIP level allows, the rooms of every girl, the outfit list, the break tab
+    /// of every equipment's star level and the shot of every weapon.
+    /// </summary>
+    [Fact]
+    public void EveryValueAPlayersStateReachesHasItsRow()
+    {
+        EngineLoop.Reset();
+        Program.StartGame();
+        EngineLoop.Run(1);
+        for (int level = 1; level <= 30; level++)
+            Assert.NotNull(Row<ExpData>(ExpData.FILENAME, level));
+        foreach (VipData vip in Table<VipData>(73).Values)
+        {
+            Assert.True(vip.getmoney > 0);
+            Assert.NotNull(Row<BuyenergyData>(9, vip.buyEnergyTime + 1));
+            Assert.NotNull(Row<MakemoneyData>(37, vip.getmoney + 1));
+        }
+        foreach (int girl in Table<RoleData>(58).Keys)
+            for (int level = 1; level <= 100; level++)
+                Assert.NotNull(Row<LikeabilityData>(32, level + (girl - 1) * 100));
+        foreach (OutfitData outfit in Table<OutfitData>(OutfitData.FILENAME).Values)
+        {
+            Assert.NotNull(Row<SkillData>(SkillData.FILENAME, outfit.skillID));
+            Assert.NotNull(Row<SkillData>(SkillData.FILENAME, int.Parse(outfit.passiveSkillIDs)));
+            for (int rank = 0; rank <= 5; rank++)
+                Assert.NotNull(Row<EquipadvanceData>(19, outfit.starLevel * 100 + outfit.splusSign * 10 + rank));
+        }
+        foreach (WeaponData weapon in Table<WeaponData>(74).Values)
+        {
+            Assert.False(string.IsNullOrEmpty(weapon.firePot));
+            for (int rank = 0; rank <= 5; rank++)
+                Assert.NotNull(Row<EquipadvanceData>(19, weapon.starLevel * 100 + weapon.splusSign * 10 + rank));
+        }
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Threading;
 using RalriBex.ArmorGirl.Protocol;
 using UnityEngine;
@@ -15,6 +16,9 @@ public class EquipSettingTests
         Thread.Sleep(450);
         Play.Tap("UI Root/Camera/uiLayer/ViewMain/btn_armgrils");
         EngineLoop.Run(1);
+        // The show girl, set up again after each reply, takes actions of the action table.
+        List<string> errors = new List<string>();
+        Debug.onError += errors.Add;
         Play.Tap("UI Root/Camera/uiLayer/MainGirls/btn_ToEquipSetting");
         EngineLoop.Run(3);
         Assert.True(string.IsNullOrEmpty(Play.Label(View + "mainEquipType/tableItem/1/l_NameLabel")));
@@ -35,5 +39,7 @@ public class EquipSettingTests
         Assert.Equal("710", Play.Label(View + "mainPlayerInfo/userAttackLabel"));
         Assert.Equal(defence, Play.Label(View + "mainPlayerInfo/userDefanseLabel"));
         Assert.Equal(hp, Play.Label(View + "mainPlayerInfo/userLifeLabel"));
+        Debug.onError -= errors.Add;
+        Assert.Empty(errors);
     }
 }

@@ -1,3 +1,4 @@
+using RalriBex.ArmorGirl.Protocol;
 using UnityEngine;
 using Xunit;
 
@@ -10,10 +11,14 @@ public class UnionTests
     public void TheUnionShowsItsNameNoticeAndMembersAndADonationChangesIt()
     {
         Play.LogIn();
-        // The shipped player is level 5; the union opens from level 15, so the player is raised
-        // here and the home menu sets its buttons again, as it does on a mail change.
+        // The shipped player is level 5; the union opens from level 15, so a reply raises the
+        // player to 16 (its level row sets the energy timer) and the home menu sets its buttons
+        // again, as it does on a mail change.
         CommandChannel channel = ioo.gameManager.channel;
-        ((GameUserBusinessObject)channel.PostCommand("getBusiness", "user")).gameUserProto.level = 15;
+        GameUserBusinessObject user = (GameUserBusinessObject)channel.PostCommand("getBusiness", "user");
+        ProtoGameUser raised = ProtoBuf.Serializer.DeepClone(user.gameUserProto);
+        raised.level = 16;
+        user.ChangeBusinessObject(raised);
         channel.Notify("mail_notify");
         Play.Tap(UnionButton);
         EngineLoop.Run(1);
