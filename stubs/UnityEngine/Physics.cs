@@ -24,7 +24,9 @@ namespace UnityEngine
         }
     }
 
-    public class Collider2D : Behaviour
+    // Abstract, as in Unity: a placeholder prefab never makes one of its own, so code that finds no
+    // collider adds the shape it wants (a bullet gets BulletPool's 1 x 1 box).
+    public abstract class Collider2D : Behaviour
     {
         public bool isTrigger;
         public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
