@@ -22,6 +22,10 @@ public class RoleProxy_player : RoleProxy
 		gunControl = new GunControl(this);
 		addonControl = new AddonControl(this);
 		skillTimeManager = new SkillTimeManager_player(channel, combatant);
+		// The skill buttons cast the add-on's skill and the outfit's; their timers drive the buttons.
+		if (combatant.info.GetAddonsInfo(0) != null)
+			SetAddonsSkill(combatant.info.GetAddonsInfo(0).localFileData.skillID);
+		SetOutfitSkill(combatant.info.GetOutfitInfo(0).localFileData.skillID);
 		boostManager = new BoostManager();
 		// The girl's recovery from hits is her outfit's, as a monster's is its row's.
 		hitRecoverManager = new HitRecoverManager();
@@ -32,6 +36,7 @@ public class RoleProxy_player : RoleProxy
 			return;
 
 		signSprite = new GroundedSprite(channel);
+		((SkillTimeManager_player)skillTimeManager).InitIU();
 	}
 
 	/// <summary>
@@ -57,6 +62,32 @@ public class RoleProxy_player : RoleProxy
 		}
 		doAction(action);
 		roleInfo.inControl = true;
+	}
+
+	/// <summary>
+	/// A skill button: the add-on's skill (ADDONS_SKILL) or the outfit's (OUTFIT_SKILL), cast as a
+	/// role casts any skill (CastExternalSkill, which refuses it while it cools down and starts the
+	/// cooldown). Other slots, or a girl out of control, cast nothing.
+	/// </summary>
+	public override void doSkill(int gunSlot)
+	{
+		if (isInControl == false)
+			return;
+		SkillTimeManager_player timers = (SkillTimeManager_player)skillTimeManager;
+		int skillID = gunSlot == BattleUIManager.ADDONS_SKILL ? timers.addonSkillId : (gunSlot == BattleUIManager.OUTFIT_SKILL ? timers.outfitSkillId : 0);
+		SkillData skillData = channel.PostCommand("getSystemData", 64, skillID) as SkillData;
+		if (skillData != null)
+			CastExternalSkill(skillData, gunSlot);
+	}
+
+	public override void SetAddonsSkill(int id)
+	{
+		((SkillTimeManager_player)skillTimeManager).addonSkillId = id;
+	}
+
+	public override void SetOutfitSkill(int id)
+	{
+		((SkillTimeManager_player)skillTimeManager).outfitSkillId = id;
 	}
 
 	/// <summary>

@@ -59,4 +59,40 @@ public class BattleTests
         EngineLoop.Run(1);
         Assert.Equal("WAVE 2/2", Play.Label(Hud + "AnchorTop/WaveBar/waveText"));
     }
+
+    static void Push(string button)
+    {
+        UICamera.Press(GameObject.Find(Hud + "AnchorBottomRight/" + button), true);
+        UICamera.Press(GameObject.Find(Hud + "AnchorBottomRight/" + button), false);
+        EngineLoop.Run(1);
+    }
+
+    static float Cooling(string button)
+    {
+        return GameObject.Find(Hud + "AnchorBottomRight/" + button + "/SkillBar").GetComponent<UISprite>().fillAmount;
+    }
+
+    [Fact]
+    public void TheSkillButtonsCastTheAddonAndOutfitSkillsThatThenCoolDown()
+    {
+        Combatant drone = EnterFirstStage();
+        Combatant girl = Field.ActiveCombant;
+        int life = drone.roleProxy.hurtControl.life;
+        float defence = girl.combatantProperty.GetPropertyValue("defence");
+        Assert.Equal(0, Cooling("Skill"));
+
+        // The add-on's Drone Shot strikes the drone, and its button cools down for 8 s: a second
+        // press meanwhile casts nothing.
+        Push("Skill");
+        int struck = drone.roleProxy.hurtControl.life;
+        Assert.True(struck < life);
+        Assert.InRange(Cooling("Skill"), 0.8f, 0.9f);
+        Push("Skill");
+        Assert.Equal(struck, drone.roleProxy.hurtControl.life);
+
+        // The outfit's Iron Skin: defence +10% while its buff lasts, then a 20 s cooldown.
+        Push("Skill2");
+        Assert.Equal(defence * 1.1f, girl.combatantProperty.GetPropertyValue("defence"), 3);
+        Assert.InRange(Cooling("Skill2"), 0.9f, 1f);
+    }
 }
