@@ -10,7 +10,7 @@ using UnityEngine;
 /// </summary>
 public static class Program
 {
-	const string Usage = "commands: tap PATH | press PATH | release PATH | type PATH TEXT | wait SECONDS | screen | quit";
+	const string Usage = "commands: tap PATH | press PATH | release PATH | type PATH TEXT | joystick X Y | wait SECONDS | screen | quit";
 
 	static void Main()
 	{
@@ -156,7 +156,23 @@ public static class Program
 			}
 			Console.WriteLine("no object " + arg);
 		}
+		else if (command == "joystick" && arg.Length > 0) Joystick(arg);
 		else Console.WriteLine(Usage);
+	}
+
+	// A finger on the battle's move pad: "joystick X Y" holds it pushed that way (x right, y up, each
+	// -1 to 1) until "joystick 0 0" lets go.
+	static void Joystick(string arg)
+	{
+		string[] xy = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		UnityEngine.Object[] pads = UnityEngine.Object.FindObjectsOfType(typeof(EasyJoystick));
+		if (pads.Length == 0 || xy.Length < 2)
+		{
+			Console.WriteLine("no joystick");
+			return;
+		}
+		System.Globalization.CultureInfo inv = System.Globalization.CultureInfo.InvariantCulture;
+		((EasyJoystick)pads[0]).JoystickTouch = new Vector2(float.Parse(xy[0], inv), float.Parse(xy[1], inv));
 	}
 
 	static GameObject Target(string path)
@@ -175,6 +191,10 @@ public static class Program
 		if (label != null && !string.IsNullOrEmpty(label.text)) sb.Append(" \"").Append(label.text.Replace("\n", "\\n")).Append('"');
 		UISprite sprite = One(t.GetComponents<UISprite>());
 		if (sprite != null && !string.IsNullOrEmpty(sprite.spriteName)) sb.Append(" [sprite:").Append(sprite.spriteName).Append(']');
+		// A bar partly filled (a skill button cooling down).
+		if (sprite != null && sprite.fillAmount < 1) sb.Append(" [fill:").Append(sprite.fillAmount.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture)).Append(']');
+		// A Spine figure (a unit on the battle field): where it stands.
+		if (One(t.GetComponents<SkeletonAnimation>()) != null) sb.Append(" at ").Append(t.position.ToString());
 		UITexture texture = One(t.GetComponents<UITexture>());
 		if (texture != null && texture.mainTexture != null && !string.IsNullOrEmpty(texture.mainTexture.name)) sb.Append(" [texture:").Append(texture.mainTexture.name).Append(']');
 		Console.WriteLine(sb.ToString());

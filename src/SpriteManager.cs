@@ -223,6 +223,16 @@ public class SpriteManager : MonoBehaviour
 
         _channel.AddDataListener("eventPressButton", ButtonPressHandler);
         _channel.AddDataListener("eventReleaseButton", ButtonReleaseHandler);
+        _channel.AddDataListener("eventMoveJoystick", JoystickMoveHandler);
+    }
+
+    /// <summary>
+    /// The move pad's direction (values: x, y), or -9, -9 when it is let go.
+    /// </summary>
+    private object JoystickMoveHandler(params object[] values)
+    {
+        MoveSprite((float)values[0], (float)values[1]);
+        return null;
     }
 
     private object ButtonPressHandler(params object[] values)
@@ -956,6 +966,7 @@ public class SpriteManager : MonoBehaviour
     {
         _channel.RemoveDataListener("eventPressButton", ButtonPressHandler);
         _channel.RemoveDataListener("eventReleaseButton", ButtonReleaseHandler);
+        _channel.RemoveDataListener("eventMoveJoystick", JoystickMoveHandler);
 
         _players.Clear();
         _players = null;

@@ -95,4 +95,21 @@ public class BattleTests
         Assert.Equal(defence * 1.1f, girl.combatantProperty.GetPropertyValue("defence"), 3);
         Assert.InRange(Cooling("Skill2"), 0.9f, 1f);
     }
+
+    [Fact]
+    public void PushingTheJoystickMovesTheGirlThatWayUntilLetGo()
+    {
+        EnterFirstStage();
+        Combatant girl = Field.ActiveCombant;
+        Vector3 start = girl.GetPosition();
+        EasyJoystick pad = GameObject.Find("BattleUI(Clone)").GetComponent<EasyJoystick>();
+        pad.JoystickTouch = new Vector2(1, 1);
+        EngineLoop.Run(0.5f);
+        pad.JoystickTouch = Vector2.zero;
+        EngineLoop.Run(0.1f);
+        Vector3 moved = girl.GetPosition();
+        Assert.True(moved.x > start.x + 0.5f && moved.y > start.y + 0.5f);
+        EngineLoop.Run(0.5f);
+        Assert.Equal(moved, girl.GetPosition());
+    }
 }
