@@ -2,7 +2,7 @@ using System;
 
 /// <summary>
 /// Plain serializable row of the chapter table. awardStar1 to awardStar3 are the star counts of the
-/// three chapter rewards.
+/// three chapter rewards, award1 to award3 their items ("id,num;id,num").
 /// </summary>
 [Serializable]
 public class ChapterData
@@ -17,4 +17,7 @@ public class ChapterData
 	public int awardStar1;
 	public int awardStar2;
 	public int awardStar3;
+	public string award1;
+	public string award2;
+	public string award3;
 }

@@ -128,9 +128,9 @@ public class StrikeModule : BaseModule
             {
                 continue;
             }
-            AddAward(vo, 1, chapterData.awardStar1);
-            AddAward(vo, 2, chapterData.awardStar2);
-            AddAward(vo, 3, chapterData.awardStar3);
+            AddAward(vo, 1, chapterData.awardStar1, chapterData.award1);
+            AddAward(vo, 2, chapterData.awardStar2, chapterData.award2);
+            AddAward(vo, 3, chapterData.awardStar3, chapterData.award3);
             _chapterList.Add(vo);
         }
         _chapterList.Sort();
@@ -173,9 +173,10 @@ public class StrikeModule : BaseModule
 
     /// <summary>
     /// A chest of the chapter's milestone index (1 to 3): claimed when the chapter's
-    /// starAwardGet of that index is set, claimable once the chapter's stars reach it.
+    /// starAwardGet of that index is set, claimable once the chapter's stars reach it; its rewards
+    /// are the row's items of that index ("id,num;id,num").
     /// </summary>
-    private void AddAward(ChapterVO vo, int index, int awardStar)
+    private void AddAward(ChapterVO vo, int index, int awardStar, string rewards)
     {
         if (awardStar <= 0)
         {
@@ -188,6 +189,17 @@ public class StrikeModule : BaseModule
         }
         AwardVO award = new AwardVO();
         award.awardStar = awardStar;
+        if (!string.IsNullOrEmpty(rewards))
+        {
+            foreach (string reward in rewards.Split(';'))
+            {
+                int[] pair = GameTools.GetIntArrayByString(reward, ',');
+                AwardInfo info = new AwardInfo();
+                info.itemID = pair[0];
+                info.count = pair[1];
+                award.awardList.Add(info);
+            }
+        }
         if (got != 0)
         {
             award.boxState = 2;

@@ -25,4 +25,19 @@ public class StageMapTests
         Assert.Equal("30", map.GetChild(2).Find("NeededStarNum").GetComponent<UILabel>().text);
         Assert.NotNull(GameObject.Find(Map + "/checkpoint_arrowMv"));
     }
+
+    [Fact]
+    public void AChestsDialogListsItsRewardsFromTheChapterRow()
+    {
+        Play.LogIn();
+        Play.Tap("UI Root/Camera/uiLayer/ViewMain/btn_strike");
+        EngineLoop.Run(2);
+        Play.Tap(Info + "box/BoxItem/boxIcon");
+        EngineLoop.Run(1);
+        // Chest 1 of chapter 1: "40000001,2;40000002,1".
+        string rewards = "";
+        foreach (UIRewardItem item in GameObject.Find("UI Root/Camera/uiLayer/AwardBox").GetComponentsInChildren<UIRewardItem>())
+            rewards += item.transform.Find("labName").GetComponent<UILabel>().text + " " + item.transform.Find("labCount").GetComponent<UILabel>().text + ";";
+        Assert.Equal("Energy Drink x2;Coin Pouch x1;", rewards);
+    }
 }
