@@ -45,6 +45,8 @@ public class BattleTests
         Assert.Equal("WAVE 1/2", Play.Label(Hud + "AnchorTop/WaveBar/waveText"));
 
         // The rifle's bullet: (attack - defence) * power, as HurtControl reckons it.
+        // The drone as high as its attack band lets it stand above her (AI band dis_z 0.5): in range.
+        first.roleProxy.moveControl.SetPos_fitZ(first.roleProxy.px, girl.roleProxy.py + 0.5f);
         int life = first.roleProxy.hurtControl.life;
         int harm = first.roleProxy.hurtControl.GetHarm(girl.info.GetWeaponInfo(0).localFileData.damageType, girl.info.GetWeaponInfo(0).Power, girl.combatantProperty, first.combatantProperty);
         UICamera.Press(GameObject.Find(Fire), true);
