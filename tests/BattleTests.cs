@@ -49,6 +49,8 @@ public class BattleTests
         Assert.Equal("WAVE 1/2", Play.Label(Hud + "AnchorTop/WaveBar/waveText"));
 
         // The rifle's bullet: (attack - defence) * power, as HurtControl reckons it.
+        // The drone as high as its attack band lets it stand above her (AI band dis_z 0.5): in range.
+        first.roleProxy.moveControl.SetPos_fitZ(first.roleProxy.px, girl.roleProxy.py + 0.5f);
         int life = first.roleProxy.hurtControl.life;
         int harm = first.roleProxy.hurtControl.GetHarm(girl.info.GetWeaponInfo(0).localFileData.damageType, girl.info.GetWeaponInfo(0).Power, girl.combatantProperty, first.combatantProperty);
         UICamera.Press(GameObject.Find(Fire), true);
@@ -64,5 +66,58 @@ public class BattleTests
         Assert.Equal("WAVE 2/2", Play.Label(Hud + "AnchorTop/WaveBar/waveText"));
         Debug.onError -= errors.Add;
         Assert.DoesNotContain(errors, e => e.StartsWith("数组越界"));
+    }
+
+    static void Push(string button)
+    {
+        UICamera.Press(GameObject.Find(Hud + "AnchorBottomRight/" + button), true);
+        UICamera.Press(GameObject.Find(Hud + "AnchorBottomRight/" + button), false);
+        EngineLoop.Run(1);
+    }
+
+    static float Cooling(string button)
+    {
+        return GameObject.Find(Hud + "AnchorBottomRight/" + button + "/SkillBar").GetComponent<UISprite>().fillAmount;
+    }
+
+    [Fact]
+    public void TheSkillButtonsCastTheAddonAndOutfitSkillsThatThenCoolDown()
+    {
+        Combatant drone = EnterFirstStage();
+        Combatant girl = Field.ActiveCombant;
+        int life = drone.roleProxy.hurtControl.life;
+        float defence = girl.combatantProperty.GetPropertyValue("defence");
+        Assert.Equal(0, Cooling("Skill"));
+
+        // The add-on's Drone Shot strikes the drone, and its button cools down for 8 s: a second
+        // press meanwhile casts nothing.
+        Push("Skill");
+        int struck = drone.roleProxy.hurtControl.life;
+        Assert.True(struck < life);
+        Assert.InRange(Cooling("Skill"), 0.8f, 0.9f);
+        Push("Skill");
+        Assert.Equal(struck, drone.roleProxy.hurtControl.life);
+
+        // The outfit's Iron Skin: defence +10% while its buff lasts, then a 20 s cooldown.
+        Push("Skill2");
+        Assert.Equal(defence * 1.1f, girl.combatantProperty.GetPropertyValue("defence"), 3);
+        Assert.InRange(Cooling("Skill2"), 0.9f, 1f);
+    }
+
+    [Fact]
+    public void PushingTheJoystickMovesTheGirlThatWayUntilLetGo()
+    {
+        EnterFirstStage();
+        Combatant girl = Field.ActiveCombant;
+        Vector3 start = girl.GetPosition();
+        EasyJoystick pad = GameObject.Find("BattleUI(Clone)").GetComponent<EasyJoystick>();
+        pad.JoystickTouch = new Vector2(1, 1);
+        EngineLoop.Run(0.5f);
+        pad.JoystickTouch = Vector2.zero;
+        EngineLoop.Run(0.1f);
+        Vector3 moved = girl.GetPosition();
+        Assert.True(moved.x > start.x + 0.5f && moved.y > start.y + 0.5f);
+        EngineLoop.Run(0.5f);
+        Assert.Equal(moved, girl.GetPosition());
     }
 }
