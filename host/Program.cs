@@ -114,6 +114,7 @@ public static class Program
 			icon.gameObject.AddComponent<UIDragObject>().target = icon;
 		}
 		else if (prefab.name == "RoomView") prefab.transform.Find("GirlArea").localPosition = new Vector3(0f, 300f, 0f);
+		else if (prefab.name == "UIEquipSetting") LayOutEquipSetting(prefab);
 		if (prefab.name != "BattleUI") return;
 		foreach (string path in BattleUILayout) prefab.transform.Find(path);
 		// The text roller's lines carry their typewriters, which TextRoller restarts for each line.
@@ -126,6 +127,25 @@ public static class Program
 	{
 		foreach (string path in layout) prefab.transform.Find(path);
 		prefab.isPlaceholder = false;
+	}
+
+	// The equip setting: the slot cards it taps (mainTypeTableList) are the main table's items
+	// (mainEquipType/tableItem/0..3), whose EquipTypeItem holds what the slot wears; a card carries
+	// that script and its collider and no other (the code asks a tapped object for an EquipListItem
+	// to tell a list row from a card).
+	static void LayOutEquipSetting(GameObject prefab)
+	{
+		UIEquipSetting view = prefab.GetComponent<UIEquipSetting>();
+		GameObject slots = prefab.transform.Find("mainTypeTableList").gameObject;
+		slots.transform.parent = null;
+		UnityEngine.Object.Destroy(slots);
+		view.mainTypeTableList.Clear();
+		foreach (EquipTypeItem card in view.mainEquipType.GetComponent<EquipSettingMainTable>().tableItem)
+		{
+			card.gameObject.AddComponent<BoxCollider>();
+			card.gameObject.isPlaceholder = false;
+			view.mainTypeTableList.Add(card.gameObject);
+		}
 	}
 
 	// The repo root: the first folder up from the program or the current directory that holds src/StreamingAssets.

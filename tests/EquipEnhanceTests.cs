@@ -21,7 +21,7 @@ public class EquipEnhanceTests
         EngineLoop.Run(1);
         Play.Tap("UI Root/Camera/uiLayer/MainGirls/btn_ToEquipSetting");
         EngineLoop.Run(2);
-        Play.Tap(Setting + "mainTypeTableList/1");
+        Play.Tap(Setting + "mainEquipType/tableItem/1");
         EngineLoop.Run(2);
         UICamera.Click(GameObject.Find(Setting + "agEquipListScrollView/EquipItemListGrid").transform.GetChild(1).gameObject);
         Play.Tap(Setting + "equipProperty/btnConsolidate");

@@ -9,7 +9,7 @@ public class EquipSettingTests
     const string View = "UI Root/Camera/uiLayer/UIEquipSetting/";
 
     [Fact]
-    public void AWeaponPutInTheSecondSlotShowsThereAndRaisesTheAttack()
+    public void AWeaponPutInTheSecondSlotShowsThereAndRaisesTheAttackAndTheOutfitSlotShowsTheWornOutfit()
     {
         Play.LogIn();
         // The tab frame ignores a tab tap within 400 ms (wall clock) of the last test's.
@@ -27,7 +27,7 @@ public class EquipSettingTests
         string hp = Play.Label(View + "mainPlayerInfo/userLifeLabel");
 
         // The empty second weapon slot lists the weapons, the 4-star plasma cannon (attack 200) first.
-        Play.Tap(View + "mainTypeTableList/1");
+        Play.Tap(View + "mainEquipType/tableItem/1");
         EngineLoop.Run(2);
         Play.Tap(View + "agEquipListScrollView/EquipItemListGrid/EquipListItem/btn_EnterEquip");
         EngineLoop.Run(3);
@@ -39,6 +39,12 @@ public class EquipSettingTests
         Assert.Equal("710", Play.Label(View + "mainPlayerInfo/userAttackLabel"));
         Assert.Equal(defence, Play.Label(View + "mainPlayerInfo/userDefanseLabel"));
         Assert.Equal(hp, Play.Label(View + "mainPlayerInfo/userLifeLabel"));
+
+        // The worn outfit's slot lists the bag's outfits and shows what the slot wears.
+        Play.Tap(View + "mainEquipType/tableItem/2");
+        EngineLoop.Run(2);
+        Assert.Equal("Combat Suit", Play.Label(View + "agEquipListScrollView/EquipItemListGrid/EquipListItem/l_NameLabel"));
+        Assert.Equal("Combat Suit", Play.Label(View + "equipProperty/outfitInfoNameLabel"));
         Debug.onError -= errors.Add;
         Assert.Empty(errors);
     }
