@@ -28,7 +28,9 @@ public class ConfigDataTests
     /// <summary>
     /// What a player's state reaches: the login and the union from level 11 up, the buy dialogs
     /// after the last buy a VIP level allows, the rooms of every girl, the outfit list, the break tab
-    /// of every equipment's star level and the shot of every weapon.
+    /// of every equipment's star level and the shot of every weapon; each girl at each level that
+    /// the level table holds (her stats and the battle's id (girl-1)*100+level), and the next enhance
+    /// row (id+1) of every equipment below the enhance cap (Sysconf 31).
     /// </summary>
     [Fact]
     public void EveryValueAPlayersStateReachesHasItsRow()
@@ -60,5 +62,18 @@ public class ConfigDataTests
             for (int rank = 0; rank <= 5; rank++)
                 Assert.NotNull(Row<EquipadvanceData>(19, weapon.starLevel * 100 + weapon.splusSign * 10 + rank));
         }
+        foreach (int girl in Table<RoleData>(58).Keys)
+            foreach (int level in Table<ExpData>(ExpData.FILENAME).Keys)
+            {
+                RolelevelData row = Row<RolelevelData>(60, (girl - 1) * 100 + level);
+                Assert.True(row.roleID == girl && row.level == level);
+            }
+        int cap = int.Parse(Row<SysconfData>(70, 31).value);
+        foreach (WeaponData weapon in Table<WeaponData>(74).Values)
+            if (weapon.enhanceLevel < cap) Assert.Equal(weapon.enhanceLevel + 1, Row<WeaponData>(74, weapon.id + 1).enhanceLevel);
+        foreach (OutfitData outfit in Table<OutfitData>(47).Values)
+            if (outfit.enhanceLevel < cap) Assert.Equal(outfit.enhanceLevel + 1, Row<OutfitData>(47, outfit.id + 1).enhanceLevel);
+        foreach (AddonsData addon in Table<AddonsData>(1).Values)
+            if (addon.enhanceLevel < cap) Assert.Equal(addon.enhanceLevel + 1, Row<AddonsData>(1, addon.id + 1).enhanceLevel);
     }
 }
