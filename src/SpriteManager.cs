@@ -497,9 +497,9 @@ public class SpriteManager : MonoBehaviour
         int Id;
         if (ret.combatantType == CombatantType.PERSON)
         {
-            // Example: roleID 3 with RoleLevel 5 gives 205. Ids stay distinct per role only while
-            // RoleLevel is under 100.
-            int levelId = (ret.roleID - 1)*100 + SceneEditorData.RoleLevel;
+            // Example: roleID 3 at level 5 gives 205: each girl's own level (a friend's girl too).
+            // Ids stay distinct per role only while the level is under 100.
+            int levelId = (ret.roleID - 1)*100 + ret.level;
             ret.roleLevelData = FileDataManagerLagacy.GetInstance().GetSystemData(FileDataManagerLagacy.DataType.ROLELEVEL,levelId) as RolelevelData;
             ret.outfitAnimationNames = ioo.resourceManager.GetJsonData("AnimationOutfit");
             var count = info.OutfitCount();
