@@ -120,4 +120,14 @@ public class BattleTests
         EngineLoop.Run(0.5f);
         Assert.Equal(moved, girl.GetPosition());
     }
+
+    [Fact]
+    public void EachGirlFightsWithTheRowOfHerOwnLevel()
+    {
+        EnterFirstStage();
+        // The friend's girl (Alice's, level 12) joins as the friend skill calls her in.
+        Combatant friend = (Combatant)ioo.gameManager.channel.PostCommand("useEmployPlayer");
+        Assert.Equal(5, Field.ActiveCombant.info.roleLevelData.level);
+        Assert.Equal(12, friend.info.roleLevelData.level);
+    }
 }
