@@ -52,6 +52,26 @@ public class BattleField : MonoBehaviour
         _channel.RegCommand("showSceneEffect", ShowSceneEffect);
         _channel.RegCommand("getSceneMoveRect", GetSceneMoveRect);
         _channel.RegCommand("getStageType", GetStageType);
+        _channel.RegCommand("useEmployPlayer", UseEmployPlayer);
+        _channel.RegCommand("ReuseMyOwnPlayer", ReuseMyOwnPlayer);
+        _channel.RegCommand("swapPlayer", SwapPlayer);
+        _channel.RegCommand("removeSpriteById", RemoveSpriteById);
+        _channel.RegCommand("createEnemyToBattleField", CreateEnemyToBattleField);
+        _channel.RegCommand("setAllEnemyDie", SetAllEnemyDie);
+        _channel.RegCommand(BattleFieldCommandConst.SET_ALL_UNIT_INVINCIBLE, SetAllUnitInvincible);
+        _channel.RegCommand("pauseMonsterAI", PauseMonsterAI);
+        _channel.RegCommand("showFeature", ShowFeature);
+        _channel.RegCommand("freezingAll", FreezingAll);
+        _channel.RegCommand("unfreezingAll", UnfreezingAll);
+        _channel.RegCommand("slowSystemGameSpeed", SlowSystemGameSpeed);
+        _channel.RegCommand("slowSystemGameSpeedToNormal", SlowSystemGameSpeedToNormal);
+        _channel.RegCommand("slowGameSpeedExcept", SlowGameSpeedExcept);
+        _channel.RegCommand("stopSlowGameSpeedExcept", SlowSystemGameSpeedToNormal);
+        _channel.RegCommand("playSound", PlaySound);
+        _channel.RegCommand("playSceneSound", PlaySceneSound);
+        _channel.RegCommand("screenShake", ScreenShake);
+        _channel.RegCommand("screenFlash", ScreenFlash);
+        _channel.RegCommand(BattleFieldCommandConst.SET_SHAKE_ENABLED, SetShakeEnabled);
         // The girls are read through "getPlayerVOById", so the scene data comes after the commands.
         _battleData.ClearBusinessObject();
         _battleData.InitSceneData(sceneDrop.currentLevelID);
@@ -107,6 +127,8 @@ public class BattleField : MonoBehaviour
         // A view 640 pixels high at the scene data's 100 pixels a unit.
         camera.orthographicSize = 3.2f;
         _gameCamera = cameraObject.AddComponent<GameCamera>();
+        cameraObject.AddComponent<Shake>();
+        cameraObject.AddComponent<ScreenFlash>();
 
         HitNumber.Init(_channel);
         _channel.PostCommand(BattleUICommandConst.INIT_UI);
@@ -292,5 +314,171 @@ public class BattleField : MonoBehaviour
     private object GetStageType(object[] values)
     {
         return "battle";
+    }
+
+    /// <summary>
+    /// The friend's girl takes the controlled girl's place (the friend skill); she is returned.
+    /// </summary>
+    private object UseEmployPlayer(object[] values)
+    {
+        return _spriteManager.UseEmployPlayer();
+    }
+
+    /// <summary>
+    /// The friend's girl leaves and the player's girl comes back; she is returned.
+    /// </summary>
+    private object ReuseMyOwnPlayer(object[] values)
+    {
+        return _spriteManager.ReuseMyOwnPlayer();
+    }
+
+    /// <summary>
+    /// The next living girl of a double-girl stage takes over (the swap skill).
+    /// </summary>
+    private object SwapPlayer(object[] values)
+    {
+        return _spriteManager.SwapOwnPlayer();
+    }
+
+    private object RemoveSpriteById(object[] values)
+    {
+        _spriteManager.RemoveSpriteById(Convert.ToInt32(values[0]));
+        return null;
+    }
+
+    /// <summary>
+    /// values: the monster id, x, y, and optionally its facing, boss flag, camp, whether it plays
+    /// its start action and its level, as EnemyManager.CreateExtraUnit takes them.
+    /// </summary>
+    private object CreateEnemyToBattleField(object[] values)
+    {
+        return _spriteManager.enemyManager.CreateExtraUnit(Convert.ToInt32(values[0]), Convert.ToSingle(values[1]), Convert.ToSingle(values[2]),
+            values.Length > 3 ? Convert.ToInt32(values[3]) : -1, values.Length > 4 ? Convert.ToInt32(values[4]) : 0,
+            values.Length > 5 ? Convert.ToInt32(values[5]) : 1, values.Length > 6 ? (bool)values[6] : true, values.Length > 7 ? Convert.ToInt32(values[7]) : 0);
+    }
+
+    /// <summary>
+    /// The mission is won: every monster left dies together (RoleProxy_enemy.WaitToDead).
+    /// </summary>
+    private object SetAllEnemyDie(object[] values)
+    {
+        foreach (Combatant monster in new List<Combatant>(_spriteManager.MonsterHash.Values))
+        {
+            ((RoleProxy_enemy)monster.roleProxy).WaitToDead();
+        }
+        return null;
+    }
+
+    /// <summary>
+    /// The battle is decided: no unit can be hit any more.
+    /// </summary>
+    private object SetAllUnitInvincible(object[] values)
+    {
+        foreach (Combatant unit in ((Dictionary<int, Combatant>)GetCombatantHash(values)).Values)
+        {
+            unit.roleProxy.roleStateManager.AddStateBlock("invincible", this);
+        }
+        return null;
+    }
+
+    private object PauseMonsterAI(object[] values)
+    {
+        _battleData.PauseMonsterAI = (bool)values[0];
+        return null;
+    }
+
+    /// <summary>
+    /// values[0] is the skill's SkillInfo; the movie (or null when the skill has none) is returned.
+    /// </summary>
+    private object ShowFeature(object[] values)
+    {
+        return _spriteManager.FeatureManager.ShowFeature((SkillInfo)values[0]);
+    }
+
+    private object FreezingAll(object[] values)
+    {
+        RunTimeState.isFreezeAll = true;
+        return null;
+    }
+
+    private object UnfreezingAll(object[] values)
+    {
+        RunTimeState.isFreezeAll = false;
+        return null;
+    }
+
+    /// <summary>
+    /// values: the time scale (0.1 when none is given, the battle scripts' bullet time default).
+    /// </summary>
+    private object SlowSystemGameSpeed(object[] values)
+    {
+        _dataCenter.gameSpeed = values.Length > 0 ? Convert.ToSingle(values[0]) : 0.1f;
+        return null;
+    }
+
+    private object SlowSystemGameSpeedToNormal(object[] values)
+    {
+        _dataCenter.gameSpeed = 1f;
+        _spriteManager.UnslowedCombatantHash.Clear();
+        return null;
+    }
+
+    /// <summary>
+    /// Bullet time: values are the time scale, a duration and the unit that keeps its speed.
+    /// </summary>
+    private object SlowGameSpeedExcept(object[] values)
+    {
+        _dataCenter.gameSpeed = Convert.ToSingle(values[0]);
+        _spriteManager.UnslowedCombatantHash.Add(values[2] as Combatant);
+        return null;
+    }
+
+    /// <summary>
+    /// values: the sound's id, and optionally the object it comes from and its volume.
+    /// </summary>
+    private object PlaySound(object[] values)
+    {
+        SoundManager.PlaySound(Convert.ToInt32(values[0]), values.Length > 1 ? values[1] as GameObject : null, values.Length > 2 ? Convert.ToSingle(values[2]) : 1f);
+        return null;
+    }
+
+    /// <summary>
+    /// values[0] is the music's name: "WinMusic", "BossAlert" or "BossMusic".
+    /// </summary>
+    private object PlaySceneSound(object[] values)
+    {
+        SoundManager.PlayBgMusic((string)values[0]);
+        return null;
+    }
+
+    /// <summary>
+    /// values[0] is a ScreenShakeData; the camera shakes unless the pause menu turned shaking off.
+    /// </summary>
+    private object ScreenShake(object[] values)
+    {
+        ScreenShakeData data = values[0] as ScreenShakeData;
+        if (_battleData.screenShakeEnabled && data != null)
+        {
+            _gameCamera.GetComponent<Shake>().SetShake(data.Level, data.times, data.Direction, data.frequency);
+        }
+        return null;
+    }
+
+    /// <summary>
+    /// values: the colour, the flashes' frequency and how long it flashes.
+    /// </summary>
+    private object ScreenFlash(object[] values)
+    {
+        ScreenFlash flash = _gameCamera.GetComponent<ScreenFlash>();
+        flash.TargetColor = (Color)values[0];
+        flash.Frequance = Convert.ToSingle(values[1]);
+        flash.Flash(Convert.ToSingle(values[2]));
+        return null;
+    }
+
+    private object SetShakeEnabled(object[] values)
+    {
+        _battleData.screenShakeEnabled = (bool)values[0];
+        return null;
     }
 }

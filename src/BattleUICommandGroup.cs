@@ -32,6 +32,7 @@ public class BattleUICommandGroup
         _commands[BattleUICommandConst.SET_BOSS_HP_BAR_DISPLAY] = SetBossHPBarDisplay;
         _commands[BattleUICommandConst.SHOW_BOSS_FEATURE] = ShowBossFeature;
         _commands[BattleUICommandConst.SHOW_SUPORT_FEATURE] = ShowSuportFeature;
+        _commands[BattleFieldCommandConst.SHOW_PARCITLE_FEATURE] = ShowSuportFeature;
         _commands[BattleUICommandConst.SET_HEAT] = SetHeat;
         _commands[BattleUICommandConst.SET_SKILL_COOLDOWN] = SetSkillCoolDown;
         _commands[BattleUICommandConst.OVERHEAT_FLASH] = OverheatFlash;

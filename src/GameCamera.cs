@@ -38,14 +38,16 @@ public class GameCamera : MonoBehaviour
 
 	/// <summary>
 	/// Centres on the role's position within the bounds; where the bounds are narrower than the
-	/// view, the centre of the bounds is used. The camera's own z stays.
+	/// view, the centre of the bounds is used. The camera's own z stays. A shake (the Shake beside
+	/// it) moves the camera off that centre by its offset.
 	/// </summary>
 	public void SetRolePosition(Vector3 rolePos, int dirX)
 	{
 		_currentPos.x = Fit(rolePos.x, cameraLeft, cameraRight);
 		_currentPos.y = Fit(rolePos.y, cameraBottom, cameraTop);
 		_currentPos.z = transform.position.z;
-		transform.position = _currentPos;
+		Shake shake = GetComponent<Shake>();
+		transform.position = shake == null ? _currentPos : new Vector3(_currentPos.x + shake.offsetX, _currentPos.y + shake.offsetY, _currentPos.z);
 	}
 
 	protected float Fit(float value, float min, float max)

@@ -38,6 +38,7 @@ public class GameManager : MonoBehaviour
         channel.RegCommand("GetTipItemID", GetTipItemID);
         channel.RegCommand("GetTipIsSkill", GetTipIsSkill);
         channel.RegCommand("GetItemInfo", GetItemInfo);
+        channel.RegCommand("GetGoodsInfo", GetGoodsInfo);
         channel.RegCommand("GetBossInfo", GetBossInfo);
         // The end of a battle: the result, death and revive, pause, giving up.
         channel.RegCommand("ShowResult", ShowResult);
@@ -294,6 +295,15 @@ public class GameManager : MonoBehaviour
             return null;
         }
         return ItemInfo.GetItemInfo(channel, itemID);
+    }
+
+    // values: the item's id (as text) and a flag its callers pass as true; answers the item's
+    // fields that the reward alerts read, its "name".
+    private object GetGoodsInfo(object[] values)
+    {
+        Dictionary<string, string> goods = new Dictionary<string, string>();
+        goods["name"] = ItemInfo.GetItemInfo(channel, Convert.ToInt32(values[0])).Name;
+        return goods;
     }
 
     // The emergency stage for the hall: the first timed stage (sceneType 2) that the player's gold

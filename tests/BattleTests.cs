@@ -125,9 +125,11 @@ public class BattleTests
     public void EachGirlFightsWithTheRowOfHerOwnLevel()
     {
         EnterFirstStage();
-        // The friend's girl (Alice's, level 12) joins as the friend skill calls her in.
+        Combatant girl = Field.ActiveCombant;
+        // The friend's girl (Alice's, level 12) takes her place as the friend skill calls her in.
         Combatant friend = (Combatant)ioo.gameManager.channel.PostCommand("useEmployPlayer");
-        Assert.Equal(5, Field.ActiveCombant.info.roleLevelData.level);
+        Assert.Same(friend, Field.ActiveCombant);
+        Assert.Equal(5, girl.info.roleLevelData.level);
         Assert.Equal(12, friend.info.roleLevelData.level);
     }
 }
