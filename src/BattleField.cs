@@ -169,7 +169,8 @@ public class BattleField : MonoBehaviour
 
     /// <summary>
     /// A girl of the player's as the battle takes her: her equipment and its ranks through
-    /// SceneEditorData, standing at the scene's start.
+    /// SceneEditorData, standing at the scene's start; her girl id is her unit's id, so the two
+    /// girls of a double-girl stage are two units (a friend's girl is 100 + her girl id).
     /// </summary>
     private object GetPlayerVOById(object[] values)
     {
@@ -178,6 +179,7 @@ public class BattleField : MonoBehaviour
         SceneEditorData.InitSceneData(_battleData.battleSceneID, girl.girlID, girl.level, girl.weapon1, girl.weapon2, girl.outfit, girl.addons);
         SceneEditorData.InitItemRank(Rank(girl.weaponInfo1), Rank(girl.weaponInfo2), Rank(girl.outfitInfo), Rank(girl.addonsInfo));
         VSpriteInfo info = SceneEditorData.GetPlayerInfo();
+        info.id = girl.girlID;
         info.combatantType = CombatantType.PERSON;
         return info;
     }
