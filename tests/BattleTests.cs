@@ -132,4 +132,23 @@ public class BattleTests
         Assert.Equal(5, girl.info.roleLevelData.level);
         Assert.Equal(12, friend.info.roleLevelData.level);
     }
+
+    [Fact]
+    public void UnderAThirdOfHerLifeTheEmployButtonCallsTheFriendForHerTimeAndThenTheGirlComesBack()
+    {
+        EnterFirstStage();
+        Combatant girl = Field.ActiveCombant;
+        // The drone's shots bring her under 30%: the Employ button shows.
+        Assert.True(FightResultTests.RunUntil(() => GameObject.Find(Hud + "AnchorBottomRight/Employ") != null, 30));
+        Push("Employ");
+        Combatant friend = Field.ActiveCombant;
+        Assert.Equal(12, friend.info.level);
+        Assert.Equal("LV12", Play.Label(Hud + "AnchorTopLeft/Girl1/CharHPBar1/Name"));
+        Assert.Equal("19:00", Play.Label(Hud + "AnchorBottomRight/EmployCountTimer"));
+        // The skill row's 20 s later she leaves and the girl fights on, the button gone.
+        Assert.True(FightResultTests.RunUntil(() => Field.ActiveCombant == girl, 21));
+        Assert.False(Field.PlayerCombatantHash.ContainsValue(friend));
+        Assert.Equal("LV5", Play.Label(Hud + "AnchorTopLeft/Girl1/CharHPBar1/Name"));
+        Assert.Null(GameObject.Find(Hud + "AnchorBottomRight/Employ"));
+    }
 }
