@@ -66,7 +66,7 @@ public class BattleField : MonoBehaviour
         _channel.RegCommand("slowSystemGameSpeed", SlowSystemGameSpeed);
         _channel.RegCommand("slowSystemGameSpeedToNormal", SlowSystemGameSpeedToNormal);
         _channel.RegCommand("slowGameSpeedExcept", SlowGameSpeedExcept);
-        _channel.RegCommand("stopSlowGameSpeedExcept", SlowSystemGameSpeedToNormal);
+        _channel.RegCommand("stopSlowGameSpeedExcept", StopSlowGameSpeedExcept);
         _channel.RegCommand("playSound", PlaySound);
         _channel.RegCommand("playSceneSound", PlaySceneSound);
         _channel.RegCommand("screenShake", ScreenShake);
@@ -418,10 +418,12 @@ public class BattleField : MonoBehaviour
         return null;
     }
 
+    /// <summary>
+    /// Also posted by every unit's script as the unit goes, the field's teardown included.
+    /// </summary>
     private object SlowSystemGameSpeedToNormal(object[] values)
     {
         _dataCenter.gameSpeed = 1f;
-        _spriteManager.UnslowedCombatantHash.Clear();
         return null;
     }
 
@@ -432,6 +434,13 @@ public class BattleField : MonoBehaviour
     {
         _dataCenter.gameSpeed = Convert.ToSingle(values[0]);
         _spriteManager.UnslowedCombatantHash.Add(values[2] as Combatant);
+        return null;
+    }
+
+    private object StopSlowGameSpeedExcept(object[] values)
+    {
+        _dataCenter.gameSpeed = 1f;
+        _spriteManager.UnslowedCombatantHash.Clear();
         return null;
     }
 
