@@ -3,7 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// Damage to every opponent of the attacker within range of a point: the target's position, or
-/// _position when useRolePosition is off. EffectTarget is called for each unit in range.
+/// _position when useRolePosition is off. EffectTarget is called for each unit in range that can be
+/// hit (RoleProxy.CheckCanHit, as a bullet asks: not dead, invincible or hidden).
 /// </summary>
 public class DamageAura : GameEffect
 {
@@ -45,7 +46,7 @@ public class DamageAura : GameEffect
 		List<float> distances = new List<float>();
 		foreach (Combatant c in all.Values)
 		{
-			if (c == null || c.roleProxy == null || c.roleProxy.isDead)
+			if (c == null || c.roleProxy == null || !c.roleProxy.CheckCanHit())
 				continue;
 			RoleProxy source = _attacker != null ? _attacker : _target;
 			if (!source.isOpponent(c.roleProxy))
