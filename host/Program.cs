@@ -234,10 +234,9 @@ public static class Program
 		for (int i = arg.IndexOf(' '); i >= 0; i = arg.IndexOf(' ', i + 1))
 		{
 			string rest = arg.Substring(i + 1);
-			foreach (UnityEngine.Object o in UnityEngine.Object.FindObjectsOfType(typeof(Transform)))
+			foreach (Transform t in Children(null))
 			{
-				Transform t = (Transform)o;
-				if (t.parent != null || (rest != t.name && !rest.StartsWith(t.name + "/"))) continue;
+				if (rest != t.name && !rest.StartsWith(t.name + "/")) continue;
 				GameObject go = Target(arg.Substring(0, i));
 				GameObject target = Target(rest);
 				if (go == null || target == null) return;
