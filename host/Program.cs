@@ -115,6 +115,15 @@ public static class Program
 		}
 		else if (prefab.name == "RoomView") prefab.transform.Find("GirlArea").localPosition = new Vector3(0f, 300f, 0f);
 		else if (prefab.name == "UIEquipSetting") LayOutEquipSetting(prefab);
+		// An equip list row: its select button btn_EnterEquip carries the EnterEquipButton that
+		// pEnterEquipButton names (the item id and weights the button's tap reads).
+		else if (prefab.name == "EquipListItem")
+		{
+			EquipListItem row = prefab.GetComponent<EquipListItem>();
+			row.pEnterEquipButton.transform.parent = null;
+			UnityEngine.Object.Destroy(row.pEnterEquipButton.gameObject);
+			row.pEnterEquipButton = row.btn_EnterEquip.GetComponent<EnterEquipButton>();
+		}
 		if (prefab.name != "BattleUI") return;
 		foreach (string path in BattleUILayout) prefab.transform.Find(path);
 		// The text roller's lines carry their typewriters, which TextRoller restarts for each line.

@@ -11,7 +11,7 @@ public class EquipEnhanceTests
     public void EnhanceRaisesTheLevelShownAndAtTheTopLevelAlertsWithoutSending()
     {
         Play.LogIn();
-        // From the equip setting's empty second weapon slot: the second row listed (the rows share
+        // From the equip setting's empty second weapon slot: the third row listed (the rows share
         // one name, so it is clicked by index) is the worn rifle, and the property panel's enhance
         // button opens its enhance screen.
         const string Setting = "UI Root/Camera/uiLayer/UIEquipSetting/";
@@ -23,7 +23,7 @@ public class EquipEnhanceTests
         EngineLoop.Run(2);
         Play.Tap(Setting + "mainEquipType/tableItem/1");
         EngineLoop.Run(2);
-        UICamera.Click(GameObject.Find(Setting + "agEquipListScrollView/EquipItemListGrid").transform.GetChild(1).gameObject);
+        UICamera.Click(GameObject.Find(Setting + "agEquipListScrollView/EquipItemListGrid").transform.GetChild(2).gameObject);
         Play.Tap(Setting + "equipProperty/btnConsolidate");
         EngineLoop.Run(1);
         Assert.Equal("29/2", Play.Label(View + "equipInfo/lbl_enhanceLevel"));

@@ -27,6 +27,6 @@ public class EquipMapTests
         Assert.Equal("+29", rifle.Find("lbl_enhance").GetComponent<UILabel>().text);
         Assert.True(rifle.Find("lbl_enhance").gameObject.activeSelf);
         Assert.False(railgun.Find("lbl_enhance").gameObject.activeSelf);
-        Assert.StartsWith("4/", Play.Label(view + "lbl_collect"));
+        Assert.StartsWith("5/", Play.Label(view + "lbl_collect"));
     }
 }

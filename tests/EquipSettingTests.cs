@@ -33,6 +33,7 @@ public class EquipSettingTests
         EngineLoop.Run(3);
         GameUserBusinessObject user = (GameUserBusinessObject)ioo.gameManager.channel.PostCommand("getBusiness", "user");
         Assert.Equal("set_equipmentstatues", user.cacheRequestData.op);
+        Assert.Equal(10000101, user.cacheRequestData.itemID);
         Assert.Equal(ProtoGirlEquipPosition.Weapon2, user.cacheRequestData.equipPosition);
         Assert.Equal("Plasma Cannon", Play.Label(View + "mainEquipType/tableItem/1/l_NameLabel"));
         Assert.Equal("200", Play.Label(View + "mainEquipType/tableItem/1/l_AttackLabel"));
@@ -47,5 +48,27 @@ public class EquipSettingTests
         Assert.Equal("Combat Suit", Play.Label(View + "equipProperty/outfitInfoNameLabel"));
         Debug.onError -= errors.Add;
         Assert.Empty(errors);
+    }
+
+    [Fact]
+    public void AWeaponOverTheWeightLimitGivesTheAlertAndSendsNothing()
+    {
+        Play.LogIn();
+        Thread.Sleep(450);
+        Play.Tap("UI Root/Camera/uiLayer/ViewMain/btn_armgrils");
+        EngineLoop.Run(1);
+        Play.Tap("UI Root/Camera/uiLayer/MainGirls/btn_ToEquipSetting");
+        EngineLoop.Run(3);
+        // Beside the rifle, outfit and add-on (10 each) the heavy cannon (130) passes level 5's 150.
+        Play.Tap(View + "mainEquipType/tableItem/1");
+        EngineLoop.Run(2);
+        Transform row = GameObject.Find(View + "agEquipListScrollView/EquipItemListGrid").transform.GetChild(1);
+        Assert.Equal("Heavy Cannon", row.Find("l_NameLabel").GetComponent<UILabel>().text);
+        GameUserBusinessObject user = (GameUserBusinessObject)ioo.gameManager.channel.PostCommand("getBusiness", "user");
+        RequestDataPack sent = user.cacheRequestData;
+        UICamera.Click(row.Find("btn_EnterEquip").gameObject);
+        EngineLoop.Run(1);
+        Assert.Equal("Over the weight limit. Take something lighter.", Play.Label("UI Root/Camera/alertLayer/Alert/lab_text"));
+        Assert.Same(sent, user.cacheRequestData);
     }
 }
