@@ -37,6 +37,8 @@ public class StrikeModule : BaseModule
     public override void Init()
     {
         channel.AddDataListener("chapter_notify", OnChapterChange);
+        channel.AddDataListener("user_notify", OnEnergyChange);
+        channel.AddDataListener("refresh_user_energy", OnEnergyChange);
         AddChild("StrikeLevelSelected_Test", StrikePanelLoadComplete, LayerType.LAYER_UI);
     }
 
@@ -243,6 +245,18 @@ public class StrikeModule : BaseModule
         return null;
     }
 
+    /// <summary>
+    /// An open briefing's energy check sees the energy bought (or recovered) since it opened.
+    /// </summary>
+    private object OnEnergyChange(object[] values)
+    {
+        if (_uiBriefReport != null)
+        {
+            _uiBriefReport.briefReportInfo.currentPower = _gameUserBusinessObject.gameUserProto.energy;
+        }
+        return null;
+    }
+
     private void OpenActivity()
     {
         channel.PostCommand("moduleAdd", ModuleConst.MODULE_ACTIVITY);
@@ -387,6 +401,8 @@ public class StrikeModule : BaseModule
     {
         channel.RemoveDataListener("chapter_notify", OnChapterChange);
         channel.RemoveDataListener("employNotify", EmployListBack);
+        channel.RemoveDataListener("user_notify", OnEnergyChange);
+        channel.RemoveDataListener("refresh_user_energy", OnEnergyChange);
         if (_uiBriefReport != null)
         {
             NGUITools.Destroy(_uiBriefReport.gameObject);
