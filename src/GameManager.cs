@@ -227,15 +227,22 @@ public class GameManager : MonoBehaviour
         return ioo.fileDataManager.GetSystemData(Convert.ToInt32(values[0]));
     }
 
+    // A further value (1) shows the texture once its picture is there: the story hides a
+    // portrait's frame until its face has loaded, and a face after a line without one.
     private object SetUITexture(object[] values)
     {
         UITexture texture = (UITexture)values[0];
         string name = (string)values[1];
+        bool show = values.Length > 2;
         ioo.resourceManager.StartLoadOne(ioo.resourceManager.InitResData(name, ResType.png), key =>
         {
             if (texture)
             {
                 texture.mainTexture = ioo.resourceManager.GetResource<Texture2D>(name);
+                if (show)
+                {
+                    NGUITools.SetActive(texture.gameObject, true);
+                }
             }
         });
         return null;

@@ -22,6 +22,10 @@ public class StoryTests
         // A tap on the mask steps to the next line once the line is typed; after the last it ends.
         Play.Tap(Chat + "chatBig/mask");
         Assert.Equal("Then I clear the road. Stay behind me.", Play.Label(Chat + "chatBig/lbl_dialogue"));
+        // Nio's portrait shows once her face has loaded, the face on it.
+        EngineLoop.Run(0.5f);
+        AssertShows(Chat + "chatBig/ch3image", "exp_nio_png");
+        AssertShows(Chat + "chatBig/ch3face", "exp_nio_face_smile_png");
         Play.Tap(Chat + "chatBig/mask");
         Assert.Null(GameObject.Find(Chat + "chatBig"));
 
@@ -37,6 +41,8 @@ public class StoryTests
         EngineLoop.Run(2);
         Assert.NotNull(GameObject.Find(Chat + "chatBig"));
         Assert.Equal("The road is open again. Good work out there.", Play.Label(Chat + "chatBig/lbl_dialogue"));
+        AssertShows(Chat + "chatBig/ch3image", "exp_nio_png");
+        AssertShows(Chat + "chatBig/ch3face", "exp_nio_face_normal_png");
         Play.Tap(Chat + "chatBig/btn_skip");
         EngineLoop.Run(1);
         // The award (500 coins), then the next task's story.
@@ -53,5 +59,12 @@ public class StoryTests
         Play.Tap(Guide + "touchTargetUI");
         EngineLoop.Run(1);
         Assert.Null(GameObject.Find(Guide.TrimEnd('/')));
+    }
+
+    static void AssertShows(string path, string picture)
+    {
+        GameObject go = GameObject.Find(path);
+        Assert.True(go.activeInHierarchy);
+        Assert.Equal(picture, go.GetComponent<UITexture>().mainTexture.name);
     }
 }
