@@ -124,6 +124,8 @@ public static class Program
 			UnityEngine.Object.Destroy(row.pEnterEquipButton.gameObject);
 			row.pEnterEquipButton = row.btn_EnterEquip.GetComponent<EnterEquipButton>();
 		}
+		// A floating text: its animation's end ends it (FloatPanel.Destroy).
+		else if (prefab.name == "FloatPanel") prefab.AddComponent<FloatPanelEnd>();
 		if (prefab.name != "BattleUI") return;
 		foreach (string path in BattleUILayout) prefab.transform.Find(path);
 		// The text roller's lines carry their typewriters, which TextRoller restarts for each line.
@@ -342,5 +344,19 @@ public static class Program
 	static T One<T>(T[] components) where T : Component
 	{
 		return components.Length > 0 ? components[0] : null;
+	}
+
+	// The floating text's animation: it ends the text two seconds after the text shows.
+	class FloatPanelEnd : MonoBehaviour
+	{
+		void Start()
+		{
+			Invoke("End", 2f);
+		}
+
+		void End()
+		{
+			GetComponent<FloatPanel>().Destroy();
+		}
 	}
 }

@@ -16,5 +16,8 @@ public class FloatTextTests
         Play.Tap("UI Root/Camera/uiLayer/ViewMain/btn_main");
         EngineLoop.Run(2);
         Assert.Equal("Notice: Server maintenance at 04:00", Play.Label("UI Root/Camera/uiLayer/FloatPanel/Content"));
+        // Once it has floated, it is gone.
+        EngineLoop.Run(2);
+        Assert.Null(GameObject.Find("UI Root/Camera/uiLayer/FloatPanel"));
     }
 }
