@@ -292,7 +292,7 @@ public class BattleField : MonoBehaviour
 
     /// <summary>
     /// UI_START is the sign that the battle begins: the girl takes control, the waves start and
-    /// the mission's conditions run.
+    /// the mission's conditions run; 1 is the boss alert (EnemyManager).
     /// </summary>
     private object ShowSceneEffect(object[] values)
     {
@@ -301,6 +301,12 @@ public class BattleField : MonoBehaviour
             _spriteManager.SetControlEnabled();
             _spriteManager.enemyManager.SetIsStart(true);
             _sceneMission.StartMission();
+        }
+        else if (Convert.ToInt32(values[0]) == 1)
+        {
+            // The boss alert, once the boss dialogue is over: the boss wave that stopped the
+            // waves comes on.
+            _spriteManager.enemyManager.SetIsStart(true);
         }
         return null;
     }
