@@ -95,8 +95,39 @@ public static class Program
 		"chatSmall/smallchatmask", "chatSmall/img_head", "chatSmall/lbl_name2", "chatSmall/lbl_dialogue2",
 	};
 
+	// The activity screen: its list side as the code finds it, the right-hand detail (TowerActivity:
+	// the tower's, the defence's, the maze's and the climb's parts) and the buy dialog hidden until
+	// a chapter or a buy shows them; the climb's floors sit in its scroll view, the floor award's
+	// preview (awardpan) hidden until a box is tapped. The climb's part is whole too, as the code
+	// finds the preview's grid and button through it.
+	static readonly string[] ActivityLayout =
+	{
+		"btn_Back", "btn_Buy", "btn_rank", "btn_score", "btn_rule", "TopInfo", "lbl_TickCurrent", "ChapterScroll", "ChapterGrid",
+		"subChapterScroll", "subChapterGrid", "img_ActivityBg", "lbl_title", "lbl_refresh", "MidActiveChapter", "Description",
+		"LimitInfo", "lbl_specoin", "lbl_limitmax", "lbl_limitcurrent",
+		"BuyTrain/CancelBtn", "BuyTrain/ConfirmBtn", "BuyTrain/TxtRemain", "BuyTrain/DiamondCount", "BuyTrain/lbl_LabelLeft",
+		"BuyTrain/spr_geticon", "BuyTrain/lbl_getcounts", "BuyTrain/lbl_titlebuymanu",
+		"TowerActivity/img_girlBg", "TowerActivity/lbl_tower_title", "TowerActivity/lbl_content", "TowerActivity/goodsGrid",
+		"TowerActivity/btn_start/lbl_startlabel",
+		"TowerActivity/wig_tower/btn_scoreAward", "TowerActivity/wig_tower/icon_canGet", "TowerActivity/wig_tower/btn_reset",
+		"TowerActivity/wig_tower/lbl_nowDifficulty", "TowerActivity/wig_tower/lbl_nowScore", "TowerActivity/wig_tower/lbl_reset",
+		"TowerActivity/wig_tower/lbl_gate",
+		"TowerActivity/wig_def/defScroll/defchapgird", "TowerActivity/wig_def/lbl_defcount", "TowerActivity/wig_def/lbl_featcount",
+		"TowerActivity/wig_maze",
+		"TowerActivity/wig_credit/Scroll View/creditgrid", "TowerActivity/wig_credit/awardpan/creditawardgrid",
+		"TowerActivity/wig_credit/awardpan/btn_hidecreditaward", "TowerActivity/wig_credit/chancewig",
+		"TowerActivity/wig_credit/btn_creditrank", "TowerActivity/wig_credit/lbl_credithard",
+		"TowerActivity/wig_credit/lbl_creditfloor", "TowerActivity/wig_credit/lbl_topfloor",
+	};
+
 	static void LayOut(GameObject prefab)
 	{
+		if (prefab.name == "ActivityPanel")
+		{
+			LayOutWhole(prefab, ActivityLayout);
+			prefab.transform.Find("TowerActivity/wig_credit").gameObject.isPlaceholder = false;
+			foreach (string hidden in new string[] { "TowerActivity", "BuyTrain", "TowerActivity/wig_credit/awardpan" }) prefab.transform.Find(hidden).gameObject.SetActive(false);
+		}
 		// The union donation panel: one tier under donategrid for each pair of Sysconf rows 40.. (two).
 		if (prefab.name == "UnionDonatePanel") { prefab.transform.Find("donategrid/0"); prefab.transform.Find("donategrid/1"); }
 		else if (prefab.name == "pausePanel") LayOutWhole(prefab, PauseLayout);
