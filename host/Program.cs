@@ -95,6 +95,23 @@ public static class Program
 		"chatSmall/smallchatmask", "chatSmall/img_head", "chatSmall/lbl_name2", "chatSmall/lbl_dialogue2",
 	};
 
+	// The activity panel: every child its code finds. The kinds' own parts sit in their sub-panels and stay
+	// hidden until a chapter of that kind opens: the training cards' count (TopInfo), buy button and buy
+	// dialog (BuyTrain), the score event's buttons, the limited stages' coins and attempts (LimitInfo).
+	static readonly string[] ActivityLayout =
+	{
+		"btn_Back", "btn_rule", "ChapterScroll", "ChapterGrid", "subChapterScroll", "subChapterGrid", "img_ActivityBg",
+		"lbl_title", "lbl_refresh", "MidActiveChapter", "Description", "TowerActivity", "img_girlBg", "btn_scoreAward",
+		"btn_start", "lbl_startlabel", "btn_reset", "goodsGrid", "creditgrid", "lbl_tower_title", "lbl_content",
+		"lbl_nowDifficulty", "lbl_nowScore", "lbl_reset", "lbl_gate", "wig_tower", "wig_def", "defchapgird",
+		"lbl_defcount", "lbl_featcount", "wig_maze", "wig_credit",
+		"TopInfo/lbl_TickCurrent", "btn_Buy", "BuyTrain/CancelBtn", "BuyTrain/ConfirmBtn", "BuyTrain/TxtRemain",
+		"BuyTrain/DiamondCount", "BuyTrain/lbl_LabelLeft", "BuyTrain/spr_geticon", "BuyTrain/lbl_getcounts",
+		"BuyTrain/lbl_titlebuymanu", "btn_rank", "btn_score",
+		"LimitInfo/lbl_specoin", "LimitInfo/lbl_limitmax", "LimitInfo/lbl_limitcurrent",
+	};
+	static readonly string[] ActivityHidden = { "TopInfo", "btn_Buy", "BuyTrain", "btn_rank", "btn_score", "LimitInfo" };
+
 	static void LayOut(GameObject prefab)
 	{
 		// The union donation panel: one tier under donategrid for each pair of Sysconf rows 40.. (two).
@@ -115,6 +132,11 @@ public static class Program
 		}
 		else if (prefab.name == "RoomView") prefab.transform.Find("GirlArea").localPosition = new Vector3(0f, 300f, 0f);
 		else if (prefab.name == "UIEquipSetting") LayOutEquipSetting(prefab);
+		else if (prefab.name == "ActivityPanel")
+		{
+			LayOutWhole(prefab, ActivityLayout);
+			foreach (string part in ActivityHidden) prefab.transform.Find(part).gameObject.SetActive(false);
+		}
 		if (prefab.name != "BattleUI") return;
 		foreach (string path in BattleUILayout) prefab.transform.Find(path);
 		// The text roller's lines carry their typewriters, which TextRoller restarts for each line.
