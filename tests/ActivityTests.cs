@@ -35,11 +35,11 @@ public class ActivityTests
         EngineLoop.Run(2);
     }
 
-    // The open chapter's first stage, fought and won; the win screen leads back to the activity
+    // The open chapter's first stage (or the stage its start button starts), fought and won; the win screen leads back to the activity
     // list, which opens the stage's chapter again.
-    static void WinTheStage()
+    static void WinTheStage(string start = Stage)
     {
-        Play.Tap(Stage);
+        Play.Tap(start);
         EngineLoop.Run(3);
         Play.Tap("UI Root/Camera/uiLayer/readyPanel/btn_goAttack");
         Assert.True(FightResultTests.RunUntil(() => GameObject.Find("BattleField") != null && GameObject.Find("BattleField").GetComponent<scene.sceneMissions.SceneMission>().IsRunning, 30));
@@ -113,5 +113,98 @@ public class ActivityTests
         Play.Tap(Stage);
         EngineLoop.Run(1);
         Assert.Equal("No attempts left today.", Play.Label(Alert + "lab_text"));
+    }
+
+    static string Op()
+    {
+        return ioo.GetBusiness<GameUserBusinessObject>("user").cacheRequestData.op;
+    }
+
+    // Kind 5: the tower's run stands at stage 20, dead, with 300 points; the first score award is
+    // reached and claimed. The start button offers the revive (60 diamonds); the revived run is fought
+    // through the random-scene mission, and the win shows its score (120 x 1.25) and the new total.
+    [Fact]
+    public void TheTowerShowsItsRunClaimsAScoreAwardRevivesADeadRunAndScoresAWin()
+    {
+        OpenActivities();
+        OpenChapter("Event: Endless Tower");
+        string tower = Panel + "TowerActivity/";
+        Assert.Equal("[93ffd8]20", Play.Label(tower + "wig_tower/lbl_nowDifficulty"));
+        Assert.Equal("[f9f9b0]300", Play.Label(tower + "wig_tower/lbl_nowScore"));
+        Assert.Equal("重置([00ff00]1[-]/1)", Play.Label(tower + "wig_tower/lbl_reset"));
+        Assert.NotNull(GameObject.Find(tower + "wig_tower/icon_canGet"));
+        Play.Tap(tower + "wig_tower/btn_scoreAward");
+        EngineLoop.Run(1);
+        Transform award = GameObject.Find(Panel + "ScoreRewardPanel/rankGrid").transform.GetChild(0);
+        Assert.Equal("获得100积分", award.Find("lbl_score").GetComponent<UILabel>().text);
+        UICamera.Click(award.Find("btn_get").gameObject);
+        Assert.Equal("get_scoreaward", Op());
+        EngineLoop.Run(1);
+        Assert.Equal("tex_holiday_reward_3", award.Find("spr_state").GetComponent<UISprite>().spriteName);
+        Assert.Null(GameObject.Find(tower + "wig_tower/icon_canGet"));
+        Play.Tap(Panel + "ScoreRewardPanel/Btn_Close");
+        EngineLoop.Run(1);
+
+        Assert.Equal("复活", Play.Label(tower + "btn_start/lbl_startlabel"));
+        Play.Tap(tower + "btn_start");
+        EngineLoop.Run(1);
+        Assert.Equal("Spend 60 diamonds to revive and go on?", Play.Label(Alert + "lab_text"));
+        Play.Tap(Alert + "btn_submit");
+        Assert.Equal("reset_randomscene", Op());
+        Assert.Equal(1, ioo.GetBusiness<GameUserBusinessObject>("user").cacheRequestData.isRelive);
+        EngineLoop.Run(1);
+        Assert.Equal("开始", Play.Label(tower + "btn_start/lbl_startlabel"));
+
+        WinTheStage(tower + "btn_start");
+        string score = "UI Root/Camera/uiLayer/fightWinPanel/scoreResult/";
+        Assert.Equal("150", Play.Label(score + "lbl_finalScore"));
+        Assert.Equal("450", Play.Label(score + "lbl_totalScore"));
+        Play.Tap("UI Root/Camera/uiLayer/fightWinPanel/mask");
+        EngineLoop.Run(4);
+        Assert.Equal("[93ffd8]21", Play.Label(tower + "wig_tower/lbl_nowDifficulty"));
+    }
+
+    // Kind 8: the climber stands before floor 1 with floor 12 reached, so the start button sweeps;
+    // both of today's challenges are used, so after the sweep it offers a bought one (Sysconf 49).
+    [Fact]
+    public void TheClimbListsItsFloorsSweepsBuysAChallengeAndClimbsAFloor()
+    {
+        OpenActivities();
+        OpenChapter("Event: Sky Climb");
+        string climb = Panel + "TowerActivity/wig_credit/";
+        string floors = climb + "Scroll View/creditgrid";
+        Assert.Equal("Floor 1", Play.Label(climb + "lbl_creditfloor"));
+        Assert.Equal("Floor 12", Play.Label(climb + "lbl_topfloor"));
+        Assert.Equal(6, GameObject.Find(floors).transform.childCount);
+        Assert.Equal("credit_img_empty", GameObject.Find(climb + "chancewig/0").GetComponent<UISprite>().spriteName);
+        UICamera.Click(GameObject.Find(floors).transform.GetChild(4).Find("btn_awardbox").gameObject);
+        Assert.Equal("1", Play.Label(climb + "awardpan/creditawardgrid/1/lbl_goodsNum"));
+        Play.Tap(climb + "awardpan/btn_hidecreditaward");
+        Assert.Null(GameObject.Find(climb + "awardpan"));
+        Play.Tap(Panel + "btn_rule");
+        EngineLoop.Run(1);
+        Assert.Equal("11+", GameObject.Find(Panel + "RankDetailPanel/detailgrid").transform.GetChild(2).Find("lbl_rankrange").GetComponent<UILabel>().text);
+        Play.Tap(Panel + "RankDetailPanel/spr_closedetail");
+        Play.Tap(climb + "btn_creditrank");
+        EngineLoop.Run(1);
+        Assert.Equal("get_ranking", Op());
+        Assert.Equal("Ranked by the highest floor reached in the event.", Play.Label("UI Root/Camera/uiLayer/RankPanel/lbl_ranktips"));
+        Play.Tap("UI Root/Camera/uiLayer/RankPanel/btn_closeranking");
+        EngineLoop.Run(1);
+
+        Assert.Equal("扫荡", Play.Label(Panel + "TowerActivity/btn_start/lbl_startlabel"));
+        Play.Tap(Panel + "TowerActivity/btn_start");
+        Assert.Equal("mopup_climbtower", Op());
+        EngineLoop.Run(1);
+        Assert.Equal("Floor 11", Play.Label(climb + "lbl_creditfloor"));
+        Play.Tap(Panel + "TowerActivity/btn_start");
+        Assert.Equal("50", Play.Label(Panel + "BuyTrain/DiamondCount"));
+        Play.Tap(Panel + "BuyTrain/ConfirmBtn");
+        Assert.Equal("buy_climbtowercount", Op());
+        EngineLoop.Run(1);
+        Assert.Equal("credit_img_full", GameObject.Find(climb + "chancewig/0").GetComponent<UISprite>().spriteName);
+
+        WinTheStage(Panel + "TowerActivity/btn_start");
+        Assert.Equal("Floor 12", Play.Label(climb + "lbl_creditfloor"));
     }
 }
