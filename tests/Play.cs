@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Net.Http;
 using System.Threading;
@@ -21,10 +22,15 @@ static class Play
         {
             string state = Path.Combine(Program.FindRoot(), "stubs", "Server", "state.json");
             new Thread(() => GameServer.Program.Main(new string[] { state, Port })) { IsBackground = true }.Start();
-            WaitForServer();
+            WaitForServer(ServerList);
             _serverStarted = true;
         }
-        SDKMono.serverRspURL = ServerList;
+        Begin(ServerList);
+    }
+
+    static void Begin(string serverList)
+    {
+        SDKMono.serverRspURL = serverList;
         // A new start has no chat connection: close the one the last game left open.
         if (NetClient.instance.worldList != null)
         {
@@ -42,6 +48,37 @@ static class Play
         EngineLoop.Run(3);
     }
 
+    /// <summary>
+    /// A server stand-in process of its own on the test port + 20, serving state.json with
+    /// stubs/Server/OVERLAY laid over it, and the game logged in on it. Stop it when done.
+    /// </summary>
+    public static Process LogInOn(string overlay)
+    {
+        string server = Path.Combine(Program.FindRoot(), "stubs", "Server");
+        string port = (int.Parse(Port) + 20).ToString();
+        ProcessStartInfo start = new ProcessStartInfo("dotnet");
+        start.ArgumentList.Add(typeof(GameServer.Program).Assembly.Location);
+        start.ArgumentList.Add(Path.Combine(server, "state.json"));
+        start.ArgumentList.Add(Path.Combine(server, overlay));
+        start.ArgumentList.Add(port);
+        start.RedirectStandardOutput = true;
+        Process process = Process.Start(start);
+        process.BeginOutputReadLine();
+        string list = "http://127.0.0.1:" + port + "/serverlist";
+        WaitForServer(list);
+        Begin(list);
+        Tap(StartButton);
+        EngineLoop.Run(3);
+        return process;
+    }
+
+    public static void Stop(Process server)
+    {
+        server.Kill(true);
+        server.WaitForExit();
+        server.Dispose();
+    }
+
     public static void Tap(string path)
     {
         UICamera.Click(GameObject.Find(path));
@@ -53,7 +90,7 @@ static class Play
         return GameObject.Find(path).GetComponent<UILabel>().text;
     }
 
-    static void WaitForServer()
+    static void WaitForServer(string serverList)
     {
         using (HttpClient client = new HttpClient())
         {
@@ -61,7 +98,7 @@ static class Play
             {
                 try
                 {
-                    client.GetStringAsync(ServerList).Wait();
+                    client.GetStringAsync(serverList).Wait();
                     return;
                 }
                 catch (AggregateException)

@@ -1,5 +1,6 @@
-// The stand-in for the game's server: `GameServer <state.json> [port]` serves the server list and
-// the game's requests on http://127.0.0.1:<port>/ and relays chat on port + 1. It keeps no rules of
+// The stand-in for the game's server: `GameServer <state.json> [more.json ...] [port]` serves the
+// server list and the game's requests on http://127.0.0.1:<port>/ and relays chat on port + 1; a
+// further state file lays its fields over the first's. It keeps no rules of
 // the game: every reply is made of the state file's fields (see state.json), encoded by schema.json.
 using System;
 using System.Collections.Generic;
@@ -24,11 +25,18 @@ namespace GameServer
 		{
 			if (args.Length < 1)
 			{
-				Console.Error.WriteLine("usage: GameServer <state.json> [port]");
+				Console.Error.WriteLine("usage: GameServer <state.json> [more.json ...] [port]");
 				return 2;
 			}
-			_state = JsonNode.Parse(File.ReadAllText(args[0])).AsObject();
-			_port = args.Length > 1 ? int.Parse(args[1]) : 8080;
+			_state = new JsonObject();
+			_port = 8080;
+			foreach (string arg in args)
+			{
+				if (arg.EndsWith(".json"))
+					Overlay(_state, JsonNode.Parse(File.ReadAllText(arg)).AsObject());
+				else
+					_port = int.Parse(arg);
+			}
 			_schema = ProtoSchema.Load(Path.Combine(AppContext.BaseDirectory, "schema.json"));
 
 			// Encodes every reply once, so a field that the schema lacks stops the start, not a request.
@@ -120,8 +128,24 @@ namespace GameServer
 		}
 
 		/// <summary>
+		/// A later state file's field goes over the earlier one's: an object field by its own fields
+		/// (so a file can change one field of the player's user), any other whole.
+		/// </summary>
+		static void Overlay(JsonObject state, JsonObject part)
+		{
+			foreach (KeyValuePair<string, JsonNode> field in part)
+			{
+				if (state[field.Key] is JsonObject inner && field.Value is JsonObject)
+					Overlay(inner, field.Value.AsObject());
+				else
+					state[field.Key] = field.Value == null ? null : field.Value.DeepClone();
+			}
+		}
+
+		/// <summary>
 		/// op and ret = 0, then the state's "common" fields, for "login" its "session" and the
-		/// stamp, for "query_info" its "player", and last its "replies" entry named by the op.
+		/// stamp, for "query_info" its "player", and last its "replies" entry named by the op (whose
+		/// "ret" answers an error code in place of 0).
 		/// </summary>
 		static byte[] Reply(string op)
 		{
