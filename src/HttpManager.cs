@@ -208,6 +208,14 @@ public class HttpManager : MonoBehaviour
         SendNetMsg(data);
     }
 
+    public void HTTP_ACTIVE_CODE(string cardNo)
+    {
+        RequestDataPack data = new RequestDataPack();
+        data.op = "active_code";
+        data.cardNo = cardNo;
+        SendNetMsg(data);
+    }
+
     public void HTTP_GET_VIPREWARDS(int lv, int index)
     {
         RequestDataPack data = new RequestDataPack();
@@ -384,6 +392,14 @@ public class HttpManager : MonoBehaviour
         data.op = "set_girl_on_duty";
         data.girlID = girlID;
         data.typeID = typeID;
+        SendNetMsg(data);
+    }
+
+    public void HTTP_GET_DUTY_AWARD(int girlID)
+    {
+        RequestDataPack data = new RequestDataPack();
+        data.op = "get_duty_award";
+        data.girlID = girlID;
         SendNetMsg(data);
     }
 
@@ -623,6 +639,29 @@ public class HttpManager : MonoBehaviour
         SendNetMsg(data);
     }
 
+    public void HTTP_GET_UNIONLIST()
+    {
+        RequestDataPack data = new RequestDataPack();
+        data.op = "get_unionlist";
+        SendNetMsg(data);
+    }
+
+    public void HTTP_JOIN_UNION(string unionId)
+    {
+        RequestDataPack data = new RequestDataPack();
+        data.op = "join_union";
+        data.unionId = unionId;
+        SendNetMsg(data);
+    }
+
+    public void HTTP_CREATE_UNION(string unionName)
+    {
+        RequestDataPack data = new RequestDataPack();
+        data.op = "create_union";
+        data.unionName = unionName;
+        SendNetMsg(data);
+    }
+
     public void HTTP_GET_UNIONREQUESTS(string unionId)
     {
         RequestDataPack data = new RequestDataPack();
@@ -695,6 +734,14 @@ public class HttpManager : MonoBehaviour
     {
         RequestDataPack data = new RequestDataPack();
         data.op = "enter_unionshop";
+        SendNetMsg(data);
+    }
+
+    public void HTTP_BUY_UNIONGOOD(int itemID)
+    {
+        RequestDataPack data = new RequestDataPack();
+        data.op = "buy_uniongood";
+        data.itemID = itemID;
         SendNetMsg(data);
     }
 

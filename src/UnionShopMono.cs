@@ -3,7 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// 联盟商店UI: lists the union shop goods (Sociatyshop) with their price in union coin; a good
-/// already bought today is marked. Redrawn on "refresh_union_shop".
+/// already bought today is marked. A good's buy sends buy_uniongood, unless it is locked (its open
+/// level above the union's) or bought today. Redrawn on "refresh_union_shop".
 /// </summary>
 public class UnionShopMono : BaseMono
 {
@@ -46,9 +47,23 @@ public class UnionShopMono : BaseMono
             // A good opens at its union level and can be bought once a day.
             NGUITools.SetActive(GetChild(tmp, "spr_lock"), unionbusin.unioninfo.Level < data.openlevel);
             NGUITools.SetActive(GetChild(tmp, "spr_bought"), unionbusin.unionbuylist.Contains(data.id));
+            GameObject btn_buy = GetChild(tmp, "btn_buy");
+            GetUIData(btn_buy).data = data.id;
+            UIEventListener.Get(btn_buy).onClick = BuyGood;
         }
         shopgrid.GetComponent<UIGrid>().Reposition();
         return null;
+    }
+
+    private void BuyGood(GameObject btn)
+    {
+        SociatyshopData data = channel.PostCommand("getSystemData", 66, (int)GetUIData(btn).data) as SociatyshopData;
+        // The union coin is left to the server, as the donation's cost is.
+        if (unionbusin.unioninfo.Level < data.openlevel || unionbusin.unionbuylist.Contains(data.id))
+        {
+            return;
+        }
+        channel.Net.HTTP_BUY_UNIONGOOD(data.id);
     }
 
     private void CloseUnionShop(GameObject btn)

@@ -1,3 +1,4 @@
+using System.Diagnostics;
 using RalriBex.ArmorGirl.Protocol;
 using UnityEngine;
 using Xunit;
@@ -6,9 +7,10 @@ public class UnionTests
 {
     const string UnionButton = "UI Root/Camera/uiLayer/MainMenuLeft/uigrid/btn_union";
     const string Union = "UI Root/Camera/uiLayer/UnionMainPanel";
+    const string Search = "UI Root/Camera/uiLayer/UnionSearchPanel/";
+    const string Shop = Union + "/UnionShopPanel/";
 
-    [Fact]
-    public void TheUnionShowsItsNameNoticeAndMembersAndADonationChangesIt()
+    static void OpenAsMember()
     {
         Play.LogIn();
         // The shipped player is level 5; the union opens from level 15, so a reply raises the
@@ -22,7 +24,12 @@ public class UnionTests
         channel.Notify("mail_notify");
         Play.Tap(UnionButton);
         EngineLoop.Run(1);
+    }
 
+    [Fact]
+    public void TheUnionShowsItsNameNoticeAndMembersAndADonationChangesIt()
+    {
+        OpenAsMember();
         Assert.Equal("Night Owls", Play.Label(Union + "/lbl_uniontitle"));
         Assert.Equal("Donate daily, fight weekly.", Play.Label(Union + "/lbl_unionlab"));
         Assert.Equal("Alice", Play.Label(Union + "/lbl_leadername"));
@@ -56,5 +63,95 @@ public class UnionTests
         Play.Tap(UnionButton);
         EngineLoop.Run(1);
         Assert.Null(GameObject.Find(Union));
+    }
+
+    static void Click(Transform rows, int row, string button)
+    {
+        UICamera.Click(rows.GetChild(row).Find(button).gameObject);
+        EngineLoop.Run(1);
+    }
+
+    // Union 2 opens shop good 2 at level 3: its buy sends nothing, nor does a second buy of good 1
+    // once the reply marks it bought and takes its 100 union coin.
+    [Fact]
+    public void AMemberBuysAShopGoodOnceAndALockedGoodIsNotSent()
+    {
+        OpenAsMember();
+        GameUserBusinessObject user = (GameUserBusinessObject)ioo.gameManager.channel.PostCommand("getBusiness", "user");
+        Play.Tap(Union + "/btn_noteorshop");
+        EngineLoop.Run(1);
+        Transform goods = GameObject.Find(Shop + "shopgrid").transform;
+        Assert.True(goods.GetChild(1).Find("spr_lock").gameObject.activeSelf);
+        Click(goods, 1, "btn_buy");
+        Assert.Equal("enter_unionshop", user.cacheRequestData.op);
+
+        Click(goods, 0, "btn_buy");
+        Assert.Equal(1, user.cacheRequestData.itemID);
+        Assert.Equal("200", Play.Label(Shop + "lbl_shopunicoin"));
+        Assert.True(goods.GetChild(0).Find("spr_bought").gameObject.activeSelf);
+        RequestDataPack bought = user.cacheRequestData;
+        Click(goods, 0, "btn_buy");
+        Assert.Same(bought, user.cacheRequestData);
+    }
+
+    // A player at level 16 with no union (newcomer.json) sees the unions, their members against
+    // the level's limit and the one applied to; a search by id or name narrows them, and a join
+    // opens the union's page.
+    [Fact]
+    public void APlayerWithoutAUnionSearchesAndJoinsOne()
+    {
+        Process server = Play.LogInOn("newcomer.json");
+        try
+        {
+            Play.Tap(UnionButton);
+            EngineLoop.Run(1);
+            Transform rows = GameObject.Find(Search + "searchgrid").transform;
+            Assert.Equal(3, rows.childCount);
+            Assert.Equal("12/20", rows.GetChild(1).Find("lbl_unionmember").GetComponent<UILabel>().text);
+            Assert.False(rows.GetChild(1).Find("btn_join").gameObject.activeSelf);
+            Assert.True(rows.GetChild(1).Find("spr_applied").gameObject.activeSelf);
+            UIInput input = GameObject.Find(Search + "input_search").GetComponent<UIInput>();
+            input.value = "u3";
+            Play.Tap(Search + "btn_search");
+            EngineLoop.Run(1);
+            Assert.Equal(1, rows.childCount);
+            Assert.Equal("Night Raiders", rows.GetChild(0).Find("lbl_unionname").GetComponent<UILabel>().text);
+            input.value = "Owls";
+            Play.Tap(Search + "btn_search");
+            EngineLoop.Run(1);
+            Click(rows, 0, "btn_join");
+            EngineLoop.Run(1);
+            Assert.Null(GameObject.Find(Search));
+            Assert.Equal("Night Owls", Play.Label(Union + "/lbl_uniontitle"));
+        }
+        finally
+        {
+            Play.Stop(server);
+        }
+    }
+
+    // The found panel sends the typed name; the reply's new union opens with the player at its head.
+    [Fact]
+    public void APlayerWithoutAUnionFoundsOne()
+    {
+        Process server = Play.LogInOn("newcomer.json");
+        try
+        {
+            Play.Tap(UnionButton);
+            EngineLoop.Run(1);
+            Play.Tap(Search + "btn_foundunion");
+            GameObject.Find(Search + "FoundUnionPanel/input_unionname").GetComponent<UIInput>().value = "Iron Wings";
+            Play.Tap(Search + "FoundUnionPanel/btn_foundconfirm");
+            GameUserBusinessObject user = (GameUserBusinessObject)ioo.gameManager.channel.PostCommand("getBusiness", "user");
+            Assert.Equal("Iron Wings", user.cacheRequestData.unionName);
+            EngineLoop.Run(1);
+            Assert.Null(GameObject.Find(Search));
+            Assert.Equal("Iron Wings", Play.Label(Union + "/lbl_uniontitle"));
+            Assert.Equal("Tester", Play.Label(Union + "/lbl_leadername"));
+        }
+        finally
+        {
+            Play.Stop(server);
+        }
     }
 }
