@@ -54,10 +54,12 @@ public class UIRoomView : BaseMono
         // As the duty picker puts her back: the third girl's model is drawn smaller.
         channel.PostCommand("createLive2D", _girlID, 0.05, _girlID == 3 ? 0.08f : 0.11f, girlBusinessObject.GetCurrentClothById(_girlID));
 
-        // The reward of a duty that has ended shows when her room opens.
+        // The reward of a duty that has ended shows when her room opens, and is collected: the
+        // reply sets her free.
         if (girl.dutyStatus == ProtoDutyStatus.Finish)
         {
             floatAward();
+            channel.Net.HTTP_GET_DUTY_AWARD(_girlID);
         }
 
         channel.AddDataListener("create_cloth_items", CreateClothItems);

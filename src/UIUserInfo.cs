@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// View of the player's info (UserInfo): nickname, id, rank, experience and VIP level, with the
-/// close button. isInfoFlag is set while the view exists, so the hall camera keeps still.
+/// View of the player's info (UIUserInfo): nickname, id, rank, experience and VIP level, with the
+/// close button, and the exchange code input (ExchangeCodeInput: the code and its confirm). isInfoFlag is set while the view exists, so the hall camera keeps still.
 /// </summary>
 public class UIUserInfo : BaseMono
 {
@@ -14,6 +14,8 @@ public class UIUserInfo : BaseMono
     public UILabel labExp;
     public UILabel labVip;
     public GameObject btnClose;
+    public UIInput inputCode;
+    public GameObject btnExchange;
 
     void Awake()
     {
@@ -24,6 +26,9 @@ public class UIUserInfo : BaseMono
         labExp = GetSelfChildComponent<UILabel>("labExp");
         labVip = GetSelfChildComponent<UILabel>("labVip");
         btnClose = GetSelfChild("btnClose");
+        GameObject exchangeCodeInput = GetSelfChild("ExchangeCodeInput");
+        inputCode = GetChildComponent<UIInput>(exchangeCodeInput, "inputCode");
+        btnExchange = GetChild(exchangeCodeInput, "btnExchange");
     }
 
     void OnDestroy()

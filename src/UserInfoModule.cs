@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// The player's info, opened from the top bar: nickname, id, rank, experience against the level
-/// row's upgradeExp (Exp) and the VIP level (Vip).
+/// row's upgradeExp (Exp) and the VIP level (Vip), and the exchange code input: a code is sent
+/// (active_code), and the server's yes goes to the mail (its rewards come by mail).
 /// </summary>
 public class UserInfoModule : BaseModule
 {
@@ -12,12 +13,13 @@ public class UserInfoModule : BaseModule
     public UserInfoModule(CommandChannel c) : base(c)
     {
         _gameUserBusinessObject = (GameUserBusinessObject)channel.PostCommand("getBusiness", "user");
-        StartPreLoad(new string[] { "UserInfo" });
+        channel.AddDataListener("active_code_notify", ActiveCodeNotify);
+        StartPreLoad(new string[] { "UIUserInfo" });
     }
 
     public override void Init()
     {
-        AddChild("UserInfo", ViewLoadComplete, LayerType.LAYER_UI);
+        AddChild("UIUserInfo", ViewLoadComplete, LayerType.LAYER_UI);
     }
 
     private void ViewLoadComplete(GameObject obj)
@@ -31,6 +33,19 @@ public class UserInfoModule : BaseModule
         _uiUserInfo.labExp.text = _gameUserBusinessObject.gameUserProto.experience + "/" + expData.upgradeExp;
         _uiUserInfo.labVip.text = "VIP." + vipData.level;
         UIEventListener.Get(_uiUserInfo.btnClose).onClick = OnCloseEvt;
+        UIEventListener.Get(_uiUserInfo.btnExchange).onClick = OnExchangeEvt;
+    }
+
+    private void OnExchangeEvt(GameObject obj)
+    {
+        channel.Net.HTTP_ACTIVE_CODE(_uiUserInfo.inputCode.value);
+    }
+
+    private object ActiveCodeNotify(object[] values)
+    {
+        MailBusinessObject mailBusinessObject = (MailBusinessObject)channel.PostCommand("getBusiness", "mail");
+        mailBusinessObject.RefreshBusinessObjectbySystem();
+        return null;
     }
 
     private void OnCloseEvt(GameObject obj)
@@ -41,6 +56,7 @@ public class UserInfoModule : BaseModule
 
     public override void Destroy()
     {
+        channel.RemoveDataListener("active_code_notify", ActiveCodeNotify);
         channel.Notify("closeModule");
         if (_uiUserInfo != null)
         {

@@ -1,3 +1,4 @@
+using RalriBex.ArmorGirl.Protocol;
 using UnityEngine;
 using Xunit;
 
@@ -88,5 +89,34 @@ public class GirlRoomTests
         Assert.NotNull(GameObject.Find(Girls + "FastDuty"));
         Assert.NotNull(GameObject.Find(Girls + "dutyings/0"));
         Assert.Null(GameObject.Find(Girls + "CompleteFlags/0"));
+    }
+
+    // A speed-up (10 crystal) finishes her duty; her room floats the award and collects it: the
+    // reply sets her free with the coin and affection. Her next visit collects nothing.
+    [Fact]
+    public void AFinishedGirlsRoomCollectsHerAwardOnce()
+    {
+        PutTheFirstGirlOnDuty();
+        Play.Tap(Girls + "EnterRoomButtons/0");
+        EngineLoop.Run(1);
+        Play.Tap(Girls + "FastDuty/btn_fast1");
+        EngineLoop.Run(1);
+        Assert.NotNull(GameObject.Find(Girls + "CompleteFlags/0"));
+        Play.Tap(Girls + "EnterRoomButtons/0");
+        EngineLoop.Run(1);
+        GameUserBusinessObject user = (GameUserBusinessObject)ioo.gameManager.channel.PostCommand("getBusiness", "user");
+        Assert.Equal("get_duty_award", user.cacheRequestData.op);
+        Assert.Equal(1, user.cacheRequestData.girlID);
+        GirlBusinessObject girls = (GirlBusinessObject)ioo.gameManager.channel.PostCommand("getBusiness", "girl");
+        Assert.Equal(ProtoDutyStatus.Free, girls.GetGirlById(1).dutyStatus);
+        Assert.Equal(25, girls.GetGirlById(1).favorExperience);
+        Assert.Equal(12500, user.gameUserProto.coin);
+
+        Play.Tap(Room + "RoomBackBtn");
+        EngineLoop.Run(2);
+        Play.Tap(Girls + "EnterRoomButtons/0");
+        EngineLoop.Run(1);
+        Assert.Equal("enter_room", user.cacheRequestData.op);
+        Assert.NotNull(GameObject.Find(Room));
     }
 }

@@ -17,7 +17,7 @@ public class HomeGirlTests
         Play.Tap(Main + "btnUserInfo");
         EngineLoop.Run(1);
         Assert.Null(GameObject.Find(Live2D + "broadcaster(Clone)"));
-        Play.Tap("UI Root/Camera/uiLayer/UserInfo/btnClose");
+        Play.Tap("UI Root/Camera/uiLayer/UIUserInfo/btnClose");
         EngineLoop.Run(1);
         Assert.NotNull(GameObject.Find(Live2D + "broadcaster(Clone)"));
 
