@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// View of the player's info (UIUserInfo): nickname, id, rank, experience and VIP level, with the
-/// close button, and the exchange code input (ExchangeCodeInput: the code and its confirm). isInfoFlag is set while the view exists, so the hall camera keeps still.
+/// close button, and the exchange code input (ExchangeCodeInput: the code and its confirm).
+/// isInfoFlag is set while the view exists, so the hall camera keeps still.
 /// </summary>
 public class UIUserInfo : BaseMono
 {
