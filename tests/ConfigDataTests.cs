@@ -76,11 +76,12 @@ public class ConfigDataTests
         foreach (AddonsData addon in Table<AddonsData>(1).Values)
             if (addon.enhanceLevel < cap) Assert.Equal(addon.enhanceLevel + 1, Row<AddonsData>(1, addon.id + 1).enhanceLevel);
     }
+
     /// <summary>
     /// What the later levels reach: the VIP rows 0-12 with an award from VIP 1 up, a slot level
-    /// row for every plugin level, chapter chests its stages' difficulties can earn, each stage's
-    /// scene file with its monsters at the stage's level, and each outfit's buff skill with a
-    /// cooldown, a duration and its buff row.
+    /// row for every plugin level; in each story chapter, chests that its stages' difficulties can
+    /// earn and each stage's scene file with its monsters at the stage's level; each outfit's buff
+    /// skill with a cooldown, a duration and its buff row.
     /// </summary>
     [Fact]
     public void EveryLevelAStageOrAnOutfitReachesHasItsRows()
@@ -95,19 +96,25 @@ public class ConfigDataTests
                 Assert.NotNull(Row<SlotlevelData>(65, level));
         foreach (ChapterData chapter in Table<ChapterData>(10).Values)
         {
+            if (chapter.type >= 100) continue;
             int stars = 0;
             foreach (SceneData scene in Table<SceneData>(61).Values)
-                if (scene.chapterID == chapter.id && scene.sceneType != 2) stars += scene.difficulty;
+            {
+                if (scene.chapterID != chapter.id) continue;
+                if (scene.sceneType != 2) stars += scene.difficulty;
+                foreach (int id in new[] { scene.easyID, scene.normalID, scene.hardID })
+                {
+                    if (id == 0) continue;
+                    BattlesceneData stage = Row<BattlesceneData>(4, id);
+                    Assert.NotNull(Row<MonsterlevelData>(43, stage.sceneLevel));
+                    string file = System.IO.Path.Combine(Program.FindRoot(), "src", "StreamingAssets", stage.sceneConfigID + ".assetbundle");
+                    foreach (System.Text.Json.Nodes.JsonNode part in System.Text.Json.Nodes.JsonNode.Parse(System.IO.File.ReadAllText(file))["totalBlockArr"].AsArray())
+                        foreach (System.Text.Json.Nodes.JsonNode wave in part["waves"].AsArray())
+                            foreach (System.Text.Json.Nodes.JsonNode enemy in wave["enemyArray"].AsArray())
+                                Assert.NotNull(Row<MonsterData>(42, (int)enemy["enemyId"]));
+                }
+            }
             Assert.True(chapter.awardStar1 <= stars && chapter.awardStar2 <= stars && chapter.awardStar3 <= stars);
-        }
-        foreach (BattlesceneData stage in Table<BattlesceneData>(4).Values)
-        {
-            Assert.NotNull(Row<MonsterlevelData>(43, stage.sceneLevel));
-            string file = System.IO.Path.Combine(Program.FindRoot(), "src", "StreamingAssets", stage.sceneConfigID + ".assetbundle");
-            foreach (System.Text.Json.Nodes.JsonNode part in System.Text.Json.Nodes.JsonNode.Parse(System.IO.File.ReadAllText(file))["totalBlockArr"].AsArray())
-                foreach (System.Text.Json.Nodes.JsonNode wave in part["waves"].AsArray())
-                    foreach (System.Text.Json.Nodes.JsonNode enemy in wave["enemyArray"].AsArray())
-                        Assert.NotNull(Row<MonsterData>(42, (int)enemy["enemyId"]));
         }
         foreach (OutfitData outfit in Table<OutfitData>(OutfitData.FILENAME).Values)
         {

@@ -1,115 +1,20 @@
-using System;
-using System.Collections.Generic;
 using System.Diagnostics;
-using System.IO;
-using System.Net.Http;
-using System.Text.Json.Nodes;
-using System.Threading;
 using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// A player further on, on a server stand-in of her own (the shared state changed): VIP 5 with the
-/// rewards of VIP 1 and 2 claimed, 30 gold stars, chapter 1 won on every difficulty with two chests
-/// claimed, the Iron Suit on and the Attack Chip at level 3.
+/// The player of vip5.json (laid over the shared state on a server stand-in of her own): VIP 5
+/// with the rewards of VIP 1 and 2 claimed, 30 gold stars, chapter 1 won on every difficulty with
+/// two chests claimed, the Iron Suit on and the Attack Chip at level 3.
 /// </summary>
-public class VipPlayerTests : IClassFixture<VipPlayerTests.Server>
+public class VipPlayerTests
 {
     const string UI = "UI Root/Camera/uiLayer/";
-    readonly int _port;
-
-    public VipPlayerTests(Server server)
-    {
-        _port = server.Port;
-    }
-
-    public class Server : IDisposable
-    {
-        public readonly int Port = int.Parse(Environment.GetEnvironmentVariable("TEST_SERVER_PORT") ?? "18280") + 20;
-        readonly Process _process;
-
-        public Server()
-        {
-            JsonNode state = JsonNode.Parse(File.ReadAllText(Path.Combine(Program.FindRoot(), "stubs", "Server", "state.json")));
-            JsonNode player = state["player"];
-            List<JsonNode> parts = new List<JsonNode> { player };
-            foreach (KeyValuePair<string, JsonNode> reply in state["replies"].AsObject())
-                parts.Add(reply.Value);
-            foreach (JsonNode part in parts)
-            {
-                if (part["user"] != null)
-                {
-                    part["user"]["vipLevel"] = 5;
-                    part["user"]["vipExperience"] = 1200;
-                    part["user"]["vipRewardMark"] = 6;
-                    part["user"]["goldStarNum"] = 30;
-                }
-                if (part["girls"] != null)
-                    foreach (JsonNode girl in part["girls"].AsArray())
-                    {
-                        girl["outfit"] = 20000101;
-                        girl["outfitInfo"] = JsonNode.Parse("{\"itemID\": 20000101, \"stackNum\": 1}");
-                    }
-            }
-            player["scenes"] = JsonNode.Parse("[{\"sceneID\": 101, \"starMark\": 111}, {\"sceneID\": 102, \"starMark\": 1}]");
-            player["chapters"] = JsonNode.Parse("[{\"chapterID\": 1, \"starAwardGet1\": 1, \"starAwardGet2\": 1}]");
-            player["plugins"][0]["EnhanceLevel"] = 3;
-            player["plugins"][0]["EnhanceExp"] = 100;
-            JsonNode claimed = player["user"].DeepClone();
-            claimed["vipRewardMark"] = 14;
-            state["replies"]["get_viprewards"] = new JsonObject { ["user"] = claimed };
-            state["replies"]["get_chapteraward"]["chapters"][0]["starAwardGet2"] = 1;
-            state["replies"]["get_chapteraward"]["chapters"][0]["starAwardGet3"] = 1;
-            state["replies"]["enhance_plugin"]["plugins"][0]["EnhanceLevel"] = 4;
-            string file = Path.Combine(Path.GetTempPath(), "vip-state-" + Port + ".json");
-            File.WriteAllText(file, state.ToJsonString());
-            ProcessStartInfo start = new ProcessStartInfo("dotnet");
-            start.ArgumentList.Add(typeof(GameServer.Program).Assembly.Location);
-            start.ArgumentList.Add(file);
-            start.ArgumentList.Add(Port.ToString());
-            start.RedirectStandardOutput = true;
-            _process = Process.Start(start);
-            _process.BeginOutputReadLine();
-            using (HttpClient client = new HttpClient())
-                for (int i = 0; i < 100; i++)
-                {
-                    try
-                    {
-                        client.GetStringAsync("http://127.0.0.1:" + Port + "/serverlist").Wait();
-                        break;
-                    }
-                    catch (AggregateException)
-                    {
-                        Thread.Sleep(100);
-                    }
-                }
-        }
-
-        public void Dispose()
-        {
-            _process.Kill();
-        }
-    }
-
-    void LogIn()
-    {
-        SDKMono.serverRspURL = "http://127.0.0.1:" + _port + "/serverlist";
-        if (NetClient.instance.worldList != null)
-        {
-            NetClient.instance.CloseClient();
-        }
-        EngineLoop.Reset();
-        Program.StartGame();
-        EngineLoop.Run(2);
-        Play.Tap(Play.StartButton);
-        EngineLoop.Run(3);
-    }
 
     // The stage map's stage (0 Abandoned Road, 1 Old Factory, 2 the emergency) on a difficulty,
     // up to the battle's start.
-    void EnterStage(int stage, int difficulty)
+    static void EnterStage(int stage, int difficulty)
     {
-        LogIn();
         Play.Tap(UI + "ViewMain/btn_strike");
         EngineLoop.Run(2);
         UICamera.Click(GameObject.Find(UI + "StrikeLevelSelected_Test/moveBgContainer").transform.GetChild(stage).Find("headerIcon").gameObject);
@@ -125,28 +30,37 @@ public class VipPlayerTests : IClassFixture<VipPlayerTests.Server>
     [Fact]
     public void AVipFivePlayerClaimsTheRewardOfALevelReached()
     {
-        LogIn();
-        Assert.Equal("VIP.5", Play.Label(UI + "ViewMain/vip"));
-        Play.Tap(UI + "MainMenuLeft/uigrid/btnRecharge");
-        EngineLoop.Run(1);
-        Play.Tap(UI + "FirstChargeReward/mask");
-        EngineLoop.Run(1);
-        Play.Tap(UI + "ViewRecharge/BtnCheckRight");
-        EngineLoop.Run(1);
-        const string Page = UI + "ViewSpecialRight/";
-        Assert.Equal("VIP5", Play.Label(Page + "TxtNextVIP2"));
-        Assert.Equal("再充值[95ffa1]800[-]", Play.Label(Page + "DiamondTxt"));
-        Play.Tap(Page + "ButtonLeftArrow");
-        Play.Tap(Page + "ButtonLeftArrow");
-        Assert.Equal("VIP3", Play.Label(Page + "TxtNextVIP2"));
-        Assert.Equal("领取奖励", Play.Label(Page + "ButtonLabel"));
-        Play.Tap(Page + "ButtonGetAward");
-        EngineLoop.Run(1);
-        Assert.Equal("已领取", Play.Label(Page + "ButtonLabel"));
-        Assert.Equal("您获取了 3 个 Crystal Shard", Play.Label(UI + "FloatPanel/Content"));
-        Play.Tap(Page + "ButtonLeftArrow");
-        Assert.Equal("VIP2", Play.Label(Page + "TxtNextVIP2"));
-        Assert.Equal("已领取", Play.Label(Page + "ButtonLabel"));
+        Process server = Play.LogInOn("vip5.json");
+        try
+        {
+            Assert.Equal("VIP.5", Play.Label(UI + "ViewMain/vip"));
+            Play.Tap(UI + "MainMenuLeft/uigrid/btnRecharge");
+            EngineLoop.Run(1);
+            Play.Tap(UI + "FirstChargeReward/mask");
+            EngineLoop.Run(1);
+            Play.Tap(UI + "ViewRecharge/BtnCheckRight");
+            EngineLoop.Run(1);
+            const string Page = UI + "ViewSpecialRight/";
+            Assert.Equal("VIP5", Play.Label(Page + "TxtNextVIP2"));
+            Assert.Equal("再充值[95ffa1]800[-]", Play.Label(Page + "DiamondTxt"));
+            Play.Tap(Page + "ButtonLeftArrow");
+            Play.Tap(Page + "ButtonLeftArrow");
+            Assert.Equal("VIP3", Play.Label(Page + "TxtNextVIP2"));
+            Assert.Equal("领取奖励", Play.Label(Page + "ButtonLabel"));
+            Play.Tap(Page + "ButtonGetAward");
+            EngineLoop.Run(1);
+            Assert.Equal("已领取", Play.Label(Page + "ButtonLabel"));
+            Assert.Equal("您获取了 3 个 Crystal Shard", Play.Label(UI + "FloatPanel/Content"));
+            Play.Tap(Page + "ButtonLeftArrow");
+            Assert.Equal("VIP2", Play.Label(Page + "TxtNextVIP2"));
+            Assert.Equal("已领取", Play.Label(Page + "ButtonLabel"));
+            // The float queue outlives the game: it runs empty before the next one.
+            EngineLoop.Run(2);
+        }
+        finally
+        {
+            Play.Stop(server);
+        }
     }
 
     // Each stage loads its own scene file: its enemies and bosses, all beaten.
@@ -156,14 +70,22 @@ public class VipPlayerTests : IClassFixture<VipPlayerTests.Server>
     [InlineData(2, 0, 2, 1)]
     public void EachStageIsFoughtOnItsOwnWavesAndWon(int stage, int difficulty, int enemies, int bosses)
     {
-        EnterStage(stage, difficulty);
-        EnemyManager field = BattleTests.Field.enemyManager;
-        Assert.Equal(enemies, field.totalEnemyNum);
-        Assert.Equal(bosses, field.totalBossNum);
-        UICamera.Press(GameObject.Find("MainWeapon"), true);
-        Assert.True(FightResultTests.RunUntil(() => GameObject.Find(UI + "fightWinPanel") != null, 120));
-        Assert.Equal(enemies, field.deadEnemyNum);
-        Assert.Equal(bosses, field.deadBossNum);
+        Process server = Play.LogInOn("vip5.json");
+        try
+        {
+            EnterStage(stage, difficulty);
+            EnemyManager field = BattleTests.Field.enemyManager;
+            Assert.Equal(enemies, field.totalEnemyNum);
+            Assert.Equal(bosses, field.totalBossNum);
+            UICamera.Press(GameObject.Find("MainWeapon"), true);
+            Assert.True(FightResultTests.RunUntil(() => GameObject.Find(UI + "fightWinPanel") != null, 120));
+            Assert.Equal(enemies, field.deadEnemyNum);
+            Assert.Equal(bosses, field.deadBossNum);
+        }
+        finally
+        {
+            Play.Stop(server);
+        }
     }
 
     // The Iron Suit's Steel Wall: defence +15% for its 12 s, then gone, while its 25 s cooldown
@@ -171,19 +93,27 @@ public class VipPlayerTests : IClassFixture<VipPlayerTests.Server>
     [Fact]
     public void SteelWallsBuffRunsOutBeforeItsCooldown()
     {
-        EnterStage(0, 0);
-        Combatant girl = BattleTests.Field.ActiveCombant;
-        float defence = girl.combatantProperty.GetPropertyValue("defence");
-        string skill2 = "BattleUI(Clone)/Camera/AnchorBottomRight/Skill2";
-        UICamera.Press(GameObject.Find(skill2), true);
-        UICamera.Press(GameObject.Find(skill2), false);
-        EngineLoop.Run(1);
-        Assert.Equal(defence * 1.15f, girl.combatantProperty.GetPropertyValue("defence"), 3);
-        Assert.NotNull(girl.roleProxy.buffManager.GetBuffByKeyName("buff_skill_2101"));
-        EngineLoop.Run(12);
-        Assert.Equal(defence, girl.combatantProperty.GetPropertyValue("defence"), 3);
-        Assert.Null(girl.roleProxy.buffManager.GetBuffByKeyName("buff_skill_2101"));
-        Assert.InRange(GameObject.Find(skill2 + "/SkillBar").GetComponent<UISprite>().fillAmount, 0.4f, 0.5f);
+        Process server = Play.LogInOn("vip5.json");
+        try
+        {
+            EnterStage(0, 0);
+            Combatant girl = BattleTests.Field.ActiveCombant;
+            float defence = girl.combatantProperty.GetPropertyValue("defence");
+            string skill2 = "BattleUI(Clone)/Camera/AnchorBottomRight/Skill2";
+            UICamera.Press(GameObject.Find(skill2), true);
+            UICamera.Press(GameObject.Find(skill2), false);
+            EngineLoop.Run(1);
+            Assert.Equal(defence * 1.15f, girl.combatantProperty.GetPropertyValue("defence"), 3);
+            Assert.NotNull(girl.roleProxy.buffManager.GetBuffByKeyName("buff_skill_2101"));
+            EngineLoop.Run(12);
+            Assert.Equal(defence, girl.combatantProperty.GetPropertyValue("defence"), 3);
+            Assert.Null(girl.roleProxy.buffManager.GetBuffByKeyName("buff_skill_2101"));
+            Assert.InRange(GameObject.Find(skill2 + "/SkillBar").GetComponent<UISprite>().fillAmount, 0.4f, 0.5f);
+        }
+        finally
+        {
+            Play.Stop(server);
+        }
     }
 
     // At level 3 with 100/120 exp, the Guard Chip's 30 exp lifts the Attack Chip to 4, and the panel
@@ -191,37 +121,51 @@ public class VipPlayerTests : IClassFixture<VipPlayerTests.Server>
     [Fact]
     public void APluginFedPastLevelThreeRedrawsOnTheNextLevel()
     {
-        LogIn();
-        Play.Tap(UI + "ViewMain/btn_equi");
-        EngineLoop.Run(1);
-        Play.Tap(UI + "Warehouse/btnSlot");
-        EngineLoop.Run(1);
-        string view = UI + "SlotPanel/";
-        Play.Tap(view + "btn_slotintensify");
-        EngineLoop.Run(1);
-        Play.Tap(view + "SlotEnhancePanel/btn_addkey");
-        Assert.Equal("4", Play.Label(view + "SlotEnhancePanel/lbl_slotlvlafter"));
-        Play.Tap(view + "SlotEnhancePanel/btn_enhance");
-        EngineLoop.Run(1);
-        Assert.Equal("强化等级：4", Play.Label(view + "lbl_slotlvl"));
-        Assert.Equal("0/170", Play.Label(view + "SlotEnhancePanel/lbl_explab"));
+        Process server = Play.LogInOn("vip5.json");
+        try
+        {
+            Play.Tap(UI + "ViewMain/btn_equi");
+            EngineLoop.Run(1);
+            Play.Tap(UI + "Warehouse/btnSlot");
+            EngineLoop.Run(1);
+            string view = UI + "SlotPanel/";
+            Play.Tap(view + "btn_slotintensify");
+            EngineLoop.Run(1);
+            Play.Tap(view + "SlotEnhancePanel/btn_addkey");
+            Assert.Equal("4", Play.Label(view + "SlotEnhancePanel/lbl_slotlvlafter"));
+            Play.Tap(view + "SlotEnhancePanel/btn_enhance");
+            EngineLoop.Run(1);
+            Assert.Equal("强化等级：4", Play.Label(view + "lbl_slotlvl"));
+            Assert.Equal("0/170", Play.Label(view + "SlotEnhancePanel/lbl_explab"));
+        }
+        finally
+        {
+            Play.Stop(server);
+        }
     }
 
     // Chapter 1 at all of its 4 stars: the third chest opens, is claimed, and shows claimed.
     [Fact]
     public void TheThirdChestIsClaimedOnceItsStarsAreReached()
     {
-        LogIn();
-        Play.Tap(UI + "ViewMain/btn_strike");
-        EngineLoop.Run(2);
-        Assert.Equal("4/4", Play.Label(UI + "ChapterInfo/labStep"));
-        Transform box = GameObject.Find(UI + "ChapterInfo/box").transform.GetChild(2).Find("boxIcon");
-        Assert.Equal("btn_box_can_open", box.GetComponent<UISprite>().spriteName);
-        UICamera.Click(box.gameObject);
-        EngineLoop.Run(1);
-        Play.Tap(UI + "AwardBox/btnSprite");
-        EngineLoop.Run(1);
-        box = GameObject.Find(UI + "ChapterInfo/box").transform.GetChild(2).Find("boxIcon");
-        Assert.Equal("btn_box_is_open", box.GetComponent<UISprite>().spriteName);
+        Process server = Play.LogInOn("vip5.json");
+        try
+        {
+            Play.Tap(UI + "ViewMain/btn_strike");
+            EngineLoop.Run(2);
+            Assert.Equal("4/4", Play.Label(UI + "ChapterInfo/labStep"));
+            Transform box = GameObject.Find(UI + "ChapterInfo/box").transform.GetChild(2).Find("boxIcon");
+            Assert.Equal("btn_box_can_open", box.GetComponent<UISprite>().spriteName);
+            UICamera.Click(box.gameObject);
+            EngineLoop.Run(1);
+            Play.Tap(UI + "AwardBox/btnSprite");
+            EngineLoop.Run(1);
+            box = GameObject.Find(UI + "ChapterInfo/box").transform.GetChild(2).Find("boxIcon");
+            Assert.Equal("btn_box_is_open", box.GetComponent<UISprite>().spriteName);
+        }
+        finally
+        {
+            Play.Stop(server);
+        }
     }
 }
