@@ -115,6 +115,8 @@ public static class Program
 		}
 		else if (prefab.name == "RoomView") prefab.transform.Find("GirlArea").localPosition = new Vector3(0f, 300f, 0f);
 		else if (prefab.name == "UIEquipSetting") LayOutEquipSetting(prefab);
+		// The time-up effect of a timed-wave battle: a skeleton with one clip, whose end goes on to the result.
+		else if (prefab.name == "700044") prefab.AddComponent<SkeletonAnimation>().animationNames = new string[] { "animation" };
 		if (prefab.name != "BattleUI") return;
 		foreach (string path in BattleUILayout) prefab.transform.Find(path);
 		// The text roller's lines carry their typewriters, which TextRoller restarts for each line.

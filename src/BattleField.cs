@@ -255,15 +255,16 @@ public class BattleField : MonoBehaviour
     }
 
     /// <summary>
-    /// values: the unit's id, its boss flag and the unit. A dead monster leaves the live units
-    /// (its body goes on as a corpse until it has faded) and counts once for the waves and the
-    /// mission.
+    /// values: the unit's id, its boss flag and the unit. A dead monster, or an allied unit of the
+    /// waves (camp 0, kept with the girls), leaves the live units (its body goes on as a corpse
+    /// until it has faded) and counts once for the waves and the mission.
     /// </summary>
     private object OnUnitDead(object[] values)
     {
         int id = Convert.ToInt32(values[0]);
         Combatant unit = values[2] as Combatant;
-        if (unit.info.camp == 0 || !(_spriteManager.MonsterHash.ContainsKey(id) || _spriteManager.OtherCombatantHash.ContainsKey(id)))
+        bool ally = unit.info.camp == 0 && unit.info.combatantType == CombatantType.MONSTER && _spriteManager.PlayerCombatantHash.ContainsKey(id);
+        if (!ally && (unit.info.camp == 0 || !(_spriteManager.MonsterHash.ContainsKey(id) || _spriteManager.OtherCombatantHash.ContainsKey(id))))
         {
             return null;
         }

@@ -8,17 +8,10 @@ public class ActivityTests
     [Fact]
     public void TheStageMapsActivityButtonListsTheOpenEventAndItsPlayedStage()
     {
-        Play.LogIn();
-        Play.Tap("UI Root/Camera/uiLayer/ViewMain/btn_strike");
-        EngineLoop.Run(2);
-        Play.Tap("UI Root/Camera/uiLayer/ChapterInfo/activeBtn");
-        EngineLoop.Run(2);
+        DefenceTests.OpenActivity("Event: Supply Run");
         // Activity 1 opens chapter 2001 (an event chapter, not daily) with 172800 s left: 2 days.
         Assert.Equal("活动", Play.Label(Panel + "lbl_title"));
-        Assert.Equal("Event: Supply Run", Play.Label(Panel + "ChapterGrid/spr_Chapter_item/lbl_AvtiveName"));
-        Assert.Equal("2", Play.Label(Panel + "ChapterGrid/spr_Chapter_item/lbl_time"));
-        Play.Tap(Panel + "ChapterGrid/spr_Chapter_item");
-        EngineLoop.Run(2);
+        Assert.Equal("2", GameObject.Find(Panel + "ChapterGrid").transform.GetChild(1).Find("lbl_time").GetComponent<UILabel>().text);
         // Stage 200101 is played once (one star); its battle scene 10101 gives 300 coin for 6 energy.
         string stage = Panel + "subChapterGrid/spr_SubChapter_item/";
         Assert.Equal("Supply Depot", Play.Label(stage + "lbl_Topic"));

@@ -15,9 +15,14 @@ namespace Spine.Unity
 
         protected void Build() { if (_skeleton == null) Reset(); }
 
+        // The clips its skeleton data asset lists (set on a prefab, copied by Instantiate as the
+        // asset reference is); an unwritten skeleton lists none.
+        public string[] animationNames = new string[0];
+
         public virtual void Reset()
         {
             _skeleton = new Skeleton(new SkeletonData());
+            foreach (string name in animationNames) _skeleton.data.FindAnimation(name);
         }
     }
 }

@@ -12,6 +12,13 @@ namespace scene.sceneMissions
     {
         /// <summary>Battle type of the random scenes (ActivityMono.GetSceneLevel reads type 202 the same way).</summary>
         public const int SCENE_TYPE_RANDOM = 202;
+        /// <summary>Battle types (the Battlescene row's type) of the other missions: stage missions
+        /// 10x, activity missions 20x like the random scene; any other type kills all enemies.</summary>
+        public const int SCENE_TYPE_SURVIVAL = 101;
+        public const int SCENE_TYPE_REACH = 102;
+        public const int SCENE_TYPE_DEFENSE = 201;
+        public const int SCENE_TYPE_ACTIVITY_SURVIVAL = 203;
+        public const int SCENE_TYPE_ACTIVITY_DOUBLE_DRAGON = 204;
 
         protected CommandChannel _channel;
         protected BattleFieldBusinessObject _battleData;
@@ -26,8 +33,7 @@ namespace scene.sceneMissions
         private bool _isRunning = false;
 
         /// <summary>
-        /// Adds the mission for a scene type to owner: random scenes get MissionRandomScene,
-        /// every other type the kill-all mission.
+        /// Adds the mission for a battle type to owner.
         /// </summary>
         public static SceneMission AddMission(GameObject owner, int sceneType)
         {
@@ -35,6 +41,16 @@ namespace scene.sceneMissions
             {
                 case SCENE_TYPE_RANDOM:
                     return owner.AddComponent<MissionRandomScene>();
+                case SCENE_TYPE_SURVIVAL:
+                    return owner.AddComponent<MissionSurvival>();
+                case SCENE_TYPE_REACH:
+                    return owner.AddComponent<MIssionReach>();
+                case SCENE_TYPE_DEFENSE:
+                    return owner.AddComponent<MissionDefense>();
+                case SCENE_TYPE_ACTIVITY_SURVIVAL:
+                    return owner.AddComponent<MissionActivitySurvival>();
+                case SCENE_TYPE_ACTIVITY_DOUBLE_DRAGON:
+                    return owner.AddComponent<MissionActivityDoubleDragon>();
                 default:
                     return owner.AddComponent<MissionKillEnemy>();
             }
