@@ -478,11 +478,11 @@ public class GameManager : MonoBehaviour
     }
 
     // The girl under control has died (Action_dead): a living girl of the team takes over, else
-    // the revive dialog opens.
+    // the revive dialog opens; once the battle is decided (a lost defence's fail screen) neither.
     private object OnPlayerDead(object[] values)
     {
         SpriteManager sprites = BattleSprites();
-        if (sprites != null && !sprites.SwapOwnPlayer())
+        if (sprites != null && !sprites.GetComponent<scene.sceneMissions.SceneMission>().IsOver && !sprites.SwapOwnPlayer())
         {
             channel.PostCommand("moduleAdd", ModuleConst.MODULE_REVIVE);
         }

@@ -93,5 +93,8 @@ public class DefenceTests
         Assert.True(FightResultTests.RunUntil(() => GameObject.Find(UI + "fightFailPanel") != null, 60));
         Assert.True(keeper.roleProxy.isDead);
         Assert.False(BattleTests.Field.ActiveCombant.roleProxy.isDead);
+        // The drones go on to the girl under the fail screen: the lost battle offers no revive.
+        EngineLoop.Run(30);
+        Assert.Null(GameObject.Find(UI + "revivePanel"));
     }
 }
