@@ -276,6 +276,10 @@ public class MessageProcessor : BaseDataProcessor
             {
                 _sceneBusinessObject.InitBusinessObject(responseData.scenes);
             }
+            if (responseData.UserMaze != null)
+            {
+                _sceneBusinessObject.InitMazeObject(responseData.UserMaze);
+            }
             if (responseData.drops != null && responseData.drops.Count > 0)
             {
                 _sceneDropBusinessObject.ChangeBusinessObject(responseData.drops);
@@ -544,6 +548,15 @@ public class MessageProcessor : BaseDataProcessor
             if (responseData.LimitedStoresItems != null)
             {
                 _activityBusinessObject.LimitedStoresItems = responseData.LimitedStoresItems;
+            }
+            if (responseData.IntegralStoresItems != null)
+            {
+                _activityBusinessObject.IntegralStoresItems = responseData.IntegralStoresItems;
+            }
+            // After the view items above: the maze's notices show the items a cell gave.
+            if (responseData.UserMaze != null)
+            {
+                _sceneBusinessObject.RefreshMazeObject(responseData.UserMaze);
             }
             if (responseData.rankinglist != null)
             {

@@ -4,9 +4,10 @@ using UnityEngine;
 
 /// <summary>
 /// The time-limited store panel: one cell per offer of the server's list, with the item, its
-/// price and how many of the offer's limit (Limitedstores table) remain. A tap on a cell that is
-/// not sold out buys it from the open store (TimeShopEnter: 1 limited, 2 integral); the panel
-/// redraws on the reply's buy_limitedstores.
+/// price and how many of the offer's limit (Limitedstores table) remain. Entered from the maze's
+/// score shop (TimeShopEnter 2) it lists the integral store's offers instead, each with its item
+/// ("itemId,count") and its own limit. A tap on a cell that is not sold out buys it from the open
+/// store; the panel redraws on the reply's buy_limitedstores.
 /// </summary>
 public class TimeShopMono : BaseMono
 {
@@ -34,6 +35,12 @@ public class TimeShopMono : BaseMono
         {
             NGUITools.Destroy(old[i].gameObject);
         }
+        GameUserBusinessObject user = channel.PostCommand("getBusiness", "user") as GameUserBusinessObject;
+        if (user.TimeShopEnter == 2)
+        {
+            ShowIntegralList();
+            return;
+        }
         if (activityBusiness.LimitedStoresItems == null)
         {
             return;
@@ -56,6 +63,29 @@ public class TimeShopMono : BaseMono
         grid.GetComponent<UIGrid>().Reposition();
     }
 
+    void ShowIntegralList()
+    {
+        if (activityBusiness.IntegralStoresItems == null)
+        {
+            return;
+        }
+        for (int i = 0; i < activityBusiness.IntegralStoresItems.Count; i++)
+        {
+            ProtoIntegralStoresItem data = activityBusiness.IntegralStoresItems[i];
+            string[] item = data.ItemInfo.Split(',');
+            GameObject cell = AddChild(grid, "goodsItem");
+            cell.name = "item" + data.Id;
+            ShowGoodsItem(channel, cell, int.Parse(item[0]), int.Parse(item[1]));
+            GetChildComponent<UILabel>(cell, "lbl_name").text = ItemInfo.GetItemInfo(channel, int.Parse(item[0])).Name;
+            GetChildComponent<UILabel>(cell, "lbl_itemprice").text = data.Price.ToString();
+            GetChildComponent<UILabel>(cell, "lbl_remain").text = data.NumberRemaining + "/" + data.Count;
+            NGUITools.SetActive(GetChild(cell, "spr_soldout"), data.IsSlotOut);
+            GetUIData(cell).data = data;
+            UIEventListener.Get(cell).onClick = OnBuyIntegral;
+        }
+        grid.GetComponent<UIGrid>().Reposition();
+    }
+
     void OnBuy(GameObject cell)
     {
         ProtoLimitedStoresItem data = (ProtoLimitedStoresItem)GetUIData(cell).data;
@@ -64,15 +94,18 @@ public class TimeShopMono : BaseMono
             return;
         }
         SoundManager.PlaySound(4132);
-        GameUserBusinessObject user = channel.PostCommand("getBusiness", "user") as GameUserBusinessObject;
-        if (user.TimeShopEnter == 2)
+        channel.Net.HTTP_BUY_LIMITEDSTORES(data.Id);
+    }
+
+    void OnBuyIntegral(GameObject cell)
+    {
+        ProtoIntegralStoresItem data = (ProtoIntegralStoresItem)GetUIData(cell).data;
+        if (data.IsSlotOut)
         {
-            channel.Net.HTTP_BUY_INTEGRALSTORES(data.Id);
+            return;
         }
-        else
-        {
-            channel.Net.HTTP_BUY_LIMITEDSTORES(data.Id);
-        }
+        SoundManager.PlaySound(4132);
+        channel.Net.HTTP_BUY_INTEGRALSTORES(data.Id);
     }
 
     object RefreshShop(object[] objs)

@@ -33,9 +33,5 @@ public class TimeShopTests
         Assert.Equal("buy_limitedstores", user.cacheRequestData.op);
         Assert.Equal(1, user.cacheRequestData.itemID);
         Assert.Equal("2/5", Play.Label(Grid + "/item1/lbl_remain"));
-        // Entered from the event's score shop, the same cell buys from the integral store.
-        user.TimeShopEnter = 2;
-        Play.Tap(Grid + "/item1");
-        Assert.Equal("buy_integralstores", user.cacheRequestData.op);
     }
 }

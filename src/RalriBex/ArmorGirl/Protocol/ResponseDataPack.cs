@@ -519,5 +519,25 @@ namespace RalriBex.ArmorGirl.Protocol
 			get;
 			set;
 		}
+
+		/// <summary>
+		/// The player's maze: its points, steps left, current floor and the floors' cells.
+		/// </summary>
+		[ProtoMember(301)]
+		public ProtoUserMaze UserMaze
+		{
+			get;
+			set;
+		}
+
+		/// <summary>
+		/// The maze score shop's offers.
+		/// </summary>
+		[ProtoMember(302)]
+		public List<ProtoIntegralStoresItem> IntegralStoresItems
+		{
+			get;
+			set;
+		}
 	}
 }
