@@ -7,18 +7,11 @@ public class MazeTests
     const string Maze = Panel + "wig_maze/";
     const string Alert = "UI Root/Camera/alertLayer/Alert/";
 
-    // Activity 6 opens chapter 7001, the maze (kind 7): the list's first event.
+    // Activity 6 opens chapter 7001, the maze (kind 7).
     static void OpenMaze()
     {
-        Play.LogIn();
-        Play.Tap("UI Root/Camera/uiLayer/ViewMain/btn_strike");
-        EngineLoop.Run(2);
-        Play.Tap("UI Root/Camera/uiLayer/ChapterInfo/activeBtn");
-        EngineLoop.Run(2);
-        Transform item = GameObject.Find(Panel + "ChapterGrid").transform.GetChild(0);
-        Assert.Equal("Event: Cat-Ear Maze", item.Find("lbl_AvtiveName").GetComponent<UILabel>().text);
-        UICamera.Click(item.gameObject);
-        EngineLoop.Run(1);
+        ActivityTests.OpenActivities();
+        ActivityTests.OpenChapter("Event: Cat-Ear Maze");
     }
 
     static string Cell(int position)
