@@ -97,20 +97,30 @@ public static class Program
 
 	// The activity panel: every child its code finds. The kinds' own parts sit in their sub-panels and stay
 	// hidden until a chapter of that kind opens: the training cards' count (TopInfo), buy button and buy
-	// dialog (BuyTrain), the score event's buttons, the limited stages' coins and attempts (LimitInfo).
+	// dialog (BuyTrain), the score event's buttons, the limited stages' coins and attempts (LimitInfo), the
+	// right-hand detail of kinds 5-8 (TowerActivity: the tower's part wig_tower, the maze's wig_maze, the climb's wig_credit,
+	// its floors in its scroll view and the floor award's preview awardpan, hidden until a box is tapped).
 	static readonly string[] ActivityLayout =
 	{
 		"btn_Back", "btn_rule", "ChapterScroll", "ChapterGrid", "subChapterScroll", "subChapterGrid", "img_ActivityBg",
-		"lbl_title", "lbl_refresh", "MidActiveChapter", "Description", "TowerActivity", "img_girlBg", "btn_scoreAward",
-		"btn_start", "lbl_startlabel", "btn_reset", "goodsGrid", "creditgrid", "lbl_tower_title", "lbl_content",
-		"lbl_nowDifficulty", "lbl_nowScore", "lbl_reset", "lbl_gate", "wig_tower", "wig_def", "defchapgird",
-		"lbl_defcount", "lbl_featcount", "wig_maze", "wig_credit",
+		"lbl_title", "lbl_refresh", "MidActiveChapter", "Description", "wig_def", "defchapgird",
+		"lbl_defcount", "lbl_featcount",
 		"TopInfo/lbl_TickCurrent", "btn_Buy", "BuyTrain/CancelBtn", "BuyTrain/ConfirmBtn", "BuyTrain/TxtRemain",
 		"BuyTrain/DiamondCount", "BuyTrain/lbl_LabelLeft", "BuyTrain/spr_geticon", "BuyTrain/lbl_getcounts",
 		"BuyTrain/lbl_titlebuymanu", "btn_rank", "btn_score",
 		"LimitInfo/lbl_specoin", "LimitInfo/lbl_limitmax", "LimitInfo/lbl_limitcurrent",
+		"TowerActivity/img_girlBg", "TowerActivity/lbl_tower_title", "TowerActivity/lbl_content", "TowerActivity/goodsGrid",
+		"TowerActivity/btn_start/lbl_startlabel", "TowerActivity/wig_maze",
+		"TowerActivity/wig_tower/btn_scoreAward", "TowerActivity/wig_tower/icon_canGet", "TowerActivity/wig_tower/btn_reset",
+		"TowerActivity/wig_tower/lbl_nowDifficulty", "TowerActivity/wig_tower/lbl_nowScore", "TowerActivity/wig_tower/lbl_reset",
+		"TowerActivity/wig_tower/lbl_gate",
+		"TowerActivity/wig_credit/Scroll View/creditgrid", "TowerActivity/wig_credit/awardpan/creditawardgrid",
+		"TowerActivity/wig_credit/awardpan/btn_hidecreditaward", "TowerActivity/wig_credit/chancewig",
+		"TowerActivity/wig_credit/btn_creditrank", "TowerActivity/wig_credit/lbl_credithard",
+		"TowerActivity/wig_credit/lbl_creditfloor", "TowerActivity/wig_credit/lbl_topfloor",
 	};
-	static readonly string[] ActivityHidden = { "TopInfo", "btn_Buy", "BuyTrain", "btn_rank", "btn_score", "LimitInfo" };
+	static readonly string[] ActivityHidden = { "TopInfo", "btn_Buy", "BuyTrain", "btn_rank", "btn_score", "LimitInfo",
+		"TowerActivity", "TowerActivity/wig_credit/awardpan" };
 
 	static void LayOut(GameObject prefab)
 	{
@@ -135,6 +145,8 @@ public static class Program
 		else if (prefab.name == "ActivityPanel")
 		{
 			LayOutWhole(prefab, ActivityLayout);
+			// The climb's part is whole too: the code finds the preview's grid and button through it.
+			prefab.transform.Find("TowerActivity/wig_credit").gameObject.isPlaceholder = false;
 			foreach (string part in ActivityHidden) prefab.transform.Find(part).gameObject.SetActive(false);
 		}
 		if (prefab.name != "BattleUI") return;

@@ -4,7 +4,8 @@ using Xunit;
 public class MazeTests
 {
     const string Panel = "UI Root/Camera/uiLayer/ActivityPanel/";
-    const string Maze = Panel + "wig_maze/";
+    const string Detail = Panel + "TowerActivity/";
+    const string Maze = Detail + "wig_maze/";
     const string Alert = "UI Root/Camera/alertLayer/Alert/";
 
     // Activity 6 opens chapter 7001, the maze (kind 7).
@@ -25,8 +26,8 @@ public class MazeTests
         OpenMaze();
         GameUserBusinessObject user = (GameUserBusinessObject)ioo.gameManager.channel.PostCommand("getBusiness", "user");
         // Floor 1 of the maze table, its awards, and the player's cells: the trap, the guard and a hidden box.
-        Assert.Equal("Maze Floor 1", Play.Label(Panel + "lbl_tower_title"));
-        Assert.Equal(2, GameObject.Find(Panel + "goodsGrid").transform.childCount);
+        Assert.Equal("Maze Floor 1", Play.Label(Detail + "lbl_tower_title"));
+        Assert.Equal(2, GameObject.Find(Detail + "goodsGrid").transform.childCount);
         Assert.Equal("120", Play.Label(Maze + "lbl_mazescorenum"));
         Assert.Equal("2", Play.Label(Maze + "lbl_mazestepnum"));
         Assert.Equal("maze_img_trap", Cell(1));
@@ -35,7 +36,7 @@ public class MazeTests
 
         // The trap (event type 6) shows its steps; the reply moves the player there and opens cell 2.
         Play.Tap(Maze + "mazegrid/1");
-        Play.Tap(Panel + "btn_start");
+        Play.Tap(Detail + "btn_start");
         Assert.Equal("invoke_event", user.cacheRequestData.op);
         Assert.Equal(1, user.cacheRequestData.index);
         EngineLoop.Run(1);
@@ -46,7 +47,7 @@ public class MazeTests
         Assert.Equal("maze_img_box", Cell(2));
 
         // No steps left: the start alerts and sends nothing.
-        Play.Tap(Panel + "btn_start");
+        Play.Tap(Detail + "btn_start");
         Assert.Equal("No steps left. Buy more steps first.", Play.Label(Alert + "lab_text"));
         Assert.Equal("invoke_event", user.cacheRequestData.op);
         Play.Tap(Alert + "btn_submit");
@@ -63,7 +64,7 @@ public class MazeTests
 
         // The guard (event type 2) starts its stage's battle: the ready screen of scene 700101.
         Play.Tap(Maze + "mazegrid/5");
-        Play.Tap(Panel + "btn_start");
+        Play.Tap(Detail + "btn_start");
         EngineLoop.Run(2);
         SceneDropBusinessObject drop = (SceneDropBusinessObject)ioo.gameManager.channel.PostCommand("getBusiness", "sceneDrop");
         Assert.Equal(700101, drop.sceneID);
