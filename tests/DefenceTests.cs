@@ -5,23 +5,14 @@ public class DefenceTests
 {
     internal const string UI = "UI Root/Camera/uiLayer/";
     const string Panel = UI + "ActivityPanel/";
+    const string Tower = Panel + "TowerActivity/";
+    const string Def = Tower + "wig_def/";
 
     // From the hall: the stage map's activity button, then the chapter of that name in the list.
     internal static void OpenActivity(string name)
     {
-        Play.LogIn();
-        Play.Tap(UI + "ViewMain/btn_strike");
-        EngineLoop.Run(2);
-        Play.Tap(UI + "ChapterInfo/activeBtn");
-        EngineLoop.Run(2);
-        foreach (Transform item in GameObject.Find(Panel + "ChapterGrid").transform)
-        {
-            if (item.Find("lbl_AvtiveName").GetComponent<UILabel>().text == name)
-            {
-                UICamera.Click(item.gameObject);
-            }
-        }
-        EngineLoop.Run(2);
+        ActivityTests.OpenActivities();
+        ActivityTests.OpenChapter(name);
     }
 
     // The ready screen's attack; the battle is on once its mission runs.
@@ -41,15 +32,15 @@ public class DefenceTests
     // The defence's stage item i, and its child of that name.
     static GameObject Stage(int i, string child)
     {
-        return GameObject.Find(Panel + "defchapgird").transform.GetChild(i).Find(child).gameObject;
+        return GameObject.Find(Def + "Scroll View/defchapgird").transform.GetChild(i).Find(child).gameObject;
     }
 
     // Shrine Gate: the keeper stands between the girl and two drones, one more drone comes in part 2.
     static void StartShrineGate()
     {
         OpenActivity("Event: Shrine Defence");
-        UICamera.Click(GameObject.Find(Panel + "defchapgird").transform.GetChild(0).gameObject);
-        Play.Tap(Panel + "btn_start");
+        UICamera.Click(GameObject.Find(Def + "Scroll View/defchapgird").transform.GetChild(0).gameObject);
+        Play.Tap(Tower + "btn_start");
         EngineLoop.Run(3);
         Assert.Equal("MissionDefense", Attack().GetType().Name);
     }
@@ -65,8 +56,8 @@ public class DefenceTests
         Assert.Equal("checkpoint_star1", Stage(1, "spr_star").GetComponent<UISprite>().spriteName);
         Assert.False(Stage(0, "spr_outlight").activeSelf);
         Assert.True(Stage(1, "spr_outlight").activeSelf);
-        Assert.Equal("Inner Court", Play.Label(Panel + "lbl_tower_title"));
-        Assert.Equal("1/2", Play.Label(Panel + "lbl_defcount"));
+        Assert.Equal("Inner Court", Play.Label(Tower + "lbl_tower_title"));
+        Assert.Equal("1/2", Play.Label(Def + "lbl_defcount"));
 
         StartShrineGate();
         UICamera.Press(GameObject.Find("MainWeapon"), true);
@@ -77,8 +68,8 @@ public class DefenceTests
         EngineLoop.Run(4);
 
         // Back in the defence (the reply's count 960 is 2): none left, and start gives the alert.
-        Assert.Equal("0/2", Play.Label(Panel + "lbl_defcount"));
-        Play.Tap(Panel + "btn_start");
+        Assert.Equal("0/2", Play.Label(Def + "lbl_defcount"));
+        Play.Tap(Tower + "btn_start");
         EngineLoop.Run(1);
         Assert.Equal("No attempts left today.", Play.Label("UI Root/Camera/alertLayer/Alert/lab_text"));
         Assert.Null(GameObject.Find(UI + "readyPanel"));
