@@ -98,19 +98,19 @@ public static class Program
 	// The activity panel: every child its code finds. The kinds' own parts sit in their sub-panels and stay
 	// hidden until a chapter of that kind opens: the training cards' count (TopInfo), buy button and buy
 	// dialog (BuyTrain), the score event's buttons, the limited stages' coins and attempts (LimitInfo), the
-	// right-hand detail of kinds 5-8 (TowerActivity: the tower's part wig_tower and the climb's wig_credit,
+	// right-hand detail of kinds 5-8 (TowerActivity: the tower's part wig_tower, the maze's wig_maze, the climb's wig_credit,
 	// its floors in its scroll view and the floor award's preview awardpan, hidden until a box is tapped).
 	static readonly string[] ActivityLayout =
 	{
 		"btn_Back", "btn_rule", "ChapterScroll", "ChapterGrid", "subChapterScroll", "subChapterGrid", "img_ActivityBg",
-		"lbl_title", "lbl_refresh", "MidActiveChapter", "Description", "wig_def", "defchapgird",
-		"lbl_defcount", "lbl_featcount", "wig_maze",
+		"lbl_title", "lbl_refresh", "MidActiveChapter", "Description",
 		"TopInfo/lbl_TickCurrent", "btn_Buy", "BuyTrain/CancelBtn", "BuyTrain/ConfirmBtn", "BuyTrain/TxtRemain",
 		"BuyTrain/DiamondCount", "BuyTrain/lbl_LabelLeft", "BuyTrain/spr_geticon", "BuyTrain/lbl_getcounts",
 		"BuyTrain/lbl_titlebuymanu", "btn_rank", "btn_score",
 		"LimitInfo/lbl_specoin", "LimitInfo/lbl_limitmax", "LimitInfo/lbl_limitcurrent",
 		"TowerActivity/img_girlBg", "TowerActivity/lbl_tower_title", "TowerActivity/lbl_content", "TowerActivity/goodsGrid",
-		"TowerActivity/btn_start/lbl_startlabel",
+		"TowerActivity/btn_start/lbl_startlabel", "TowerActivity/wig_maze",
+		"TowerActivity/wig_def/Scroll View/defchapgird", "TowerActivity/wig_def/lbl_defcount", "TowerActivity/wig_def/lbl_featcount",
 		"TowerActivity/wig_tower/btn_scoreAward", "TowerActivity/wig_tower/icon_canGet", "TowerActivity/wig_tower/btn_reset",
 		"TowerActivity/wig_tower/lbl_nowDifficulty", "TowerActivity/wig_tower/lbl_nowScore", "TowerActivity/wig_tower/lbl_reset",
 		"TowerActivity/wig_tower/lbl_gate",
@@ -149,6 +149,8 @@ public static class Program
 			prefab.transform.Find("TowerActivity/wig_credit").gameObject.isPlaceholder = false;
 			foreach (string part in ActivityHidden) prefab.transform.Find(part).gameObject.SetActive(false);
 		}
+		// The time-up effect of a timed-wave battle: a skeleton with one clip, whose end goes on to the result.
+		else if (prefab.name == "700044") prefab.AddComponent<SkeletonAnimation>().animationNames = new string[] { "animation" };
 		if (prefab.name != "BattleUI") return;
 		foreach (string path in BattleUILayout) prefab.transform.Find(path);
 		// The text roller's lines carry their typewriters, which TextRoller restarts for each line.

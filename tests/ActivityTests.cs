@@ -7,7 +7,7 @@ public class ActivityTests
     const string Stage = Panel + "subChapterGrid/spr_SubChapter_item";
     const string Alert = "UI Root/Camera/alertLayer/Alert/";
 
-    static void OpenActivities()
+    internal static void OpenActivities()
     {
         Play.LogIn();
         Play.Tap("UI Root/Camera/uiLayer/ViewMain/btn_strike");
@@ -29,7 +29,7 @@ public class ActivityTests
         return null;
     }
 
-    static void OpenChapter(string name)
+    internal static void OpenChapter(string name)
     {
         UICamera.Click(Chapter(name).gameObject);
         EngineLoop.Run(2);
