@@ -79,8 +79,8 @@ public class ConfigDataTests
 
     /// <summary>
     /// What the later levels reach: the VIP rows 0-12 with an award from VIP 1 up, a slot level
-    /// row for every plugin level; in each story chapter, chests that its stages' difficulties can
-    /// earn and each stage's scene file with its monsters at the stage's level; each outfit's buff
+    /// row for every plugin level; each stage's scene file with its monsters at the stage's level, and
+    /// in each story chapter chests that its stages' difficulties can earn; each outfit's buff
     /// skill with a cooldown, a duration and its buff row.
     /// </summary>
     [Fact]
@@ -96,7 +96,6 @@ public class ConfigDataTests
                 Assert.NotNull(Row<SlotlevelData>(65, level));
         foreach (ChapterData chapter in Table<ChapterData>(10).Values)
         {
-            if (chapter.type >= 100) continue;
             int stars = 0;
             foreach (SceneData scene in Table<SceneData>(61).Values)
             {
@@ -114,7 +113,8 @@ public class ConfigDataTests
                                 Assert.NotNull(Row<MonsterData>(42, (int)enemy["enemyId"]));
                 }
             }
-            Assert.True(chapter.awardStar1 <= stars && chapter.awardStar2 <= stars && chapter.awardStar3 <= stars);
+            if (chapter.type < 100)
+                Assert.True(chapter.awardStar1 <= stars && chapter.awardStar2 <= stars && chapter.awardStar3 <= stars);
         }
         foreach (OutfitData outfit in Table<OutfitData>(OutfitData.FILENAME).Values)
         {
