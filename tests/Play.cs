@@ -31,11 +31,15 @@ static class Play
     static void Begin(string serverList)
     {
         SDKMono.serverRspURL = serverList;
-        // A new start has no chat connection: close the one the last game left open.
+        // A new start has no chat connection: close the one the last game left open,
         if (NetClient.instance.worldList != null)
         {
             NetClient.instance.CloseClient();
         }
+        // nor the floating notices that its queue still held (static, as they are for one process).
+        System.Reflection.BindingFlags statics = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static;
+        typeof(FloatPanelManager).GetField("_isRuning", statics).SetValue(null, false);
+        ((System.Collections.Generic.Queue<string>)typeof(FloatPanelManager).GetField("_contentList", statics).GetValue(null)).Clear();
         EngineLoop.Reset();
         Program.StartGame();
         EngineLoop.Run(2);

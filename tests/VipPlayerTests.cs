@@ -54,8 +54,6 @@ public class VipPlayerTests
             Play.Tap(Page + "ButtonLeftArrow");
             Assert.Equal("VIP2", Play.Label(Page + "TxtNextVIP2"));
             Assert.Equal("已领取", Play.Label(Page + "ButtonLabel"));
-            // The float queue outlives the game: it runs empty before the next one.
-            EngineLoop.Run(2);
         }
         finally
         {
