@@ -95,8 +95,19 @@ public static class Program
 		"chatSmall/smallchatmask", "chatSmall/img_head", "chatSmall/lbl_name2", "chatSmall/lbl_dialogue2",
 	};
 
+	// The briefing's goal labels and award, and the win screen's goal review (labels, ticks, star,
+	// award and its stamp): hidden until the code shows those of the stage's goals.
+	static readonly string[] ReadyHidden = { "lbl_task1", "lbl_task2", "lbl_task3", "lbl_task4", "goodsItem", "spr_get" };
+	static readonly string[] FightWinHidden =
+	{
+		"lbl_work1", "lbl_work2", "lbl_work3", "lbl_work4", "spr_check1", "spr_check2", "spr_check3", "spr_check4",
+		"spr_star", "goodsItem", "spr_get",
+	};
+
 	static void LayOut(GameObject prefab)
 	{
+		if (prefab.name == "readyPanel" || prefab.name == "fightWinPanel")
+			foreach (string name in prefab.name == "readyPanel" ? ReadyHidden : FightWinHidden) prefab.transform.Find(name).gameObject.SetActive(false);
 		// The union donation panel: one tier under donategrid for each pair of Sysconf rows 40.. (two).
 		if (prefab.name == "UnionDonatePanel") { prefab.transform.Find("donategrid/0"); prefab.transform.Find("donategrid/1"); }
 		else if (prefab.name == "pausePanel") LayOutWhole(prefab, PauseLayout);

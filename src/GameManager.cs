@@ -461,8 +461,9 @@ public class GameManager : MonoBehaviour
         return field != null ? field.GetComponent<SpriteManager>() : null;
     }
 
-    // The battle is decided (a lost mission at once, a won one when the win pose ends): what the
-    // battle counted goes to the server once, whose "battle_balance" reply opens the result.
+    // The battle is decided (a lost mission at once, a won one when the win pose ends): the stage's
+    // goals are judged and what the battle counted goes to the server once, whose "battle_balance"
+    // reply opens the result.
     private object ShowResult(object[] values)
     {
         SpriteManager sprites = BattleSprites();
@@ -473,8 +474,40 @@ public class GameManager : MonoBehaviour
         _balancedBattle = sprites;
         SceneDropBusinessObject sceneDrop = (SceneDropBusinessObject)_businessObjects["sceneDrop"];
         Assets.Scripts.extension.sprite.statistics.Statistics statistics = sprites.Statistics;
-        ioo.httpManager.HTTP_BATTLE_BALANCE(sceneDrop.currentLevelID, Mathf.RoundToInt(statistics.FightTime), statistics.MaxCombo, statistics.BeDamage, sceneDrop.WaveNum);
+        int star = JudgeGoals(sceneDrop, statistics);
+        ioo.httpManager.HTTP_BATTLE_BALANCE(sceneDrop.currentLevelID, Mathf.RoundToInt(statistics.FightTime), statistics.MaxCombo, statistics.BeDamage, sceneDrop.WaveNum, star);
         return null;
+    }
+
+    // Each goal of the stage (the ScenegoalTable ids in its scenegoalRequest) against the battle's
+    // counts, as ScenegoalData's types say; a lost battle meets none. The results go to the win
+    // screen's review. The star: 0 lost, 1 won (silver), 2 won with every goal met (gold).
+    private int JudgeGoals(SceneDropBusinessObject sceneDrop, Assets.Scripts.extension.sprite.statistics.Statistics statistics)
+    {
+        List<ConditionResult> results = new List<ConditionResult>();
+        BattlesceneData battle = ioo.fileDataManager.GetSystemData(SystemDataType.BATTLE_DATA, sceneDrop.currentLevelID) as BattlesceneData;
+        bool allMet = true;
+        if (battle != null && !string.IsNullOrEmpty(battle.scenegoalRequest))
+        {
+            foreach (string id in battle.scenegoalRequest.Split(';'))
+            {
+                ScenegoalData goal = ioo.fileDataManager.GetSystemData(SystemDataType.TEXT_REQUEST, int.Parse(id)) as ScenegoalData;
+                float limit = float.Parse(goal.arg1, System.Globalization.CultureInfo.InvariantCulture);
+                ConditionResult result = new ConditionResult();
+                result.Description = goal.descript;
+                switch (goal.type)
+                {
+                    case 1: result.IsCompleted = Mathf.RoundToInt(statistics.FightTime) <= limit; break;
+                    case 2: result.IsCompleted = statistics.MaxCombo >= limit; break;
+                    case 3: result.IsCompleted = statistics.BeDamage <= limit; break;
+                }
+                result.IsCompleted = result.IsCompleted && sceneDrop.battleResult;
+                allMet = allMet && result.IsCompleted;
+                results.Add(result);
+            }
+        }
+        sceneDrop.SetConditionResultList(results);
+        return !sceneDrop.battleResult ? 0 : allMet ? 2 : 1;
     }
 
     // The girl under control has died (Action_dead): a living girl of the team takes over, else

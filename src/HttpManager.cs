@@ -185,10 +185,11 @@ public class HttpManager : MonoBehaviour
     }
 
     /// <summary>
-    /// The end of a battle, won or lost, with what the battle counted; the reply ("battle_balance")
-    /// brings the drops and opens the result screen.
+    /// The end of a battle, won or lost, with what the battle counted and the star the stage's goals
+    /// gave (0 lost, 1 won, 2 every goal met); the reply ("battle_balance") brings the drops and opens
+    /// the result screen.
     /// </summary>
-    public void HTTP_BATTLE_BALANCE(int sceneID, int fightTime, int comboCount, int bedamage, int wave)
+    public void HTTP_BATTLE_BALANCE(int sceneID, int fightTime, int comboCount, int bedamage, int wave, int star)
     {
         RequestDataPack data = new RequestDataPack();
         data.op = "battle_balance";
@@ -197,6 +198,7 @@ public class HttpManager : MonoBehaviour
         data.comboCount = comboCount;
         data.bedamage = bedamage;
         data.wave = wave;
+        data.star = star;
         SendNetMsg(data);
     }
 
