@@ -48,7 +48,15 @@ public class FightResultTests
         Assert.Equal("60", Play.Label(Win + "lbl_exp"));
         Assert.Equal("60/500", Play.Label(Win + "lbl_expNow"));
         Assert.Equal("2", Play.Label(Win + "goodsGrid/goodsItem/lbl_goodsNum"));
+        Assert.Null(GameObject.Find(Win + "spr_star"));
 
+        // Stage 101 easy's goals, won in seconds and unhurt: both ticked, the gold star, the award got.
+        Review();
+        Assert.Equal("Win within 60 seconds", Play.Label(Win + "lbl_work1"));
+        Assert.Equal("icon_hook_right", Sprite(Win + "spr_check1"));
+        Assert.Equal("icon_hook_right", Sprite(Win + "spr_check2"));
+        Assert.Equal("icon_star_gold", Sprite(Win + "spr_star"));
+        Assert.NotNull(GameObject.Find(Win + "spr_get"));
         Play.Tap(Win + "mask");
         EngineLoop.Run(3);
         Assert.Null(GameObject.Find(UI + "fightWinPanel"));
@@ -58,5 +66,37 @@ public class FightResultTests
         Assert.Equal("1", Play.Label(UI + "ChapterInfo/lbl_silvernum"));
         Transform stage = GameObject.Find(UI + "StrikeLevelSelected_Test/moveBgContainer").transform.GetChild(0);
         Assert.Equal("checkpoint_sta2", stage.Find("star1").GetComponent<UISprite>().spriteName);
+    }
+
+    static string Sprite(string path)
+    {
+        return GameObject.Find(path).GetComponent<UISprite>().spriteName;
+    }
+
+    // After the bars and drops, the mask leads to the goal review of a stage that has goals.
+    internal static void Review()
+    {
+        Play.Tap(Win + "mask");
+        EngineLoop.Run(4);
+    }
+
+    [Fact]
+    public void AWinThatMissesAGoalCrossesItAndGetsTheSilverStar()
+    {
+        EnterFirstStage();
+        // The girl lets the drone strike her past the 300 damage, then wins well within 60 s.
+        Assert.True(RunUntil(() => BattleTests.Field.Statistics.BeDamage > 300, 20));
+        UICamera.Press(GameObject.Find("MainWeapon"), true);
+        Assert.True(RunUntil(() => GameObject.Find(UI + "fightWinPanel") != null, 60));
+        GameUserBusinessObject user = (GameUserBusinessObject)ioo.gameManager.channel.PostCommand("getBusiness", "user");
+        Assert.Equal("battle_balance", user.cacheRequestData.op);
+        Assert.Equal(1, user.cacheRequestData.star);
+        EngineLoop.Run(8);
+        Review();
+        Assert.Equal("Take no more than 300 damage", Play.Label(Win + "lbl_work2"));
+        Assert.Equal("icon_hook_right", Sprite(Win + "spr_check1"));
+        Assert.Equal("icon_wrong_wrong", Sprite(Win + "spr_check2"));
+        Assert.Equal("icon_star_silver", Sprite(Win + "spr_star"));
+        Assert.Null(GameObject.Find(Win + "spr_get"));
     }
 }

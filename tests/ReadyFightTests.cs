@@ -30,6 +30,10 @@ public class ReadyFightTests
         EngineLoop.Run(2);
         Assert.Equal("Nio", Play.Label(Ready + "lbl_grilName"));
         Assert.Equal("Alice", Play.Label(Ready + "lbl_friendName"));
+        // The stage's two goals and their award; the labels of goals it lacks stay hidden.
+        Assert.Equal("◆Take no more than 300 damage", Play.Label(Ready + "lbl_task2"));
+        Assert.Null(GameObject.Find(Ready + "lbl_task3"));
+        Assert.Equal("1", Play.Label(Ready + "goodsItem/lbl_goodsNum"));
 
         // The replies of set_girlstatues, set_employfriend and start_battle each raise their notify.
         int answered = 0;

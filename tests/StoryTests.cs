@@ -28,6 +28,7 @@ public class StoryTests
         UICamera.Press(GameObject.Find("MainWeapon"), true);
         Assert.True(FightResultTests.RunUntil(() => GameObject.Find(UI + "fightWinPanel") != null, 60));
         EngineLoop.Run(8);
+        FightResultTests.Review();
         Play.Tap(UI + "fightWinPanel/mask");
         EngineLoop.Run(3);
 
