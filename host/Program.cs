@@ -112,14 +112,14 @@ public static class Program
 	static readonly string[] ActivityLayout =
 	{
 		"btn_Back", "btn_rule", "ChapterScroll", "ChapterGrid", "subChapterScroll", "subChapterGrid", "img_ActivityBg",
-		"lbl_title", "lbl_refresh", "MidActiveChapter", "Description", "wig_def", "defchapgird",
-		"lbl_defcount", "lbl_featcount",
+		"lbl_title", "lbl_refresh", "MidActiveChapter", "Description",
 		"TopInfo/lbl_TickCurrent", "btn_Buy", "BuyTrain/CancelBtn", "BuyTrain/ConfirmBtn", "BuyTrain/TxtRemain",
 		"BuyTrain/DiamondCount", "BuyTrain/lbl_LabelLeft", "BuyTrain/spr_geticon", "BuyTrain/lbl_getcounts",
 		"BuyTrain/lbl_titlebuymanu", "btn_rank", "btn_score",
 		"LimitInfo/lbl_specoin", "LimitInfo/lbl_limitmax", "LimitInfo/lbl_limitcurrent",
 		"TowerActivity/img_girlBg", "TowerActivity/lbl_tower_title", "TowerActivity/lbl_content", "TowerActivity/goodsGrid",
 		"TowerActivity/btn_start/lbl_startlabel", "TowerActivity/wig_maze",
+		"TowerActivity/wig_def/Scroll View/defchapgird", "TowerActivity/wig_def/lbl_defcount", "TowerActivity/wig_def/lbl_featcount",
 		"TowerActivity/wig_tower/btn_scoreAward", "TowerActivity/wig_tower/icon_canGet", "TowerActivity/wig_tower/btn_reset",
 		"TowerActivity/wig_tower/lbl_nowDifficulty", "TowerActivity/wig_tower/lbl_nowScore", "TowerActivity/wig_tower/lbl_reset",
 		"TowerActivity/wig_tower/lbl_gate",
@@ -160,6 +160,8 @@ public static class Program
 			prefab.transform.Find("TowerActivity/wig_credit").gameObject.isPlaceholder = false;
 			foreach (string part in ActivityHidden) prefab.transform.Find(part).gameObject.SetActive(false);
 		}
+		// The time-up effect of a timed-wave battle: a skeleton with one clip, whose end goes on to the result.
+		else if (prefab.name == "700044") prefab.AddComponent<SkeletonAnimation>().animationNames = new string[] { "animation" };
 		if (prefab.name != "BattleUI") return;
 		foreach (string path in BattleUILayout) prefab.transform.Find(path);
 		// The text roller's lines carry their typewriters, which TextRoller restarts for each line.
