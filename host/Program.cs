@@ -153,6 +153,17 @@ public static class Program
 		}
 		else if (prefab.name == "RoomView") prefab.transform.Find("GirlArea").localPosition = new Vector3(0f, 300f, 0f);
 		else if (prefab.name == "UIEquipSetting") LayOutEquipSetting(prefab);
+		// An equip list row: its select button btn_EnterEquip carries the EnterEquipButton that
+		// pEnterEquipButton names (the item id and weights the button's tap reads).
+		else if (prefab.name == "EquipListItem")
+		{
+			EquipListItem row = prefab.GetComponent<EquipListItem>();
+			row.pEnterEquipButton.transform.parent = null;
+			UnityEngine.Object.Destroy(row.pEnterEquipButton.gameObject);
+			row.pEnterEquipButton = row.btn_EnterEquip.GetComponent<EnterEquipButton>();
+		}
+		// A floating text: its animation's end ends it (FloatPanel.Destroy).
+		else if (prefab.name == "FloatPanel") prefab.AddComponent<FloatPanelEnd>();
 		else if (prefab.name == "ActivityPanel")
 		{
 			LayOutWhole(prefab, ActivityLayout);
@@ -380,5 +391,19 @@ public static class Program
 	static T One<T>(T[] components) where T : Component
 	{
 		return components.Length > 0 ? components[0] : null;
+	}
+
+	// The floating text's animation: it ends the text two seconds after the text shows.
+	class FloatPanelEnd : MonoBehaviour
+	{
+		void Start()
+		{
+			Invoke("End", 2f);
+		}
+
+		void End()
+		{
+			GetComponent<FloatPanel>().Destroy();
+		}
 	}
 }
