@@ -48,17 +48,9 @@ public class TimeShopMono : BaseMono
         for (int i = 0; i < activityBusiness.LimitedStoresItems.Count; i++)
         {
             ProtoLimitedStoresItem data = activityBusiness.LimitedStoresItems[i];
-            GameObject cell = AddChild(grid, "goodsItem");
-            cell.name = "item" + data.Id;
-            ShowGoodsItem(channel, cell, data.ItemId, data.Count);
-            GetChildComponent<UILabel>(cell, "lbl_name").text = ItemInfo.GetItemInfo(channel, data.ItemId).Name;
-            GetChildComponent<UILabel>(cell, "lbl_itemprice").text = data.Price.ToString();
             // The offer's row gives its purchase limit, e.g. "3/5" when 3 of 5 remain.
             LimitedstoresData row = channel.PostCommand("getSystemData", 33, data.Id) as LimitedstoresData;
-            GetChildComponent<UILabel>(cell, "lbl_remain").text = data.NumberRemaining + "/" + (row != null ? row.buyTimes : 0);
-            NGUITools.SetActive(GetChild(cell, "spr_soldout"), data.IsSlotOut);
-            GetUIData(cell).data = data;
-            UIEventListener.Get(cell).onClick = OnBuy;
+            AddOffer(data.Id, data.ItemId, data.Count, data.Price, data.NumberRemaining + "/" + (row != null ? row.buyTimes : 0), data.IsSlotOut, data, OnBuy);
         }
         grid.GetComponent<UIGrid>().Reposition();
     }
@@ -73,17 +65,23 @@ public class TimeShopMono : BaseMono
         {
             ProtoIntegralStoresItem data = activityBusiness.IntegralStoresItems[i];
             string[] item = data.ItemInfo.Split(',');
-            GameObject cell = AddChild(grid, "goodsItem");
-            cell.name = "item" + data.Id;
-            ShowGoodsItem(channel, cell, int.Parse(item[0]), int.Parse(item[1]));
-            GetChildComponent<UILabel>(cell, "lbl_name").text = ItemInfo.GetItemInfo(channel, int.Parse(item[0])).Name;
-            GetChildComponent<UILabel>(cell, "lbl_itemprice").text = data.Price.ToString();
-            GetChildComponent<UILabel>(cell, "lbl_remain").text = data.NumberRemaining + "/" + data.Count;
-            NGUITools.SetActive(GetChild(cell, "spr_soldout"), data.IsSlotOut);
-            GetUIData(cell).data = data;
-            UIEventListener.Get(cell).onClick = OnBuyIntegral;
+            AddOffer(data.Id, int.Parse(item[0]), int.Parse(item[1]), data.Price, data.NumberRemaining + "/" + data.Count, data.IsSlotOut, data, OnBuyIntegral);
         }
         grid.GetComponent<UIGrid>().Reposition();
+    }
+
+    // One offer's cell: the item, its name, its price and how many of its limit remain; a tap buys it.
+    void AddOffer(int id, int itemId, int count, int price, string remain, bool soldOut, object data, UIEventListener.VoidDelegate onBuy)
+    {
+        GameObject cell = AddChild(grid, "goodsItem");
+        cell.name = "item" + id;
+        ShowGoodsItem(channel, cell, itemId, count);
+        GetChildComponent<UILabel>(cell, "lbl_name").text = ItemInfo.GetItemInfo(channel, itemId).Name;
+        GetChildComponent<UILabel>(cell, "lbl_itemprice").text = price.ToString();
+        GetChildComponent<UILabel>(cell, "lbl_remain").text = remain;
+        NGUITools.SetActive(GetChild(cell, "spr_soldout"), soldOut);
+        GetUIData(cell).data = data;
+        UIEventListener.Get(cell).onClick = onBuy;
     }
 
     void OnBuy(GameObject cell)
