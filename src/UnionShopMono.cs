@@ -44,12 +44,18 @@ public class UnionShopMono : BaseMono
         {
             GameObject tmp = AddChild(shopgrid, "UnionShopItem");
             this.GetChildComponent<UILabel>(tmp, "lbl_price").text = data.price.ToString();
-            // A good opens at its union level and can be bought once a day.
-            NGUITools.SetActive(GetChild(tmp, "spr_lock"), unionbusin.unioninfo.Level < data.openlevel);
-            NGUITools.SetActive(GetChild(tmp, "spr_bought"), unionbusin.unionbuylist.Contains(data.id));
-            GameObject btn_buy = GetChild(tmp, "btn_buy");
-            GetUIData(btn_buy).data = data.id;
-            UIEventListener.Get(btn_buy).onClick = BuyGood;
+            // A good opens at its union level and can be bought once a day: only then does its
+            // buy send.
+            bool locked = unionbusin.unioninfo.Level < data.openlevel;
+            bool bought = unionbusin.unionbuylist.Contains(data.id);
+            NGUITools.SetActive(GetChild(tmp, "spr_lock"), locked);
+            NGUITools.SetActive(GetChild(tmp, "spr_bought"), bought);
+            if (!locked && !bought)
+            {
+                GameObject btn_buy = GetChild(tmp, "btn_buy");
+                GetUIData(btn_buy).data = data.id;
+                UIEventListener.Get(btn_buy).onClick = BuyGood;
+            }
         }
         shopgrid.GetComponent<UIGrid>().Reposition();
         return null;
@@ -57,13 +63,8 @@ public class UnionShopMono : BaseMono
 
     private void BuyGood(GameObject btn)
     {
-        SociatyshopData data = channel.PostCommand("getSystemData", 66, (int)GetUIData(btn).data) as SociatyshopData;
         // The union coin is left to the server, as the donation's cost is.
-        if (unionbusin.unioninfo.Level < data.openlevel || unionbusin.unionbuylist.Contains(data.id))
-        {
-            return;
-        }
-        channel.Net.HTTP_BUY_UNIONGOOD(data.id);
+        channel.Net.HTTP_BUY_UNIONGOOD((int)GetUIData(btn).data);
     }
 
     private void CloseUnionShop(GameObject btn)
