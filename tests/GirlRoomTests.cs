@@ -1,3 +1,5 @@
+using System.Diagnostics;
+using System.IO;
 using RalriBex.ArmorGirl.Protocol;
 using UnityEngine;
 using Xunit;
@@ -118,5 +120,29 @@ public class GirlRoomTests
         EngineLoop.Run(1);
         Assert.Equal("enter_room", user.cacheRequestData.op);
         Assert.NotNull(GameObject.Find(Room));
+    }
+
+    // Her room floats the award of her own finished one-hour duty, not of the eight-hour duty
+    // that the second girl, read after her, is still on.
+    [Fact]
+    public void AFinishedGirlsRoomFloatsHerOwnDutysAward()
+    {
+        string overlay = Path.Combine(Path.GetTempPath(), "girlroom-" + System.Environment.ProcessId + ".json");
+        File.WriteAllText(overlay, "{\"player\": {\"girls\": [{\"girlID\": 1, \"status\": 1, \"level\": 5, \"favorLevel\": 1, \"dutyStatus\": 2, \"dutyTypeID\": 2}, {\"girlID\": 2, \"level\": 3, \"favorLevel\": 1, \"dutyStatus\": 1, \"dutyTypeID\": 4}]}}");
+        Process server = Play.LogInOn(overlay);
+        try
+        {
+            Play.Tap("UI Root/Camera/uiLayer/ViewMain/btn_armgrils");
+            EngineLoop.Run(2);
+            Play.Tap(Girls + "EnterRoomButtons/0");
+            EngineLoop.Run(1);
+            Assert.Equal("好感度+15", Play.Label("UI Root/Camera/uiLayer/FloatPanel/Content"));
+            EngineLoop.Run(2);
+            Assert.Equal("金币+1500", Play.Label("UI Root/Camera/uiLayer/FloatPanel/Content"));
+        }
+        finally
+        {
+            Play.Stop(server);
+        }
     }
 }
