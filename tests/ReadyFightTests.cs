@@ -59,11 +59,12 @@ public class ReadyFightTests
         EngineLoop.Run(1);
         Assert.NotNull(GameObject.Find(UI + "BuyEnergy"));
         Assert.Null(GameObject.Find(UI + "readyPanel"));
-        // Bought up to 120, the same difficulty leads on to the ready screen.
+        // Bought up to 120, the same difficulty leads on to the ready screen, with the helpers
+        // fetched as the buy's reply keeps the player past the story's start.
         Play.Tap(UI + "BuyEnergy/btnBuy");
         EngineLoop.Run(1);
         Play.Tap(Brief + "BtnLevels/2");
         EngineLoop.Run(2);
-        Assert.NotNull(GameObject.Find(UI + "readyPanel"));
+        Assert.Equal("Alice", Play.Label(Ready + "lbl_friendName"));
     }
 }

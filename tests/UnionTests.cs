@@ -96,7 +96,7 @@ public class UnionTests
 
     // A player at level 16 with no union (newcomer.json) sees the unions, their members against
     // the level's limit and the one applied to; a search by id or name narrows them, and a join
-    // opens the union's page.
+    // opens the union's page, where a shop buy's reply keeps the player's level.
     [Fact]
     public void APlayerWithoutAUnionSearchesAndJoinsOne()
     {
@@ -123,6 +123,10 @@ public class UnionTests
             EngineLoop.Run(1);
             Assert.Null(GameObject.Find(Search));
             Assert.Equal("Night Owls", Play.Label(Union + "/lbl_uniontitle"));
+            Play.Tap(Union + "/btn_noteorshop");
+            EngineLoop.Run(1);
+            Click(GameObject.Find(Shop + "shopgrid").transform, 0, "btn_buy");
+            Assert.Equal("Rank.16", Play.Label("UI Root/Camera/uiLayer/ViewMain/labLevel"));
         }
         finally
         {

@@ -145,7 +145,8 @@ namespace GameServer
 		/// <summary>
 		/// op and ret = 0, then the state's "common" fields, for "login" its "session" and the
 		/// stamp, for "query_info" its "player", and last its "replies" entry named by the op (whose
-		/// "ret" answers an error code in place of 0).
+		/// "ret" answers an error code in place of 0). A reply's "user" is the player's user with
+		/// the entry's fields laid over it, as the game takes a reply's user whole.
 		/// </summary>
 		static byte[] Reply(string op)
 		{
@@ -162,6 +163,12 @@ namespace GameServer
 			}
 			if (_state["replies"] != null)
 				Merge(reply, _state["replies"][op]);
+			if (reply["user"] is JsonObject changed)
+			{
+				JsonObject user = _state["player"]["user"].DeepClone().AsObject();
+				Overlay(user, changed);
+				reply["user"] = user;
+			}
 			return _schema.Encode("ResponseDataPack", reply);
 		}
 
