@@ -79,7 +79,8 @@ public class ConfigDataTests
 
     /// <summary>
     /// What the later levels reach: the VIP rows 0-12 with an award from VIP 1 up, a slot level
-    /// row for every plugin level; each stage's scene file with its monsters at the stage's level, and
+    /// row for every plugin level, a monster level row for every tower stage up to 60 (two gates);
+    /// each stage's scene file with as many parts as its waves and its monsters at the stage's level, and
     /// in each story chapter chests that its stages' difficulties can earn; each outfit's buff
     /// skill with a cooldown, a duration and its buff row.
     /// </summary>
@@ -89,6 +90,8 @@ public class ConfigDataTests
         EngineLoop.Reset();
         Program.StartGame();
         EngineLoop.Run(1);
+        for (int level = 1; level <= 60; level++)
+            Assert.NotNull(Row<MonsterlevelData>(43, level));
         for (int level = 0; level <= 12; level++)
             Assert.True(Row<VipData>(73, level + 1).level == level && (level == 0 || Row<VipData>(73, level + 1).award != ""));
         foreach (NewslotData slot in Table<NewslotData>(45).Values)
