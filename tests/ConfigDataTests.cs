@@ -110,7 +110,9 @@ public class ConfigDataTests
                     BattlesceneData stage = Row<BattlesceneData>(4, id);
                     Assert.NotNull(Row<MonsterlevelData>(43, stage.sceneLevel));
                     string file = System.IO.Path.Combine(Program.FindRoot(), "src", "StreamingAssets", stage.sceneConfigID + ".assetbundle");
-                    foreach (System.Text.Json.Nodes.JsonNode part in System.Text.Json.Nodes.JsonNode.Parse(System.IO.File.ReadAllText(file))["totalBlockArr"].AsArray())
+                    System.Text.Json.Nodes.JsonArray parts = System.Text.Json.Nodes.JsonNode.Parse(System.IO.File.ReadAllText(file))["totalBlockArr"].AsArray();
+                    Assert.Equal(stage.waveNumber, parts.Count);
+                    foreach (System.Text.Json.Nodes.JsonNode part in parts)
                         foreach (System.Text.Json.Nodes.JsonNode wave in part["waves"].AsArray())
                             foreach (System.Text.Json.Nodes.JsonNode enemy in wave["enemyArray"].AsArray())
                                 Assert.NotNull(Row<MonsterData>(42, (int)enemy["enemyId"]));
