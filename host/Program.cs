@@ -154,13 +154,17 @@ public static class Program
 		else if (prefab.name == "RoomView") prefab.transform.Find("GirlArea").localPosition = new Vector3(0f, 300f, 0f);
 		else if (prefab.name == "UIEquipSetting") LayOutEquipSetting(prefab);
 		// An equip list row: its select button btn_EnterEquip carries the EnterEquipButton that
-		// pEnterEquipButton names (the item id and weights the button's tap reads).
+		// pEnterEquipButton names (the item id and weights the button's tap reads), and equipListItem,
+		// which the list hides when it has fewer items than rows, is the row itself.
 		else if (prefab.name == "EquipListItem")
 		{
 			EquipListItem row = prefab.GetComponent<EquipListItem>();
 			row.pEnterEquipButton.transform.parent = null;
 			UnityEngine.Object.Destroy(row.pEnterEquipButton.gameObject);
 			row.pEnterEquipButton = row.btn_EnterEquip.GetComponent<EnterEquipButton>();
+			row.equipListItem.transform.parent = null;
+			UnityEngine.Object.Destroy(row.equipListItem);
+			row.equipListItem = prefab;
 		}
 		// A floating text: its animation's end ends it (FloatPanel.Destroy).
 		else if (prefab.name == "FloatPanel") prefab.AddComponent<FloatPanelEnd>();

@@ -46,6 +46,8 @@ public class EquipSettingTests
         EngineLoop.Run(2);
         Assert.Equal("Combat Suit", Play.Label(View + "agEquipListScrollView/EquipItemListGrid/EquipListItem/l_NameLabel"));
         Assert.Equal("Combat Suit", Play.Label(View + "equipProperty/outfitInfoNameLabel"));
+        // The one outfit leaves the weapon list's further rows hidden.
+        Assert.False(GameObject.Find(View + "agEquipListScrollView/EquipItemListGrid").transform.GetChild(1).gameObject.activeSelf);
         Debug.onError -= errors.Add;
         Assert.Empty(errors);
     }
