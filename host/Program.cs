@@ -131,6 +131,14 @@ public static class Program
 	static readonly string[] ActivityHidden = { "TopInfo", "btn_Buy", "BuyTrain", "btn_rank", "btn_score", "LimitInfo",
 		"TowerActivity", "TowerActivity/wig_credit/awardpan" };
 
+	// A tower score award's row (ScoreItem, in ScoreRewardPanel's rankGrid): its labels, its claim button
+	// with the state sprite two levels under the row (RankRewardMono marks the row's mode through it), and
+	// its reward slots 0..3 in goodsGrid, each with its icon img_goods, beside the pick's mark spr_choose;
+	// the slots and the mark stay hidden until RankRewardMono shows those of the award and the pick.
+	static readonly string[] ScoreItemLayout = { "lbl_score", "lbl_show", "btn_get/spr_state", "goodsGrid/0/img_goods",
+		"goodsGrid/1/img_goods", "goodsGrid/2/img_goods", "goodsGrid/3/img_goods", "goodsGrid/spr_choose" };
+	static readonly string[] ScoreItemHidden = { "goodsGrid/0", "goodsGrid/1", "goodsGrid/2", "goodsGrid/3", "goodsGrid/spr_choose" };
+
 	static void LayOut(GameObject prefab)
 	{
 		if (prefab.name == "readyPanel" || prefab.name == "fightWinPanel")
@@ -165,6 +173,11 @@ public static class Program
 			row.equipListItem.transform.parent = null;
 			UnityEngine.Object.Destroy(row.equipListItem);
 			row.equipListItem = prefab;
+		}
+		else if (prefab.name == "ScoreItem")
+		{
+			LayOutWhole(prefab, ScoreItemLayout);
+			foreach (string part in ScoreItemHidden) prefab.transform.Find(part).gameObject.SetActive(false);
 		}
 		// A floating text: its animation's end ends it (FloatPanel.Destroy).
 		else if (prefab.name == "FloatPanel") prefab.AddComponent<FloatPanelEnd>();

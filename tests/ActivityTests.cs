@@ -140,7 +140,7 @@ public class ActivityTests
         UICamera.Click(award.Find("btn_get").gameObject);
         Assert.Equal("get_scoreaward", Op());
         EngineLoop.Run(1);
-        Assert.Equal("tex_holiday_reward_3", award.Find("spr_state").GetComponent<UISprite>().spriteName);
+        Assert.Equal("tex_holiday_reward_3", award.Find("btn_get/spr_state").GetComponent<UISprite>().spriteName);
         Assert.Null(GameObject.Find(tower + "wig_tower/icon_canGet"));
         Play.Tap(Panel + "ScoreRewardPanel/Btn_Close");
         EngineLoop.Run(1);
@@ -162,6 +162,26 @@ public class ActivityTests
         Play.Tap("UI Root/Camera/uiLayer/fightWinPanel/mask");
         EngineLoop.Run(4);
         Assert.Equal("[93ffd8]21", Play.Label(tower + "wig_tower/lbl_nowDifficulty"));
+
+        // At 450 points the claimed award and the locked one (1000) send nothing, nor does the pick-one
+        // award (400) before a pick; it is claimed with the reward picked.
+        Play.Tap(tower + "wig_tower/btn_scoreAward");
+        EngineLoop.Run(1);
+        Transform awards = GameObject.Find(Panel + "ScoreRewardPanel/rankGrid").transform;
+        object sent = ioo.GetBusiness<GameUserBusinessObject>("user").cacheRequestData;
+        string[] answers = { "You have already claimed this reward.", "Pick one of the rewards first.", "Your score is not high enough for this reward yet." };
+        for (int i = 0; i < 3; i++)
+        {
+            UICamera.Click(awards.GetChild(i).Find("btn_get").gameObject);
+            EngineLoop.Run(1);
+            Assert.Equal(answers[i], Play.Label(Alert + "lab_text"));
+            Play.Tap(Alert + "btn_submit");
+        }
+        Assert.Same(sent, ioo.GetBusiness<GameUserBusinessObject>("user").cacheRequestData);
+        UICamera.Click(awards.GetChild(1).Find("goodsGrid/1/img_goods").gameObject);
+        Assert.True(awards.GetChild(1).Find("goodsGrid/spr_choose").gameObject.activeSelf);
+        UICamera.Click(awards.GetChild(1).Find("btn_get").gameObject);
+        Assert.Equal(1, ioo.GetBusiness<GameUserBusinessObject>("user").cacheRequestData.randomSceneAwardIndex);
     }
 
     // Kind 8: the climber stands before floor 1 with floor 12 reached, so the start button sweeps;
