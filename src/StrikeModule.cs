@@ -331,8 +331,9 @@ public class StrikeModule : BaseModule
     }
 
     /// <summary>
-    /// After the story's start (storyNode 0) the helpers are fetched first; their reply
-    /// ("employNotify") then opens the ready fight screen in place of the map.
+    /// Past the story's start (storyNode 0) the helpers are fetched first; their reply
+    /// ("employNotify") then opens the ready fight screen in place of the map. At the start
+    /// it opens at once.
     /// </summary>
     private void LoadReadyFightModule()
     {

@@ -1,3 +1,4 @@
+using System.Diagnostics;
 using UnityEngine;
 using Xunit;
 
@@ -7,9 +8,9 @@ public class ActivityTests
     const string Stage = Panel + "subChapterGrid/spr_SubChapter_item";
     const string Alert = "UI Root/Camera/alertLayer/Alert/";
 
-    internal static void OpenActivities()
+    internal static void OpenActivities(bool loggedIn = false)
     {
-        Play.LogIn();
+        if (!loggedIn) Play.LogIn();
         Play.Tap("UI Root/Camera/uiLayer/ViewMain/btn_strike");
         EngineLoop.Run(2);
         Play.Tap("UI Root/Camera/uiLayer/ChapterInfo/activeBtn");
@@ -66,34 +67,43 @@ public class ActivityTests
         Assert.Equal("checkpoint_star1", GameObject.Find(stage + "spr_Star").GetComponent<UISprite>().spriteName);
     }
 
-    // Kind 1: the player holds 9 cards and bought one today, so the next costs 100 diamonds; the
-    // bought tenth fills the cap. A stage takes a card: after the win the balance reply's user holds
-    // none, and the stage is refused.
+    // Kind 1: the newcomer holds no card, so a stage is refused; she bought one today, so the next
+    // costs 100 diamonds and its reply's tenth fills the cap. A stage takes a card: after the win the
+    // balance reply's user holds 8.
     [Fact]
     public void TrainingCardsAreBoughtUpToTheCapAndAStageNeedsOne()
     {
-        OpenActivities();
-        OpenChapter("Training Ground");
-        Assert.Equal("9", Play.Label(Panel + "TopInfo/lbl_TickCurrent"));
-        Assert.Equal("Target Range", Play.Label(Stage + "/lbl_Topic"));
-        Play.Tap(Panel + "btn_Buy");
-        Assert.Equal("1", Play.Label(Panel + "BuyTrain/TxtRemain"));
-        Assert.Equal("100", Play.Label(Panel + "BuyTrain/DiamondCount"));
-        Play.Tap(Panel + "BuyTrain/ConfirmBtn");
-        Assert.Equal("buy_traincard", ioo.GetBusiness<GameUserBusinessObject>("user").cacheRequestData.op);
-        EngineLoop.Run(1);
-        Assert.Null(GameObject.Find(Panel + "BuyTrain"));
-        Assert.Equal("10", Play.Label(Panel + "TopInfo/lbl_TickCurrent"));
-        Play.Tap(Panel + "btn_Buy");
-        EngineLoop.Run(1);
-        Assert.Equal("You already hold the most training cards (10).", Play.Label(Alert + "lab_text"));
-        Play.Tap(Alert + "btn_submit");
+        Process server = Play.LogInOn("newcomer.json");
+        try
+        {
+            OpenActivities(true);
+            OpenChapter("Training Ground");
+            Assert.Equal("0", Play.Label(Panel + "TopInfo/lbl_TickCurrent"));
+            Assert.Equal("Target Range", Play.Label(Stage + "/lbl_Topic"));
+            Play.Tap(Stage);
+            EngineLoop.Run(1);
+            Assert.Equal("No training cards left.", Play.Label(Alert + "lab_text"));
+            Play.Tap(Alert + "btn_submit");
+            Play.Tap(Panel + "btn_Buy");
+            Assert.Equal("1", Play.Label(Panel + "BuyTrain/TxtRemain"));
+            Assert.Equal("100", Play.Label(Panel + "BuyTrain/DiamondCount"));
+            Play.Tap(Panel + "BuyTrain/ConfirmBtn");
+            Assert.Equal("buy_traincard", ioo.GetBusiness<GameUserBusinessObject>("user").cacheRequestData.op);
+            EngineLoop.Run(1);
+            Assert.Null(GameObject.Find(Panel + "BuyTrain"));
+            Assert.Equal("10", Play.Label(Panel + "TopInfo/lbl_TickCurrent"));
+            Play.Tap(Panel + "btn_Buy");
+            EngineLoop.Run(1);
+            Assert.Equal("You already hold the most training cards (10).", Play.Label(Alert + "lab_text"));
+            Play.Tap(Alert + "btn_submit");
 
-        WinTheStage();
-        Assert.Equal("0", Play.Label(Panel + "TopInfo/lbl_TickCurrent"));
-        Play.Tap(Stage);
-        EngineLoop.Run(1);
-        Assert.Equal("No training cards left.", Play.Label(Alert + "lab_text"));
+            WinTheStage();
+            Assert.Equal("8", Play.Label(Panel + "TopInfo/lbl_TickCurrent"));
+        }
+        finally
+        {
+            Play.Stop(server);
+        }
     }
 
     // Kind 4: activity 3 allows 3 plays counted under count 920, of which 2 are used; the win's
