@@ -161,6 +161,14 @@ public static class Program
 		}
 		else if (prefab.name == "RoomView") prefab.transform.Find("GirlArea").localPosition = new Vector3(0f, 300f, 0f);
 		else if (prefab.name == "UIEquipSetting") LayOutEquipSetting(prefab);
+		// The friend screen: each list sits in a scroll view of its tab, as UIFriend reads a list's
+		// grandparent as its tab (it draws only the open tab's list).
+		else if (prefab.name == "FriendPanel")
+		{
+			UIFriend view = prefab.GetComponent<UIFriend>();
+			view.MyFriendGridList.transform.SetParent(view.MyFriend.transform.Find("Scroll View"), false);
+			view.CheckFriendGridList.transform.SetParent(view.CheckFriend.transform.Find("Scroll View"), false);
+		}
 		// An equip list row: its select button btn_EnterEquip carries the EnterEquipButton that
 		// pEnterEquipButton names (the item id and weights the button's tap reads), and equipListItem,
 		// which the list hides when it has fewer items than rows, is the row itself.

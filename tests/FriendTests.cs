@@ -5,6 +5,7 @@ using Xunit;
 public class FriendTests
 {
     const string Friend = "UI Root/Camera/uiLayer/FriendPanel";
+    const string MyList = "/MyFriend/Scroll View/MyFriendGridList", RequestList = "/CheckFriend/Scroll View/CheckFriendGridList";
 
     [Fact]
     public void TheFriendTabListsTheFriendsAndOpensAFriendsRoom()
@@ -19,15 +20,15 @@ public class FriendTests
         EngineLoop.Run(1);
         Assert.Equal("10001", Play.Label(Friend + "/MyID"));
         Assert.Equal(0, GameObject.Find("UI Root/Live2DCamera").transform.childCount);
-        Transform friends = GameObject.Find(Friend + "/MyFriendGridList").transform;
+        Transform friends = GameObject.Find(Friend + MyList).transform;
         Assert.Equal(2, friends.childCount);
         Assert.Equal("Alice", friends.GetChild(0).Find("lbl_name").GetComponent<UILabel>().text);
         Assert.Equal("Rank.20", friends.GetChild(0).Find("lbl_rank").GetComponent<UILabel>().text);
         Assert.Equal("Bob", friends.GetChild(1).Find("lbl_name").GetComponent<UILabel>().text);
-        Transform requests = GameObject.Find(Friend + "/CheckFriendGridList").transform;
-        Assert.Equal("Dave", requests.GetChild(0).Find("lbl_name").GetComponent<UILabel>().text);
+        // The requests sit in their own tab, hidden beside the friends.
+        Assert.Null(GameObject.Find(Friend + RequestList));
 
-        Play.Tap(Friend + "/MyFriendGridList/FriendItem");
+        Play.Tap(Friend + MyList + "/FriendItem");
         EngineLoop.Run(1);
         Assert.Equal("Alice", Play.Label("UI Root/Camera/uiLayer/ShowFriendView/lbl_friendName"));
         Assert.Equal("Rank.20", Play.Label("UI Root/Camera/uiLayer/ShowFriendView/lbl_friendRank"));
@@ -55,12 +56,14 @@ public class FriendTests
         Assert.Equal("Friend request sent.", Play.Label("UI Root/Camera/alertLayer/Alert/lab_text"));
 
         Play.Tap(Friend + "/ButtonBarBtns/2");
-        Play.Tap(Friend + "/CheckFriendGridList/FriendItem");
+        Assert.Null(GameObject.Find(Friend + MyList));
+        Play.Tap(Friend + RequestList + "/FriendItem");
         EngineLoop.Run(1);
         Assert.Equal("apply_newfriend", user.cacheRequestData.op);
         Assert.Equal(10004, user.cacheRequestData.friendID);
-        Assert.Equal(0, GameObject.Find(Friend + "/CheckFriendGridList").transform.childCount);
-        Transform friends = GameObject.Find(Friend + "/MyFriendGridList").transform;
+        Assert.Equal(0, GameObject.Find(Friend + RequestList).transform.childCount);
+        Play.Tap(Friend + "/ButtonBarBtns/0");
+        Transform friends = GameObject.Find(Friend + MyList).transform;
         Assert.Equal("Dave", friends.GetChild(2).Find("lbl_name").GetComponent<UILabel>().text);
     }
 }
