@@ -18,5 +18,16 @@ public class MeritShopTests
         Play.Tap(Shop + "/dayitem1/btn_buybutton");
         EngineLoop.Run(1);
         Assert.Equal("Not enough merit.", Play.Label("UI Root/Camera/alertLayer/Alert/lab_text"));
+        Play.Tap("UI Root/Camera/alertLayer/Alert/btn_submit");
+
+        // A good within the merit is bought after the confirm; the reply marks it bought.
+        Play.Tap(Shop + "/weekitem1/btn_buybutton");
+        Assert.Equal("Spend 30 merit on Coin Pouch?", Play.Label("UI Root/Camera/alertLayer/Alert/lab_text"));
+        Play.Tap("UI Root/Camera/alertLayer/Alert/btn_submit");
+        EngineLoop.Run(1);
+        Assert.Equal("20", Play.Label(Shop + "/lbl_Featsnum"));
+        Assert.Null(GameObject.Find(Shop + "/weekitem1/btn_buybutton"));
+        Assert.NotNull(GameObject.Find(Shop + "/weekitem1/btn_getted"));
+        Assert.Equal("购买 Coin Pouch X 1 成功", Play.Label("UI Root/Camera/uiLayer/FloatPanel/Content"));
     }
 }
