@@ -47,8 +47,12 @@ public class ConfigDataTests
             Assert.NotNull(Row<MakemoneyData>(37, vip.getmoney + 1));
         }
         foreach (int girl in Table<RoleData>(58).Keys)
+        {
             for (int level = 1; level <= 100; level++)
                 Assert.NotNull(Row<LikeabilityData>(32, level + (girl - 1) * 100));
+            // Her closet's first outfit, which ClothMono takes for a girl who has chosen none.
+            Assert.Equal(girl, Row<ClothesData>(11, girl * 100000 + 1).the);
+        }
         foreach (OutfitData outfit in Table<OutfitData>(OutfitData.FILENAME).Values)
         {
             Assert.NotNull(Row<SkillData>(SkillData.FILENAME, outfit.skillID));
