@@ -160,6 +160,9 @@ public static class Program
 			icon.gameObject.AddComponent<UIDragObject>().target = icon;
 		}
 		else if (prefab.name == "RoomView") prefab.transform.Find("GirlArea").localPosition = new Vector3(0f, 300f, 0f);
+		// The closet: its buy dialog and the special-coin price stay hidden until a locked outfit is tapped.
+		else if (prefab.name == "ClosetPanel")
+			foreach (string part in new[] { "closet/BuyClothManu", "closet/BuySpecialCoin" }) prefab.transform.Find(part).gameObject.SetActive(false);
 		else if (prefab.name == "UIEquipSetting") LayOutEquipSetting(prefab);
 		// An equip list row: its select button btn_EnterEquip carries the EnterEquipButton that
 		// pEnterEquipButton names (the item id and weights the button's tap reads), and equipListItem,

@@ -78,6 +78,30 @@ public class GirlRoomTests
         Assert.Equal("X2", Play.Label(Room + "GiftGrid/GiftItem/ItemCount"));
     }
 
+    // The closet opens with its buy dialog hidden; the locked Festival Dress shows it with both
+    // prices, and the crystal buy sends the dress with the crystal kind (type1).
+    [Fact]
+    public void TheClosetsBuyDialogShowsOnlyForALockedOutfitAndBuysIt()
+    {
+        Play.LogIn();
+        Play.Tap("UI Root/Camera/uiLayer/ViewMain/btn_armgrils");
+        EngineLoop.Run(2);
+        Play.Tap(Girls + "EnterRoomButtons/0");
+        EngineLoop.Run(2);
+        Play.Tap(Room + "ClosetBtn");
+        EngineLoop.Run(1);
+        string closet = Room + "ClosetPanel/closet/";
+        Assert.Null(GameObject.Find(closet + "BuyClothManu"));
+        UICamera.Click(GameObject.Find(closet + "ClothGrid").transform.GetChild(2).Find("ClothItem/spr_clothbg").gameObject);
+        Assert.Equal("200", Play.Label(closet + "BuyClothManu/lbl_pricedia"));
+        Assert.Equal("50", Play.Label(closet + "BuyClothManu/lbl_pricespe"));
+        Play.Tap(closet + "BuyClothManu/btn_Diabuy");
+        GameUserBusinessObject user = (GameUserBusinessObject)ioo.gameManager.channel.PostCommand("getBusiness", "user");
+        Assert.Equal("buy_clothes", user.cacheRequestData.op);
+        Assert.Equal(100003, user.cacheRequestData.clothesId);
+        Assert.Equal(1, user.cacheRequestData.typeID);
+    }
+
     [Fact]
     public void ASpeedUpDearerThanTheCrystalsIsRefusedAndSendsNothing()
     {
