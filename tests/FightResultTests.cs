@@ -68,6 +68,19 @@ public class FightResultTests
         Assert.Equal("checkpoint_sta2", stage.Find("star1").GetComponent<UISprite>().spriteName);
     }
 
+    [Fact]
+    public void AWinThatLiftsTheTeamsLevelShowsTheRankUp()
+    {
+        EnterFirstStage();
+        // A player a level lower: the reply's level 5 is a new one, and the team's bar fills to it.
+        ((GameUserBusinessObject)ioo.gameManager.channel.PostCommand("getBusiness", "user")).gameUserProto.level = 4;
+        UICamera.Press(GameObject.Find("MainWeapon"), true);
+        Assert.True(RunUntil(() => GameObject.Find(UI + "fightWinPanel") != null, 60));
+        EngineLoop.Run(4);
+        Assert.Equal("4", Play.Label(Win + "RankLevelUp/lab_Top_preNumber"));
+        Assert.Equal("5", Play.Label(Win + "RankLevelUp/lab_Top_aftNumber"));
+    }
+
     static string Sprite(string path)
     {
         return GameObject.Find(path).GetComponent<UISprite>().spriteName;
