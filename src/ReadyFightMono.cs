@@ -374,10 +374,12 @@ public class ReadyFightMono : BaseMono
 
         ProtoUserGirl userGirls = girlBusiness.GetGirlById(girlID);
 
+        // The totals already hold the girl's own part (adding "roleattack" etc. again showed her
+        // level row twice, 3000 hp for the 1800 she fights with).
         Dictionary<string, int> _tem = roleBusiness.getAttackDefenseHPCount(userGirls.level, ProtoGirlStatus.Fighting);
-        lbl_attack.text = (_tem["attack"] + _tem["roleattack"]).ToString();
-        lbl_defence.text = (_tem["defense"] + _tem["roledefense"]).ToString();
-        lbl_hp.text = (_tem["hp"] + _tem["rolehp"]).ToString();
+        lbl_attack.text = _tem["attack"].ToString();
+        lbl_defence.text = _tem["defense"].ToString();
+        lbl_hp.text = _tem["hp"].ToString();
 
         string[] taskArray = battleData.scenegoalRequest.Split(';');
         // Split on an empty string yields one empty element, so the first goal is shown only when
@@ -462,9 +464,9 @@ public class ReadyFightMono : BaseMono
 
 
             Dictionary<string, int> _tem = roleBusiness.getAttackDefenseHPCount(userGirls.level, ProtoGirlStatus.SecondFighting);
-            lbl_attack2.text = (_tem["attack"] + _tem["roleattack"]).ToString();
-            lbl_defence2.text = (_tem["defense"] + _tem["roledefense"]).ToString();
-            lbl_hp2.text = (_tem["hp"] + _tem["rolehp"]).ToString();
+            lbl_attack2.text = _tem["attack"].ToString();
+            lbl_defence2.text = _tem["defense"].ToString();
+            lbl_hp2.text = _tem["hp"].ToString();
             UIEventListener.Get(spr_leftDown2).onClick = this.OnShowChooseRole2;
 
             Invoke("ShowSecondGirl", 0.1f);

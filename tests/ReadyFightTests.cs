@@ -30,6 +30,9 @@ public class ReadyFightTests
         EngineLoop.Run(2);
         Assert.Equal("Nio", Play.Label(Ready + "lbl_grilName"));
         Assert.Equal("Alice", Play.Label(Ready + "lbl_friendName"));
+        // Nio's totals, as she fights (1800 hp on the battle's bar).
+        Assert.Equal("1800", Play.Label(Ready + "lbl_hp"));
+        Assert.Equal("510", Play.Label(Ready + "lbl_attack"));
         // The stage's two goals and their award; the labels of goals it lacks stay hidden.
         Assert.Equal("◆Take no more than 300 damage", Play.Label(Ready + "lbl_task2"));
         Assert.Null(GameObject.Find(Ready + "lbl_task3"));
