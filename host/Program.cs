@@ -96,8 +96,13 @@ public static class Program
 	};
 
 	// The briefing's goal labels and award, and the win screen's goal review (labels, ticks, star,
-	// award and its stamp): hidden until the code shows those of the stage's goals.
-	static readonly string[] ReadyHidden = { "lbl_task1", "lbl_task2", "lbl_task3", "lbl_task4", "goodsItem", "spr_get" };
+	// award and its stamp): hidden until the code shows those of the stage's goals; the ready screen's
+	// sweep button and panel too, until a stage that can be swept shows them.
+	static readonly string[] ReadyHidden = { "lbl_task1", "lbl_task2", "lbl_task3", "lbl_task4", "goodsItem", "spr_get",
+		"btn_rePress", "Panel_repress" };
+	// The stage briefing's difficulty buttons and drop slots: hidden until UIBriefReport shows those of the stage.
+	static readonly string[] BriefHidden = { "BtnLevels/0", "BtnLevels/1", "BtnLevels/2", "BtnLevels/3",
+		"DropContainers/0", "DropContainers/1", "DropContainers/2", "DropContainers/3" };
 	static readonly string[] FightWinHidden =
 	{
 		"lbl_work1", "lbl_work2", "lbl_work3", "lbl_work4", "spr_check1", "spr_check2", "spr_check3", "spr_check4",
@@ -141,8 +146,8 @@ public static class Program
 
 	static void LayOut(GameObject prefab)
 	{
-		if (prefab.name == "readyPanel" || prefab.name == "fightWinPanel")
-			foreach (string name in prefab.name == "readyPanel" ? ReadyHidden : FightWinHidden) prefab.transform.Find(name).gameObject.SetActive(false);
+		if (prefab.name == "readyPanel" || prefab.name == "fightWinPanel" || prefab.name == "BriefReport")
+			foreach (string name in prefab.name == "readyPanel" ? ReadyHidden : prefab.name == "BriefReport" ? BriefHidden : FightWinHidden) prefab.transform.Find(name).gameObject.SetActive(false);
 		// The union donation panel: one tier under donategrid for each pair of Sysconf rows 40.. (two).
 		if (prefab.name == "UnionDonatePanel") { prefab.transform.Find("donategrid/0"); prefab.transform.Find("donategrid/1"); }
 		else if (prefab.name == "pausePanel") LayOutWhole(prefab, PauseLayout);

@@ -25,14 +25,18 @@ public class ReadyFightTests
         Assert.Equal("难度:1", Play.Label(Brief + "LevelLabels/0"));
         Assert.Equal("难度:5", Play.Label(Brief + "LevelLabels/2"));
         Assert.Equal("6", Play.Label(Brief + "PowerTxts/0"));
+        // Three difficulties and one drop: the fourth button and the other drop slots stay hidden.
+        Assert.Null(GameObject.Find(Brief + "BtnLevels/3"));
+        Assert.Null(GameObject.Find(Brief + "DropContainers/1"));
 
         Play.Tap(Brief + "BtnLevels/0");
         EngineLoop.Run(2);
         Assert.Equal("Nio", Play.Label(Ready + "lbl_grilName"));
         Assert.Equal("Alice", Play.Label(Ready + "lbl_friendName"));
-        // Nio's totals, as she fights (1800 hp on the battle's bar).
+        // Nio's totals, as she fights (1800 hp on the battle's bar); the stage can't be swept.
         Assert.Equal("1800", Play.Label(Ready + "lbl_hp"));
         Assert.Equal("510", Play.Label(Ready + "lbl_attack"));
+        Assert.Null(GameObject.Find(Ready + "btn_rePress"));
         // The stage's two goals and their award; the labels of goals it lacks stay hidden.
         Assert.Equal("◆Take no more than 300 damage", Play.Label(Ready + "lbl_task2"));
         Assert.Null(GameObject.Find(Ready + "lbl_task3"));
