@@ -108,6 +108,13 @@ public static class Program
 		"lbl_work1", "lbl_work2", "lbl_work3", "lbl_work4", "spr_check1", "spr_check2", "spr_check3", "spr_check4",
 		"spr_star", "goodsItem", "spr_get",
 	};
+	// The closet: its buy dialog and the special-coin price stay hidden until a locked outfit is tapped.
+	static readonly string[] ClosetHidden = { "closet/BuyClothManu", "closet/BuySpecialCoin" };
+	// The prefabs whose parts above stay hidden until their code shows them.
+	static readonly System.Collections.Generic.Dictionary<string, string[]> Hidden = new System.Collections.Generic.Dictionary<string, string[]>
+	{
+		{ "readyPanel", ReadyHidden }, { "BriefReport", BriefHidden }, { "fightWinPanel", FightWinHidden }, { "ClosetPanel", ClosetHidden },
+	};
 
 	// The activity panel: every child its code finds. The kinds' own parts sit in their sub-panels and stay
 	// hidden until a chapter of that kind opens: the training cards' count (TopInfo), buy button and buy
@@ -146,8 +153,8 @@ public static class Program
 
 	static void LayOut(GameObject prefab)
 	{
-		if (prefab.name == "readyPanel" || prefab.name == "fightWinPanel" || prefab.name == "BriefReport")
-			foreach (string name in prefab.name == "readyPanel" ? ReadyHidden : prefab.name == "BriefReport" ? BriefHidden : FightWinHidden) prefab.transform.Find(name).gameObject.SetActive(false);
+		if (Hidden.TryGetValue(prefab.name, out string[] hidden))
+			foreach (string name in hidden) prefab.transform.Find(name).gameObject.SetActive(false);
 		// The union donation panel: one tier under donategrid for each pair of Sysconf rows 40.. (two).
 		if (prefab.name == "UnionDonatePanel") { prefab.transform.Find("donategrid/0"); prefab.transform.Find("donategrid/1"); }
 		else if (prefab.name == "pausePanel") LayOutWhole(prefab, PauseLayout);
@@ -165,9 +172,6 @@ public static class Program
 			icon.gameObject.AddComponent<UIDragObject>().target = icon;
 		}
 		else if (prefab.name == "RoomView") prefab.transform.Find("GirlArea").localPosition = new Vector3(0f, 300f, 0f);
-		// The closet: its buy dialog and the special-coin price stay hidden until a locked outfit is tapped.
-		else if (prefab.name == "ClosetPanel")
-			foreach (string part in new[] { "closet/BuyClothManu", "closet/BuySpecialCoin" }) prefab.transform.Find(part).gameObject.SetActive(false);
 		else if (prefab.name == "UIEquipSetting") LayOutEquipSetting(prefab);
 		// The friend screen: each list sits in a scroll view of its tab, as UIFriend reads a list's
 		// grandparent as its tab (it draws only the open tab's list).
