@@ -132,4 +132,41 @@ public class ConfigDataTests
                 Assert.True(skill.cooldown > 0 && skill.buffDuration > 0 && Row<BuffData>(6, skill.buffID) != null);
         }
     }
+
+    /// <summary>
+    /// Each girl's own outfits and add-ons, which the equip setting lists by her id as their type:
+    /// each of her groups whole from +1 to +30, as enhance reads the next row; her outfits on her
+    /// own model (named by her resource id), each of its parts a row.
+    /// </summary>
+    [Fact]
+    public void EachGirlHasWholeGroupsOfHerOwnOutfitsAndAddOnsOnHerOwnModel()
+    {
+        EngineLoop.Reset();
+        Program.StartGame();
+        EngineLoop.Run(1);
+        foreach (RoleData girl in Table<RoleData>(58).Values)
+        {
+            HashSet<int> outfits = new HashSet<int>(), addons = new HashSet<int>();
+            foreach (OutfitData outfit in Table<OutfitData>(47).Values)
+                if (outfit.type == girl.id)
+                {
+                    outfits.Add(outfit.groupID);
+                    ModelData model = Row<ModelData>(41, outfit.modelID);
+                    Assert.Equal(girl.resourceID, model.name);
+                    foreach (string part in model.partIDs.Split('#'))
+                        Assert.NotNull(Row<PartData>(48, int.Parse(part)));
+                }
+            foreach (AddonsData addon in Table<AddonsData>(1).Values)
+                if (addon.type == girl.id) addons.Add(addon.groupID);
+            Assert.NotEmpty(outfits);
+            Assert.NotEmpty(addons);
+            for (int level = 1; level <= 30; level++)
+            {
+                foreach (int group in outfits)
+                    Assert.True(Row<OutfitData>(47, group * 100 + level) is OutfitData row && row.groupID == group && row.enhanceLevel == level && row.type == girl.id);
+                foreach (int group in addons)
+                    Assert.True(Row<AddonsData>(1, group * 100 + level) is AddonsData row && row.groupID == group && row.enhanceLevel == level && row.type == girl.id);
+            }
+        }
+    }
 }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Threading;
 using RalriBex.ArmorGirl.Protocol;
 using UnityEngine;
@@ -72,5 +73,57 @@ public class EquipSettingTests
         EngineLoop.Run(1);
         Assert.Equal("Over the weight limit. Take something lighter.", Play.Label("UI Root/Camera/alertLayer/Alert/lab_text"));
         Assert.Same(sent, user.cacheRequestData);
+    }
+
+    // A player whose girl 2 (Bella) fights, in her own outfit and add-on, with a second outfit of hers in the bag.
+    const string Bella = "{\"girlID\": 2, \"status\": 1, \"level\": 5, \"num\": 1, \"weapon1\": 10000001, \"outfit\": 20000301, \"addons\": 30000101, \"weaponInfo1\": {\"itemID\": 10000001, \"stackNum\": 1}, \"outfitInfo\": {\"itemID\": 20000301, \"stackNum\": 1}, \"addonsInfo\": {\"itemID\": 30000101, \"stackNum\": 1}}";
+
+    [Fact]
+    public void TheSecondGirlListsHerOwnOutfitsAndFightsInHerOwnModel()
+    {
+        string overlay = Path.Combine(Path.GetTempPath(), "bella-" + System.Environment.ProcessId + ".json");
+        File.WriteAllText(overlay, "{\"player\": {\"girls\": [" + Bella + "], \"items\": [{\"itemID\": 10000001, \"stackNum\": 1}, {\"itemID\": 20000001, \"stackNum\": 1}, {\"itemID\": 20000301, \"stackNum\": 1}, {\"itemID\": 20000312, \"stackNum\": 1}, {\"itemID\": 30000101, \"stackNum\": 1}]}, \"replies\": {\"set_equipmentstatues\": {\"girls\": [" + Bella + "]}, \"battle_balance\": {\"girls\": [" + Bella + "]}}}");
+        System.Diagnostics.Process server = Play.LogInOn(overlay);
+        try
+        {
+            List<string> errors = new List<string>();
+            Debug.onError += errors.Add;
+            Thread.Sleep(450);
+            Play.Tap("UI Root/Camera/uiLayer/ViewMain/btn_armgrils");
+            EngineLoop.Run(1);
+            Play.Tap("UI Root/Camera/uiLayer/MainGirls/btn_ToEquipSetting");
+            EngineLoop.Run(3);
+            Assert.Equal("AG02-Bella", Play.Label(View + "GirlNameLabel"));
+            // Her outfit slot lists her two outfits (+1, +12), not girl 1's Combat Suit; the +12 picked goes to her outfit slot.
+            Play.Tap(View + "mainEquipType/tableItem/2");
+            EngineLoop.Run(2);
+            Transform rows = GameObject.Find(View + "agEquipListScrollView/EquipItemListGrid").transform;
+            int shown = 0;
+            for (int i = 0; i < rows.childCount; i++)
+                if (rows.GetChild(i).gameObject.activeSelf && rows.GetChild(i).Find("l_NameLabel").GetComponent<UILabel>().text == "Brawler Jacket") shown++;
+            Assert.Equal(2, shown);
+            UICamera.Click(rows.GetChild(1).Find("btn_EnterEquip").gameObject);
+            EngineLoop.Run(3);
+            GameUserBusinessObject user = (GameUserBusinessObject)ioo.gameManager.channel.PostCommand("getBusiness", "user");
+            Assert.Equal("set_equipmentstatues", user.cacheRequestData.op);
+            Assert.Equal(2, user.cacheRequestData.girlID);
+            Assert.Equal(20000312, user.cacheRequestData.itemID);
+            Assert.Equal(ProtoGirlEquipPosition.Outfit, user.cacheRequestData.equipPosition);
+
+            // A stage fought with her runs to the win screen, her model on the field.
+            Play.Tap(View + "btn_BacktoMainpage");
+            EngineLoop.Run(2);
+            Thread.Sleep(450);
+            FightResultTests.StartFirstStage();
+            Assert.NotNull(GameObject.Find("BattleField/girl 2/AG02_body"));
+            UICamera.Press(GameObject.Find("MainWeapon"), true);
+            Assert.True(FightResultTests.RunUntil(() => GameObject.Find("UI Root/Camera/uiLayer/fightWinPanel") != null, 60));
+            Debug.onError -= errors.Add;
+            Assert.Empty(errors);
+        }
+        finally
+        {
+            Play.Stop(server);
+        }
     }
 }

@@ -152,7 +152,7 @@ public class GirlRoomTests
     public void AFinishedGirlsRoomFloatsHerOwnDutysAward()
     {
         string overlay = Path.Combine(Path.GetTempPath(), "girlroom-" + System.Environment.ProcessId + ".json");
-        File.WriteAllText(overlay, "{\"player\": {\"girls\": [{\"girlID\": 1, \"status\": 1, \"level\": 5, \"favorLevel\": 1, \"dutyStatus\": 2, \"dutyTypeID\": 2}, {\"girlID\": 2, \"level\": 3, \"favorLevel\": 1, \"dutyStatus\": 1, \"dutyTypeID\": 4}]}}");
+        File.WriteAllText(overlay, "{\"player\": {\"girls\": [{\"girlID\": 1, \"status\": 1, \"level\": 5, \"outfit\": 20000001, \"addons\": 30000001, \"favorLevel\": 1, \"dutyStatus\": 2, \"dutyTypeID\": 2}, {\"girlID\": 2, \"level\": 3, \"outfit\": 20000301, \"addons\": 30000101, \"favorLevel\": 1, \"dutyStatus\": 1, \"dutyTypeID\": 4}]}}");
         Process server = Play.LogInOn(overlay);
         try
         {
