@@ -51,12 +51,15 @@ public class EquipMapMono : BaseMono
 
     /// <summary>
     /// One entry per group of the table, taken from the group's lowest row (its base level); an
-    /// owned item of the group makes it owned, with that item's enhance level and rank.
+    /// owned item of the group, at any level the group has a row for, makes it owned, with that
+    /// item's enhance level and rank.
     /// </summary>
     private List<EquipMapItemData> GetMapItems(int excelType)
     {
         List<EquipMapItemData> list = new List<EquipMapItemData>();
         Dictionary<int, EquipMapItemData> groups = new Dictionary<int, EquipMapItemData>();
+        Dictionary<int, ProtoUserItem> owned = new Dictionary<int, ProtoUserItem>();
+        List<int> ownedIDs = itemBusiness.GetItemIDs();
         System.Collections.IDictionary rows = channel.PostCommand("getSystemDataList", excelType) as System.Collections.IDictionary;
         if (rows == null)
         {
@@ -68,6 +71,10 @@ public class EquipMapMono : BaseMono
             if (data == null)
             {
                 continue;
+            }
+            if (ownedIDs.Contains(data.id))
+            {
+                owned[data.groupID] = itemBusiness.GetItemByID(data.id);
             }
             EquipMapItemData old;
             if (groups.TryGetValue(data.groupID, out old))
@@ -83,12 +90,12 @@ public class EquipMapMono : BaseMono
         }
         for (int i = 0; i < list.Count; i++)
         {
-            ProtoUserItem owned = itemBusiness.GetItemByID(list[i].id);
-            if (owned != null)
+            ProtoUserItem item;
+            if (owned.TryGetValue(list[i].groupID, out item))
             {
                 list[i].isHave = true;
-                list[i].nowRank = owned.Rank;
-                list[i].enhanceLevel = ToMapItem(channel.PostCommand("getSystemData", excelType, owned.itemID)).enhanceLevel;
+                list[i].nowRank = item.Rank;
+                list[i].enhanceLevel = ToMapItem(channel.PostCommand("getSystemData", excelType, item.itemID)).enhanceLevel;
             }
         }
         list.Sort(SortItem);

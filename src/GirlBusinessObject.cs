@@ -21,7 +21,6 @@ public class GirlBusinessObject : BaseBusinessObject
     //已拥有的衣服，衣服ID -> 配置
     private Dictionary<int, ClothesData> _clothlist;
 
-    private int _dutyTypeID;
     private int _initialExp;
     private int _initialLevel;
 
@@ -84,11 +83,6 @@ public class GirlBusinessObject : BaseBusinessObject
     {
         _girls[girl.girlID] = girl;
         _girlsDutyStatue[girl.girlID] = girl.dutyStatus;
-        // Kept after the duty ends, so the reward of a finished duty can still be shown.
-        if (girl.dutyTypeID != 0)
-        {
-            _dutyTypeID = girl.dutyTypeID;
-        }
     }
 
     public void InitClothesObject(List<ProtoUserGirlClothes> clothes)
@@ -137,11 +131,11 @@ public class GirlBusinessObject : BaseBusinessObject
     }
 
     /// <summary>
-    /// Duty type of the last duty the server reported.
+    /// Duty type of the girl whose room is open (currentSelectRoomIndex + 1).
     /// </summary>
     public int dutyTypeID
     {
-        get { return _dutyTypeID; }
+        get { return GetGirlById(currentSelectRoomIndex + 1).dutyTypeID; }
     }
 
     public Dictionary<ProtoGirlStatus, int> currentBattleGirlsID
@@ -335,7 +329,6 @@ public class GirlBusinessObject : BaseBusinessObject
         _girlsDutyStatue.Clear();
         _currentBattleGirlsID.Clear();
         _clothlist.Clear();
-        _dutyTypeID = 0;
         _initialExp = 0;
         _initialLevel = 0;
         currentSelectRoomIndex = 0;

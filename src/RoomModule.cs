@@ -128,9 +128,8 @@ public class RoomModule : BaseModule
     /// </summary>
     void FloatAward()
     {
-        // The duty of the girl whose room is open; throws KeyNotFoundException if it has no entry
-        // in the duty table.
-        DutyData dutyData = _dutyDatas[_girlBusinessObject.GetGirlById(_girlBusinessObject.currentSelectRoomIndex + 1).dutyTypeID];
+        // Throws KeyNotFoundException if dutyTypeID has no entry in the duty table.
+        DutyData dutyData = _dutyDatas[_girlBusinessObject.dutyTypeID];
         string goldAwardstr = GameTools.ToLanguage("金币") + "+" + dutyData.coin;
         string goodAwardstr = GameTools.ToLanguage("好感度") + "+" + dutyData.good;
         FloatPanelManager.Instance.Show(goodAwardstr);

@@ -34,10 +34,10 @@ public class VipPlayerTests
         try
         {
             Assert.Equal("VIP.5", Play.Label(UI + "ViewMain/vip"));
+            // She has paid, so the recharge button opens the recharge list, not the first-charge offer.
             Play.Tap(UI + "MainMenuLeft/uigrid/btnRecharge");
             EngineLoop.Run(1);
-            Play.Tap(UI + "FirstChargeReward/mask");
-            EngineLoop.Run(1);
+            Assert.Null(GameObject.Find(UI + "FirstChargeReward"));
             Play.Tap(UI + "ViewRecharge/BtnCheckRight");
             EngineLoop.Run(1);
             const string Page = UI + "ViewSpecialRight/";
