@@ -193,6 +193,9 @@ public static class Program
 			row.equipListItem.transform.parent = null;
 			UnityEngine.Object.Destroy(row.equipListItem);
 			row.equipListItem = prefab;
+			row.l_AttackLabel.transform.parent = row.AttackHit.transform;
+			row.l_DefenseLabel.transform.parent = row.Defense.transform;
+			row.l_HpLabel.transform.parent = row.Hp.transform;
 		}
 		else if (prefab.name == "ScoreItem")
 		{

@@ -109,6 +109,13 @@ public class EquipSettingTests
             Assert.Equal(2, user.cacheRequestData.girlID);
             Assert.Equal(20000312, user.cacheRequestData.itemID);
             Assert.Equal(ProtoGirlEquipPosition.Outfit, user.cacheRequestData.equipPosition);
+            // Her add-on's row shows its hp, and no defence.
+            Play.Tap(View + "mainEquipType/tableItem/3");
+            EngineLoop.Run(2);
+            Assert.Equal("Fist Drone", rows.GetChild(0).Find("l_NameLabel").GetComponent<UILabel>().text);
+            EquipListItem addon = rows.GetChild(0).GetComponent<EquipListItem>();
+            Assert.True(addon.l_HpLabel.gameObject.activeInHierarchy);
+            Assert.False(addon.l_DefenseLabel.gameObject.activeInHierarchy);
 
             // A stage fought with her runs to the win screen, her model on the field.
             Play.Tap(View + "btn_BacktoMainpage");
