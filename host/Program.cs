@@ -197,6 +197,15 @@ public static class Program
 			row.l_DefenseLabel.transform.parent = row.Defense.transform;
 			row.l_HpLabel.transform.parent = row.Hp.transform;
 		}
+		// A support girl's row: her piece count and gauge sit in sliderObject and her line in talkObject,
+		// which the row shows by whether she is unlocked.
+		else if (prefab.name == "SupportGirlsItem")
+		{
+			SupportGirlsItem row = prefab.GetComponent<SupportGirlsItem>();
+			row.girlNowPieceLabel.transform.parent = row.sliderObject.transform;
+			row.girlPieceCountSlider.transform.parent = row.sliderObject.transform;
+			row.girlTalkLabel.transform.parent = row.talkObject.transform;
+		}
 		else if (prefab.name == "ScoreItem")
 		{
 			LayOutWhole(prefab, ScoreItemLayout);

@@ -21,9 +21,9 @@ public class SupportGirlsTests
         GameUserBusinessObject user = OpenSupportGirls();
         // Locked with enough pieces first, then unlocked, then locked with fewer.
         Assert.Equal("Rena", Play.Label(View + "itemGrid/0/girlNameLabel"));
-        Assert.Equal("10/10", Play.Label(View + "itemGrid/0/girlNowPieceLabel"));
+        Assert.Equal("10/10", Play.Label(View + "itemGrid/0/sliderObject/girlNowPieceLabel"));
         Assert.Equal("待命中", Play.Label(View + "itemGrid/1/girlStateLabel"));
-        Assert.Equal("3/10", Play.Label(View + "itemGrid/2/girlNowPieceLabel"));
+        Assert.Equal("3/10", Play.Label(View + "itemGrid/2/sliderObject/girlNowPieceLabel"));
         Assert.Equal("Snipe: one heavy shot at the strongest enemy.", Play.Label(View + "firstSkillLabel"));
 
         // The unlock_supporter reply makes Rena unlocked: she can now be called.
@@ -31,6 +31,10 @@ public class SupportGirlsTests
         EngineLoop.Run(2);
         Assert.Equal("unlock_supporter", user.cacheRequestData.op);
         Assert.Equal("待命中", Play.Label(View + "itemGrid/1/girlStateLabel"));
+        // No unlocked girl's row shows a piece count (Rena's row kept her "10/10").
+        foreach (Transform row in GameObject.Find(View + "itemGrid").transform)
+            if (row.GetComponent<SupportGirlsItem>().GetGirlItem().b_GirlState)
+                Assert.False(row.GetComponent<SupportGirlsItem>().girlNowPieceLabel.gameObject.activeInHierarchy);
         Assert.Null(GameObject.Find(View + "btn_Clear"));
         Assert.NotNull(GameObject.Find(View + "btn_Call"));
 
