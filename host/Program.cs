@@ -172,6 +172,17 @@ public static class Program
 			icon.gameObject.AddComponent<UIDragObject>().target = icon;
 		}
 		else if (prefab.name == "RoomView") prefab.transform.Find("GirlArea").localPosition = new Vector3(0f, 300f, 0f);
+		// The rooms screen: one room button, red point, duty marker and completion flag for each of the three girls.
+		else if (prefab.name == "MainGirls")
+		{
+			MainGirls view = prefab.GetComponent<MainGirls>();
+			foreach (System.Collections.Generic.List<GameObject> list in new[] { view.EnterRoomButtons, view.redPoints, view.dutyings, view.CompleteFlags })
+			{
+				list[3].transform.parent = null;
+				UnityEngine.Object.Destroy(list[3]);
+				list.RemoveAt(3);
+			}
+		}
 		else if (prefab.name == "UIEquipSetting") LayOutEquipSetting(prefab);
 		// The friend screen: each list sits in a scroll view of its tab, as UIFriend reads a list's
 		// grandparent as its tab (it draws only the open tab's list).

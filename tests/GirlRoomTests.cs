@@ -32,6 +32,9 @@ public class GirlRoomTests
         Play.Tap("UI Root/Camera/uiLayer/ViewMain/btn_armgrils");
         EngineLoop.Run(2);
         Assert.Null(GameObject.Find(Girls + "dutyings/0"));
+        // No girl has finished a duty: the screen shows no completion flag.
+        foreach (Transform flag in GameObject.Find(Girls + "CompleteFlags").transform)
+            Assert.False(flag.gameObject.activeSelf);
         Play.Tap(Girls + "EnterRoomButtons/0");
         EngineLoop.Run(2);
         Assert.Equal("Nio", Play.Label(Room + "GirlName"));
