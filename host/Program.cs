@@ -151,6 +151,10 @@ public static class Program
 		"goodsGrid/1/img_goods", "goodsGrid/2/img_goods", "goodsGrid/3/img_goods", "goodsGrid/spr_choose" };
 	static readonly string[] ScoreItemHidden = { "goodsGrid/0", "goodsGrid/1", "goodsGrid/2", "goodsGrid/3", "goodsGrid/spr_choose" };
 
+	// The loading screen: its background, tip and bar sit in activeManager, which StepPreLoading shows
+	// while a load runs and hides when it ends.
+	static readonly string[] PreLoadingLayout = { "activeManager/loadProgress", "activeManager/Texture_bg", "activeManager/Label_tips" };
+
 	static void LayOut(GameObject prefab)
 	{
 		if (Hidden.TryGetValue(prefab.name, out string[] hidden))
@@ -201,6 +205,11 @@ public static class Program
 		{
 			LayOutWhole(prefab, ScoreItemLayout);
 			foreach (string part in ScoreItemHidden) prefab.transform.Find(part).gameObject.SetActive(false);
+		}
+		else if (prefab.name == "TurnPreLoading")
+		{
+			LayOutWhole(prefab, PreLoadingLayout);
+			prefab.transform.Find("activeManager").gameObject.SetActive(false);
 		}
 		// A floating text: its animation's end ends it (FloatPanel.Destroy).
 		else if (prefab.name == "FloatPanel") prefab.AddComponent<FloatPanelEnd>();
