@@ -155,6 +155,15 @@ public static class Program
 	// while a load runs and hides when it ends.
 	static readonly string[] PreLoadingLayout = { "activeManager/loadProgress", "activeManager/Texture_bg", "activeManager/Label_tips" };
 
+	// The login screen's server picker: the current server's labels on its button, and the list's parts
+	// in serverList, which ServerMono shows in the button's place and hides when a server is picked.
+	static readonly string[] ServerPanelLayout =
+	{
+		"btn_currentServer/lbl_currentId", "btn_currentServer/lbl_currentName", "btn_currentServer/lbl_currentState",
+		"serverList/spr_Recommend", "serverList/lbl_recommendId", "serverList/lbl_recommendName", "serverList/lbl_recommendState",
+		"serverList/serverView/serverGrid", "serverList/serverItem", "serverList/btn_close",
+	};
+
 	static void LayOut(GameObject prefab)
 	{
 		if (Hidden.TryGetValue(prefab.name, out string[] hidden))
@@ -205,6 +214,12 @@ public static class Program
 		{
 			LayOutWhole(prefab, ScoreItemLayout);
 			foreach (string part in ScoreItemHidden) prefab.transform.Find(part).gameObject.SetActive(false);
+		}
+		else if (prefab.name == "Startview")
+		{
+			GameObject panel = prefab.transform.Find("serverPanel").gameObject;
+			LayOutWhole(panel, ServerPanelLayout);
+			panel.transform.Find("serverList").gameObject.SetActive(false);
 		}
 		else if (prefab.name == "TurnPreLoading")
 		{

@@ -17,4 +17,17 @@ public class StartTests
         Assert.Equal("v" + SDKMono.localClientVersion, GameObject.Find("UI Root/Camera/uiLayer/Startview/AnchorBottomDown/lbl_version").GetComponent<UILabel>().text);
         Assert.Null(GameObject.Find("UI Root/Camera/uiLayer/Preload"));
     }
+
+    // The server button opens the list in its place; a server picked from it closes the list.
+    [Fact]
+    public void AServerPickedFromTheListClosesTheList()
+    {
+        Play.Start();
+        Play.Tap("UI Root/Camera/uiLayer/Startview/serverPanel/btn_currentServer");
+        Assert.Null(GameObject.Find("btn_currentServer"));
+        Assert.Equal("Local", Play.Label("lbl_serverName"));
+        Play.Tap("serverItem(Clone)");
+        Assert.Null(GameObject.Find("serverItem(Clone)"));
+        Assert.Equal("Local", Play.Label("lbl_currentName"));
+    }
 }
