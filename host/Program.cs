@@ -164,6 +164,9 @@ public static class Program
 		"serverList/serverView/serverGrid", "serverList/serverItem", "serverList/btn_close",
 	};
 
+	// The alert: each button's label on its button, so a one-button alert shows no label of the other.
+	static readonly string[] AlertLayout = { "btn_submit/lbl_sub", "btn_cancel/lbl_can", "bgMask", "lab_text" };
+
 	static void LayOut(GameObject prefab)
 	{
 		if (Hidden.TryGetValue(prefab.name, out string[] hidden))
@@ -215,6 +218,7 @@ public static class Program
 			LayOutWhole(prefab, ScoreItemLayout);
 			foreach (string part in ScoreItemHidden) prefab.transform.Find(part).gameObject.SetActive(false);
 		}
+		else if (prefab.name == "Alert") LayOutWhole(prefab, AlertLayout);
 		else if (prefab.name == "Startview")
 		{
 			GameObject panel = prefab.transform.Find("serverPanel").gameObject;

@@ -30,6 +30,9 @@ public class SetNickNameTests
     {
         OpenAndType("Big钓鱼岛Fan");
         Assert.Equal("This name holds a word that may not be used.", Play.Label("UI Root/Camera/alertLayer/Alert/lab_text"));
+        // A one-button alert: its button's label, and none of the hidden cancel button's.
+        Assert.Equal("确定", Play.Label("UI Root/Camera/alertLayer/Alert/btn_submit/lbl_sub"));
+        Assert.Null(GameObject.Find("lbl_can"));
         Assert.Equal("Tester", Play.Label("UI Root/Camera/uiLayer/ViewMain/labNickName"));
         Assert.NotNull(GameObject.Find(View));
     }
