@@ -151,6 +151,22 @@ public static class Program
 		"goodsGrid/1/img_goods", "goodsGrid/2/img_goods", "goodsGrid/3/img_goods", "goodsGrid/spr_choose" };
 	static readonly string[] ScoreItemHidden = { "goodsGrid/0", "goodsGrid/1", "goodsGrid/2", "goodsGrid/3", "goodsGrid/spr_choose" };
 
+	// The loading screen: its background, tip and bar sit in activeManager, which StepPreLoading shows
+	// while a load runs and hides when it ends.
+	static readonly string[] PreLoadingLayout = { "activeManager/loadProgress", "activeManager/Texture_bg", "activeManager/Label_tips" };
+
+	// The login screen's server picker: the current server's labels on its button, and the list's parts
+	// in serverList, which ServerMono shows in the button's place and hides when a server is picked.
+	static readonly string[] ServerPanelLayout =
+	{
+		"btn_currentServer/lbl_currentId", "btn_currentServer/lbl_currentName", "btn_currentServer/lbl_currentState",
+		"serverList/spr_Recommend", "serverList/lbl_recommendId", "serverList/lbl_recommendName", "serverList/lbl_recommendState",
+		"serverList/serverView/serverGrid", "serverList/serverItem", "serverList/btn_close",
+	};
+
+	// The alert: each button's label on its button, so a one-button alert shows no label of the other.
+	static readonly string[] AlertLayout = { "btn_submit/lbl_sub", "btn_cancel/lbl_can", "bgMask", "lab_text" };
+
 	static void LayOut(GameObject prefab)
 	{
 		if (Hidden.TryGetValue(prefab.name, out string[] hidden))
@@ -221,6 +237,18 @@ public static class Program
 		{
 			LayOutWhole(prefab, ScoreItemLayout);
 			foreach (string part in ScoreItemHidden) prefab.transform.Find(part).gameObject.SetActive(false);
+		}
+		else if (prefab.name == "Alert") LayOutWhole(prefab, AlertLayout);
+		else if (prefab.name == "Startview")
+		{
+			GameObject panel = prefab.transform.Find("serverPanel").gameObject;
+			LayOutWhole(panel, ServerPanelLayout);
+			panel.transform.Find("serverList").gameObject.SetActive(false);
+		}
+		else if (prefab.name == "TurnPreLoading")
+		{
+			LayOutWhole(prefab, PreLoadingLayout);
+			prefab.transform.Find("activeManager").gameObject.SetActive(false);
 		}
 		// A floating text: its animation's end ends it (FloatPanel.Destroy).
 		else if (prefab.name == "FloatPanel") prefab.AddComponent<FloatPanelEnd>();
