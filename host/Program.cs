@@ -99,7 +99,20 @@ public static class Program
 	// award and its stamp): hidden until the code shows those of the stage's goals; the ready screen's
 	// sweep button and panel too, until a stage that can be swept shows them.
 	static readonly string[] ReadyHidden = { "lbl_task1", "lbl_task2", "lbl_task3", "lbl_task4", "goodsItem", "spr_get",
-		"btn_rePress", "Panel_repress" };
+		"btn_rePress", "Panel_repress", "Mask", "BuySupportPanel", "spr_leftDown2" };
+	// The ready screen whole: the supporter piece's buy dialog in BuySupportPanel, the second girl's
+	// labels on spr_leftDown2, the supporter list in callSupportGirls and the chosen supporter's card
+	// (showSupportItem, which the list copies) in supportGirl, as ReadyFightMono shows each in turn.
+	static readonly string[] ReadyLayout =
+	{
+		"tex_buffIcon", "BuySupportPanel/Texture_supportIcon", "BuySupportPanel/btn_buyCanel", "BuySupportPanel/btn_buyOk",
+		"callSupportGirls/btn_supportClose", "callSupportGirls/ScrollView/supportGrid", "taskInfo", "supportGirl/btn_callGirls",
+		"supportGirl/showSupportItem/Sprite_Support_bg", "supportGirl/showSupportItem/lbl_supportName", "supportGirl/showSupportItem/lbl_supportNum",
+		"supportGirl/showSupportItem/lbl_supportTip", "supportGirl/showSupportItem/Texture_supportHead",
+		"supportGirl/showSupportItem/Texture_skill1", "supportGirl/showSupportItem/Texture_skill2", "taskTable", "spr_leftDown",
+		"spr_leftDown2/lbl_defence2", "spr_leftDown2/lbl_hp2", "spr_leftDown2/lbl_attack2", "spr_leftDown2/lbl_grilName2", "spr_middleDown",
+		"lbl_defence", "lbl_hp", "lbl_attack", "lbl_grilName", "btn_goAttack", "lbl_friendPower", "lbl_friendRank", "lbl_friendName", "lbl_friendAdd",
+	};
 	// The stage briefing's difficulty buttons and drop slots: hidden until UIBriefReport shows those of the stage.
 	static readonly string[] BriefHidden = { "BtnLevels/0", "BtnLevels/1", "BtnLevels/2", "BtnLevels/3",
 		"DropContainers/0", "DropContainers/1", "DropContainers/2", "DropContainers/3" };
@@ -174,6 +187,7 @@ public static class Program
 		// The union donation panel: one tier under donategrid for each pair of Sysconf rows 40.. (two).
 		if (prefab.name == "UnionDonatePanel") { prefab.transform.Find("donategrid/0"); prefab.transform.Find("donategrid/1"); }
 		else if (prefab.name == "pausePanel") LayOutWhole(prefab, PauseLayout);
+		else if (prefab.name == "readyPanel") LayOutWhole(prefab, ReadyLayout);
 		else if (prefab.name == "ChatPanel")
 		{
 			LayOutWhole(prefab, ChatLayout);

@@ -37,6 +37,11 @@ public class ReadyFightTests
         Assert.Equal("1800", Play.Label(Ready + "lbl_hp"));
         Assert.Equal("510", Play.Label(Ready + "lbl_attack"));
         Assert.Null(GameObject.Find(Ready + "btn_rePress"));
+        // No supporter piece is being bought, no second girl fights, and no tap is blocked.
+        Assert.Null(GameObject.Find(Ready + "BuySupportPanel"));
+        Assert.Null(GameObject.Find(Ready + "btn_buyOk"));
+        Assert.Null(GameObject.Find(Ready + "lbl_grilName2"));
+        Assert.Null(GameObject.Find(Ready + "Mask"));
         // The stage's two goals and their award; the labels of goals it lacks stay hidden.
         Assert.Equal("◆Take no more than 300 damage", Play.Label(Ready + "lbl_task2"));
         Assert.Null(GameObject.Find(Ready + "lbl_task3"));
