@@ -96,6 +96,15 @@ static class Play
 
     static void WaitForServer(string serverList)
     {
+        // A request that reaches the stand-in's HttpListener while Start is still setting it up can
+        // crash it (the runtime's listener takes a waiting connection before it is ready), so the
+        // first request waits until the port listens, and a moment more.
+        int port = new Uri(serverList).Port;
+        for (int i = 0; i < 100 && Array.FindIndex(System.Net.NetworkInformation.IPGlobalProperties.GetIPGlobalProperties().GetActiveTcpListeners(), e => e.Port == port) < 0; i++)
+        {
+            Thread.Sleep(100);
+        }
+        Thread.Sleep(200);
         using (HttpClient client = new HttpClient())
         {
             for (int i = 0; i < 100; i++)
