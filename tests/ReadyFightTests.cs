@@ -1,3 +1,5 @@
+using System.IO;
+using RalriBex.ArmorGirl.Protocol;
 using UnityEngine;
 using Xunit;
 
@@ -78,5 +80,72 @@ public class ReadyFightTests
         Play.Tap(Brief + "BtnLevels/2");
         EngineLoop.Run(2);
         Assert.Equal("Alice", Play.Label(Ready + "lbl_friendName"));
+    }
+
+    static string Girl(int id, int status, int outfit, int addons)
+    {
+        return "{\"girlID\": " + id + ", \"status\": " + status + ", \"level\": 5, \"num\": 1, \"weapon1\": 10000001, \"outfit\": " + outfit + ", \"addons\": " + addons
+            + ", \"weaponInfo1\": {\"itemID\": 10000001, \"stackNum\": 1}, \"outfitInfo\": {\"itemID\": " + outfit + ", \"stackNum\": 1}, \"addonsInfo\": {\"itemID\": " + addons + ", \"stackNum\": 1}}";
+    }
+
+    // Twin Strike, the Supply Run's fifth stage, is fought by two girls: Nio, and Bella saved as the second
+    // fighter, whose card opens the equip setting for the second slot, where Cora is picked in her place.
+    [Fact]
+    public void TwinStrikeIsFoughtByTwoGirlsWhoSwapOnTheHudsButton()
+    {
+        string girls = Girl(1, 1, 20000001, 30000001) + ", " + Girl(2, 2, 20000301, 30000101) + ", " + Girl(3, 0, 20000401, 30000201);
+        string overlay = Path.Combine(Path.GetTempPath(), "twin-" + System.Environment.ProcessId + ".json");
+        string items = "";
+        foreach (int item in new[] { 10000001, 20000001, 30000001, 20000301, 30000101, 20000401, 30000201 })
+            items += (items.Length > 0 ? ", " : "") + "{\"itemID\": " + item + ", \"stackNum\": 1}";
+        File.WriteAllText(overlay, "{\"player\": {\"girls\": [" + girls + "], \"items\": [" + items + "]}}");
+        System.Diagnostics.Process server = Play.LogInOn(overlay);
+        try
+        {
+            ActivityTests.OpenActivities(true);
+            ActivityTests.OpenChapter("Event: Supply Run");
+            UICamera.Click(GameObject.Find(UI + "ActivityPanel/subChapterGrid").transform.GetChild(4).gameObject);
+            EngineLoop.Run(3);
+            Assert.Equal("Bella", Play.Label(Ready + "spr_leftDown2/lbl_grilName2"));
+            Assert.Null(GameObject.Find(Ready + "spr_middleDown"));
+            // The tab frame takes a module change 400 ms (wall clock) after the last one.
+            System.Threading.Thread.Sleep(450);
+            Play.Tap(Ready + "spr_leftDown2");
+            EngineLoop.Run(3);
+            Assert.Equal("AG02-Bella", Play.Label(UI + "UIEquipSetting/GirlNameLabel"));
+            UICamera.Click(GameObject.Find(UI + "UIEquipSetting/agScrollView/AGIconGrid").transform.GetChild(2).gameObject);
+            EngineLoop.Run(2);
+            System.Threading.Thread.Sleep(450);
+            Play.Tap(UI + "UIEquipSetting/btn_BackToFightView");
+            EngineLoop.Run(3);
+            Assert.Equal("Cora", Play.Label(Ready + "spr_leftDown2/lbl_grilName2"));
+            Assert.Equal("Nio", Play.Label(Ready + "lbl_grilName"));
+
+            GameUserBusinessObject user = (GameUserBusinessObject)ioo.gameManager.channel.PostCommand("getBusiness", "user");
+            // The request the ready screen sends once the supporter is set: set_girlstatues with Nio and Cora.
+            RequestDataPack sent = null;
+            ioo.gameManager.channel.AddDataListener("set_support_notify", values => { sent = user.cacheRequestData; return null; });
+            DefenceTests.Attack();
+            Assert.Equal("set_girlstatues", sent.op);
+            Assert.Equal(new[] { 1, 3 }, new[] { sent.girlID, sent.secondGirlId });
+            SpriteManager field = BattleTests.Field;
+            Assert.Equal(2, field.PlayerCombatants.Count);
+            Assert.NotNull(GameObject.Find("BattleField/girl 1/AG01_body"));
+            // The HUD's Employ button swaps: Cora takes Nio's place, and the button hides for its cooldown.
+            UICamera.Press(GameObject.Find("Employ"), true);
+            EngineLoop.Run(1);
+            Assert.Equal(3, field.ActiveCombant.info.roleID);
+            Assert.NotNull(GameObject.Find("BattleField/girl 3/AG03_body"));
+            Assert.Null(GameObject.Find("BattleField/girl 1/AG01_body"));
+            Assert.Null(GameObject.Find("Employ"));
+            // Cora fires once she has stepped in.
+            EngineLoop.Run(3);
+            UICamera.Press(GameObject.Find("MainWeapon"), true);
+            Assert.True(FightResultTests.RunUntil(() => GameObject.Find(UI + "fightWinPanel") != null, 60));
+        }
+        finally
+        {
+            Play.Stop(server);
+        }
     }
 }
