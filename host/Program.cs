@@ -101,8 +101,9 @@ public static class Program
 	static readonly string[] ReadyHidden = { "lbl_task1", "lbl_task2", "lbl_task3", "lbl_task4", "goodsItem", "spr_get",
 		"btn_rePress", "Panel_repress", "Mask", "BuySupportPanel", "spr_leftDown2" };
 	// The ready screen whole: the supporter piece's buy dialog in BuySupportPanel, the second girl's
-	// labels on spr_leftDown2, the supporter list in callSupportGirls and the chosen supporter's card
-	// (showSupportItem, which the list copies) in supportGirl, as ReadyFightMono shows each in turn.
+	// labels on spr_leftDown2 and the friend helper's on spr_middleDown (one shows in the other's place),
+	// the supporter list in callSupportGirls and the chosen supporter's card (showSupportItem, which the
+	// list copies) in supportGirl, as ReadyFightMono shows each in turn.
 	static readonly string[] ReadyLayout =
 	{
 		"tex_buffIcon", "BuySupportPanel/Texture_supportIcon", "BuySupportPanel/btn_buyCanel", "BuySupportPanel/btn_buyOk",
@@ -110,8 +111,9 @@ public static class Program
 		"supportGirl/showSupportItem/Sprite_Support_bg", "supportGirl/showSupportItem/lbl_supportName", "supportGirl/showSupportItem/lbl_supportNum",
 		"supportGirl/showSupportItem/lbl_supportTip", "supportGirl/showSupportItem/Texture_supportHead",
 		"supportGirl/showSupportItem/Texture_skill1", "supportGirl/showSupportItem/Texture_skill2", "taskTable", "spr_leftDown",
-		"spr_leftDown2/lbl_defence2", "spr_leftDown2/lbl_hp2", "spr_leftDown2/lbl_attack2", "spr_leftDown2/lbl_grilName2", "spr_middleDown",
-		"lbl_defence", "lbl_hp", "lbl_attack", "lbl_grilName", "btn_goAttack", "lbl_friendPower", "lbl_friendRank", "lbl_friendName", "lbl_friendAdd",
+		"spr_leftDown2/lbl_defence2", "spr_leftDown2/lbl_hp2", "spr_leftDown2/lbl_attack2", "spr_leftDown2/lbl_grilName2",
+		"spr_middleDown/lbl_friendPower", "spr_middleDown/lbl_friendRank", "spr_middleDown/lbl_friendName", "spr_middleDown/lbl_friendAdd",
+		"lbl_defence", "lbl_hp", "lbl_attack", "lbl_grilName", "btn_goAttack",
 	};
 	// The stage briefing's difficulty buttons and drop slots: hidden until UIBriefReport shows those of the stage.
 	static readonly string[] BriefHidden = { "BtnLevels/0", "BtnLevels/1", "BtnLevels/2", "BtnLevels/3",

@@ -34,7 +34,7 @@ public class ReadyFightTests
         Play.Tap(Brief + "BtnLevels/0");
         EngineLoop.Run(2);
         Assert.Equal("Nio", Play.Label(Ready + "lbl_grilName"));
-        Assert.Equal("Alice", Play.Label(Ready + "lbl_friendName"));
+        Assert.Equal("Alice", Play.Label(Ready + "spr_middleDown/lbl_friendName"));
         // Nio's totals, as she fights (1800 hp on the battle's bar); the stage can't be swept.
         Assert.Equal("1800", Play.Label(Ready + "lbl_hp"));
         Assert.Equal("510", Play.Label(Ready + "lbl_attack"));
@@ -79,7 +79,7 @@ public class ReadyFightTests
         EngineLoop.Run(1);
         Play.Tap(Brief + "BtnLevels/2");
         EngineLoop.Run(2);
-        Assert.Equal("Alice", Play.Label(Ready + "lbl_friendName"));
+        Assert.Equal("Alice", Play.Label(Ready + "spr_middleDown/lbl_friendName"));
     }
 
     static string Girl(int id, int status, int outfit, int addons)
