@@ -30,7 +30,8 @@ public class ConfigDataTests
     /// after the last buy a VIP level allows, the rooms of every girl, the outfit list, the break tab
     /// of every equipment's star level and the shot of every weapon; each girl at each level that
     /// the level table holds (her stats and the battle's id (girl-1)*100+level), and the next enhance
-    /// row (id+1) of every equipment below the enhance cap (Sysconf 31).
+    /// row (id+1) of every equipment below the enhance cap (Sysconf 31), a weapon's firing as it
+    /// fired (held fire goes on shooting or not).
     /// </summary>
     [Fact]
     public void EveryValueAPlayersStateReachesHasItsRow()
@@ -74,7 +75,11 @@ public class ConfigDataTests
             }
         int cap = int.Parse(Row<SysconfData>(70, 31).value);
         foreach (WeaponData weapon in Table<WeaponData>(74).Values)
-            if (weapon.enhanceLevel < cap) Assert.Equal(weapon.enhanceLevel + 1, Row<WeaponData>(74, weapon.id + 1).enhanceLevel);
+            if (weapon.enhanceLevel < cap)
+            {
+                Assert.Equal(weapon.enhanceLevel + 1, Row<WeaponData>(74, weapon.id + 1).enhanceLevel);
+                Assert.Equal(weapon.isContinueShoot, Row<WeaponData>(74, weapon.id + 1).isContinueShoot);
+            }
         foreach (OutfitData outfit in Table<OutfitData>(47).Values)
             if (outfit.enhanceLevel < cap) Assert.Equal(outfit.enhanceLevel + 1, Row<OutfitData>(47, outfit.id + 1).enhanceLevel);
         foreach (AddonsData addon in Table<AddonsData>(1).Values)
