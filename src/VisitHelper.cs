@@ -6,8 +6,14 @@ using UnityEngine;
 /// </summary>
 public static class VisitHelper
 {
+    /// <summary>
+    /// A null root visits nothing: FeatureMovie sets an effect's sorting order before its Init
+    /// gives the controller its object (Init then sets it again).
+    /// </summary>
     public static void visitAllCom<T>(GameObject root, Action<T> action)
     {
+        if (root == null)
+            return;
         T[] components = root.GetComponentsInChildren<T>(true);
         for (int i = 0; i < components.Length; i++)
         {
