@@ -72,6 +72,8 @@ public class BattleField : MonoBehaviour
         _channel.RegCommand("screenShake", ScreenShake);
         _channel.RegCommand("screenFlash", ScreenFlash);
         _channel.RegCommand(BattleFieldCommandConst.SET_SHAKE_ENABLED, SetShakeEnabled);
+        // The supporter the ready screen picked (sent with set_fight_supporter) joins the battle; 0 is none.
+        _battleData.SupportId = (channel.PostCommand("getBusiness", "supporter") as SupporterBusinessObject).currentBattleGirlID;
         // The girls are read through "getPlayerVOById", so the scene data comes after the commands.
         _battleData.ClearBusinessObject();
         _battleData.InitSceneData(sceneDrop.currentLevelID);

@@ -26,6 +26,10 @@ public class RoleProxy_player : RoleProxy
 		if (combatant.info.GetAddonsInfo(0) != null)
 			SetAddonsSkill(combatant.info.GetAddonsInfo(0).localFileData.skillID);
 		SetOutfitSkill(combatant.info.GetOutfitInfo(0).localFileData.skillID);
+		// The battle's supporter lends her skill to the Support button.
+		SupportData supportData = channel.PostCommand("getSupportGirlData") as SupportData;
+		if (supportData != null)
+			_supportSkillId = int.Parse(supportData.skillID);
 		boostManager = new BoostManager();
 		// The girl's recovery from hits is her outfit's, as a monster's is its row's.
 		hitRecoverManager = new HitRecoverManager();
@@ -65,9 +69,11 @@ public class RoleProxy_player : RoleProxy
 	}
 
 	/// <summary>
-	/// A skill button: the add-on's skill (ADDONS_SKILL) or the outfit's (OUTFIT_SKILL), cast as a
-	/// role casts any skill (CastExternalSkill, which refuses it while it cools down and starts the
-	/// cooldown). Other slots, or a girl out of control, cast nothing.
+	/// A skill button: the add-on's skill (ADDONS_SKILL), the outfit's (OUTFIT_SKILL) or the
+	/// supporter's (SUPPORT), cast as a role casts any skill (CastExternalSkill, which refuses it
+	/// while it cools down and starts the cooldown). The supporter's is cast _supportSkillTimes
+	/// times, after which her button greys ("SetGray"). Other slots, or a girl out of control,
+	/// cast nothing.
 	/// </summary>
 	public override void doSkill(int gunSlot)
 	{
@@ -75,9 +81,14 @@ public class RoleProxy_player : RoleProxy
 			return;
 		SkillTimeManager_player timers = (SkillTimeManager_player)skillTimeManager;
 		int skillID = gunSlot == BattleUIManager.ADDONS_SKILL ? timers.addonSkillId : (gunSlot == BattleUIManager.OUTFIT_SKILL ? timers.outfitSkillId : 0);
+		if (gunSlot == BattleUIManager.SUPPORT && _currentSupportSkillTimes < _supportSkillTimes)
+			skillID = _supportSkillId;
 		SkillData skillData = channel.PostCommand("getSystemData", 64, skillID) as SkillData;
-		if (skillData != null)
-			CastExternalSkill(skillData, gunSlot);
+		if (skillData == null || CastExternalSkill(skillData, gunSlot) == null || gunSlot != BattleUIManager.SUPPORT)
+			return;
+		_currentSupportSkillTimes++;
+		if (_currentSupportSkillTimes >= _supportSkillTimes)
+			channel.PostCommand("SetSupportHeadIcon", "SetGray");
 	}
 
 	public override void SetAddonsSkill(int id)
