@@ -277,6 +277,15 @@ public static class Program
 		}
 		// The time-up effect of a timed-wave battle: a skeleton with one clip, whose end goes on to the result.
 		else if (prefab.name == "700044") prefab.AddComponent<SkeletonAnimation>().animationNames = new string[] { "animation" };
+		// A supporter's feature movie (6001, 6003, 6005): a skeleton with one clip whose timeline
+		// raises the hit ("hitArea") and the end of its screen effect ("screenEffectEnd"); it has
+		// no box of its own, so the hit covers the screen.
+		else if (prefab.name == "6001" || prefab.name == "6003" || prefab.name == "6005")
+		{
+			prefab.AddComponent<SkeletonAnimation>().animationNames = new string[] { "animation" };
+			prefab.AddComponent<FeatureEvents>();
+			prefab.isPlaceholder = false;
+		}
 		if (prefab.name != "BattleUI") return;
 		foreach (string path in BattleUILayout) prefab.transform.Find(path);
 		// The text roller's lines carry their typewriters, which TextRoller restarts for each line.
@@ -498,6 +507,22 @@ public static class Program
 	}
 
 	// The floating text's animation: it ends the text two seconds after the text shows.
+	// The events on a feature movie's clip: the hit at 0.3 s, the screen effect's end at 0.8 s.
+	class FeatureEvents : MonoBehaviour
+	{
+		float _time;
+
+		void Update()
+		{
+			Spine.AnimationState state = GetComponent<SkeletonAnimation>().state;
+			if (state.GetCurrent(0) == null) return;
+			float last = _time;
+			_time = state.GetCurrent(0).time;
+			if (last < 0.3f && _time >= 0.3f) state.RaiseEvent(0, new Spine.Event(new Spine.EventData("hitArea")));
+			if (last < 0.8f && _time >= 0.8f) state.RaiseEvent(0, new Spine.Event(new Spine.EventData("screenEffectEnd")));
+		}
+	}
+
 	class FloatPanelEnd : MonoBehaviour
 	{
 		void Start()
