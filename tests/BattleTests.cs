@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using System.IO;
+using RalriBex.ArmorGirl.Protocol;
 using UnityEngine;
 using Xunit;
 
@@ -47,6 +49,8 @@ public class BattleTests
         Combatant girl = Field.ActiveCombant;
         Assert.Equal("[ffffff]1800[-]/1800", Play.Label(Hud + "AnchorTopLeft/Girl1/CharHPBar1/RedBar/TxtHP"));
         Assert.Equal("WAVE 1/2", Play.Label(Hud + "AnchorTop/WaveBar/waveText"));
+        // No supporter was picked: no Support button.
+        Assert.Null(GameObject.Find(Hud + "AnchorBottomRight/Support"));
 
         // The rifle's bullet: (attack - defence) * power, as HurtControl reckons it.
         // The drone as high as its attack band lets it stand above her (AI band dis_z 0.5): in range.
@@ -150,5 +154,48 @@ public class BattleTests
         Assert.False(Field.PlayerCombatantHash.ContainsValue(friend));
         Assert.Equal("LV5", Play.Label(Hud + "AnchorTopLeft/Girl1/CharHPBar1/Name"));
         Assert.Null(GameObject.Find(Hud + "AnchorBottomRight/Employ"));
+    }
+
+    // Rena, picked on the ready screen's supporter list, joins the first stage: set_fight_supporter sends her
+    // id, the HUD's Support button shows her head, and a press plays her feature movie, whose hit (Snipe)
+    // strikes the drone; cast once, her button greys out (it hides).
+    [Fact]
+    public void TheSupporterPickedOnTheReadyScreenStrikesOnceFromTheSupportButton()
+    {
+        const string UI = "UI Root/Camera/uiLayer/";
+        string overlay = Path.Combine(Path.GetTempPath(), "support-" + System.Environment.ProcessId + ".json");
+        File.WriteAllText(overlay, "{\"player\": {\"supporters\": [{\"supporterId\": 1, \"pieceCount\": 5, \"unlocked\": true, \"status\": 0}, {\"supporterId\": 2, \"pieceCount\": 3, \"unlocked\": true, \"status\": 0}]}}");
+        System.Diagnostics.Process server = Play.LogInOn(overlay);
+        try
+        {
+            Play.Tap(UI + "ViewMain/btn_strike");
+            EngineLoop.Run(2);
+            UICamera.Click(GameObject.Find(UI + "StrikeLevelSelected_Test/moveBgContainer").transform.GetChild(0).Find("headerIcon").gameObject);
+            EngineLoop.Run(1);
+            Play.Tap(UI + "BriefReport/BtnLevels/0");
+            EngineLoop.Run(2);
+            Play.Tap(UI + "readyPanel/supportGirl/btn_callGirls");
+            UICamera.Click(GameObject.Find(UI + "readyPanel/callSupportGirls/ScrollView/supportGrid").transform.GetChild(1).Find("Sprite_Support_bg").gameObject);
+            Assert.Equal("Rena", Play.Label(UI + "readyPanel/supportGirl/showSupportItem/lbl_supportName"));
+            UICamera.Click(GameObject.Find(UI + "readyPanel/btn_goAttack"));
+            RequestDataPack sent = ioo.GetBusiness<GameUserBusinessObject>("user").cacheRequestData;
+            Assert.Equal("set_fight_supporter", sent.op);
+            Assert.Equal(2, sent.girlID);
+            Combatant drone = WaitForMonster(20000);
+            Assert.Equal("support_battle_2_png", GameObject.Find(Hud + "AnchorBottomRight/Support/Head").GetComponent<UITexture>().mainTexture.name);
+
+            int life = drone.roleProxy.hurtControl.life;
+            UICamera.Press(GameObject.Find(Hud + "AnchorBottomRight/Support"), true);
+            EngineLoop.Run(0.2f);
+            Assert.NotNull(GameObject.Find("BattleField/BattleCamera/FeatureContainer/6003(Clone)"));
+            EngineLoop.Run(1);
+            Assert.True(drone.roleProxy.hurtControl.life < life);
+            Assert.Null(GameObject.Find(Hud + "AnchorBottomRight/Support"));
+            Assert.NotNull(GameObject.Find(Fire));
+        }
+        finally
+        {
+            Play.Stop(server);
+        }
     }
 }
