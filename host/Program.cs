@@ -125,10 +125,13 @@ public static class Program
 	};
 	// The closet: its buy dialog and the special-coin price stay hidden until a locked outfit is tapped.
 	static readonly string[] ClosetHidden = { "closet/BuyClothManu", "closet/BuySpecialCoin" };
+	// The equip setting: the back button of a slot's list, until a slot opens its list.
+	static readonly string[] EquipSettingHidden = { "btn_BackToEquipSettingMain" };
 	// The prefabs whose parts above stay hidden until their code shows them.
 	static readonly System.Collections.Generic.Dictionary<string, string[]> Hidden = new System.Collections.Generic.Dictionary<string, string[]>
 	{
 		{ "readyPanel", ReadyHidden }, { "BriefReport", BriefHidden }, { "fightWinPanel", FightWinHidden }, { "ClosetPanel", ClosetHidden },
+		{ "UIEquipSetting", EquipSettingHidden },
 	};
 
 	// The activity panel: every child its code finds. The kinds' own parts sit in their sub-panels and stay

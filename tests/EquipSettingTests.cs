@@ -26,10 +26,13 @@ public class EquipSettingTests
         Assert.Equal("510", Play.Label(View + "mainPlayerInfo/userAttackLabel"));
         string defence = Play.Label(View + "mainPlayerInfo/userDefanseLabel");
         string hp = Play.Label(View + "mainPlayerInfo/userLifeLabel");
+        // The main screen has one back button, to the hall; a slot's list gives its own.
+        Assert.Null(GameObject.Find(View + "btn_BackToEquipSettingMain"));
 
         // The empty second weapon slot lists the weapons, the 4-star plasma cannon (attack 200) first.
         Play.Tap(View + "mainEquipType/tableItem/1");
         EngineLoop.Run(2);
+        Assert.NotNull(GameObject.Find(View + "btn_BackToEquipSettingMain"));
         Play.Tap(View + "agEquipListScrollView/EquipItemListGrid/EquipListItem/btn_EnterEquip");
         EngineLoop.Run(3);
         GameUserBusinessObject user = (GameUserBusinessObject)ioo.gameManager.channel.PostCommand("getBusiness", "user");
