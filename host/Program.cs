@@ -306,7 +306,9 @@ public static class Program
 	// The equip setting: the slot cards it taps (mainTypeTableList) are the main table's items
 	// (mainEquipType/tableItem/0..3), whose EquipTypeItem holds what the slot wears; a card carries
 	// that script and its collider and no other (the code asks a tapped object for an EquipListItem
-	// to tell a list row from a card).
+	// to tell a list row from a card). The girl's fight figures (girlsFightInfo) sit in the panel
+	// GirlsFightInfoView that shows them, and the back button to the ready screen in fightView, which
+	// shows when the screen is opened from there.
 	static void LayOutEquipSetting(GameObject prefab)
 	{
 		UIEquipSetting view = prefab.GetComponent<UIEquipSetting>();
@@ -320,6 +322,8 @@ public static class Program
 			card.gameObject.isPlaceholder = false;
 			view.mainTypeTableList.Add(card.gameObject);
 		}
+		view.girlsFightInfo.transform.parent = view.GirlsFightInfoView.transform;
+		view.btn_BackToFightView.transform.parent = view.fightView.transform;
 	}
 
 	// The repo root: the first folder up from the program or the current directory that holds src/StreamingAssets.

@@ -26,8 +26,16 @@ public class EquipSettingTests
         Assert.Equal("510", Play.Label(View + "mainPlayerInfo/userAttackLabel"));
         string defence = Play.Label(View + "mainPlayerInfo/userDefanseLabel");
         string hp = Play.Label(View + "mainPlayerInfo/userLifeLabel");
-        // The main screen has one back button, to the hall; a slot's list gives its own.
+        // The main screen has one back button, to the hall (neither a slot list's nor the ready
+        // screen's), and no fight figures until the fight info button opens their panel.
         Assert.Null(GameObject.Find(View + "btn_BackToEquipSettingMain"));
+        Assert.Null(GameObject.Find("btn_BackToFightView"));
+        Assert.Null(GameObject.Find("girlsFightInfo"));
+        Play.Tap(View + "btn_ShowFightInfo");
+        EngineLoop.Run(2);
+        Assert.NotNull(GameObject.Find(View + "GirlsFightInfoView/girlsFightInfo/l_FightHitLabel"));
+        Play.Tap(View + "btn_FightInfoBackToEquipSettingMain");
+        EngineLoop.Run(2);
 
         // The empty second weapon slot lists the weapons, the 4-star plasma cannon (attack 200) first.
         Play.Tap(View + "mainEquipType/tableItem/1");

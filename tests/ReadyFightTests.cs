@@ -116,7 +116,7 @@ public class ReadyFightTests
             UICamera.Click(GameObject.Find(UI + "UIEquipSetting/agScrollView/AGIconGrid").transform.GetChild(2).gameObject);
             EngineLoop.Run(2);
             System.Threading.Thread.Sleep(450);
-            Play.Tap(UI + "UIEquipSetting/btn_BackToFightView");
+            Play.Tap(UI + "UIEquipSetting/fightView/btn_BackToFightView");
             EngineLoop.Run(3);
             Assert.Equal("Cora", Play.Label(Ready + "spr_leftDown2/lbl_grilName2"));
             Assert.Equal("Nio", Play.Label(Ready + "lbl_grilName"));
