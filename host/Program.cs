@@ -127,11 +127,14 @@ public static class Program
 	static readonly string[] ClosetHidden = { "closet/BuyClothManu", "closet/BuySpecialCoin" };
 	// The equip setting: the back button of a slot's list, until a slot opens its list.
 	static readonly string[] EquipSettingHidden = { "btn_BackToEquipSettingMain" };
+	// The rooms screen: the supporters' unlock flag, until a locked supporter has her pieces.
+	static readonly string[] MainGirlsHidden = { "supportCanClearFlag" };
 	// The prefabs whose parts above stay hidden until their code shows them.
 	static readonly System.Collections.Generic.Dictionary<string, string[]> Hidden = new System.Collections.Generic.Dictionary<string, string[]>
 	{
 		{ "readyPanel", ReadyHidden }, { "BriefReport", BriefHidden }, { "fightWinPanel", FightWinHidden }, { "ClosetPanel", ClosetHidden },
 		{ "UIEquipSetting", EquipSettingHidden },
+		{ "MainGirls", MainGirlsHidden },
 	};
 
 	// The activity panel: every child its code finds. The kinds' own parts sit in their sub-panels and stay

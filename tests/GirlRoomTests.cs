@@ -149,6 +149,26 @@ public class GirlRoomTests
         Assert.NotNull(GameObject.Find(Room));
     }
 
+    // With no locked supporter's pieces full (Rena has 4 of 10), the rooms screen shows no unlock flag.
+    [Fact]
+    public void TheRoomsScreenShowsNoUnlockFlagWhileNoSupporterHasHerPieces()
+    {
+        string overlay = Path.Combine(Path.GetTempPath(), "nosupporter-" + System.Environment.ProcessId + ".json");
+        File.WriteAllText(overlay, "{\"player\": {\"supporters\": [{\"supporterId\": 1, \"pieceCount\": 5, \"unlocked\": true}, {\"supporterId\": 2, \"pieceCount\": 4}, {\"supporterId\": 3, \"pieceCount\": 3}]}}");
+        Process server = Play.LogInOn(overlay);
+        try
+        {
+            Play.Tap("UI Root/Camera/uiLayer/ViewMain/btn_armgrils");
+            EngineLoop.Run(2);
+            Assert.NotNull(GameObject.Find(Girls + "btn_ToSupportGirls"));
+            Assert.Null(GameObject.Find(Girls + "supportCanClearFlag"));
+        }
+        finally
+        {
+            Play.Stop(server);
+        }
+    }
+
     // Her room floats the award of her own finished one-hour duty, not of the eight-hour duty
     // that the second girl, read after her, is still on.
     [Fact]
