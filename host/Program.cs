@@ -246,7 +246,7 @@ public static class Program
 			row.l_DefenseLabel.transform.parent = row.Defense.transform;
 			row.l_HpLabel.transform.parent = row.Hp.transform;
 		}
-		// A support girl's row: her piece count and gauge sit in sliderObject and her line in talkObject,
+		// A support girl's row: her piece count, gauge and full-gauge mark (CanbeClear) sit in sliderObject and her line in talkObject,
 		// which the row shows by whether she is unlocked.
 		else if (prefab.name == "SupportGirlsItem")
 		{
@@ -254,6 +254,7 @@ public static class Program
 			row.girlNowPieceLabel.transform.parent = row.sliderObject.transform;
 			row.girlPieceCountSlider.transform.parent = row.sliderObject.transform;
 			row.girlTalkLabel.transform.parent = row.talkObject.transform;
+			row.CanbeClear.transform.parent = row.sliderObject.transform;
 		}
 		else if (prefab.name == "ScoreItem")
 		{

@@ -31,10 +31,13 @@ public class SupportGirlsTests
         EngineLoop.Run(2);
         Assert.Equal("unlock_supporter", user.cacheRequestData.op);
         Assert.Equal("待命中", Play.Label(View + "itemGrid/1/girlStateLabel"));
-        // No unlocked girl's row shows a piece count (Rena's row kept her "10/10").
+        // No unlocked girl's row shows a piece count or unlock mark (Rena's row kept her "10/10" and mark).
         foreach (Transform row in GameObject.Find(View + "itemGrid").transform)
             if (row.GetComponent<SupportGirlsItem>().GetGirlItem().b_GirlState)
+            {
                 Assert.False(row.GetComponent<SupportGirlsItem>().girlNowPieceLabel.gameObject.activeInHierarchy);
+                Assert.False(row.GetComponent<SupportGirlsItem>().CanbeClear.activeInHierarchy);
+            }
         Assert.Null(GameObject.Find(View + "btn_Clear"));
         Assert.NotNull(GameObject.Find(View + "btn_Call"));
 
