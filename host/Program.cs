@@ -185,6 +185,13 @@ public static class Program
 		"serverList/serverView/serverGrid", "serverList/serverItem", "serverList/btn_close",
 	};
 
+	// The wheel of fortune: every child FortuneMono finds, the price tip's close button in the tip.
+	static readonly string[] FortuneLayout =
+	{
+		"wheelwidgt", "lightwidgt", "btn_wheelclose", "btn_rollone", "btn_rollten", "lbl_luckylab", "lbl_wheelendtime",
+		"costtip/btn_hidetip", "btn_costicon1", "btn_costicon2", "RollMask", "lbl_tenprice", "lbl_oneprice",
+	};
+
 	// The alert: each button's label on its button, so a one-button alert shows no label of the other.
 	static readonly string[] AlertLayout = { "btn_submit/lbl_sub", "btn_cancel/lbl_can", "bgMask", "lab_text" };
 
@@ -210,6 +217,8 @@ public static class Program
 			icon.gameObject.AddComponent<UIDragObject>().target = icon;
 		}
 		else if (prefab.name == "RoomView") prefab.transform.Find("GirlArea").localPosition = new Vector3(0f, 300f, 0f);
+		// The wheel of fortune, whole: the price tip's close button sits in the tip (costtip), which FortuneMono hides at its start.
+		else if (prefab.name == "FortunePanel") LayOutWhole(prefab, FortuneLayout);
 		// The rooms screen: one room button, red point, duty marker and completion flag for each of the three girls.
 		else if (prefab.name == "MainGirls")
 		{

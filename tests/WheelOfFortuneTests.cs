@@ -15,6 +15,11 @@ public class WheelOfFortuneTests
         Assert.Equal("450", Play.Label(Panel + "/lbl_tenprice"));
         Assert.Equal("10", Play.Label(Panel + "/wheelwidgt/11/lbl_goodsNum"));
         Assert.Equal("Alice won Crystal Shard [2] on the wheel!", Play.Label(Panel + "/lbl_luckylab"));
+        // The price tip and its close button show only once a price icon is tapped.
+        Assert.Null(GameObject.Find("btn_hidetip"));
+        Play.Tap(Panel + "/btn_costicon1");
+        Play.Tap(Panel + "/costtip/btn_hidetip");
+        Assert.Null(GameObject.Find(Panel + "/costtip"));
 
         Play.Tap(Panel + "/btn_rollone");
         EngineLoop.Run(6);
