@@ -179,6 +179,14 @@ public static class Program
 		"serverList/serverView/serverGrid", "serverList/serverItem", "serverList/btn_close",
 	};
 
+	// The login screen: the notice's text, time and close button in notify, which UpdateNotifyMono
+	// shows when btn_showNotify is tapped and hides on btn_ok.
+	static readonly string[] StartviewLayout =
+	{
+		"Startview_btn", "bg_1", "bg_1_top", "AnchorBottomDown/lbl_version", "serverPanel", "UIAnchorLeftTop",
+		"notify/btn_ok", "notify/lbl_notify", "notify/lbl_time", "btn_showNotify", "btn_playVideo",
+	};
+
 	// The alert: each button's label on its button, so a one-button alert shows no label of the other.
 	static readonly string[] AlertLayout = { "btn_submit/lbl_sub", "btn_cancel/lbl_can", "bgMask", "lab_text" };
 
@@ -257,6 +265,8 @@ public static class Program
 		else if (prefab.name == "Alert") LayOutWhole(prefab, AlertLayout);
 		else if (prefab.name == "Startview")
 		{
+			LayOutWhole(prefab, StartviewLayout);
+			prefab.transform.Find("notify").gameObject.SetActive(false);
 			GameObject panel = prefab.transform.Find("serverPanel").gameObject;
 			LayOutWhole(panel, ServerPanelLayout);
 			panel.transform.Find("serverList").gameObject.SetActive(false);

@@ -30,4 +30,19 @@ public class StartTests
         Assert.Null(GameObject.Find("serverItem(Clone)"));
         Assert.Equal("Local", Play.Label("lbl_currentName"));
     }
+
+    // The notice stays closed until its button opens it in the video button's place; its OK closes it.
+    [Fact]
+    public void TheNoticeShowsOnlyWhenItsButtonOpensIt()
+    {
+        Play.Start();
+        const string View = "UI Root/Camera/uiLayer/Startview/";
+        Assert.Null(GameObject.Find("lbl_notify"));
+        Play.Tap(View + "btn_showNotify");
+        Assert.Equal("No announcement.", Play.Label(View + "notify/lbl_notify"));
+        Assert.Null(GameObject.Find("btn_playVideo"));
+        Play.Tap(View + "notify/btn_ok");
+        Assert.Null(GameObject.Find("btn_ok"));
+        Assert.NotNull(GameObject.Find(View + "btn_playVideo"));
+    }
 }
