@@ -96,7 +96,8 @@ public static class Program
 	};
 
 	// The briefing's goal labels and award, and the win screen's goal review (labels, ticks, star,
-	// award and its stamp): hidden until the code shows those of the stage's goals; the ready screen's
+	// award and its stamp): hidden until the code shows those of the stage's goals (the win screen's
+	// level-up effect and tap sign too, until the girl levels up and the bars are done); the ready screen's
 	// sweep button and panel too, until a stage that can be swept shows them.
 	static readonly string[] ReadyHidden = { "lbl_task1", "lbl_task2", "lbl_task3", "lbl_task4", "goodsItem", "spr_get",
 		"btn_rePress", "Panel_repress", "Mask", "BuySupportPanel", "spr_leftDown2" };
@@ -122,6 +123,7 @@ public static class Program
 	{
 		"lbl_work1", "lbl_work2", "lbl_work3", "lbl_work4", "spr_check1", "spr_check2", "spr_check3", "spr_check4",
 		"spr_star", "goodsItem", "spr_get",
+		"LevelUpEffect", "lvlupText", "continu_ef",
 	};
 	// The closet: its buy dialog and the special-coin price stay hidden until a locked outfit is tapped.
 	static readonly string[] ClosetHidden = { "closet/BuyClothManu", "closet/BuySpecialCoin" };

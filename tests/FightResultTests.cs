@@ -42,8 +42,13 @@ public class FightResultTests
         EnterFirstStage();
         UICamera.Press(GameObject.Find("MainWeapon"), true);
         Assert.True(RunUntil(() => GameObject.Find(UI + "fightWinPanel") != null, 60));
-        // The girl's and the team's bars fill, then the drops come one by one.
+        // The girl's and the team's bars fill, then the drops come one by one; only then the tap
+        // sign shows. The girl gained no level: no level-up effect.
+        Assert.Null(GameObject.Find(Win + "continu_ef"));
         EngineLoop.Run(8);
+        Assert.NotNull(GameObject.Find(Win + "continu_ef"));
+        Assert.Null(GameObject.Find(Win + "LevelUpEffect"));
+        Assert.Null(GameObject.Find(Win + "lvlupText"));
         Assert.Equal("300", Play.Label(Win + "lbl_gold"));
         Assert.Equal("60", Play.Label(Win + "lbl_exp"));
         Assert.Equal("60/500", Play.Label(Win + "lbl_expNow"));
