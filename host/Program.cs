@@ -202,6 +202,19 @@ public static class Program
 		"notify/btn_ok", "notify/lbl_notify", "notify/lbl_time", "btn_showNotify", "btn_playVideo",
 	};
 
+	// The plugin screen whole: the picked plugin's name, levels and stats in slotinfowig, which SlotMono hides
+	// when no plugin is picked, and the girl's three slots and their locks in girlslotwig, which it hides
+	// for the storage grid (the warehouse's way in).
+	static readonly string[] SlotLayout =
+	{
+		"btn_slotintensify", "btn_copy", "btn_sublime", "btn_changeslot", "btn_back", "slotstorewig", "slotstoregrid",
+		"tex_slotgirl", "switchgirlmask", "slotinfowig/wig_slotprop", "slotinfowig/lbl_slotdes", "slotinfowig/lbl_slottitle",
+		"slotinfowig/lbl_slotlvl", "slotinfowig/lbl_refinelvl", "slotinfowig/lbl_refineproperty", "slotinfowig/lbl_additattack",
+		"slotinfowig/lbl_additdef", "slotinfowig/lbl_addithp", "slotinfowig/lbl_additarmor", "lbl_slotcapacity",
+		"ani_ring1", "ani_ring2", "ani_ring3", "ani_ring4", "ani_ring5", "girlslotwig/slotwig1", "girlslotwig/slotwig2",
+		"girlslotwig/slotwig3", "girlslotwig/slotlock2", "girlslotwig/slotlock3", "allgirlGrid", "slotformatpanel",
+	};
+
 	// The alert: each button's label on its button, so a one-button alert shows no label of the other.
 	static readonly string[] AlertLayout = { "btn_submit/lbl_sub", "btn_cancel/lbl_can", "bgMask", "lab_text" };
 
@@ -281,6 +294,7 @@ public static class Program
 			foreach (string part in ScoreItemHidden) prefab.transform.Find(part).gameObject.SetActive(false);
 		}
 		else if (prefab.name == "Alert") LayOutWhole(prefab, AlertLayout);
+		else if (prefab.name == "SlotPanel") LayOutWhole(prefab, SlotLayout);
 		else if (prefab.name == "Startview")
 		{
 			LayOutWhole(prefab, StartviewLayout);

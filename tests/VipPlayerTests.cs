@@ -133,7 +133,7 @@ public class VipPlayerTests
             Assert.Equal("4", Play.Label(view + "SlotEnhancePanel/lbl_slotlvlafter"));
             Play.Tap(view + "SlotEnhancePanel/btn_enhance");
             EngineLoop.Run(1);
-            Assert.Equal("强化等级：4", Play.Label(view + "lbl_slotlvl"));
+            Assert.Equal("强化等级：4", Play.Label(view + "slotinfowig/lbl_slotlvl"));
             Assert.Equal("0/170", Play.Label(view + "SlotEnhancePanel/lbl_explab"));
         }
         finally
