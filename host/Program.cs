@@ -131,12 +131,15 @@ public static class Program
 	static readonly string[] EquipSettingHidden = { "btn_BackToEquipSettingMain" };
 	// The rooms screen: the supporters' unlock flag, until a locked supporter has her pieces.
 	static readonly string[] MainGirlsHidden = { "supportCanClearFlag" };
+	// The development screen: the draw's lightning (thunder_cylinder/cylinder) and star effect (LightStar), until a draw plays them.
+	static readonly string[] DevHidden = { "thunder_cylinder/cylinder", "LightStar" };
 	// The prefabs whose parts above stay hidden until their code shows them.
 	static readonly System.Collections.Generic.Dictionary<string, string[]> Hidden = new System.Collections.Generic.Dictionary<string, string[]>
 	{
 		{ "readyPanel", ReadyHidden }, { "BriefReport", BriefHidden }, { "fightWinPanel", FightWinHidden }, { "ClosetPanel", ClosetHidden },
 		{ "UIEquipSetting", EquipSettingHidden },
 		{ "MainGirls", MainGirlsHidden },
+		{ "dev", DevHidden },
 	};
 
 	// The activity panel: every child its code finds. The kinds' own parts sit in their sub-panels and stay

@@ -12,6 +12,8 @@ public class DevelopTests
         string card = "UI Root/Camera/uiLayer/dev/Menu/Cards/Wrap/TempDev/";
         Assert.Equal("Standard Development", Play.Label(card + "name"));
         Assert.Equal("30", Play.Label(card + "cost/lbl_cost"));
+        Assert.Null(GameObject.Find("UI Root/Camera/uiLayer/dev/thunder_cylinder/cylinder"));
+        Assert.Null(GameObject.Find("UI Root/Camera/uiLayer/dev/LightStar"));
         Play.Tap(card + "btnDev");
         EngineLoop.Run(3);
         Assert.Equal("Plasma Cannon", Play.Label("UI Root/Camera/uiLayer/dev/getSingleItem/items/item/name"));
