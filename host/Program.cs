@@ -133,6 +133,8 @@ public static class Program
 	static readonly string[] MainGirlsHidden = { "supportCanClearFlag" };
 	// The development screen: the draw's lightning (thunder_cylinder/cylinder) and star effect (LightStar), until a draw plays them.
 	static readonly string[] DevHidden = { "thunder_cylinder/cylinder", "LightStar" };
+	// A new item's or a rank-up's show (BreakThough): the new item's stamp (spr_GetGood) and the rank-up's part (Container), until BreakThoughMono shows the one of the item.
+	static readonly string[] BreakHidden = { "spr_GetGood", "Container" };
 	// The prefabs whose parts above stay hidden until their code shows them.
 	static readonly System.Collections.Generic.Dictionary<string, string[]> Hidden = new System.Collections.Generic.Dictionary<string, string[]>
 	{
@@ -140,6 +142,7 @@ public static class Program
 		{ "UIEquipSetting", EquipSettingHidden },
 		{ "MainGirls", MainGirlsHidden },
 		{ "dev", DevHidden },
+		{ "BreakThough", BreakHidden },
 	};
 
 	// The activity panel: every child its code finds. The kinds' own parts sit in their sub-panels and stay
@@ -216,6 +219,15 @@ public static class Program
 		"slotinfowig/lbl_additdef", "slotinfowig/lbl_addithp", "slotinfowig/lbl_additarmor", "lbl_slotcapacity",
 		"ani_ring1", "ani_ring2", "ani_ring3", "ani_ring4", "ani_ring5", "girlslotwig/slotwig1", "girlslotwig/slotwig2",
 		"girlslotwig/slotwig3", "girlslotwig/slotlock2", "girlslotwig/slotlock3", "allgirlGrid", "slotformatpanel",
+	};
+
+	// A new item's or a rank-up's show, whole: the rank's before and after lines and the power icon in InfoWindow,
+	// which BreakThoughMono shows only for a rank-up.
+	static readonly string[] BreakLayout =
+	{
+		"lab_Weapon_Class", "lab_Weapon_NameInfo", "spr_BaseLV1", "spr_BaseLV2", "spr_BaseLV3", "spr_BaseLV4", "spr_BaseLV5",
+		"InfoWindow/lab_Info_TopLab", "InfoWindow/lab_Info_BotLab", "InfoWindow/spr_Info_TopIcon", "spr_WeaponRank",
+		"yiyou1", "yiyou2", "yiyou3", "yiyou4", "yiyou5", "Rank", "spr_GetGood", "Container", "img_Weapon", "BackGround",
 	};
 
 	// The alert: each button's label on its button, so a one-button alert shows no label of the other.
@@ -298,6 +310,7 @@ public static class Program
 		}
 		else if (prefab.name == "Alert") LayOutWhole(prefab, AlertLayout);
 		else if (prefab.name == "SlotPanel") LayOutWhole(prefab, SlotLayout);
+		else if (prefab.name == "BreakThough") LayOutWhole(prefab, BreakLayout);
 		else if (prefab.name == "Startview")
 		{
 			LayOutWhole(prefab, StartviewLayout);

@@ -18,5 +18,8 @@ public class DevelopTests
         EngineLoop.Run(3);
         Assert.Equal("Plasma Cannon", Play.Label("UI Root/Camera/uiLayer/dev/getSingleItem/items/item/name"));
         Assert.Equal("Plasma Cannon", Play.Label("UI Root/Camera/uiLayer/BreakThough/lab_Weapon_NameInfo"));
+        // A new item shows no rank-up part.
+        Assert.Null(GameObject.Find("UI Root/Camera/uiLayer/BreakThough/Container"));
+        Assert.Null(GameObject.Find("lab_Info_TopLab"));
     }
 }
