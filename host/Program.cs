@@ -135,6 +135,8 @@ public static class Program
 	static readonly string[] DevHidden = { "thunder_cylinder/cylinder", "LightStar" };
 	// A new item's or a rank-up's show (BreakThough): the new item's stamp (spr_GetGood) and the rank-up's part (Container), until BreakThoughMono shows the one of the item.
 	static readonly string[] BreakHidden = { "spr_GetGood", "Container" };
+	// The chat: the union tab's new-message mark, until a union message comes while the world tab shows.
+	static readonly string[] PeopleChatHidden = { "unionNewTip" };
 	// The prefabs whose parts above stay hidden until their code shows them.
 	static readonly System.Collections.Generic.Dictionary<string, string[]> Hidden = new System.Collections.Generic.Dictionary<string, string[]>
 	{
@@ -143,6 +145,7 @@ public static class Program
 		{ "MainGirls", MainGirlsHidden },
 		{ "dev", DevHidden },
 		{ "BreakThough", BreakHidden },
+		{ "PeopleChatPanel", PeopleChatHidden },
 	};
 
 	// The activity panel: every child its code finds. The kinds' own parts sit in their sub-panels and stay

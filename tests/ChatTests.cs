@@ -19,6 +19,8 @@ public class ChatTests
             EngineLoop.Tick(EngineLoop.FrameTime);
         }
 
+        // No union message came: the union tab shows no new-message mark.
+        Assert.Null(GameObject.Find(Chat + "/unionNewTip"));
         // An empty message is refused before it is sent: no cooldown starts.
         Play.Tap(Chat + "/btn_send");
         EngineLoop.Run(1);
