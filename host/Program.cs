@@ -137,6 +137,8 @@ public static class Program
 	static readonly string[] BreakHidden = { "spr_GetGood", "Container" };
 	// The chat: the union tab's new-message mark, until a union message comes while the world tab shows.
 	static readonly string[] PeopleChatHidden = { "unionNewTip" };
+	// A recharge row: the member card's bought stamp (BuyFlag), which UIRechargeItem shows only on a member card's row.
+	static readonly string[] RechargeItemHidden = { "BuyFlag" };
 	// The prefabs whose parts above stay hidden until their code shows them.
 	static readonly System.Collections.Generic.Dictionary<string, string[]> Hidden = new System.Collections.Generic.Dictionary<string, string[]>
 	{
@@ -146,6 +148,7 @@ public static class Program
 		{ "dev", DevHidden },
 		{ "BreakThough", BreakHidden },
 		{ "PeopleChatPanel", PeopleChatHidden },
+		{ "RechargeItem", RechargeItemHidden },
 	};
 
 	// The activity panel: every child its code finds. The kinds' own parts sit in their sub-panels and stay

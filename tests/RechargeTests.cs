@@ -14,6 +14,7 @@ public class RechargeTests
         const string Item = "UI Root/Camera/uiLayer/ViewRecharge/GridList/RechargeItem";
         Assert.Equal("60 Diamonds", Play.Label(Item + "/ItemNameTxt"));
         Assert.Equal("$0.99", Play.Label(Item + "/ItemPriceTxt"));
+        Assert.Null(GameObject.Find(Item + "/BuyFlag"));
 
         Play.Tap(Item);
         EngineLoop.Run(1);
