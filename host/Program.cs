@@ -139,6 +139,9 @@ public static class Program
 	static readonly string[] PeopleChatHidden = { "unionNewTip" };
 	// A recharge row: the member card's bought stamp (BuyFlag), which UIRechargeItem shows only on a member card's row.
 	static readonly string[] RechargeItemHidden = { "BuyFlag" };
+	// The VIP privilege page: each reward's pick mark (selectBg), until a choice reward is picked.
+	static readonly string[] SpecialRightHidden = { "Rewards/0/selectBg", "Rewards/1/selectBg", "Rewards/2/selectBg", "Rewards/3/selectBg",
+		"SelectRewards/0/selectBg", "SelectRewards/1/selectBg", "SelectRewards/2/selectBg", "SelectRewards/3/selectBg" };
 	// The prefabs whose parts above stay hidden until their code shows them.
 	static readonly System.Collections.Generic.Dictionary<string, string[]> Hidden = new System.Collections.Generic.Dictionary<string, string[]>
 	{
@@ -149,6 +152,7 @@ public static class Program
 		{ "BreakThough", BreakHidden },
 		{ "PeopleChatPanel", PeopleChatHidden },
 		{ "RechargeItem", RechargeItemHidden },
+		{ "ViewSpecialRight", SpecialRightHidden },
 	};
 
 	// The activity panel: every child its code finds. The kinds' own parts sit in their sub-panels and stay

@@ -40,5 +40,8 @@ public class VipPageTests
         Assert.Equal("VIP0", Play.Label(Page + "VIPLabel"));
         Assert.Equal("VIP1", Play.Label(Page + "TxtNextVIP"));
         Assert.Equal("再充值[95ffa1]100[-]", Play.Label(Page + "DiamondTxt"));
+        // A reward that is no choice shows no pick mark.
+        Assert.NotNull(GameObject.Find(Page + "Rewards/0/name"));
+        Assert.Null(GameObject.Find(Page + "Rewards/0/selectBg"));
     }
 }
