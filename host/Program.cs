@@ -243,6 +243,9 @@ public static class Program
 	// The alert: each button's label on its button, so a one-button alert shows no label of the other.
 	static readonly string[] AlertLayout = { "btn_submit/lbl_sub", "btn_cancel/lbl_can", "bgMask", "lab_text" };
 
+	// A daily quest's row: the go button's label on its button, so a finished quest, whose button DailyitemMono hides, shows no "go" label.
+	static readonly string[] DailyitemLayout = { "btn_sub/lbl_complete", "tex_courseicon", "lbl_dailyname", "lbl_dailydes", "lbl_course", "lbl_devote" };
+
 	static void LayOut(GameObject prefab)
 	{
 		if (Hidden.TryGetValue(prefab.name, out string[] hidden))
@@ -319,6 +322,7 @@ public static class Program
 			foreach (string part in ScoreItemHidden) prefab.transform.Find(part).gameObject.SetActive(false);
 		}
 		else if (prefab.name == "Alert") LayOutWhole(prefab, AlertLayout);
+		else if (prefab.name == "Dailyitem") LayOutWhole(prefab, DailyitemLayout);
 		else if (prefab.name == "SlotPanel") LayOutWhole(prefab, SlotLayout);
 		else if (prefab.name == "BreakThough") LayOutWhole(prefab, BreakLayout);
 		else if (prefab.name == "Startview")

@@ -17,6 +17,8 @@ public class AchieveTests
         Assert.Equal("Daily Battle(2/3)", quests.GetChild(0).Find("lbl_dailyname").GetComponent<UILabel>().text);
         Assert.Equal("Check In(1/1)", quests.GetChild(2).Find("lbl_dailyname").GetComponent<UILabel>().text);
         Assert.False(quests.GetChild(2).Find("btn_sub").gameObject.activeSelf);
+        // Its go label sits on the hidden button.
+        Assert.DoesNotContain(quests.GetChild(2).GetComponentsInChildren<UILabel>(), label => label.name == "lbl_complete");
 
         Play.Tap(Panel + "/btn_achievetab");
         Transform rows = GameObject.Find(Panel + "/achrequest/gird_achievegird").transform;
