@@ -245,6 +245,9 @@ public static class Program
 
 	// A daily quest's row: the go button's label on its button, so a finished quest, whose button DailyitemMono hides, shows no "go" label.
 	static readonly string[] DailyitemLayout = { "btn_sub/lbl_complete", "tex_courseicon", "lbl_dailyname", "lbl_dailydes", "lbl_course", "lbl_devote" };
+	// A union member's or applicant's row: each button's label on its button, so the player's own row, whose buttons UnionMainMono hides, shows no label of them.
+	static readonly string[] UnionMemberLayout = { "tex_mainheadicon", "lbl_membername", "lbl_todaycontri", "lbl_allcontri", "lbl_lastlogin", "lbl_memberid",
+		"lbl_memberrank", "spr_job", "spr_topbtn/lbl_topbtn", "spr_botbtn/lbl_botbtn" };
 
 	static void LayOut(GameObject prefab)
 	{
@@ -323,6 +326,7 @@ public static class Program
 		}
 		else if (prefab.name == "Alert") LayOutWhole(prefab, AlertLayout);
 		else if (prefab.name == "Dailyitem") LayOutWhole(prefab, DailyitemLayout);
+		else if (prefab.name == "UnionMemberItem") LayOutWhole(prefab, UnionMemberLayout);
 		else if (prefab.name == "SlotPanel") LayOutWhole(prefab, SlotLayout);
 		else if (prefab.name == "BreakThough") LayOutWhole(prefab, BreakLayout);
 		else if (prefab.name == "Startview")

@@ -40,6 +40,8 @@ public class UnionTests
         {
             Assert.Equal(names[i], members.GetChild(i).Find("lbl_membername").GetComponent<UILabel>().text);
         }
+        // The player's own row has no buttons, nor their labels.
+        Assert.DoesNotContain(members.GetChild(0).GetComponentsInChildren<UILabel>(), label => label.name == "lbl_topbtn");
         Assert.Equal("1200/3000", Play.Label(Union + "/lbl_unionexp"));
 
         Play.Tap(Union + "/btn_donateorallow");
