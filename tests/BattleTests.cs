@@ -168,12 +168,7 @@ public class BattleTests
         System.Diagnostics.Process server = Play.LogInOn(overlay);
         try
         {
-            Play.Tap(UI + "ViewMain/btn_strike");
-            EngineLoop.Run(2);
-            UICamera.Click(GameObject.Find(UI + "StrikeLevelSelected_Test/moveBgContainer").transform.GetChild(0).Find("headerIcon").gameObject);
-            EngineLoop.Run(1);
-            Play.Tap(UI + "BriefReport/BtnLevels/0");
-            EngineLoop.Run(2);
+            FightResultTests.OpenFirstStagesReadyScreen();
             Play.Tap(UI + "readyPanel/supportGirl/btn_callGirls");
             UICamera.Click(GameObject.Find(UI + "readyPanel/callSupportGirls/ScrollView/supportGrid").transform.GetChild(1).Find("Sprite_Support_bg").gameObject);
             Assert.Equal("Rena", Play.Label(UI + "readyPanel/supportGirl/showSupportItem/lbl_supportName"));

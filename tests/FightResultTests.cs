@@ -17,14 +17,19 @@ public class FightResultTests
 
     internal static void StartFirstStage()
     {
+        OpenFirstStagesReadyScreen();
+        Play.Tap(UI + "readyPanel/btn_goAttack");
+        Assert.True(RunUntil(() => GameObject.Find("BattleField") != null && GameObject.Find("BattleField").GetComponent<scene.sceneMissions.SceneMission>().IsRunning, 30));
+    }
+
+    internal static void OpenFirstStagesReadyScreen()
+    {
         Play.Tap(UI + "ViewMain/btn_strike");
         EngineLoop.Run(2);
         UICamera.Click(GameObject.Find(UI + "StrikeLevelSelected_Test/moveBgContainer").transform.GetChild(0).Find("headerIcon").gameObject);
         EngineLoop.Run(1);
         Play.Tap(UI + "BriefReport/BtnLevels/0");
         EngineLoop.Run(2);
-        Play.Tap(UI + "readyPanel/btn_goAttack");
-        Assert.True(RunUntil(() => GameObject.Find("BattleField") != null && GameObject.Find("BattleField").GetComponent<scene.sceneMissions.SceneMission>().IsRunning, 30));
     }
 
     internal static bool RunUntil(Func<bool> done, float seconds)
