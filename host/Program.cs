@@ -142,6 +142,8 @@ public static class Program
 	// The VIP privilege page: each reward's pick mark (selectBg), until a choice reward is picked.
 	static readonly string[] SpecialRightHidden = { "Rewards/0/selectBg", "Rewards/1/selectBg", "Rewards/2/selectBg", "Rewards/3/selectBg",
 		"SelectRewards/0/selectBg", "SelectRewards/1/selectBg", "SelectRewards/2/selectBg", "SelectRewards/3/selectBg" };
+	// The battle HUD: the boss bar's hit-recover flash (the first child of Hitrecover), until BossHPBar flashes it on a full gauge.
+	static readonly string[] BattleUIHidden = { "Camera/AnchorTop/BossHPBar/Hitrecover/0" };
 	// The prefabs whose parts above stay hidden until their code shows them.
 	static readonly System.Collections.Generic.Dictionary<string, string[]> Hidden = new System.Collections.Generic.Dictionary<string, string[]>
 	{
@@ -153,6 +155,7 @@ public static class Program
 		{ "PeopleChatPanel", PeopleChatHidden },
 		{ "RechargeItem", RechargeItemHidden },
 		{ "ViewSpecialRight", SpecialRightHidden },
+		{ "BattleUI", BattleUIHidden },
 	};
 
 	// The activity panel: every child its code finds. The kinds' own parts sit in their sub-panels and stay

@@ -76,6 +76,12 @@ public class VipPlayerTests
             Assert.Equal(enemies, field.totalEnemyNum);
             Assert.Equal(bosses, field.totalBossNum);
             UICamera.Press(GameObject.Find("MainWeapon"), true);
+            // The boss's bar shows without its hit-recover flash, which BossHPBar shows only on a full gauge.
+            if (bosses > 0)
+            {
+                Assert.True(FightResultTests.RunUntil(() => GameObject.Find("BossHPBar") != null, 60));
+                Assert.Null(GameObject.Find("BattleUI(Clone)/Camera/AnchorTop/BossHPBar/Hitrecover/0"));
+            }
             Assert.True(FightResultTests.RunUntil(() => GameObject.Find(UI + "fightWinPanel") != null, 120));
             Assert.Equal(enemies, field.deadEnemyNum);
             Assert.Equal(bosses, field.deadBossNum);
