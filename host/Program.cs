@@ -144,19 +144,6 @@ public static class Program
 		"SelectRewards/0/selectBg", "SelectRewards/1/selectBg", "SelectRewards/2/selectBg", "SelectRewards/3/selectBg" };
 	// The battle HUD: the boss bar's hit-recover flash (the first child of Hitrecover), until BossHPBar flashes it on a full gauge.
 	static readonly string[] BattleUIHidden = { "Camera/AnchorTop/BossHPBar/Hitrecover/0" };
-	// The prefabs whose parts above stay hidden until their code shows them.
-	static readonly System.Collections.Generic.Dictionary<string, string[]> Hidden = new System.Collections.Generic.Dictionary<string, string[]>
-	{
-		{ "readyPanel", ReadyHidden }, { "BriefReport", BriefHidden }, { "fightWinPanel", FightWinHidden }, { "ClosetPanel", ClosetHidden },
-		{ "UIEquipSetting", EquipSettingHidden },
-		{ "MainGirls", MainGirlsHidden },
-		{ "dev", DevHidden },
-		{ "BreakThough", BreakHidden },
-		{ "PeopleChatPanel", PeopleChatHidden },
-		{ "RechargeItem", RechargeItemHidden },
-		{ "ViewSpecialRight", SpecialRightHidden },
-		{ "BattleUI", BattleUIHidden },
-	};
 
 	// The activity panel: every child its code finds. The kinds' own parts sit in their sub-panels and stay
 	// hidden until a chapter of that kind opens: the training cards' count (TopInfo), buy button and buy
@@ -196,6 +183,7 @@ public static class Program
 	// The loading screen: its background, tip and bar sit in activeManager, which StepPreLoading shows
 	// while a load runs and hides when it ends.
 	static readonly string[] PreLoadingLayout = { "activeManager/loadProgress", "activeManager/Texture_bg", "activeManager/Label_tips" };
+	static readonly string[] PreLoadingHidden = { "activeManager" };
 
 	// The login screen's server picker: the current server's labels on its button, and the list's parts
 	// in serverList, which ServerMono shows in the button's place and hides when a server is picked.
@@ -220,6 +208,8 @@ public static class Program
 		"Startview_btn", "bg_1", "bg_1_top", "AnchorBottomDown/lbl_version", "serverPanel", "UIAnchorLeftTop",
 		"notify/btn_ok", "notify/lbl_notify", "notify/lbl_time", "btn_showNotify", "btn_playVideo",
 	};
+	// The notice, and the server picker's list, until their buttons open them.
+	static readonly string[] StartviewHidden = { "notify", "serverPanel/serverList" };
 
 	// The plugin screen whole: the picked plugin's name, levels and stats in slotinfowig, which SlotMono hides
 	// when no plugin is picked, and the girl's three slots and their locks in girlslotwig, which it hides
@@ -251,6 +241,23 @@ public static class Program
 	// A union member's or applicant's row: each button's label on its button, so the player's own row, whose buttons UnionMainMono hides, shows no label of them.
 	static readonly string[] UnionMemberLayout = { "tex_mainheadicon", "lbl_membername", "lbl_todaycontri", "lbl_allcontri", "lbl_lastlogin", "lbl_memberid",
 		"lbl_memberrank", "spr_job", "spr_topbtn/lbl_topbtn", "spr_botbtn/lbl_botbtn" };
+
+	// The prefabs whose parts in the lists above stay hidden until their code shows them.
+	static readonly System.Collections.Generic.Dictionary<string, string[]> Hidden = new System.Collections.Generic.Dictionary<string, string[]>
+	{
+		{ "readyPanel", ReadyHidden }, { "BriefReport", BriefHidden }, { "fightWinPanel", FightWinHidden }, { "ClosetPanel", ClosetHidden },
+		{ "UIEquipSetting", EquipSettingHidden },
+		{ "MainGirls", MainGirlsHidden },
+		{ "dev", DevHidden },
+		{ "BreakThough", BreakHidden },
+		{ "PeopleChatPanel", PeopleChatHidden },
+		{ "RechargeItem", RechargeItemHidden },
+		{ "ViewSpecialRight", SpecialRightHidden },
+		{ "BattleUI", BattleUIHidden },
+		{ "ScoreItem", ScoreItemHidden },
+		{ "Startview", StartviewHidden },
+		{ "TurnPreLoading", PreLoadingHidden },
+	};
 
 	static void LayOut(GameObject prefab)
 	{
@@ -325,7 +332,6 @@ public static class Program
 		else if (prefab.name == "ScoreItem")
 		{
 			LayOutWhole(prefab, ScoreItemLayout);
-			foreach (string part in ScoreItemHidden) prefab.transform.Find(part).gameObject.SetActive(false);
 		}
 		else if (prefab.name == "Alert") LayOutWhole(prefab, AlertLayout);
 		else if (prefab.name == "Dailyitem") LayOutWhole(prefab, DailyitemLayout);
@@ -335,16 +341,9 @@ public static class Program
 		else if (prefab.name == "Startview")
 		{
 			LayOutWhole(prefab, StartviewLayout);
-			prefab.transform.Find("notify").gameObject.SetActive(false);
-			GameObject panel = prefab.transform.Find("serverPanel").gameObject;
-			LayOutWhole(panel, ServerPanelLayout);
-			panel.transform.Find("serverList").gameObject.SetActive(false);
+			LayOutWhole(prefab.transform.Find("serverPanel").gameObject, ServerPanelLayout);
 		}
-		else if (prefab.name == "TurnPreLoading")
-		{
-			LayOutWhole(prefab, PreLoadingLayout);
-			prefab.transform.Find("activeManager").gameObject.SetActive(false);
-		}
+		else if (prefab.name == "TurnPreLoading") LayOutWhole(prefab, PreLoadingLayout);
 		// A floating text: its animation's end ends it (FloatPanel.Destroy).
 		else if (prefab.name == "FloatPanel") prefab.AddComponent<FloatPanelEnd>();
 		else if (prefab.name == "ActivityPanel")
@@ -589,7 +588,6 @@ public static class Program
 		return components.Length > 0 ? components[0] : null;
 	}
 
-	// The floating text's animation: it ends the text two seconds after the text shows.
 	// The events on a feature movie's clip: the hit at 0.3 s, the screen effect's end at 0.8 s.
 	class FeatureEvents : MonoBehaviour
 	{
@@ -606,6 +604,7 @@ public static class Program
 		}
 	}
 
+	// The floating text's animation: it ends the text two seconds after the text shows.
 	class FloatPanelEnd : MonoBehaviour
 	{
 		void Start()
