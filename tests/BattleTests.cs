@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using RalriBex.ArmorGirl.Protocol;
 using UnityEngine;
 using Xunit;
@@ -163,9 +162,7 @@ public class BattleTests
     public void TheSupporterPickedOnTheReadyScreenStrikesOnceFromTheSupportButton()
     {
         const string UI = "UI Root/Camera/uiLayer/";
-        string overlay = Path.Combine(Path.GetTempPath(), "support-" + System.Environment.ProcessId + ".json");
-        File.WriteAllText(overlay, "{\"player\": {\"supporters\": [{\"supporterId\": 1, \"pieceCount\": 5, \"unlocked\": true, \"status\": 0}, {\"supporterId\": 2, \"pieceCount\": 3, \"unlocked\": true, \"status\": 0}]}}");
-        System.Diagnostics.Process server = Play.LogInOn(overlay);
+        System.Diagnostics.Process server = Play.LogInWith("{\"player\": {\"supporters\": [{\"supporterId\": 1, \"pieceCount\": 5, \"unlocked\": true, \"status\": 0}, {\"supporterId\": 2, \"pieceCount\": 3, \"unlocked\": true, \"status\": 0}]}}");
         try
         {
             FightResultTests.OpenFirstStagesReadyScreen();

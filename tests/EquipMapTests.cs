@@ -1,5 +1,4 @@
 using System.Diagnostics;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -49,9 +48,7 @@ public class EquipMapTests
     [Fact]
     public void AnItemAtItsGroupsTopLevelCountsAsOwned()
     {
-        string overlay = Path.Combine(Path.GetTempPath(), "equipmap-" + System.Environment.ProcessId + ".json");
-        File.WriteAllText(overlay, "{\"player\": {\"items\": [{\"itemID\": 10000001, \"stackNum\": 1}, {\"itemID\": 20000001, \"stackNum\": 1}, {\"itemID\": 30000001, \"stackNum\": 1}, {\"itemID\": 10000101, \"stackNum\": 1}, {\"itemID\": 10200200, \"stackNum\": 1}, {\"itemID\": 10000230, \"stackNum\": 1}]}}");
-        Process server = Play.LogInOn(overlay);
+        Process server = Play.LogInWith("{\"player\": {\"items\": [{\"itemID\": 10000001, \"stackNum\": 1}, {\"itemID\": 20000001, \"stackNum\": 1}, {\"itemID\": 30000001, \"stackNum\": 1}, {\"itemID\": 10000101, \"stackNum\": 1}, {\"itemID\": 10200200, \"stackNum\": 1}, {\"itemID\": 10000230, \"stackNum\": 1}]}}");
         try
         {
             int railguns;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using System.Threading;
 using RalriBex.ArmorGirl.Protocol;
 using UnityEngine;
@@ -92,9 +91,7 @@ public class EquipSettingTests
     [Fact]
     public void TheSecondGirlListsHerOwnOutfitsAndFightsInHerOwnModel()
     {
-        string overlay = Path.Combine(Path.GetTempPath(), "bella-" + System.Environment.ProcessId + ".json");
-        File.WriteAllText(overlay, "{\"player\": {\"girls\": [" + Bella + "], \"items\": [{\"itemID\": 10000001, \"stackNum\": 1}, {\"itemID\": 20000001, \"stackNum\": 1}, {\"itemID\": 20000301, \"stackNum\": 1}, {\"itemID\": 20000312, \"stackNum\": 1}, {\"itemID\": 30000101, \"stackNum\": 1}]}, \"replies\": {\"set_equipmentstatues\": {\"girls\": [" + Bella + "]}, \"battle_balance\": {\"girls\": [" + Bella + "]}}}");
-        System.Diagnostics.Process server = Play.LogInOn(overlay);
+        System.Diagnostics.Process server = Play.LogInWith("{\"player\": {\"girls\": [" + Bella + "], \"items\": [{\"itemID\": 10000001, \"stackNum\": 1}, {\"itemID\": 20000001, \"stackNum\": 1}, {\"itemID\": 20000301, \"stackNum\": 1}, {\"itemID\": 20000312, \"stackNum\": 1}, {\"itemID\": 30000101, \"stackNum\": 1}]}, \"replies\": {\"set_equipmentstatues\": {\"girls\": [" + Bella + "]}, \"battle_balance\": {\"girls\": [" + Bella + "]}}}");
         try
         {
             List<string> errors = new List<string>();

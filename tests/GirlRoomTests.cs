@@ -1,5 +1,4 @@
 using System.Diagnostics;
-using System.IO;
 using RalriBex.ArmorGirl.Protocol;
 using UnityEngine;
 using Xunit;
@@ -153,9 +152,7 @@ public class GirlRoomTests
     [Fact]
     public void TheRoomsScreenShowsNoUnlockFlagWhileNoSupporterHasHerPieces()
     {
-        string overlay = Path.Combine(Path.GetTempPath(), "nosupporter-" + System.Environment.ProcessId + ".json");
-        File.WriteAllText(overlay, "{\"player\": {\"supporters\": [{\"supporterId\": 1, \"pieceCount\": 5, \"unlocked\": true}, {\"supporterId\": 2, \"pieceCount\": 4}, {\"supporterId\": 3, \"pieceCount\": 3}]}}");
-        Process server = Play.LogInOn(overlay);
+        Process server = Play.LogInWith("{\"player\": {\"supporters\": [{\"supporterId\": 1, \"pieceCount\": 5, \"unlocked\": true}, {\"supporterId\": 2, \"pieceCount\": 4}, {\"supporterId\": 3, \"pieceCount\": 3}]}}");
         try
         {
             Play.Tap("UI Root/Camera/uiLayer/ViewMain/btn_armgrils");
@@ -174,9 +171,7 @@ public class GirlRoomTests
     [Fact]
     public void AFinishedGirlsRoomFloatsHerOwnDutysAward()
     {
-        string overlay = Path.Combine(Path.GetTempPath(), "girlroom-" + System.Environment.ProcessId + ".json");
-        File.WriteAllText(overlay, "{\"player\": {\"girls\": [{\"girlID\": 1, \"status\": 1, \"level\": 5, \"outfit\": 20000001, \"addons\": 30000001, \"favorLevel\": 1, \"dutyStatus\": 2, \"dutyTypeID\": 2}, {\"girlID\": 2, \"level\": 3, \"outfit\": 20000301, \"addons\": 30000101, \"favorLevel\": 1, \"dutyStatus\": 1, \"dutyTypeID\": 4}]}}");
-        Process server = Play.LogInOn(overlay);
+        Process server = Play.LogInWith("{\"player\": {\"girls\": [{\"girlID\": 1, \"status\": 1, \"level\": 5, \"outfit\": 20000001, \"addons\": 30000001, \"favorLevel\": 1, \"dutyStatus\": 2, \"dutyTypeID\": 2}, {\"girlID\": 2, \"level\": 3, \"outfit\": 20000301, \"addons\": 30000101, \"favorLevel\": 1, \"dutyStatus\": 1, \"dutyTypeID\": 4}]}}");
         try
         {
             Play.Tap("UI Root/Camera/uiLayer/ViewMain/btn_armgrils");

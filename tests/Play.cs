@@ -76,6 +76,16 @@ static class Play
         return process;
     }
 
+    /// <summary>
+    /// LogInOn with an overlay of the test's own, written to a file of this process.
+    /// </summary>
+    public static Process LogInWith(string overlay)
+    {
+        string file = Path.Combine(Path.GetTempPath(), "overlay-" + Environment.ProcessId + ".json");
+        File.WriteAllText(file, overlay);
+        return LogInOn(file);
+    }
+
     public static void Stop(Process server)
     {
         server.Kill(true);

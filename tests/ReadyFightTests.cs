@@ -1,4 +1,3 @@
-using System.IO;
 using RalriBex.ArmorGirl.Protocol;
 using UnityEngine;
 using Xunit;
@@ -94,12 +93,10 @@ public class ReadyFightTests
     public void TwinStrikeIsFoughtByTwoGirlsWhoSwapOnTheHudsButton()
     {
         string girls = Girl(1, 1, 20000001, 30000001) + ", " + Girl(2, 2, 20000301, 30000101) + ", " + Girl(3, 0, 20000401, 30000201);
-        string overlay = Path.Combine(Path.GetTempPath(), "twin-" + System.Environment.ProcessId + ".json");
         string items = "";
         foreach (int item in new[] { 10000001, 20000001, 30000001, 20000301, 30000101, 20000401, 30000201 })
             items += (items.Length > 0 ? ", " : "") + "{\"itemID\": " + item + ", \"stackNum\": 1}";
-        File.WriteAllText(overlay, "{\"player\": {\"girls\": [" + girls + "], \"items\": [" + items + "]}}");
-        System.Diagnostics.Process server = Play.LogInOn(overlay);
+        System.Diagnostics.Process server = Play.LogInWith("{\"player\": {\"girls\": [" + girls + "], \"items\": [" + items + "]}}");
         try
         {
             ActivityTests.OpenActivities(true);
