@@ -41,4 +41,26 @@ public class EquipEnhanceTests
         Assert.Equal("This equipment is already at the highest enhance level.", Play.Label("UI Root/Camera/alertLayer/Alert/lab_text"));
         Assert.Same(sent, user.cacheRequestData);
     }
+
+    [Fact]
+    public void AnOutfitsAdvanceViewShowsItsPassiveNowAndAtTheNextRank()
+    {
+        Play.LogIn();
+        const string Setting = "UI Root/Camera/uiLayer/UIEquipSetting/";
+        Thread.Sleep(450);
+        Play.Tap("UI Root/Camera/uiLayer/ViewMain/btn_armgrils");
+        EngineLoop.Run(1);
+        Play.Tap("UI Root/Camera/uiLayer/MainGirls/btn_ToEquipSetting");
+        EngineLoop.Run(2);
+        // The worn Combat Suit, rank 0: its passive is Toughness at each rank; the line of now
+        // without the highlight, the next rank's with it.
+        Play.Tap(Setting + "mainEquipType/tableItem/2");
+        EngineLoop.Run(2);
+        Play.Tap(Setting + "equipProperty/btnConsolidate");
+        EngineLoop.Run(1);
+        Play.Tap(View + "btn_break");
+        EngineLoop.Run(1);
+        Assert.Equal("Toughness: damage taken -5%", Play.Label(View + "breakwig/lab_addoutbefore"));
+        Assert.Equal("Toughness: damage taken [6bef58]-5%[-]", Play.Label(View + "breakwig/lab_addoutafter"));
+    }
 }

@@ -122,4 +122,33 @@ public class FightResultTests
         Assert.Equal("icon_star_silver", Sprite(Win + "spr_star"));
         Assert.Null(GameObject.Find(Win + "spr_get"));
     }
+
+    [Fact]
+    public void ASecondBattleInOneSessionRunsToItsWinScreen()
+    {
+        // The second battle's girl is the first's body, back from the pool.
+        EnterFirstStage();
+        GameUserBusinessObject user = (GameUserBusinessObject)ioo.gameManager.channel.PostCommand("getBusiness", "user");
+        for (int battle = 1; battle <= 2; battle++)
+        {
+            if (battle == 2)
+            {
+                UICamera.Click(GameObject.Find(UI + "StrikeLevelSelected_Test/moveBgContainer").transform.GetChild(0).Find("headerIcon").gameObject);
+                EngineLoop.Run(1);
+                Play.Tap(UI + "BriefReport/BtnLevels/0");
+                EngineLoop.Run(2);
+                Play.Tap(UI + "readyPanel/btn_goAttack");
+                Assert.True(RunUntil(() => GameObject.Find("BattleField") != null && GameObject.Find("BattleField").GetComponent<scene.sceneMissions.SceneMission>().IsRunning, 30));
+            }
+            user.cacheRequestData = null;
+            UICamera.Press(GameObject.Find("MainWeapon"), true);
+            Assert.True(RunUntil(() => GameObject.Find(UI + "fightWinPanel") != null, 60));
+            Assert.Equal("battle_balance", user.cacheRequestData.op);
+            EngineLoop.Run(8);
+            Review();
+            Play.Tap(Win + "mask");
+            EngineLoop.Run(3);
+            Assert.Null(GameObject.Find("BattleField"));
+        }
+    }
 }

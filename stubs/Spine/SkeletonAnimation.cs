@@ -19,9 +19,12 @@ namespace Spine.Unity
         // asset reference is); an unwritten skeleton lists none.
         public string[] animationNames = new string[0];
 
+        // Rebuilds the skeleton, and the renderer is valid again (OtakuOutfit.Distroy counts on it
+        // for a body put back in the pool).
         public virtual void Reset()
         {
             _skeleton = new Skeleton(new SkeletonData());
+            valid = true;
             foreach (string name in animationNames) _skeleton.data.FindAnimation(name);
         }
     }
