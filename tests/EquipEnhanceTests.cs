@@ -6,21 +6,26 @@ using Xunit;
 public class EquipEnhanceTests
 {
     const string View = "UI Root/Camera/uiLayer/EquipUP/";
+    const string Setting = "UI Root/Camera/uiLayer/UIEquipSetting/";
 
-    [Fact]
-    public void EnhanceRaisesTheLevelShownAndAtTheTopLevelAlertsWithoutSending()
+    static void OpenEquipSetting()
     {
         Play.LogIn();
-        // From the equip setting's empty second weapon slot: the third row listed (the rows share
-        // one name, so it is clicked by index) is the worn rifle, and the property panel's enhance
-        // button opens its enhance screen.
-        const string Setting = "UI Root/Camera/uiLayer/UIEquipSetting/";
         // The tab frame ignores a tab tap within 400 ms (wall clock) of the last test's.
         Thread.Sleep(450);
         Play.Tap("UI Root/Camera/uiLayer/ViewMain/btn_armgrils");
         EngineLoop.Run(1);
         Play.Tap("UI Root/Camera/uiLayer/MainGirls/btn_ToEquipSetting");
         EngineLoop.Run(2);
+    }
+
+    [Fact]
+    public void EnhanceRaisesTheLevelShownAndAtTheTopLevelAlertsWithoutSending()
+    {
+        // From the equip setting's empty second weapon slot: the third row listed (the rows share
+        // one name, so it is clicked by index) is the worn rifle, and the property panel's enhance
+        // button opens its enhance screen.
+        OpenEquipSetting();
         Play.Tap(Setting + "mainEquipType/tableItem/1");
         EngineLoop.Run(2);
         UICamera.Click(GameObject.Find(Setting + "agEquipListScrollView/EquipItemListGrid").transform.GetChild(2).gameObject);
@@ -45,13 +50,7 @@ public class EquipEnhanceTests
     [Fact]
     public void AnOutfitsAdvanceViewShowsItsPassiveNowAndAtTheNextRank()
     {
-        Play.LogIn();
-        const string Setting = "UI Root/Camera/uiLayer/UIEquipSetting/";
-        Thread.Sleep(450);
-        Play.Tap("UI Root/Camera/uiLayer/ViewMain/btn_armgrils");
-        EngineLoop.Run(1);
-        Play.Tap("UI Root/Camera/uiLayer/MainGirls/btn_ToEquipSetting");
-        EngineLoop.Run(2);
+        OpenEquipSetting();
         // The worn Combat Suit, rank 0: its passive is Toughness at each rank; the line of now
         // without the highlight, the next rank's with it.
         Play.Tap(Setting + "mainEquipType/tableItem/2");
