@@ -1,4 +1,3 @@
-using System.Threading;
 using RalriBex.ArmorGirl.Protocol;
 using UnityEngine;
 using Xunit;
@@ -8,24 +7,14 @@ public class EquipEnhanceTests
     const string View = "UI Root/Camera/uiLayer/EquipUP/";
     const string Setting = "UI Root/Camera/uiLayer/UIEquipSetting/";
 
-    static void OpenEquipSetting()
-    {
-        Play.LogIn();
-        // The tab frame ignores a tab tap within 400 ms (wall clock) of the last test's.
-        Thread.Sleep(450);
-        Play.Tap("UI Root/Camera/uiLayer/ViewMain/btn_armgrils");
-        EngineLoop.Run(1);
-        Play.Tap("UI Root/Camera/uiLayer/MainGirls/btn_ToEquipSetting");
-        EngineLoop.Run(2);
-    }
-
     [Fact]
     public void EnhanceRaisesTheLevelShownAndAtTheTopLevelAlertsWithoutSending()
     {
         // From the equip setting's empty second weapon slot: the third row listed (the rows share
         // one name, so it is clicked by index) is the worn rifle, and the property panel's enhance
         // button opens its enhance screen.
-        OpenEquipSetting();
+        Play.LogIn();
+        EquipSettingTests.OpenFromHall();
         Play.Tap(Setting + "mainEquipType/tableItem/1");
         EngineLoop.Run(2);
         UICamera.Click(GameObject.Find(Setting + "agEquipListScrollView/EquipItemListGrid").transform.GetChild(2).gameObject);
@@ -50,7 +39,8 @@ public class EquipEnhanceTests
     [Fact]
     public void AnOutfitsAdvanceViewShowsItsPassiveNowAndAtTheNextRank()
     {
-        OpenEquipSetting();
+        Play.LogIn();
+        EquipSettingTests.OpenFromHall();
         // The worn Combat Suit, rank 0: its passive is Toughness at each rank; the line of now
         // without the highlight, the next rank's with it.
         Play.Tap(Setting + "mainEquipType/tableItem/2");

@@ -8,6 +8,17 @@ public class EquipSettingTests
 {
     const string View = "UI Root/Camera/uiLayer/UIEquipSetting/";
 
+    // From the hall: the girls' tab, then its equip setting button.
+    internal static void OpenFromHall()
+    {
+        // The tab frame ignores a tab tap within 400 ms (wall clock) of the last test's.
+        Thread.Sleep(450);
+        Play.Tap("UI Root/Camera/uiLayer/ViewMain/btn_armgrils");
+        EngineLoop.Run(1);
+        Play.Tap("UI Root/Camera/uiLayer/MainGirls/btn_ToEquipSetting");
+        EngineLoop.Run(3);
+    }
+
     [Fact]
     public void AWeaponPutInTheSecondSlotShowsThereAndRaisesTheAttackAndTheOutfitSlotShowsTheWornOutfit()
     {
@@ -67,11 +78,7 @@ public class EquipSettingTests
     public void AWeaponOverTheWeightLimitGivesTheAlertAndSendsNothing()
     {
         Play.LogIn();
-        Thread.Sleep(450);
-        Play.Tap("UI Root/Camera/uiLayer/ViewMain/btn_armgrils");
-        EngineLoop.Run(1);
-        Play.Tap("UI Root/Camera/uiLayer/MainGirls/btn_ToEquipSetting");
-        EngineLoop.Run(3);
+        OpenFromHall();
         // Beside the rifle, outfit and add-on (10 each) the heavy cannon (130) passes level 5's 150.
         Play.Tap(View + "mainEquipType/tableItem/1");
         EngineLoop.Run(2);
@@ -96,11 +103,7 @@ public class EquipSettingTests
         {
             List<string> errors = new List<string>();
             Debug.onError += errors.Add;
-            Thread.Sleep(450);
-            Play.Tap("UI Root/Camera/uiLayer/ViewMain/btn_armgrils");
-            EngineLoop.Run(1);
-            Play.Tap("UI Root/Camera/uiLayer/MainGirls/btn_ToEquipSetting");
-            EngineLoop.Run(3);
+            OpenFromHall();
             Assert.Equal("AG02-Bella", Play.Label(View + "GirlNameLabel"));
             // Her outfit slot lists her two outfits (+1, +12), not girl 1's Combat Suit; the +12 picked goes to her outfit slot.
             Play.Tap(View + "mainEquipType/tableItem/2");

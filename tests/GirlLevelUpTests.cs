@@ -1,4 +1,3 @@
-using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -11,12 +10,7 @@ public class GirlLevelUpTests
     public void UsingThePoolSendsTheRequestAndTheGirlShowsTheRepliedLevel()
     {
         Play.LogIn();
-        // The tab frame ignores a tab tap within 400 ms (wall clock) of the last test's.
-        Thread.Sleep(450);
-        Play.Tap("UI Root/Camera/uiLayer/ViewMain/btn_armgrils");
-        EngineLoop.Run(1);
-        Play.Tap("UI Root/Camera/uiLayer/MainGirls/btn_ToEquipSetting");
-        EngineLoop.Run(3);
+        EquipSettingTests.OpenFromHall();
         Play.Tap("UI Root/Camera/uiLayer/UIEquipSetting/btn_GirlsLevelUp");
         EngineLoop.Run(1);
         // The pool of 300 and the 250 her level 5 needs.
