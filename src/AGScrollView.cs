@@ -67,8 +67,8 @@ public class AGScrollView : BaseMono {
 	{
 		for(int i= 0; i < AGIconList.Count;i++)
 		{
-			// Unlocks by position: the first girlsIdList.Count icons, whatever ids the list holds.
-			if (i < girlsIdList.Count)
+			// Unlocks the icons whose girl id appears in girlsIdList.
+			if (girlsIdList.Contains(AGIconList[i].GirlId))
             {
 				AGIconList[i].gameObject.GetComponent<BoxCollider>().enabled = true; 
 				AGIconList[i].Shadow.SetActive(false);
