@@ -119,12 +119,12 @@ public class AIMove : AIAction {
 	
 	//暂停逻辑
 	public override void Pause(){
-		// Needs move to be set, and it is null after End or when Start returned early.
-		move.Pause();
+		// Does nothing when move is null, as after End or when Start returned early.
+		if(move != null) move.Pause();
 	}
 	
 	public override void Resume(){
-		move.Resume();
+		if(move != null) move.Resume();
 	}
 	
 	
