@@ -71,7 +71,10 @@ public class ActionPartControl
 
 	public void Destroy()
 	{
-		_action.Destroy();
+		if (_action != null)
+		{
+			_action.Destroy();
+		}
 		_action = null;
 		actionHash = null;
 		roleProxy = null;
