@@ -171,6 +171,10 @@ public class ActionPartUp_shoot : ActionPartUp
 
 	private void ShootPreEnd(Spine.AnimationState state, int trackIndex, int loopCount)
 	{
+		if (trackIndex != 1)
+		{
+			return;
+		}
 		spineState.Complete -= ShootPreEnd;
 		DoShootLoopAction();
 	}
