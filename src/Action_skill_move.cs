@@ -51,8 +51,8 @@ public class Action_skill_move : Action_skill
 	
 	protected override void onActionEnd ()
 	{
-        // Example: dx 1 and a bone ending at 4 give _pos.x 3, so X moves by 3+1+1 = 5.
-        roleProxy.moveControl.SetPos_x(roleProxy.px + _pos.x+dx+dx);
+        // Example: dx 1 and a bone ending at 4 give _pos.x 3, so X moves by 3.
+        roleProxy.moveControl.SetPos_x(roleProxy.px + _pos.x);
 
 	   _pos.x  = 0.0f;
 		
