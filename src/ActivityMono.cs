@@ -914,6 +914,10 @@ public class ActivityMono : BaseMono
 			lbl_startlabel.text = "开始";
 		}
 		//奖励物品
+		int awardCount = string.IsNullOrEmpty (data.awardIcon) ? 0 : data.awardIcon.Split (',').Length;
+		while (goodsGrid.transform.childCount > awardCount) {
+			NGUITools.Destroy (goodsGrid.transform.GetChild (0));
+		}
 		if (!string.IsNullOrEmpty (data.awardIcon)) {
 			string[] awards = data.awardIcon.Split (',');
 			for (int i = 0; i < awards.Length; i++) {
@@ -1059,14 +1063,15 @@ public class ActivityMono : BaseMono
 		}
 
 		//奖励物品
+		// Items are trimmed from the front until no more are left than awards, and the rest
+		// are reused by index. ShowRewardItem destroys any slot whose ID has no icon.
+		int awardCount = string.IsNullOrEmpty (data.awardIcon) ? 0 : data.awardIcon.Split (',').Length;
+		while(goodsGrid.transform.childCount>awardCount)
+		{
+			NGUITools.Destroy(goodsGrid.transform.GetChild(0));
+		}
 		if (!string.IsNullOrEmpty (data.awardIcon)) {
 			string[] awards = data.awardIcon.Split (',');
-			// Items are trimmed from the front until no more are left than awards, and the rest
-			// are reused by index. ShowRewardItem destroys any slot whose ID has no icon.
-			while(goodsGrid.transform.childCount>awards.Length)
-			{
-				NGUITools.Destroy(goodsGrid.transform.GetChild(0));
-			}
 			for (int i = 0; i < awards.Length; i++) {
 				GameObject goodItem;
 				if (goodsGrid.transform.childCount > i) {
@@ -1482,11 +1487,12 @@ public class ActivityMono : BaseMono
 				}
 
 				//奖励物品
+				int awardCount = string.IsNullOrEmpty (sdata.awardIcon) ? 0 : sdata.awardIcon.Split (',').Length;
+				while (goodsGrid.transform.childCount>awardCount) {
+					NGUITools.Destroy(goodsGrid.transform.GetChild (0));
+				}
 				if (!string.IsNullOrEmpty (sdata.awardIcon)) {
 					string[] awards = sdata.awardIcon.Split (',');
-					while (goodsGrid.transform.childCount>awards.Length) {
-						NGUITools.Destroy(goodsGrid.transform.GetChild (0));
-					}
 					for (int i = 0; i < awards.Length; i++) {
 						GameObject item;
 						if (goodsGrid.transform.childCount > i) {
