@@ -51,10 +51,9 @@ namespace Assets.Scripts.armorGirls.sprite.otaku.combatantProperty
                 combatant_property.RemoveBasicPropertyValue));
             property_change_list.Add(105, new PropertyChange(PropertyConst.DEFENCE, combatant_property.AddBasicPropertyValue,
                 combatant_property.RemoveBasicPropertyValue));
-            // Unlike its neighbours, 106 uses the general ratio pair, AddPropertyRatio, rather
-            // than the basic ratio pair. It acts on the same method family as 215.
-            property_change_list.Add(106, new PropertyChange(PropertyConst.ATTACK, combatant_property.AddPropertyRatio,
-                combatant_property.RemovePropertyRatio));
+            // 106 is a percentage change to basic attack, applied through the basic ratio pair.
+            property_change_list.Add(106, new PropertyChange(PropertyConst.ATTACK, combatant_property.AddBasicPropertyRatio,
+                combatant_property.RemoveBasicPropertyRatio));
             // 107 to 110 are percentage changes to basic stats, applied through the basic ratio
             // pair.
             property_change_list.Add(107, new PropertyChange(PropertyConst.PHYSICAL_DEFENCE, combatant_property.AddBasicPropertyRatio,
