@@ -238,7 +238,8 @@ namespace Assets.Scripts.extension.sprite.roleDisplay {
                 if (parGroup != null) {
                     // If the parent group has no bone of that name, parent is set to null, which
                     // also detaches the bone.
-                    clip.RootBone.parent = parGroup.FindBone(clip.Info.localFileData.parentBoneName);
+                    if (clip.RootBone != null)
+                        clip.RootBone.parent = parGroup.FindBone(clip.Info.localFileData.parentBoneName);
                 } else { //取消
                     if (clip.RootBone != null)
                         clip.RootBone.parent = null;
