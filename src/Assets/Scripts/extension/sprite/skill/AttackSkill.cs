@@ -22,6 +22,7 @@ namespace Assets.Scripts.extension.sprite.skill {
                 _delayDoAction = true;
                 return;
             }
+            _delayDoAction = false;
             base.DoAttackAction();
             if (!ActionLoop) {
                 // For a one-shot action, the first role event stops this skill.
