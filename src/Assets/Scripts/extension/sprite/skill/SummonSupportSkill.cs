@@ -40,9 +40,9 @@ namespace Assets.Scripts.extension.sprite.skill
                 int skillId = Mathf.RoundToInt((float)paramArr[1]);
                 float posXOnCamera = paramArr.Length > 2 ? (float)paramArr[2] : float.NaN;
                 int dirX = paramArr.Length > 3 ? Mathf.RoundToInt((float)paramArr[3]) : 0;
-                // The fifth parameter is unboxed as int, unlike the float parameters, so it must
-                // be passed as a boxed int.
-                float posZOnScene = paramArr.Length > 4 ? (int)paramArr[4] : float.NaN;
+                // The fifth parameter is converted to float, so it may be passed as a boxed float
+                // or a boxed int.
+                float posZOnScene = paramArr.Length > 4 ? System.Convert.ToSingle(paramArr[4]) : float.NaN;
                 // A dirX of 0 or an omitted value means facing the same way as the caster.
                 if (dirX == 0) {
                     dirX = _roleProxy.dirX;
