@@ -693,7 +693,7 @@ namespace Assets.gameSystem.bullet
                 return;
             // The guard makes the callbacks and ClearOwner run once per Init cycle. Init resets
             // _dispapperd.
-            if (!_dispapperd)
+            if (!_dispapperd && _state != 3)
             {
                 _dispapperd = true;
                 if (destroyBullet != null)
