@@ -105,9 +105,9 @@ namespace Assets.gameSystem.bullet
 		public override void Fly (float _flyTime)
 		{
 			SetSpeed();
-			// This check looks one full speed step ahead, not one frame's step.
-			float offsetX = Math.Abs(bulletView.X + bulletInfo.SpeedX - _targetX);
-			float offsetY = Math.Abs(bulletView.Y + bulletInfo.SpeedY - _targetY);
+			// This check looks one frame's step ahead.
+			float offsetX = Math.Abs(bulletView.X + bulletInfo.SpeedX * _flyTime - _targetX);
+			float offsetY = Math.Abs(bulletView.Y + bulletInfo.SpeedY * _flyTime - _targetY);
 
 			if( offsetX < 0.1 ){
 				// Near the target's x, a tiny x speed is kept in place of stopping.
