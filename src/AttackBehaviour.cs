@@ -118,6 +118,7 @@ public class AttackBehaviour : MonoBehaviour
         {
             return;
         }
+        _timeCounter = 0;
         TestEnabled = true;
         _testTimes++;
         CurrentUpdateFun = CheckTestDuration;
