@@ -357,35 +357,15 @@ public class BagMono : BaseMono
     }
 
     /// <summary>
-    /// Usable items (isCanUse 1) come first. The result depends mostly on the first item alone.
+    /// Usable items (isCanUse 1) come first. The result depends on both items.
     /// </summary>
     private int SortItem(ProtoUserItem data1, ProtoUserItem data2)
     {
         ItemData itemdata1 = channel.PostCommand("getSystemData", 30, data1.itemID) as ItemData;
         ItemData itemdata2 = channel.PostCommand("getSystemData", 30, data2.itemID) as ItemData;
-        if (itemdata1.isCanUse == 1)
-        {
-            return -1;
-        }
-        else if (itemdata1.isCanUse == 0)
-        {
-            return 1;
-        }
-        else
-        {
-            if (itemdata2.isCanUse == 1)
-            {
-                return -1;
-            }
-            else if (itemdata2.isCanUse == 0)
-            {
-                return 1;
-            }
-            else
-            {
-                return 0;
-            }
-        }
+        int rank1 = itemdata1.isCanUse == 1 ? 0 : 1;
+        int rank2 = itemdata2.isCanUse == 1 ? 0 : 1;
+        return rank1.CompareTo(rank2);
 
     }
 
