@@ -112,9 +112,9 @@ namespace BattleScript
 			AddMethod("ScreenShake",delegate(object[] paramArr) {
 				Assets.gameSystem.bullet.ScreenShakeData shakeData = new Assets.gameSystem.bullet.ScreenShakeData();
 				shakeData.Level = (float)paramArr[0];
-				// Unlike other methods these are cast straight to int, so a float argument throws.
-				shakeData.times = (int)paramArr[1];
-				shakeData.Direction = paramArr.Length>2?(int)paramArr[2]:2;
+				// These are converted to int, so numeric arguments of either type are accepted.
+				shakeData.times = Convert.ToInt32(paramArr[1]);
+				shakeData.Direction = paramArr.Length>2?Convert.ToInt32(paramArr[2]):2;
 				shakeData.frequency = 20; 
 				_channel.PostCommand("screenShake",shakeData);
 			});
