@@ -172,7 +172,7 @@ namespace BattleScript
 
             for(int i = 0;i< paramCaptures.Count;i++)
             {
-                string strValue = paramCaptures[i].Value;
+                string strValue = paramCaptures[i].Value.Trim();
                 // The literal null gives a null parameter; text that matches no pattern also gives
                 // null.
                 if (strValue == "null")
