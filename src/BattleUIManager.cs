@@ -431,15 +431,15 @@ public class BattleUIManager
     void LoadBackSetSkill1(string resName)
     {
         Texture2D texture = ioo.resourceManager.GetResource<Texture2D>(resName);
-        // The pivot is given in pixels here, e.g. a 128x128 texture gets (64, 64).
-        Sprite sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(texture.width/2, texture.height/2));
+        // The pivot is given in normalized coordinates here, e.g. (0.5, 0.5) is the texture centre.
+        Sprite sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
         _btnSkill1.SetIcon( sprite );
     }
 
     void LoadBackSetSkill2(string resName)
     {
         Texture2D texture = ioo.resourceManager.GetResource<Texture2D>(resName);
-        Sprite sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(texture.width/2, texture.height/2));
+        Sprite sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
         _btnSkill2.SetIcon( sprite );
     }
 
