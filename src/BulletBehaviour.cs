@@ -433,6 +433,7 @@ public class BulletBehaviour : MonoBehaviour
             // created twice.
             if (Bullet.IsDead == false)
             {
+                _isFirstHit = true;
                 Boom(Bullet);
             }
         }
@@ -442,6 +443,7 @@ public class BulletBehaviour : MonoBehaviour
 
             if (Bullet.IsDead == false)
             {
+                _isFirstHit = true;
                 Boom(Bullet);
             }
         }
@@ -656,7 +658,7 @@ public class BulletBehaviour : MonoBehaviour
         BulletData bd = bb.BulletData;
         // The explosion gets its own copy of the info, which its behaviour destroys in OnDestroy.
         BulletInfo bi = bullet.bulletInfo.Clone();
-        if (bd != null)
+        if (bd != null && !bb._isFirstHit)
         {
             if (bi.screenShake != null)
             {
