@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
+using System.Globalization;
 
 public class BulletGroupInfo
 {
@@ -43,10 +44,10 @@ public class BulletGroupInfo
             if (_m.Success)
             {
                 point = new Vector2();
-                // float.Parse uses the current culture, so a culture with a comma decimal
-                // separator can read these values differently.
-                point.x = float.Parse(_m.Groups["x"].Value);
-                point.y = float.Parse(_m.Groups["y"].Value);
+                // float.Parse uses the invariant culture, so values read the same under any
+                // decimal separator setting.
+                point.x = float.Parse(_m.Groups["x"].Value, CultureInfo.InvariantCulture);
+                point.y = float.Parse(_m.Groups["y"].Value, CultureInfo.InvariantCulture);
                 _posList.Add(point);
             }
         }
