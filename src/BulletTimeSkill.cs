@@ -69,6 +69,7 @@ public class BulletTimeSkill : Skill
         
         _roleProxy.combatant.GetBuffBar().Show();//慢动作buff icon
         _state = State.CAST;
+        enabled = true;
         //慢动作BuffIcon上会执行个自己计时的bufficon，所以这里慢动作时间给0---display 中停止的方法
         _channel.PostCommand("slowGameSpeedExcept", timeScale, 0f, _roleProxy.combatant);
     }
