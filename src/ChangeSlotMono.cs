@@ -64,11 +64,12 @@ public class ChangeSlotMono : BaseMono {
     {
         NewslotData _currentdata1 = _slotdata[data1.ItemId];
         NewslotData _currentdata2 = _slotdata[data2.ItemId];
-        // Only data1 is checked, so the current slot is only forced to the front when it is passed
-        // as the first argument.
-        if (data1 == onchangeslot)
+        // The current slot is matched by Id in either argument and forced to the front.
+        bool isCurrent1 = onchangeslot != null && data1.Id == onchangeslot.Id;
+        bool isCurrent2 = onchangeslot != null && data2.Id == onchangeslot.Id;
+        if (isCurrent1 || isCurrent2)
         {
-            return -1;
+            return isCurrent1 == isCurrent2 ? 0 : (isCurrent1 ? -1 : 1);
         }
         else
         {
