@@ -309,6 +309,10 @@ public class ChatMono : BaseMono
                                 guideID = data.endGuide;
                                 GetDialogues(data.endDrama);
                             }
+                            else
+                            {
+                                ChatEnd2();
+                            }
 						}       
                     }
                     else
