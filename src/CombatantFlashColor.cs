@@ -31,11 +31,12 @@ public class CombatantFlashColor : MonoBehaviour
     public static void Flash(Combatant combatant, Color color, float time = 1, float T = 0.1f)
     {
         // Stops existing flashes first so overlapping tweens do not fight. Those old components
-        // still reset the color and destroy themselves.
+        // are removed; the new one resets the color when it ends.
         var flashs = combatant.GetDisplay().GetComponents<CombatantFlashColor>();
         foreach (var item in flashs)
         {
-            item.Stop(0);
+            item.StopAllCoroutines();
+            Destroy(item);
         }
         CombatantFlashColor comFlashColor = combatant.GetDisplay().AddComponent<CombatantFlashColor>();
         comFlashColor.Combatant = combatant;
