@@ -213,6 +213,11 @@ public class EffectManager : MonoBehaviour
             int soundId;
 
             EffectData effData = FileDataManagerLagacy.GetInstance().GetSystemData(DATA_TYPE.DATA_TYPE_EFFECT, id) as EffectData;
+            if (effData == null)
+            {
+                UnityEngine.Debug.LogError("没有找到特效数据! ID:" + id);
+                return null;
+            }
 
             soundId = effData.soundID;
             
