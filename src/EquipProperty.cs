@@ -145,7 +145,7 @@ public class EquipProperty : BaseMono
         //少女装备ID长度
         int equipIDLength = equipItemId.ToString().Length;
         //得到当前显示装备的ID不包含颜色
-        string inspectID = pEquipSettingItem.i_ItemId.ToString().Substring(0, equipIDLength - 2);
+        string inspectID = pEquipSettingItem.i_ItemId.ToString().Substring(0, Mathf.Max(0, equipIDLength - 2));
 
         string isWearID = string.Empty;
         // The worn ID is cut using the digit length of the shown ID. Both IDs must therefore have
@@ -153,7 +153,7 @@ public class EquipProperty : BaseMono
         if (SaveIsEquipItem != null && SaveIsEquipItem.i_ItemId != 0)
         {
             //得到当前穿戴装备的ID不包含颜色
-            isWearID = SaveIsEquipItem.i_ItemId.ToString().Substring(0, equipIDLength - 2);
+            isWearID = SaveIsEquipItem.i_ItemId.ToString().Substring(0, Mathf.Max(0, equipIDLength - 2));
         }
         else
         {
@@ -163,7 +163,7 @@ public class EquipProperty : BaseMono
         }
 
         //判断是否穿戴
-        if (inspectID == isWearID)
+        if (equipItemId != 0 && inspectID == isWearID)
         {
             SaveIsEquipItem = pEquipSettingItem;
         }
