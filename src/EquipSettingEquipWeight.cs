@@ -129,6 +129,7 @@ public class EquipSettingEquipWeight: MonoBehaviour {
 		if(isChangeWeight){
 			int i_oldWeightCount = oldGirlsEquipWeight.i_Weapon1WeightCount + oldGirlsEquipWeight.i_Weapon2WeightCount
 					+ oldGirlsEquipWeight.i_OutfitWeightCount + oldGirlsEquipWeight.i_AddonsWeightCount;
+			userEquipNowWeightLabel.text = i_oldWeightCount + "/" + oldGirlsEquipWeight.i_MaxWeightCount;
 			int i_nowWeightCount = nowGirlsEquipWeight.i_Weapon1WeightCount + nowGirlsEquipWeight.i_Weapon2WeightCount
 					+ nowGirlsEquipWeight.i_OutfitWeightCount + nowGirlsEquipWeight.i_AddonsWeightCount;
 			string s_nowWeightCountStr = string.Empty;
@@ -158,6 +159,7 @@ public class EquipSettingEquipWeight: MonoBehaviour {
 		}else{
 			int i_nowWeightCount = nowGirlsEquipWeight.i_Weapon1WeightCount + nowGirlsEquipWeight.i_Weapon2WeightCount
 					+ nowGirlsEquipWeight.i_OutfitWeightCount + nowGirlsEquipWeight.i_AddonsWeightCount;
+			userEquipNowWeightLabel.text = i_nowWeightCount + "/" + nowGirlsEquipWeight.i_MaxWeightCount;
 			string s_nowWeightCountStr = string.Empty;
 			if(i_nowWeightCount > nowGirlsEquipWeight.i_MaxWeightCount){
 				s_nowWeightCountStr = "[ff0000]" + i_nowWeightCount + "[-]";
