@@ -102,12 +102,17 @@ public class EquipSettingMainTable: BaseMono {
 			FirstSkill.SetActive(false);
 			SecondSkill.SetActive(false);
 		}
-		// With one skill only the first icon shows, so a lone outfit skill leaves that icon empty
-		// while its text goes to the second, hidden labels.
+		// With one skill only the first panel shows, so a lone outfit skill is shown in that
+		// first panel.
 		if (iSkillCount == 1) {
 			FirstSkill.SetActive(true);
 			SecondSkill.SetActive(false);
 			
+			if (s_SkillFirstName == string.Empty) {
+				l_SkillFirstNameLabel.text = s_SkillSecondName;
+				l_SkillFirstContantLabel.text = s_SkillSecondContant;
+				s_SkillFirst = s_SkillSecond;
+			}
 			SetUITexture(tableFirstSkill, s_SkillFirst, 0f);
 		}
 		if (iSkillCount == 2) {
