@@ -431,6 +431,8 @@ public class EquipSettingModule : BaseModule
 		} else {
 			EquipSettingItem i_WeaponSitem = new EquipSettingItem ();
 			dic_EquipSettingItemList.Add (0, i_WeaponSitem);
+			nowEquipWeight.i_Weapon1WeightCount = 0;
+			changeEquipWeight.i_Weapon1WeightCount = 0;
 		}
 		if (pGirl.weapon2 != 0) {
 			EquipSettingItem i_WeaponSitem = new EquipSettingItem ();
@@ -475,6 +477,8 @@ public class EquipSettingModule : BaseModule
 		} else {
 			EquipSettingItem i_WeaponSitem = new EquipSettingItem ();
 			dic_EquipSettingItemList.Add (1, i_WeaponSitem);
+			nowEquipWeight.i_Weapon2WeightCount = 0;
+			changeEquipWeight.i_Weapon2WeightCount = 0;
 		}
 
 		//整理盔甲
@@ -522,6 +526,8 @@ public class EquipSettingModule : BaseModule
 		} else {
 			EquipSettingItem i_OutfitSitem = new EquipSettingItem ();
 			dic_EquipSettingItemList.Add (2, i_OutfitSitem);
+			nowEquipWeight.i_OutfitWeightCount = 0;
+			changeEquipWeight.i_OutfitWeightCount = 0;
 		}
 
 		//整理挂件
@@ -575,6 +581,8 @@ public class EquipSettingModule : BaseModule
 		} else {
 			EquipSettingItem i_AddonsSitem = new EquipSettingItem ();
 			dic_EquipSettingItemList.Add (3, i_AddonsSitem);
+			nowEquipWeight.i_AddonsWeightCount = 0;
+			changeEquipWeight.i_AddonsWeightCount = 0;
 		}
 
 		// The girl icons and name label are refreshed before the slot icons, which read the same
@@ -1472,6 +1480,7 @@ public class EquipSettingModule : BaseModule
             _uiEquipSetting.mainPlayerInfo.GetComponent<EquipSettingUserInfo>().userEquipWeight.gameObject.SetActive(true);
 			_uiEquipSetting.mainPlayerInfo.GetComponent<EquipSettingUserInfo>().userEquipWeight.InitEquipWeight(changeEquipWeight, true);
 		}
+		UIEventListener.Get (_uiEquipSetting.equipProperty.GetComponent<EquipProperty>().btnConsolidate).onClick -= EquipConsolidate;
 		UIEventListener.Get (_uiEquipSetting.equipProperty.GetComponent<EquipProperty>().btnConsolidate).onClick += EquipConsolidate;
 	}
 	public void EquipClickShowProperty(EquipSettingItem pEquipSettingItem)
@@ -1516,6 +1525,7 @@ public class EquipSettingModule : BaseModule
 		}
         _uiEquipSetting.mainPlayerInfo.GetComponent<EquipSettingUserInfo>().userEquipWeight.gameObject.SetActive(true);
 		_uiEquipSetting.mainPlayerInfo.GetComponent<EquipSettingUserInfo>().userEquipWeight.InitEquipWeight(changeEquipWeight, true);
+		UIEventListener.Get (_uiEquipSetting.equipProperty.GetComponent<EquipProperty>().btnConsolidate).onClick -= EquipConsolidate;
 		UIEventListener.Get (_uiEquipSetting.equipProperty.GetComponent<EquipProperty>().btnConsolidate).onClick += EquipConsolidate;
 	}
 
