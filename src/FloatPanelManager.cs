@@ -23,6 +23,12 @@ public class FloatPanelManager : MonoBehaviour
 		_floatPanelManager=this;
 	}
 	
+	void OnDestroy()
+	{
+		// Pending Invokes die with this instance, so let the next Show start the loop again.
+		_isRuning=false;
+	}
+	
 	public static FloatPanelManager Instance{get{return _floatPanelManager;}}
 
 	public void Show(string text)
