@@ -97,7 +97,7 @@ public class FortuneMono : BaseMono
 	/// </summary>
 	private void SetAwardData()
 	{
-		for (int i = 0; i < viewItemBusiness.fortunelist.Count; i++) {
+		for (int i = viewItemBusiness.fortunelist.Count - 1; i >= 0; i--) {
 			string strdata = viewItemBusiness.fortunelist [i].Split (';') [0];
 			int id = int.Parse (strdata.Split (',') [0]);
 			int num = int.Parse (strdata.Split (',') [1]);
@@ -327,6 +327,7 @@ public class FortuneMono : BaseMono
 
 	private void OnDestroy()
 	{
+		TimerUtil.StopInterval (ShowLuckyLabel);
 		channel.RemoveDataListener ("get_fortunewheel", PlayRollAnim);
 		channel.RemoveDataListener ("replay_luckylist" , PlayLuckyList);
 	}
