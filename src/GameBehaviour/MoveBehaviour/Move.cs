@@ -79,6 +79,7 @@ namespace GameBehaviour.MoveBehaviour
             // (semi-implicit Euler).
             UpdateSpeed(delTime);
             UpdatePosition(delTime);
+            UpdateLimit(delTime);
             position = this.position;
         }
 
@@ -124,7 +125,7 @@ namespace GameBehaviour.MoveBehaviour
 
         /// <summary>
         /// Ends the move once any limit is passed. Time and offset limits both start at 0, so with
-        /// unset values the first positive step ends it.
+        /// unset values the first nonzero step ends it.
         /// </summary>
         protected virtual void UpdateLimit(float delTime)
         {
@@ -136,17 +137,17 @@ namespace GameBehaviour.MoveBehaviour
                 isFinish = true;
             }
 
-            // Only positive offsets are tested, so motion toward negative values never trips the
+            // Offsets are tested by magnitude, so motion in either direction trips the
             // offset limit.
-            if (positionOffset.x > 0 && Mathf.Abs(positionOffset.x) > positionOffsetLimit.x)
+            if (Mathf.Abs(positionOffset.x) > positionOffsetLimit.x)
             {
                 isFinish = true;
             }
-            if (positionOffset.y > 0 && Mathf.Abs(positionOffset.y) > positionOffsetLimit.y)
+            if (Mathf.Abs(positionOffset.y) > positionOffsetLimit.y)
             {
                 isFinish = true;
             }
-            if (positionOffset.z > 0 && Mathf.Abs(positionOffset.z) > positionOffsetLimit.z)
+            if (Mathf.Abs(positionOffset.z) > positionOffsetLimit.z)
             {
                 isFinish = true;
             }
@@ -162,15 +163,16 @@ namespace GameBehaviour.MoveBehaviour
         }
 
         /// <summary>
-        /// OnEnd is cleared after firing, so a second Destroy does nothing.
+        /// OnEnd is cleared before firing, so a second Destroy does nothing.
         /// </summary>
         public virtual void Destroy()
         {
-            if (OnEnd != null)
-            {
-                OnEnd(this);
-            }
+            Action<Move> onEnd = OnEnd;
             OnEnd = null;
+            if (onEnd != null)
+            {
+                onEnd(this);
+            }
         }
 
         public static Move MoveByTime(int channel, Vector3 position, float time)
