@@ -42,13 +42,14 @@ namespace GameBehaviour.MoveBehaviour
 
         /// <summary>
         /// A move on an occupied channel replaces the old one without destroying it; the old move's
-        /// OnEnd stays subscribed.
+        /// OnEnd is unsubscribed.
         /// </summary>
         public Move AddMove(Move move)
         {
             int channel = move.channel;
             if (_moves.ContainsKey(channel))
             {
+                _moves[channel].OnEnd -= Move_OnEnd;
                 _moves[channel] = move;
             }
             else
