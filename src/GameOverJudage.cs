@@ -70,6 +70,7 @@ public class GameOverJudage
 			}
 			else
 			{
+				isOver = true;
 				GameFailed();
 			}
 		}
