@@ -334,9 +334,9 @@ public class GameUserBusinessObject : BaseBusinessObject
             _channel.Notify("refresh_user_energy");
         }
 
-        if (_strengthTotalTime > 0)
+        if (_strengthTotalTime > 0 && _playerGameTimer == null)
         {
-            TimerUtil.SetInterval(GameTimeCount, 1f, float.PositiveInfinity, null);
+            _playerGameTimer = TimerUtil.SetInterval(GameTimeCount, 1f, float.PositiveInfinity, null);
         }
     }
 
