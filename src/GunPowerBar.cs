@@ -208,15 +208,14 @@ public class GunPowerBar : MonoBehaviour
             float value1 = Mathf.Clamp01(value);
             if (_bar.fillAmount != value1)
             {
-                // Checks the old fill, so Show runs on a change made while the fill was already
-                // partial: going 0 to 0.3 does not show it, but a later 0.3 to 0.5 does.
+                _bar.fillAmount = value1;
+                // Checks the new fill, so Show runs whenever the fill becomes partial.
                 if (_bar.fillAmount > 0 && _bar.fillAmount < 1)
                 {
                     Show();
                 }
-                _bar.fillAmount = value1;
-                // When the fill reaches 1, the bar hides and the heavy-gun block is released.
-                if (_bar.fillAmount >= 1)
+                // When the fill reaches 1 or returns to empty, the bar hides and the heavy-gun block is released.
+                if (_bar.fillAmount >= 1 || _bar.fillAmount <= 0)
                 {
                     Hide();
                 }
