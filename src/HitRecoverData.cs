@@ -63,6 +63,7 @@ public class HitRecoverData
 		_recoverTime = recoverTime;
 		_recoverTimeAfterBroken = timeBroken;
 		_maxValue = _value = value;
+		_recoverRatio = value > 0 ? 1 : 0;
 		_recoverValue = recoverValue;
 		_damageRate = damageRate;
 	}
