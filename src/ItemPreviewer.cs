@@ -113,8 +113,9 @@ public class ItemPreviewer : MonoBehaviour
             _playTimer = null;
         }
         _previewGrid.transform.localPosition = Vector3.zero;
-        // Always restarts on the first ID, though _previewIndex keeps its old value and may now
-        // lie past the end of a shorter list.
+        // Always restarts on the first ID, and _previewIndex restarts with it so it stays inside
+        // the new list.
+        _previewIndex = 0;
         setPreview(_sprPreview2, ItemInfo.GetItemInfo(Dev.Channel, _curDevPreviewIDs[0]));
         _sprPreview2.MakePixelPerfect();
 
@@ -126,6 +127,7 @@ public class ItemPreviewer : MonoBehaviour
         // An empty array is ignored so index 0 below always exists.
         if (ids.Length == 0) return;
         _curDevPreviewIDs = ids;
+        _previewIndex = 0;
         if (_playTimer != null)
         {
             Destroy(_playTimer.gameObject);
