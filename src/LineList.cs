@@ -85,6 +85,7 @@ public class LineList : MonoBehaviour
     {
         if (_allList.Count == 0) return;
         updateVisibleList();
+        if (_visibleList.Count == 0) return;
 
         for (int i = 0; i < _visibleList.Count; i++)
         {
