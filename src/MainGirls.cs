@@ -67,7 +67,8 @@ public class MainGirls : BaseMono {
 		
 		for(int i=0;i<keys.Count;i++)
 		{			
-			// When several girls match, the last key visited wins _currentDutyGirlID.
+			// An OnDuty girl wins _currentDutyGirlID over a Finish one; among girls of one status the
+			// last key visited wins.
 			if(_girlsDutyStatue[keys[i]] == ProtoDutyStatus.OnDuty)
 			{
 				_currentDutyGirlID = keys[i];
@@ -78,9 +79,12 @@ public class MainGirls : BaseMono {
 			}
 			else if(_girlsDutyStatue[keys[i]] == ProtoDutyStatus.Finish)
 			{
-				_currentDutyGirlID = keys[i];
+				if(!keys.Any(k => _girlsDutyStatue[k] == ProtoDutyStatus.OnDuty))
+				{
+					_currentDutyGirlID = keys[i];
+				}
 
-				CompleteFlags[_currentDutyGirlID-1].SetActive(true);
+				CompleteFlags[keys[i]-1].SetActive(true);
 			}
 		}
 
