@@ -24,8 +24,8 @@ public class MainModule : BaseModule
 		_userInfo = (GameUserBusinessObject)channel.PostCommand ("getBusiness", "user");
 		_taskBusinessObj = (TaskBusinessObject)channel.PostCommand ("getBusiness", "task");
 		_supportBusinessObject =  (SupporterBusinessObject)channel.PostCommand ("getBusiness", "supporter");
-		// The level and VIP rows are read once here. UpdateData reloads the VIP row, but _data is
-		// never reloaded, so a level-up keeps the old max energy and upgradeExp.
+		// The level and VIP rows are read here first. UpdateData reloads both rows, so a level-up
+		// picks up the new max energy and upgradeExp.
 		_data = (ExpData)channel.PostCommand("getSystemData", 23, _userInfo.gameUserProto.level);
 		// The VIP table is looked up with vipLevel+1, so UpdateData shows _vipData.level, not
 		// vipLevel itself.
@@ -326,6 +326,7 @@ public class MainModule : BaseModule
 		channel.RemoveDataListener ("changeModule",OnChangeModule);
 		channel.RemoveDataListener ("refresh_user_energy",GameUserChangeEvt);
 		channel.RemoveDataListener ("freeDevelopTip", setFreeDevTip);
+		channel.RemoveDataListener ("showMainMenu", showMainMenu);
 		channel.RemoveDataListener ("HideMain",OnHideMain);
 		channel.RemoveDataListener("tasks_notify",OnTaskRefresh);
 		channel.RemoveDataListener ("backGroundChanger", MainBgChange);
@@ -390,6 +391,7 @@ public class MainModule : BaseModule
 	}
 	public void UpdateData()
 	{
+		_data = (ExpData)channel.PostCommand("getSystemData", 23, _userInfo.gameUserProto.level);
 		_vipData = (VipData)channel.PostCommand("getSystemData", 73, _userInfo.gameUserProto.vipLevel+1);
 		_uiMain.vip.text = "VIP."+_vipData.level;
 		_uiMain.labLevel.text = "Rank."+_userInfo.gameUserProto.level+"";
@@ -400,8 +402,7 @@ public class MainModule : BaseModule
 		_uiMain.labDiamond.text = _userInfo.gameUserProto.crystal+"";
 		_uiMain.labNickName.text = _userInfo.gameUserProto.nickName;
 		_uiMain.sliderEnergy.value = (float)(_userInfo.gameUserProto.energy/(float)(_data.maxEnergy+_vipData.maxpower));
-		// The experience fill is experience divided by upgradeExp from the level row loaded in the
-		// constructor.
+		// The experience fill is experience divided by upgradeExp from the level row loaded above.
 		_uiMain.expSlider.fillAmount = (float)_userInfo.gameUserProto.experience/(float)_data.upgradeExp;
 		_uiMain.isOpen = (bool)channel.PostCommand ("GetButtonIsOpen", 103);
 		_uiMain.SetVIPVisible (Const.isShowVIP);
