@@ -357,6 +357,10 @@ public class MessageProcessor : BaseDataProcessor
             // Listeners can rely on all business objects being filled at this point.
             channel.Notify("loginSuccess");
         }
+        else
+        {
+            Alert.Show(responseData.ret);
+        }
     }
 
     /// <summary>
@@ -391,11 +395,11 @@ public class MessageProcessor : BaseDataProcessor
             {
                 _gameUserBusinessObject.EnergyRecover = 3;
             }
-            // Both version strings have their dots removed and are compared as whole integers. For
-            // example, local "1.0.3" becomes 103 and server "1.0.4" becomes 104, so 103 < 104
-            // shows the update prompt. The return skips every merge and notification below, so
+            // Both version strings are split at their dots and compared part by part as integers.
+            // For example, local "1.0.3" and server "1.0.4" differ in the last part, 3 < 4, so the
+            // update prompt is shown. The return skips every merge and notification below, so
             // none of this reply's data is applied while an update is pending.
-            if (!string.IsNullOrEmpty(responseData.ClientVersion) && Util.Int(SDKMono.localClientVersion.Replace(".", string.Empty)) < Util.Int(responseData.ClientVersion.Replace(".", string.Empty)))
+            if (!string.IsNullOrEmpty(responseData.ClientVersion) && CompareVersion(SDKMono.localClientVersion, responseData.ClientVersion) < 0)
             {
                 // The YES-only alert offers the game update through its confirm callback.
                 Alert.Show(60005, Alert.YES, onSubmitCallBack: SDKMono.ConfirmUpdateGame);
@@ -811,5 +815,18 @@ public class MessageProcessor : BaseDataProcessor
 			// notification is raised.
 			Alert.Show(responseData.ret);
         }
+    }
+
+    private static int CompareVersion(string local, string server)
+    {
+        string[] a = local.Split('.');
+        string[] b = server.Split('.');
+        for (int i = 0; i < Math.Max(a.Length, b.Length); i++)
+        {
+            int x = i < a.Length ? Util.Int(a[i]) : 0;
+            int y = i < b.Length ? Util.Int(b[i]) : 0;
+            if (x != y) return x < y ? -1 : 1;
+        }
+        return 0;
     }
 }
