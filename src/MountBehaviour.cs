@@ -56,8 +56,10 @@ public class MountBehaviour {
 						outfit.Distory();
 						_outfits.Remove(outfit);
 						
-						ChangeAddons(_useAddons);
-						ChangeWeapon(_useWeapon);
+						if(_useAddons != null)
+							ChangeAddons(_useAddons);
+						if(_useWeapon != null)
+							ChangeWeapon(_useWeapon);
 					}
 				}else{
 					if(outfit.IsSetParentToCombatant()){
@@ -68,8 +70,10 @@ public class MountBehaviour {
 						
 						_outfits.Remove(outfit);
 						
-						ChangeAddons(_useAddons);
-						ChangeWeapon(_useWeapon);
+						if(_useAddons != null)
+							ChangeAddons(_useAddons);
+						if(_useWeapon != null)
+							ChangeWeapon(_useWeapon);
 					}
 					(targetPart as OtakuOutfit).SetParentToCombatant();
 				}
