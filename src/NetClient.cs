@@ -109,7 +109,7 @@ public class NetClient
     }
     if (isHead)
     {
-      if (client.Available < LenHear)
+      if (client.Available < LenHear * 2)
       {
         return;
       }
