@@ -41,9 +41,9 @@ public class NumberCondition
 		{
 			_propertyName = m.Groups["proName"].Value;
 			_operator = m.Groups["operator"].Value;
-			// float.Parse follows the current culture. The regex only admits a dot as the decimal
+			// float.Parse uses the invariant culture. The regex only admits a dot as the decimal
 			// separator.
-			_value = float.Parse(m.Groups["value"].Value);
+			_value = float.Parse(m.Groups["value"].Value, System.Globalization.CultureInfo.InvariantCulture);
 		}
 	}
 	
