@@ -25,7 +25,7 @@ public class PassiveEventSkill : PassiveSkill
 		base.Init( roleProxy, skillInfo);
 
 		//B级开始，eventTypes:comboAttack02之类， B级之前， 就是点击屏幕直接释放技能的
-		Regex regex = new Regex(@"type:(?<type>\w+)(,events:(?<events>\w+))?", RegexOptions.Singleline| RegexOptions.Multiline| RegexOptions.CultureInvariant);
+		Regex regex = new Regex(@"type:(?<type>\w+)(,events:(?<events>[\w|]+))?", RegexOptions.Singleline| RegexOptions.Multiline| RegexOptions.CultureInvariant);
 		MatchCollection matches = regex.Matches(skillInfo.localFileData.data);
 		string typeStr = string.Empty;
 
@@ -34,9 +34,11 @@ public class PassiveEventSkill : PassiveSkill
 		    if (match.Success)
 			{
 				typeStr = match.Groups["type"].Value;
-				// If the events group is missing from a match, this splits an empty string and
-				// gives a one-element array holding an empty string.
-				eventTypes = match.Groups["events"].Value.Split('|');
+				// If the events group is missing from a match, eventTypes is left unset.
+				if (match.Groups["events"].Success)
+				{
+					eventTypes = match.Groups["events"].Value.Split('|');
+				}
 			}
 		}
 		
