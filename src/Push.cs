@@ -29,8 +29,8 @@ public class Push : MonoBehaviour
 		var roleProxy = Combatant.roleProxy;
 
 		if(_land){
-			// Friction always opposes the current direction. At 0 the sign is +1.
-			_curSpeed.x -= Mathf.Sign(_curSpeed.x) * Friction * Time.deltaTime;
+			// Friction always opposes the current direction and stops at 0.
+			_curSpeed.x = Mathf.MoveTowards(_curSpeed.x, 0f, Friction * Time.deltaTime);
 		}else{
 			_curSpeed.y +=  Gravity;
 		}
