@@ -73,21 +73,29 @@ public class RankDetailMono : BaseMono {
 			}
 			string[] reward = rankdeta.rankingAward.Split(';');
 
-			// Two pairs or fewer take this branch, which reads reward[1] without checking, so each
-			// tier needs at least two pairs; the third icon and count are hidden.
+			// Two pairs or fewer take this branch; with a single pair the second icon and count
+			// are hidden too, and the third icon and count are always hidden.
 			if(reward.Length <=2)
 			{
 				string reward1 = reward[0];
-				string reward2 = reward[1];
 
 				ItemData itemdataone = channel.PostCommand("getSystemData",new object[]{30,int.Parse(reward1.Split(',')[0])}) as ItemData;
 				channel.PostCommand("setUITexture",new object[]{GetChildComponent<UITexture>(rankdetailitem,"tex_oneicon"),itemdataone.icon});
 
-				ItemData itemdatatwo = channel.PostCommand("getSystemData",new object[]{30,int.Parse(reward2.Split(',')[0])}) as ItemData;
-				channel.PostCommand("setUITexture",new object[]{GetChildComponent<UITexture>(rankdetailitem,"tex_twoicon"),itemdatatwo.icon});
+				if(reward.Length > 1)
+				{
+					string reward2 = reward[1];
+					ItemData itemdatatwo = channel.PostCommand("getSystemData",new object[]{30,int.Parse(reward2.Split(',')[0])}) as ItemData;
+					channel.PostCommand("setUITexture",new object[]{GetChildComponent<UITexture>(rankdetailitem,"tex_twoicon"),itemdatatwo.icon});
+					GetChildComponent<UILabel>(rankdetailitem,"lbl_twonum").text = "x"+reward2.Split(',')[1];
+				}
+				else
+				{
+					GetChild(rankdetailitem,"lbl_twonum").SetActive(false);
+					GetChild(rankdetailitem,"tex_twoicon").SetActive(false);
+				}
 
 				GetChildComponent<UILabel>(rankdetailitem,"lbl_onenum").text = "x"+reward1.Split(',')[1];
-				GetChildComponent<UILabel>(rankdetailitem,"lbl_twonum").text = "x"+reward2.Split(',')[1];
 
 				GetChild(rankdetailitem,"lbl_threenum").SetActive(false);
 				GetChild(rankdetailitem,"tex_threeicon").SetActive(false);
