@@ -336,6 +336,7 @@ public class ReadyFightMono : BaseMono
         // The final cap is the smallest of three limits: the resource-based count, the clears left
         // today, and the VIP multi-battle limit.
         currentMaxFightCount = currentMaxFightCount > maxMulti ? maxMulti : currentMaxFightCount;
+        if (currentMaxFightCount < 1) { currentMaxFightCount = 1; }
         dropBusiness.fightCount = currentMaxFightCount;
         lbl_repressNum.text = dropBusiness.fightCount + GameTools.ToLanguage("次");
         lbl_repressExpend.text = (dropBusiness.fightCount * battleData.costPower).ToString();
@@ -1043,9 +1044,9 @@ public class ReadyFightMono : BaseMono
     void OnClickChooseFriend(GameObject btn)
     {
         SoundManager.PlaySound(4132, null, 1f);
-        // Marks slot 2 as existing, so the next ShowFriendGirl swaps parts instead of creating a
-        // new model.
-        isFirstShowFriendRole = false;
+        // When a friend is already shown, marks slot 2 as existing, so the next ShowFriendGirl
+        // swaps parts instead of creating a new model.
+        if (employID != 0) { isFirstShowFriendRole = false; }
         readyFightMoudle.OpenSelectFriendFight(this.ChangeEmploy); 
     }
 
