@@ -225,7 +225,8 @@ public class ResourceManager : MonoBehaviour {
 		if(resDic.ContainsKey(resName))
 		{
 			// useNum is counted down on every call, but the entry is only freed once it is loaded
-			// (state 1) and the count reaches zero. An entry still loading is dropped at once.
+			// (state 1) and the count reaches zero. An entry still loading is dropped at once and
+			// cached again when its load completes.
 			resDic[resName].useNum--;
 			if(resDic[resName].state == 1)
 			{
@@ -618,12 +619,26 @@ public class ResourceManager : MonoBehaviour {
 			{
 				resDic.Remove(data.key);
 				data.loadFail();
-				// A failed load retries with no limit here, unlike LoadMoreResource, which stops
-				// once loadNum drops below zero.
-				StartCoroutine(loadOneResource(data,act,finalAct));
+				// A failed load is retried until loadNum drops below zero, as in LoadMoreResource.
+				if(data.loadNum >= 0)
+				{
+					StartCoroutine(loadOneResource(data,act,finalAct));
+				}
+				else
+				{
+					if(act != null)
+					{
+						act(data.key);
+					}
+					if(finalAct != null)
+					{
+						finalAct();
+					}
+				}
 			}
 			else
 			{
+				resDic[data.key] = data;
                 data.LoadSucc();
 
 				if(act != null)
@@ -695,6 +710,7 @@ public class ResourceManager : MonoBehaviour {
 					{
 						if(data.www.assetBundle != null)
 						{
+							resDic[data.key] = data;
                             data.LoadSucc();
                             datas.RemoveAt(0);
 						}
@@ -712,6 +728,13 @@ public class ResourceManager : MonoBehaviour {
 					catch (System.Exception ex)
 					{
 						Debug.LogError(ex.ToString());
+						resDic.Remove(data.key);
+						data.loadFail();
+
+						if(data.loadNum < 0)
+						{
+							datas.RemoveAt(0);
+						}
 					}
 				}
 			}
