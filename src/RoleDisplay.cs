@@ -176,10 +176,13 @@ public class RoleDisplay : MonoBehaviour
 
 	public virtual void SetAnimation(string name, bool loop=true, float mixDuration=0)
 	{
-		// _addon is called without a null check, so a combatant with no add-ons throws here. The
+		// The add-on group is animated only when the combatant has one. The
 		// fire effect gets no cross-fade.
 		_outfit.SetAnimation(name, loop, mixDuration);
-		_addon.SetAnimation(name, loop, mixDuration);
+		if (_addon != null)
+		{
+			_addon.SetAnimation(name, loop, mixDuration);
+		}
 		if (_extra != null)
 		{
 			_extra.SetAnimation(name, loop, 0);
@@ -273,7 +276,7 @@ public class RoleDisplay : MonoBehaviour
 	
 	public virtual void ChangeAddonsByInfo(OtakuAddonsInfo addonsInfo)
 	{
-		if(_addon.Info.localFileData.id == addonsInfo.localFileData.id
+		if(_addon == null || _addon.Info.localFileData.id == addonsInfo.localFileData.id
 			)
 		{
 			return;
