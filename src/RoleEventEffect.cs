@@ -33,7 +33,7 @@ public class RoleEventEffect : GameEffect
 		Match m = num.Match(extraData);
 		if(m.Success)
 		{
-			_duration = float.Parse(m.Value);
+			_duration = float.Parse(m.Value, System.Globalization.CultureInfo.InvariantCulture);
 		}
 		// Whatever follows the number is split on "," or ";".
 		eventTypes = GameTools.GetStringArrayBySeparator(extraData.Substring(m.Length),",|;");
