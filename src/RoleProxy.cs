@@ -240,7 +240,8 @@ public class RoleProxy  {
                     }
                 }
 
-                signSprite.visible = true;
+                if (signSprite != null)
+                    signSprite.visible = signSpriteVisible;
             }
             else
             {
@@ -266,7 +267,8 @@ public class RoleProxy  {
                     combatant.weapons[i].visible = false;
             }
 
-            signSprite.visible = value;
+            if (signSprite != null)
+                signSprite.visible = value && signSpriteVisible;
 
             if (combatant._hpBar != null)
                 combatant._hpBar.Visible = value;
