@@ -97,8 +97,8 @@ public class RoundList : MonoBehaviour
     void changeCurObj()
     {
         int index = 0;
-        // Starting at z 0 means only objects with negative z can replace index 0.
-        float z = 0;
+        // Starting at the largest float so any object's z can replace it.
+        float z = float.MaxValue;
         for (int i = 0; i < ObjectList.Length; i++)
         {
             if (ObjectList[i].position.z < z)
