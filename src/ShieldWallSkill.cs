@@ -101,7 +101,8 @@ public class ShieldWallSkill : Skill
 			else if(actionEvent == "end")
 			{
 				//关闭 ，置那个盾牌的碰撞关
-				_collider.enabled = false;
+				if(_collider != null)
+					_collider.enabled = false;
 			}
 		}
 	}
@@ -112,7 +113,7 @@ public class ShieldWallSkill : Skill
 		// frame to follow the animation.
 		if(_roleProxy.addonControl.actionName != ActionAddonName.SKILL)
 		{
-			if(_collider.enabled == true)
+			if(_collider != null && _collider.enabled == true)
 			{
 				_collider.enabled = false;
 			}
@@ -129,7 +130,8 @@ public class ShieldWallSkill : Skill
 	private void OpenShield()
 	{
 		GetHitRect();
-		_collider.enabled = true;
+		if(_collider != null)
+			_collider.enabled = true;
 	}
 	
 	private void GetHitRect()
@@ -279,7 +281,8 @@ public class ShieldWallSkill : Skill
 	public override void Stop()
 	{
 		//关闭碰撞器.
-		_collider.enabled = false;
+		if(_collider != null)
+			_collider.enabled = false;
 		_roleProxy.addonControl.ClearAnimation();
 		_roleProxy.addonControl.doAction(ActionAddonName.IDLE);
 	}
