@@ -228,6 +228,7 @@ public class ShowFriendViewMono : BaseMono
 			InitEquipItem(Btn_equip1, weaponData.name, weaponData.iconID, weaponData.starLevel, weaponData.additionLevel, userGirl.weaponInfo1.strongLevel, weaponData.maxBreak, userGirl.weaponInfo1.Rank);
 			GetUIData(Btn_equip1).data = userGirl.weaponInfo1.itemID;
 		}
+		NGUITools.SetActive(Btn_equip2, userGirl.weaponInfo2 != null);
 		if (userGirl.weaponInfo2 != null)
 		{
 			WeaponData weaponData2 = channel.PostCommand("getSystemData", new object[2] { 74, userGirl.weaponInfo2.itemID }) as WeaponData;
@@ -321,6 +322,7 @@ public class ShowFriendViewMono : BaseMono
 		// For example, nowRank 2 and maxBreak 4 give two filled, two hollow and one hidden.
 		for (int i = 0; i < 5; i++)
 		{
+			NGUITools.SetActive(list[i].gameObject, true);
 			if (i >= nowRank)
 			{
 				if (i >= maxBreak)
