@@ -297,7 +297,7 @@ public class ShowGirlManager
         if (showGirl != null)
         {
             _showGirlHash.Remove(id);
-            GameObject.Destroy(showGirl);
+            GameObject.Destroy(showGirl.gameObject);
         }
 
         // Also dropped from the loading set so a pending load is not kept for a removed id.
