@@ -285,6 +285,7 @@ public class Skill:MonoBehaviour
 
 	public virtual void Stop () {
 		_roleProxy.doAction ("idle", -1);
+		if(_roleProxy.addonControl!=null)
 		_roleProxy.addonControl.doAction ("idle", null);			
 	}
 	
