@@ -217,7 +217,7 @@ public class SlotEnhanceMono : BaseMono
 
     void CountPreLvl(int currlvl, int exp)
     {
-        if (exp < _slotlvldata[currlvl].exp)
+        if (currlvl >= _slotdata[currentslotproto.ItemId].maxenhanceLevel || exp < _slotlvldata[currlvl].exp)
         {
             this.prelvl = currlvl;
         }
