@@ -45,9 +45,8 @@ public class SlotItemMono : BaseMono
     //*装备栏初始化
     void ConfigSlotItemData()
     {
-        // _currentslotproto is read here before the null check below, so a null proto throws at
-        // this line.
-        if (_currentslotproto.IsLoading)
+        // A null _currentslotproto is shown as not worn here.
+        if (_currentslotproto != null && _currentslotproto.IsLoading)
         {
             btn_cofslot.GetComponent<UISprite>().spriteName = "slot_btn_demount";
             lbl_cofslot.text = GameTools.ToLanguage("卸下");
@@ -141,7 +140,11 @@ public class SlotItemMono : BaseMono
     {
         // The wear or remove action is chosen from the state shown before the request. Removing
         // clears the info panel, wearing shows this gear in it, and then the change-slot view is
-        // closed.
+        // closed. With no gear in the row there is nothing to wear or remove.
+        if (_currentslotproto == null)
+        {
+            return;
+        }
         if (_currentslotproto.IsLoading)
         {
             channel.Net.HTTP_CHANGE_PLUGIN(girlid, _currentslotproto.Id, slotpos, (int)SlotLoadEnum.Dewear);
