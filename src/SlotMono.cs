@@ -477,6 +477,7 @@ public class SlotMono : BaseMono
 		}
 		private void OnClickStore(GameObject go){
 			channel.Notify("change_slot_info_panel",GetUIData(go).data);
+			btn_format.SetActive(_currentslotproto != null);
 		}
 		private void OnClickLock(GameObject go){
 			Alert.Show(60029,Alert.YES | Alert.CANCEL,null,IsBuyUnlock,null,true,"确定","取消");
@@ -633,9 +634,8 @@ public class SlotMono : BaseMono
 					GameObject tempwig = GetChild(slotstoregrid.transform.GetChild(i).gameObject,"img_goods");
 					if(GetUIData(tempwig).data != null){
 						ProtoUserPlugin tempplugindata = (ProtoUserPlugin)GetUIData(tempwig).data;
-						// Assumes a selection exists in storage mode. A null _currentslotproto
-						// throws here.
-						if(_currentslotproto.Id == tempplugindata.Id){
+						// A null _currentslotproto matches no cell, so nothing is reselected.
+						if(_currentslotproto != null && _currentslotproto.Id == tempplugindata.Id){
 							this.OnClickStore(tempwig);
 							GetChild(slotstoregrid.transform.GetChild(i).gameObject,"img_goods").GetComponent<UIToggle>().value = true;
 							break;
