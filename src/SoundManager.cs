@@ -129,6 +129,14 @@ public class SoundManager : MonoBehaviour
     private static void doPlayBgMusic(string musicName, AudioClip music )
     {
         
+        // Jingles are played once on the effects source and leave the current background loop in
+        // place.
+        if("WinMusic" == musicName || "BossAlert" == musicName)
+        {
+            _elseAudio.PlayOneShot(music);
+            return;
+        }
+
         _bgAudioSource.clip = music;
         _bgAudioSource.rolloffMode = AudioRolloffMode.Linear;
         _bgAudioSource.minDistance = 0;
@@ -136,13 +144,7 @@ public class SoundManager : MonoBehaviour
         _bgAudioSource.pan = 0;
         _bgAudioSource.loop = true;
 
-        // Jingles are played once on the effects source and leave the current background loop in
-        // place.
-        if("WinMusic" == musicName || "BossAlert" == musicName)
-        {
-            _elseAudio.PlayOneShot(music);
-        }
-        else if("BossMusic" == musicName)
+        if("BossMusic" == musicName)
         {
             // Asking for boss music again while it is already flagged does nothing, so the track
             // does not restart. Any other track clears the flag.
