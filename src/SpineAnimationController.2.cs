@@ -83,8 +83,8 @@ public class EffectAnimationController : SpineAnimationController
 		OnAnimationCompleted -= EffectAnimationController_OnAnimationCompleted;
 
 		// The handler detaches on any completion, so it advances to loop or end only if that first
-		// completion is "start".
-		if (animName == EffectAnimationNameConst.START) {
+		// completion is the start animation.
+		if (animName == _startName) {
 			if (_loopName != null) {
 				PlayAnimation (_loopName, true);
 			} else {
