@@ -262,7 +262,9 @@ public class SpineAnimationController : MonoBehaviour
         _skeletonAnim.skeleton.Time = 0;
         state.SetAnimation(trackIndex, name, loop);
         TrackEntry track = state.GetCurrent(trackIndex);
+        state.Event -= OnEvent;
         state.Event += OnEvent;
+        state.Complete -= OnComplete;
         state.Complete += OnComplete;
         // Raised with the new name before any frame of it has played.
         if (OnChangeAnimation != null)
