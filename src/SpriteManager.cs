@@ -39,6 +39,11 @@ public class SpriteManager : MonoBehaviour
     {
         _channel = channel;
         _players = new List<Combatant>();
+        _playerIndex = 0;
+        if (_usedCombatantIds == null)
+        {
+            _usedCombatantIds = new System.Collections.Generic.List<int>();
+        }
         _monsterHash = new Dictionary<int, Combatant>();
         _otherUnitHash = new Dictionary<int, Combatant>();
         _corpse = new HashSet<Combatant>();
@@ -719,8 +724,11 @@ public class SpriteManager : MonoBehaviour
         {
             return;
         }
-        // Assumes a combatant is under control; FireSprite checks for null, this does not.
-        _activeCombant.roleProxy.doSkill(gunSlot);
+        // Like FireSprite, this does nothing while no combatant is under control.
+        if (_activeCombant != null)
+        {
+            _activeCombant.roleProxy.doSkill(gunSlot);
+        }
     }
 
     public void SkillEnd(int gunSlot)
@@ -729,7 +737,10 @@ public class SpriteManager : MonoBehaviour
         {
             return;
         }
-        _activeCombant.roleProxy.skillEnd(gunSlot);
+        if (_activeCombant != null)
+        {
+            _activeCombant.roleProxy.skillEnd(gunSlot);
+        }
     }
 
     public void MoveSprite(float cx, float cz)
