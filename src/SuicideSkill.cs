@@ -32,6 +32,7 @@ public class SuicideSkill:Skill
 			_delayDoAction = true;
 			return;
 		}
+		_delayDoAction = false;
 		base.DoAttackAction();
 		//执行aciton,只有goneoff时才会没有action和ani
 		//如果actionLoop 则没有结束事件
