@@ -84,10 +84,11 @@ public class TaskBusinessObject : BaseBusinessObject
 			{
 				if(tasks[i].status == ProtoTaskStatus.Completed)
 				{
-					// Removes the current main task entry, which may differ from the completed
-					// task ID just stored.
-					_userTaskDic.Remove(_mainTaskID);
-					_mainTaskID = 0;
+					// Removes the completed task just stored; the main task ID is cleared only when
+					// it is this task.
+					_userTaskDic.Remove(taskID);
+					if(_mainTaskID == taskID)
+						_mainTaskID = 0;
 				}else{
 					_mainTaskID = tasks[i].taskID;
 				}
