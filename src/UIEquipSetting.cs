@@ -320,9 +320,8 @@ public class UIEquipSetting : BaseMono {
 		if(fightView.activeSelf == false)
 			btn_BacktoMainpage.gameObject.SetActive(true);
 
-		// Stops before the last table; the chosen one is rotated back only when its index is below
-		// the final entry.
-		for(int i = 0; i < mainTypeTableList.Count - 1; i ++){
+		// Every table loses its selected background; the chosen one is also rotated back.
+		for(int i = 0; i < mainTypeTableList.Count; i ++){
 			TweenRotation transrotation = mainTypeTableList[i].GetComponent<EquipTypeItem>().t_TweenRotation;
 			mainTypeTableList[i].GetComponent<EquipTypeItem>().s_SelectBackground.gameObject.SetActive(false);
 
