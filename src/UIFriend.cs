@@ -198,12 +198,13 @@ public class UIFriend : BaseMono
 	private void OnClickButtonApply(GameObject obj)
 	{
         SoundManager.PlaySound(4132);
-		// An empty input and the player's own ID are both refused before any request is made.
-		if (InputTxt.value == string.Empty || InputTxt.value == null)
+		// An empty or non-numeric input and the player's own ID are refused before any request is made.
+		int inputId;
+		if (InputTxt.value == string.Empty || InputTxt.value == null || !int.TryParse(InputTxt.value, out inputId))
 		{
 			Alert.Show(60037, 1, null, null, null, true, "确定", "取消");
 		}
-		else if (Convert.ToInt32(InputTxt.value) == _gameUserBusinessObject.userId)
+		else if (inputId == _gameUserBusinessObject.userId)
 		{
 			Alert.Show(60038, 1, null, null, null, true, "确定", "取消");
 		}
