@@ -47,6 +47,7 @@ public class UIViewSpecialRight : BaseMono
     private string[] _selectReward;
 
     private List<string> _getedRewards = new List<string>();
+    private int _claimingVIPID = -1;
 
     public void InitView()
     {
@@ -72,7 +73,7 @@ public class UIViewSpecialRight : BaseMono
         _showVIPID = nextVIPLevel - 1 == 1 ? 2 : nextVIPLevel - 1;
         ChangeRewardView(_showVIPID);
         TxtNextVIP.text = "VIP" + (_userBusinessObject.gameUserProto.vipLevel + 1);
-        // Every user update re-alerts the claimed rewards and redraws the page; the close and
+        // Every user update redraws the page and alerts the rewards of a claim just made; the close and
         // recharge handlers remove this listener.
         channel.AddDataListener("user_notify", RefreshView);
 
@@ -107,7 +108,11 @@ public class UIViewSpecialRight : BaseMono
 
     private object RefreshView(object[] value)
     {
-        AlertRewards();
+        if (_claimingVIPID == _showVIPID && IsVIPGetted(_showVIPID - 1))
+        {
+            _claimingVIPID = -1;
+            AlertRewards();
+        }
         ChangeRewardView(_showVIPID);
         return null;
     }
@@ -288,6 +293,7 @@ public class UIViewSpecialRight : BaseMono
         }
         // The server expects the VIP level, which is the key minus 1, and the choice index; for a
         // normal reward that index is whatever _selectedindex still holds.
+        _claimingVIPID = _showVIPID;
         channel.Net.HTTP_GET_VIPREWARDS(_showVIPID - 1, _selectedindex);
     }
 
