@@ -2,6 +2,7 @@ using System;
 using Assets.Role;
 using Assets.Scripts.Boost;
 using UnityEngine;
+using System.Globalization;
 
 /// <summary>
 /// Bullet-time boost whose length is limited by the role's boost gauge rather than a fixed time.
@@ -40,13 +41,13 @@ public class Boost1_BulletTime : BulletTimeSkill
             // Data is "active|max|shieldUse|wakePerShield|restIncrease|restTime"; missing trailing
             // fields use the defaults shown.
             var allProperties = data.Split('|');
-            activeCount = float.Parse(allProperties[0]);
+            activeCount = float.Parse(allProperties[0], CultureInfo.InvariantCulture);
 
-            var maxCount = allProperties.Length > 1 ? float.Parse(allProperties[1]) : 200f;
-            var shieldUseRate = allProperties.Length > 2 ? float.Parse(allProperties[2]) : 3f;
-            var wakePerShield = allProperties.Length > 3 ? float.Parse(allProperties[3]) : 0f;
-            var restingIncreaseRate = allProperties.Length > 4 ? float.Parse(allProperties[4]) : 0.0033333f;
-            var restingTime = allProperties.Length > 5 ? float.Parse(allProperties[5]) : 3f;
+            var maxCount = allProperties.Length > 1 ? float.Parse(allProperties[1], CultureInfo.InvariantCulture) : 200f;
+            var shieldUseRate = allProperties.Length > 2 ? float.Parse(allProperties[2], CultureInfo.InvariantCulture) : 3f;
+            var wakePerShield = allProperties.Length > 3 ? float.Parse(allProperties[3], CultureInfo.InvariantCulture) : 0f;
+            var restingIncreaseRate = allProperties.Length > 4 ? float.Parse(allProperties[4], CultureInfo.InvariantCulture) : 0.0033333f;
+            var restingTime = allProperties.Length > 5 ? float.Parse(allProperties[5], CultureInfo.InvariantCulture) : 3f;
 
             // Per-second rates become per-frame, e.g. a shield use of 3 at 60 fps drains 0.05 per
             // frame; a target frame rate of 0 or -1 breaks this.

@@ -4,6 +4,7 @@ using UnityEngine;
 using System;
 using Assets.gameSystem.bullet;
 using Object = UnityEngine.Object;
+using System.Globalization;
 
 public class EffectManager : MonoBehaviour
 {
@@ -134,7 +135,7 @@ public class EffectManager : MonoBehaviour
                 // 2.
                 soundArray = screenShake.Split('|');
                 ScreenShakeData screenShakeData = new ScreenShakeData();
-                    screenShakeData.Level = float.Parse(soundArray[0]);
+                    screenShakeData.Level = float.Parse(soundArray[0], CultureInfo.InvariantCulture);
                     screenShakeData.times = soundArray.Length > 1 ? int.Parse(soundArray[1]) : 4;
                     screenShakeData.Direction = soundArray.Length > 2 ? int.Parse(soundArray[2]) : 2;
                     screenShakeData.frequency = 20f;
@@ -150,7 +151,7 @@ public class EffectManager : MonoBehaviour
                 soundArray = hitMove.Split('|');
                 // Text is distance|time; the push goes against the target's facing and is scaled
                 // by its knockback rate.
-                roleProxy.moveControl.MoveHurt(float.Parse(soundArray[0]) * roleProxy.dirX * -1 * roleProxy.hitBackRate, float.Parse(soundArray[1]));
+                roleProxy.moveControl.MoveHurt(float.Parse(soundArray[0], CultureInfo.InvariantCulture) * roleProxy.dirX * -1 * roleProxy.hitBackRate, float.Parse(soundArray[1], CultureInfo.InvariantCulture));
             }
 
 
@@ -160,11 +161,11 @@ public class EffectManager : MonoBehaviour
             {
                 soundArray = screenFlash.Split('|');
                 Color color = new Color();
-                color.r = Convert.ToSingle(soundArray[0]);
-                color.g = Convert.ToSingle(soundArray[1]);
-                color.b = Convert.ToSingle(soundArray[2]);
-                float v = Convert.ToSingle(soundArray[3]);
-                float time = Convert.ToSingle(soundArray[4]);
+                color.r = Convert.ToSingle(soundArray[0], CultureInfo.InvariantCulture);
+                color.g = Convert.ToSingle(soundArray[1], CultureInfo.InvariantCulture);
+                color.b = Convert.ToSingle(soundArray[2], CultureInfo.InvariantCulture);
+                float v = Convert.ToSingle(soundArray[3], CultureInfo.InvariantCulture);
+                float time = Convert.ToSingle(soundArray[4], CultureInfo.InvariantCulture);
                 _channel.PostCommand("screenFlash", color, v, time);
             }
             

@@ -357,7 +357,7 @@ public class FightWinMono : BaseMono
 
             // waveAward is a '|'-separated list indexed by WaveNum, in thousandths: an entry of
             // 750 with 2000 coin gives 1500 gold. A WaveNum past the list length throws.
-            float wave = float.Parse(battleData.waveAward.Split('|')[scenceDropBusiness.WaveNum]) / 1000;
+            float wave = float.Parse(battleData.waveAward.Split('|')[scenceDropBusiness.WaveNum], System.Globalization.CultureInfo.InvariantCulture) / 1000;
 
             lbl_gold.text = ((int)(battleData.coin * wave)).ToString();
             lbl_exp.text = ((int)(battleData.extraExp * wave)).ToString();

@@ -74,7 +74,7 @@ public class MonsterInfo
           if(_localFileData.hitRecoverData != null && _localFileData.hitRecoverData != string.Empty)
           {
                string[] tmp = _localFileData.hitRecoverData.Split(new char[] { '|' });
-               _hitRecoverData.Init(Convert.ToSingle(tmp[0]), Convert.ToSingle(tmp[1]), _localFileData.toleranceRate * ratio, float.MaxValue, 1f);
+               _hitRecoverData.Init(Convert.ToSingle(tmp[0], System.Globalization.CultureInfo.InvariantCulture), Convert.ToSingle(tmp[1], System.Globalization.CultureInfo.InvariantCulture), _localFileData.toleranceRate * ratio, float.MaxValue, 1f);
           }
           else
           {

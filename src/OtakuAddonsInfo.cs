@@ -113,8 +113,8 @@ public class OtakuAddonsInfo
         if((addonsData.attackMovieData != string.Empty) && (addonsData.attackMovieData != null))
         {
             string[] movieDatas = addonsData.attackMovieData.Split('|');
-            _shootStartTime = float.Parse(movieDatas[0]);
-            _endStartTime = float.Parse(movieDatas[1]);
+            _shootStartTime = float.Parse(movieDatas[0], System.Globalization.CultureInfo.InvariantCulture);
+            _endStartTime = float.Parse(movieDatas[1], System.Globalization.CultureInfo.InvariantCulture);
         }
     }
 

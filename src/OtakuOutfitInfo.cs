@@ -98,7 +98,7 @@ public class OtakuOutfitInfo
         if (_localFileData.hitRecoverData != null)
         {
             string[] dataResult = _localFileData.hitRecoverData.Split('|');
-            _hitRecoverData.Init(float.Parse(dataResult[0]), float.Parse(dataResult[1]), _localFileData.toleranceRate, Single.MaxValue, 1);
+            _hitRecoverData.Init(float.Parse(dataResult[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(dataResult[1], System.Globalization.CultureInfo.InvariantCulture), _localFileData.toleranceRate, Single.MaxValue, 1);
         }
         ModelInfo info = new ModelInfo(FileDataManagerLagacy.GetInstance().GetSystemData(41, _localFileData.modelID) as ModelData);
         foreach (int id in info.PartIDs)

@@ -36,7 +36,7 @@ public class RoleActionInfo {
 			// as strings. All others become "a#b" pairs, with the second part left empty when
 			// there is no '#'.
 			if (key.IndexOf("time") > -1) {
-				shootTimeList[key] = Convert.ToSingle(keyValue);
+				shootTimeList[key] = Convert.ToSingle(keyValue, System.Globalization.CultureInfo.InvariantCulture);
 			} else if (key.IndexOf("changeGun") > -1) {
 				changeGunList[key] = keyValue;
 			} else {

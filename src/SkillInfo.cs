@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using System.Globalization;
 
 /// <summary>
 /// 技能
@@ -66,18 +67,18 @@ public class SkillInfo
 		/* noHit HardBody数据分析 */
 		string[] noHitGroup;
 		// The time span is given as "start-end". Without a '-', both values stay 0 and no buff is
-		// applied. float.Parse uses the current culture.
+		// applied. float.Parse uses the invariant culture.
 		if (_localFileData.noHitTime.IndexOf('-') > -1)
 		{
 			noHitGroup = _localFileData.noHitTime.Split('-');
-			noHitTimeStart = float.Parse(noHitGroup[0]);
-			noHitTimeEnd = float.Parse(noHitGroup[1]);
+			noHitTimeStart = float.Parse(noHitGroup[0], CultureInfo.InvariantCulture);
+			noHitTimeEnd = float.Parse(noHitGroup[1], CultureInfo.InvariantCulture);
 		}
 		if (_localFileData.hardBodyTime.IndexOf('-') > -1)
 		{
 			noHitGroup = _localFileData.hardBodyTime.Split('-');
-			hardBodyTimeStart = float.Parse(noHitGroup[0]);
-			hardBodyTimeEnd = float.Parse(noHitGroup[1]);
+			hardBodyTimeStart = float.Parse(noHitGroup[0], CultureInfo.InvariantCulture);
+			hardBodyTimeEnd = float.Parse(noHitGroup[1], CultureInfo.InvariantCulture);
 		}
 		
 		string ids = _localFileData.bulletIDs;
@@ -105,7 +106,7 @@ public class SkillInfo
 			
 			_hitPauseGroup = new float[pStr.Length];
 			for (int i = 0; i < pStr.Length; i++) {
-				_hitPauseGroup [i] = float.Parse (pStr [i]);
+				_hitPauseGroup [i] = float.Parse (pStr [i], CultureInfo.InvariantCulture);
 			}
 		}
 	}

@@ -79,7 +79,7 @@ public class UseFriendSkill : Skill
         _isCompleted = false;
         _timeCouter = 0;
         // Duration in seconds comes from the skill data string; a non-numeric value throws here.
-        _duration = float.Parse(skillInfo.localFileData.data);
+        _duration = float.Parse(skillInfo.localFileData.data, System.Globalization.CultureInfo.InvariantCulture);
         _newCombatant = _channel.PostCommand("useEmployPlayer") as Combatant;
         _newCombatant.roleProxy.isFriendGirl = true;
         // The friend is invincible while summoned; the block is keyed to this skill and removed in

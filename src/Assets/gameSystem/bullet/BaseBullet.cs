@@ -4,6 +4,7 @@ using UnityEngine;
 using Spine;
 using Game.BattleScript;
 using Assets.gameSystem.bullet.core.view;
+using System.Globalization;
 
 
 namespace Assets.gameSystem.bullet
@@ -1156,7 +1157,7 @@ namespace Assets.gameSystem.bullet
                     }
                     else
                     {
-                        this.clusterBulletData.Angle = Convert.ToSingle(BulletLocalFileData[2]);
+                        this.clusterBulletData.Angle = Convert.ToSingle(BulletLocalFileData[2], CultureInfo.InvariantCulture);
                     }
                 }
                 else
@@ -1178,8 +1179,8 @@ namespace Assets.gameSystem.bullet
                 String[] tempHitMovement = _localFileData.hitMovement.Split(new char[]{'|'});
                 this.hitMovement = new HitMovement();
                 this.hitMovement.Speed= new Vector2();
-                this.hitMovement.Speed.x = Convert.ToSingle(tempHitMovement[0]);
-                this.hitMovement.Speed.y = Convert.ToSingle(tempHitMovement[1]);
+                this.hitMovement.Speed.x = Convert.ToSingle(tempHitMovement[0], CultureInfo.InvariantCulture);
+                this.hitMovement.Speed.y = Convert.ToSingle(tempHitMovement[1], CultureInfo.InvariantCulture);
 
                 // The knockback move time defaults to 0.2 when the third field is absent or blank.
                 if (tempHitMovement.Length == 2 || tempHitMovement[2] == string.Empty)
@@ -1188,7 +1189,7 @@ namespace Assets.gameSystem.bullet
                 }
                 else
                 {
-                    this.hitMovement.MoveTime = Convert.ToSingle(tempHitMovement[2]);
+                    this.hitMovement.MoveTime = Convert.ToSingle(tempHitMovement[2], CultureInfo.InvariantCulture);
                 }
             }
             //屏幕抖动
@@ -1226,12 +1227,12 @@ namespace Assets.gameSystem.bullet
                 String[] tempScreenFlash = this._localFileData.screenFlash.ToString().Split(new char[] {'|'});
                 this.screenFlash = new ScreenFlashData();
                 this.screenFlash.Color = new UnityEngine.Color();
-                this.screenFlash.Color.r = Convert.ToSingle(tempScreenFlash[0]);
-                this.screenFlash.Color.g = Convert.ToSingle(tempScreenFlash[1]);
-                this.screenFlash.Color.b = Convert.ToSingle(tempScreenFlash[2]);
+                this.screenFlash.Color.r = Convert.ToSingle(tempScreenFlash[0], CultureInfo.InvariantCulture);
+                this.screenFlash.Color.g = Convert.ToSingle(tempScreenFlash[1], CultureInfo.InvariantCulture);
+                this.screenFlash.Color.b = Convert.ToSingle(tempScreenFlash[2], CultureInfo.InvariantCulture);
 
-                this.screenFlash.Frequency = Convert.ToSingle( tempScreenFlash[3] );
-                this.screenFlash.Time = Convert.ToSingle( tempScreenFlash[4] );
+                this.screenFlash.Frequency = Convert.ToSingle( tempScreenFlash[3], CultureInfo.InvariantCulture );
+                this.screenFlash.Time = Convert.ToSingle( tempScreenFlash[4], CultureInfo.InvariantCulture );
             }
 
             //击退效果
@@ -1241,12 +1242,12 @@ namespace Assets.gameSystem.bullet
                 string[] tempFeedBack = feedBack.Split(new char[]{'|'});
                 // The configured knockback speed is negated here, so positive values in data push
                 // the other way.
-                this.feedBack_vx = Convert.ToSingle(tempFeedBack[0])*-1;
-                this.feedBack_time = Convert.ToSingle(tempFeedBack[1]);
+                this.feedBack_vx = Convert.ToSingle(tempFeedBack[0], CultureInfo.InvariantCulture)*-1;
+                this.feedBack_time = Convert.ToSingle(tempFeedBack[1], CultureInfo.InvariantCulture);
             }
             else if (feedBack != string.Empty)
             {
-                this.feedBack_vx = Convert.ToSingle(feedBack)*-1;
+                this.feedBack_vx = Convert.ToSingle(feedBack, CultureInfo.InvariantCulture)*-1;
                 this.feedBack_time = 0.2f;
             }
 
@@ -1268,7 +1269,7 @@ namespace Assets.gameSystem.bullet
                 _hitPauseArr = new float[temp.Length];
                 for (var i = 0; i < temp.Length; i++)
                 {
-                    _hitPauseArr[i] = float.Parse(temp[i]);
+                    _hitPauseArr[i] = float.Parse(temp[i], CultureInfo.InvariantCulture);
                 }
             }
             

@@ -24,10 +24,10 @@ namespace Assets.gameSystem.bullet
 		/// </summary>
 		public void Init(string[] arrScreenShake){
 			// Throws if the array is empty or an element is not a number.
-			Level = System.Convert.ToSingle(arrScreenShake[0]);
+			Level = System.Convert.ToSingle(arrScreenShake[0], System.Globalization.CultureInfo.InvariantCulture);
 			times = arrScreenShake.Length>1 ? System.Convert.ToInt32(arrScreenShake[1]) : 1;
 			Direction = arrScreenShake.Length>2 ? System.Convert.ToInt32(arrScreenShake[2]) : 2;
-			frequency = arrScreenShake.Length>3 ? System.Convert.ToSingle(arrScreenShake[3]) : 20;
+			frequency = arrScreenShake.Length>3 ? System.Convert.ToSingle(arrScreenShake[3], System.Globalization.CultureInfo.InvariantCulture) : 20;
 		}
 
 		public ScreenShakeData Clone()
