@@ -75,7 +75,7 @@ public class AddonsTip : BaseMono
         Texture2D texture = ioo.resourceManager.GetResource<Texture2D>(resName);
         if (texture != null)
         {
-            _skillIcon.sprite2D = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(texture.width / 2, texture.height / 2));
+            _skillIcon.sprite2D = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
         }
     }
 }

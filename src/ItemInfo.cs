@@ -148,9 +148,8 @@ public class ItemInfo
 			// whose own name has an "x" always goes to uiSprite.
 			if(resName.Contains("x") || Type == 4 || Type == 5)
 			{
-				// The pivot is given in pixels (half width, half height), not the 0–1 range
-				// Sprite.Create expects, e.g. (64, 64) for a 128×128 icon.
-				uiSprite.sprite2D = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(tex.width / 2, tex.height / 2));
+				// The pivot is given in the 0–1 range Sprite.Create expects, (0.5, 0.5) being the centre.
+				uiSprite.sprite2D = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0.5f, 0.5f));
 				// A scale of exactly 1 sizes the sprite to its texture; the default 0 keeps the
 				// widget's current size.
 				if (scale == 1)
@@ -160,7 +159,7 @@ public class ItemInfo
 			}
 			else
 			{
-				bigUiSprite.sprite2D = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(tex.width / 2, tex.height / 2));
+				bigUiSprite.sprite2D = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0.5f, 0.5f));
 				if (bigScale == 1)
 				{
 					bigUiSprite.MakePixelPerfect();

@@ -96,8 +96,8 @@ public class OutfitTip : BaseMono
         Texture2D tex = ioo.resourceManager.GetResource<Texture2D>(resName);
         if (tex != null)
         {
-            // The sprite covers the full texture, with its pivot given as half the pixel size.
-            _skillIcon.sprite2D = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(tex.width / 2, tex.height / 2));
+            // The sprite covers the full texture, with its pivot at the centre.
+            _skillIcon.sprite2D = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0.5f, 0.5f));
         }
     }
 }

@@ -45,7 +45,7 @@ public class ShootButton : GameButton
     {
         Texture2D tex = ioo.resourceManager.GetResource<Texture2D>(resName);
         Sprite s = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height),
-            new Vector2(tex.width/2, tex.height/2));
+            new Vector2(0.5f, 0.5f));
         _icon.sprite2D = s;
         _icon.MakePixelPerfect();
         // The icon ends up at 80% of its pixel-perfect size.

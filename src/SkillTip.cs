@@ -48,7 +48,7 @@ public class SkillTip : MonoBehaviour
         Texture2D tex = ioo.resourceManager.GetResource<Texture2D>(resName);
         if (tex != null)
         {
-            _skillIcon.sprite2D = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(tex.width / 2, tex.height / 2));
+            _skillIcon.sprite2D = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0.5f, 0.5f));
         }
     }
 }
