@@ -179,6 +179,7 @@ public class TrackBulletBehaviour : BulletBehaviour
         }
 
         ShowHitSparkOnTarget(hitCombatant);
+        _isFirstHit = true;
         Boom(Bullet);
     }
 
