@@ -112,7 +112,7 @@ public class OtakuAddons : IPart {
         {
           Debug.Log(_combatantDisplay.ToString() + "中的挂件动作为空! ID = " + _info.localFileData.id); 
         }
-        currentPartbone = part.skeletonAnimation.skeleton.FindBone(part.info.localFileData.rootBoneName);
+        currentPartbone = (part.skeletonAnimation == null || part.skeletonAnimation.skeleton == null) ? null : part.skeletonAnimation.skeleton.FindBone(part.info.localFileData.rootBoneName);
 
         if(_preNode != null) {
           for(int i = 0; i < _preNode.PartCount(); ++i) {
