@@ -19,6 +19,25 @@ public class EquipSettingTests
         EngineLoop.Run(3);
     }
 
+    // Owning Nio and Cora but not Bella opens Cora's icon and keeps Bella's locked.
+    [Fact]
+    public void TheGirlIconsOpenForTheGirlsOwned()
+    {
+        string girls = ReadyFightTests.Girl(1, 1, 20000001, 30000001) + ", " + ReadyFightTests.Girl(3, 0, 20000401, 30000201);
+        System.Diagnostics.Process server = Play.LogInWith("{\"player\": {\"girls\": [" + girls + "]}}");
+        try
+        {
+            OpenFromHall();
+            Transform icons = GameObject.Find(View + "agScrollView/AGIconGrid").transform;
+            Assert.False(icons.GetChild(1).GetComponent<BoxCollider>().enabled);
+            Assert.True(icons.GetChild(2).GetComponent<BoxCollider>().enabled);
+        }
+        finally
+        {
+            Play.Stop(server);
+        }
+    }
+
     [Fact]
     public void AWeaponPutInTheSecondSlotShowsThereAndRaisesTheAttackAndTheOutfitSlotShowsTheWornOutfit()
     {

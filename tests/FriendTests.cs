@@ -45,6 +45,13 @@ public class FriendTests
         EngineLoop.Run(1);
         GameUserBusinessObject user = (GameUserBusinessObject)ioo.gameManager.channel.PostCommand("getBusiness", "user");
         Play.Tap(Friend + "/ButtonBarBtns/1");
+        // An id typed with letters is refused before any request, as an empty one is.
+        RalriBex.ArmorGirl.Protocol.RequestDataPack before = user.cacheRequestData;
+        GameObject.Find(Friend + "/InputTxt").GetComponent<UIInput>().value = "10006a";
+        Play.Tap(Friend + "/BtnApply");
+        Assert.Equal("Type a player ID first.", Play.Label("UI Root/Camera/alertLayer/Alert/lab_text"));
+        Assert.Same(before, user.cacheRequestData);
+        Play.Tap("UI Root/Camera/alertLayer/Alert/btn_submit");
         GameObject.Find(Friend + "/InputTxt").GetComponent<UIInput>().value = "10006";
         Play.Tap(Friend + "/BtnApply");
         EngineLoop.Run(1);

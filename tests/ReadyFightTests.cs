@@ -81,7 +81,7 @@ public class ReadyFightTests
         Assert.Equal("Alice", Play.Label(Ready + "spr_middleDown/lbl_friendName"));
     }
 
-    static string Girl(int id, int status, int outfit, int addons)
+    internal static string Girl(int id, int status, int outfit, int addons)
     {
         return "{\"girlID\": " + id + ", \"status\": " + status + ", \"level\": 5, \"num\": 1, \"weapon1\": 10000001, \"outfit\": " + outfit + ", \"addons\": " + addons
             + ", \"weaponInfo1\": {\"itemID\": 10000001, \"stackNum\": 1}, \"outfitInfo\": {\"itemID\": " + outfit + ", \"stackNum\": 1}, \"addonsInfo\": {\"itemID\": " + addons + ", \"stackNum\": 1}}";

@@ -39,5 +39,7 @@ public class SlotTests
         UICamera.Click(GameObject.Find("UI Root/Camera/uiLayer/SlotPanel/slotstoregrid").transform.GetChild(2).Find("img_goods").gameObject);
         Assert.Null(GameObject.Find("lbl_slottitle"));
         Assert.Null(GameObject.Find("lbl_slotlvl"));
+        // With no plugin chosen there is none to reset.
+        Assert.Null(GameObject.Find("btn_format"));
     }
 }
