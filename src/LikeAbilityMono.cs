@@ -54,6 +54,10 @@ public class LikeAbilityMono : BaseMono
 
         for (int i = 0; i < GetGirlLikeProperty().Count; i++)
         {
+            if (GetGirlLikeProperty()[i] == string.Empty)
+            {
+                continue;
+            }
             GameObject likeitem = AddChild(likegrid, "LikeItem");
             // Row i describes level i + 2, since level 1 has no bonus row.
             if (i + 2 <= girlbusinsee.GetGirlById(currentgirlid).favorLevel)
@@ -64,8 +68,7 @@ public class LikeAbilityMono : BaseMono
             {
                 GetChildComponent<UILabel>(likeitem, "lbl_likelvl").text = "[808080]" + GameTools.ToLanguage("等级") + (i + 2) + "[-]";
             }
-            // Indices line up only if no level is skipped in GetGirlLikeProperty; a skipped level
-            // shifts the bonus texts against their level labels.
+            // Text i is level i + 2's; a level with no bonus has an empty text and gets no row.
             GetChildComponent<UILabel>(likeitem, "lbl_likeprop").text = GetGirlLikeProperty()[i];
         }
 
@@ -104,7 +107,7 @@ public class LikeAbilityMono : BaseMono
             // Affection rows are keyed level + (girl - 1) * 100, e.g. girl 2 level 5 is key 105.
             string girllikestr = likeabilitydatalist[lvloop + (currentgirlid - 1) * 100].propBonus;
             // propBonus is "propertyId,amount"; a property id of 0 means that level has no bonus
-            // and adds no row.
+            // and its text stays empty.
             int likepropertyid = Convert.ToInt32(girllikestr.Split(',')[0]);
             int likepropertynum = Convert.ToInt32(girllikestr.Split(',')[1]);
             string tempDescript = string.Empty;
@@ -120,8 +123,8 @@ public class LikeAbilityMono : BaseMono
                 {
                     tempDescript = "[808080]" + propbasedatalist[likepropertyid].descript.Replace("$", "[-][808080]" + likepropertynum) + "[-]";
                 }
-                tempstring.Add(tempDescript);
             }
+            tempstring.Add(tempDescript);
         }
         return tempstring;
     }

@@ -187,4 +187,22 @@ public class GirlRoomTests
             Play.Stop(server);
         }
     }
+
+    // A level with no bonus between two that have one gets no row, and the next bonus keeps the
+    // label of its own level.
+    [Fact]
+    public void TheAffectionListLabelsEachBonusWithItsOwnLevel()
+    {
+        Play.LogIn();
+        ((LikeabilityData)ioo.gameManager.channel.PostCommand("getSystemData", 32, 3)).propBonus = "0,0";
+        Play.Tap("UI Root/Camera/uiLayer/ViewMain/btn_armgrils");
+        EngineLoop.Run(2);
+        Play.Tap(Girls + "EnterRoomButtons/0");
+        EngineLoop.Run(2);
+        Play.Tap(Room + "LikeAbilityBtn");
+        EngineLoop.Run(1);
+        Transform second = GameObject.Find(Room + "LikeAbilityPanel/likegrid").transform.GetChild(1);
+        Assert.Equal("[808080]等级4[-]", second.Find("lbl_likelvl").GetComponent<UILabel>().text);
+        Assert.Equal("[808080]Girl attack +[-][808080]2%[-]", second.Find("lbl_likeprop").GetComponent<UILabel>().text);
+    }
 }
