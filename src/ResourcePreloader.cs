@@ -345,8 +345,9 @@ public class ResourcePreloader
     /// <param name="monsterId"></param>
     private void AddMonsterResource(int monsterId)
     {
-        // Ids are recorded only after a monster finishes loading. A monster with no table row is
-        // never recorded, so it is looked up again and logged on each request.
+        // Ids are recorded before the monster's skills, scripts and preloads are read, so one that
+        // names the monster again stops here. A monster with no table row is never recorded, so it
+        // is looked up again and logged on each request.
         if (monsterIDs.IndexOf(monsterId) >= 0)
         {
             return;
@@ -357,6 +358,7 @@ public class ResourcePreloader
             UnityEngine.Debug.LogError("没有找到怪物数据:" + monsterId);
             return;
         }
+        monsterIDs.Add(monsterId);
         //加载怪物模型资源
         AddModelResource(monsterData.modelID);
         //加载怪物技能资源
@@ -423,9 +425,6 @@ public class ResourcePreloader
                 AddEffectResource(System.Convert.ToInt32(effectId));
             }
         }
-
-        // Recorded last, after models, skills, AI and death effects have all been queued.
-        monsterIDs.Add(monsterId);
     }
 
     /// <summary>

@@ -83,6 +83,16 @@ public class BattleTests
         return GameObject.Find(Hud + "AnchorBottomRight/" + button + "/SkillBar").GetComponent<UISprite>().fillAmount;
     }
 
+    // A monster whose skill preloads the monster itself is loaded once, and the stage starts.
+    [Fact]
+    public void AMonsterWhoseSkillPreloadsItselfStillComesOnTheField()
+    {
+        Play.LogIn();
+        ((SkillData)ioo.gameManager.channel.PostCommand("getSystemData", 64, 60101)).preloadUnitIds = "60001";
+        FightResultTests.StartFirstStage();
+        Assert.NotNull(WaitForMonster(20000));
+    }
+
     [Fact]
     public void TheSkillButtonsCastTheAddonAndOutfitSkillsThatThenCoolDown()
     {
