@@ -100,6 +100,7 @@ public class MessedFire : Skill
 				// The first bullet comes after one interval, then one more comes every interval
 				// until bulletNum bullets have been made.
 				InvokeRepeating("CreateBullet", _bulletGroupData.interval, _bulletGroupData.interval);
+				_firing = true;
 			}
 			
 			_roleProxy.roleEventManager.RemoveListener(FireEventHandler);
