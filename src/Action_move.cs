@@ -50,9 +50,9 @@ public class Action_move : ActionRole
 	{
 		base.End();
 		// Speed is zeroed before move control ends.
-		moveControl.SetSpeed1(0f, 0f);
 		if (moveControl != null)
 		{
+			moveControl.SetSpeed1(0f, 0f);
 			moveControl.End();
 		}
 		if (effect != null)
