@@ -77,11 +77,12 @@ namespace AddonMove
         public virtual bool FlipX
         {
             get { return _flipX; }
-            // Applies the flip to every part's skeleton, but _flipX itself is never updated here,
-            // so the early return only holds for the value set in Init.
+            // Applies the flip to every part's skeleton and keeps it, so only a change of side
+            // flips the parts again.
             set
             {
                 if (_flipX == value) return;
+                _flipX = value;
 
                 for(int i = 0; i < _addons.PartCount();i++)
                 {
