@@ -20,7 +20,10 @@ public static class EffectDataExtend
             followCombatant = data.followCombatant,
             randomRotation = data.randomRotation,
             dirX = data.dirX,
-            buffBoneName = data.buffBoneName
+            buffBoneName = data.buffBoneName,
+            screenShake = data.screenShake,
+            screenFlash = data.screenFlash,
+            hitMove = data.hitMove
         };
     }
 
