@@ -9,15 +9,21 @@ public class GirlRoomTests
     const string Room = "UI Root/Camera/uiLayer/RoomView/";
     const string Duty = "UI Root/Camera/uiLayer/UIDuty/";
 
-    // From the hall to the first girl's room, then her first duty: the room closes and the rooms
-    // screen shows her duty running.
-    static void PutTheFirstGirlOnDuty()
+    // From the hall to the first girl's room.
+    static void EnterTheFirstGirlsRoom()
     {
         Play.LogIn();
         Play.Tap("UI Root/Camera/uiLayer/ViewMain/btn_armgrils");
         EngineLoop.Run(2);
         Play.Tap(Girls + "EnterRoomButtons/0");
         EngineLoop.Run(2);
+    }
+
+    // The first girl's room, then her first duty: the room closes and the rooms screen shows her
+    // duty running.
+    static void PutTheFirstGirlOnDuty()
+    {
+        EnterTheFirstGirlsRoom();
         Play.Tap(Room + "DutyBtn");
         EngineLoop.Run(1);
         Play.Tap(Duty + "DutyButtons/0");
@@ -193,12 +199,8 @@ public class GirlRoomTests
     [Fact]
     public void TheAffectionListLabelsEachBonusWithItsOwnLevel()
     {
-        Play.LogIn();
+        EnterTheFirstGirlsRoom();
         ((LikeabilityData)ioo.gameManager.channel.PostCommand("getSystemData", 32, 3)).propBonus = "0,0";
-        Play.Tap("UI Root/Camera/uiLayer/ViewMain/btn_armgrils");
-        EngineLoop.Run(2);
-        Play.Tap(Girls + "EnterRoomButtons/0");
-        EngineLoop.Run(2);
         Play.Tap(Room + "LikeAbilityBtn");
         EngineLoop.Run(1);
         Transform second = GameObject.Find(Room + "LikeAbilityPanel/likegrid").transform.GetChild(1);
