@@ -52,9 +52,10 @@ public class LikeAbilityMono : BaseMono
 
         //初始化下方的列表
 
-        for (int i = 0; i < GetGirlLikeProperty().Count; i++)
+        List<string> likeproperty = GetGirlLikeProperty();
+        for (int i = 0; i < likeproperty.Count; i++)
         {
-            if (GetGirlLikeProperty()[i] == string.Empty)
+            if (likeproperty[i] == string.Empty)
             {
                 continue;
             }
@@ -69,7 +70,7 @@ public class LikeAbilityMono : BaseMono
                 GetChildComponent<UILabel>(likeitem, "lbl_likelvl").text = "[808080]" + GameTools.ToLanguage("等级") + (i + 2) + "[-]";
             }
             // Text i is level i + 2's; a level with no bonus has an empty text and gets no row.
-            GetChildComponent<UILabel>(likeitem, "lbl_likeprop").text = GetGirlLikeProperty()[i];
+            GetChildComponent<UILabel>(likeitem, "lbl_likeprop").text = likeproperty[i];
         }
 
         
